@@ -1,0 +1,520 @@
+using System;
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using UnityScript.Lang;
+using ICallable = Boo.Lang.ICallable;
+
+#pragma warning disable 1591
+#pragma warning disable 1633
+#pragma warning disable 219
+
+[System.Serializable]
+public class BumbleBee4 : BumbleBee
+{
+    public BumbleBee4()
+    {
+    }
+
+    public override void init(GameObject g)
+    {
+        base.init((GameObject)g);
+        // Same setup as BumbleBee5 except the tongue-tip texture and eat animation row 0.
+        this.eatSheet = (float)1;
+        this.eatAnimationRow = (float)0;
+        this.eatTex = (object)(Resources.Load("Textures/zungenspitze_hummel_04") as UnityEngine.Texture);
+    }
+
+    public override Drone getNew()
+    {
+        return new BumbleBee4();
+    }
+}
+
+[System.Serializable]
+public class BumbleBee5 : BumbleBee
+{
+    public BumbleBee5()
+    {
+    }
+
+    public override void init(GameObject g)
+    {
+        base.init((GameObject)g);
+        this.eatSheet = (float)1;
+        this.eatAnimationRow = (float)1;
+        this.eatTex = (object)(Resources.Load("Textures/zungenspitze_hummel_05") as UnityEngine.Texture);
+    }
+
+    public override Drone getNew()
+    {
+        return new BumbleBee5();
+    }
+}
+
+[System.Serializable]
+public class BumbleBeeBoss : IntermediateEnemy
+{
+    public float radius;
+
+    public float angle;
+
+    public Vector2 actualTarget;
+
+    public bool exactHit;
+
+    public BumbleBeeBoss()
+    {
+        this.radius = (float)8;
+    }
+
+    public override void init(GameObject g)
+    {
+        base.init((GameObject)g);
+        // The later firstAttackDelay and attackDelay assignments override these; the effective
+        // values are 0.01 and 1.
+        this.attackSpeed = (float)60;
+        this.firstAttackDelay = 0.1f;
+        this.attackDelay = 0.5f;
+        this.points = 25;
+        this.hitpoints = 4;
+        this.firstAttackDelay = 0.01f;
+        this.attackDelay = 1f;
+        // The four waypoints alternate sides, so each move crosses the screen and flips the circle
+        // direction.
+        this.targets = new List<Vector2>();
+        this.targets.Add((Vector2)new Vector2((float)-40, (float)12));
+        this.targets.Add((Vector2)new Vector2((float)40, (float)10));
+        this.targets.Add((Vector2)new Vector2((float)-40, (float)32));
+        this.targets.Add((Vector2)new Vector2((float)40, (float)30));
+        this.eatAnimationRow = (float)5;
+        this.eatTex = (object)(Resources.Load("Textures/zungenspitze_hummel") as UnityEngine.Texture);
+        Globals.playClipByName(g.transform.GetChild(0).gameObject, "hummel01", true);
+    }
+
+    public override void gotSpawned()
+    {
+        // Stops all music before starting the boss track, so the level music and boss music never
+        // overlap. The boss track starts only when music is enabled.
+        Globals.stopAllMusic();
+        if (Globals.musicEnabled)
+            Globals.playClipByName(GameObject.Find("Levelmarker"), "walt_wiese_zw_gegner_02", true, false);
+        base.gotSpawned();
+    }
+
+    public virtual void calmDown()
+    {
+        // Props is the animator's own dictionary, and it is edited after reset. The try block lets
+        // calming down go on even if writing rowNum or setStaticProps throws.
+        this.props = this.animator.props;
+        this.animator.reset();
+        try
+        {
+            this.props["rowNum"] = (float)0;
+            this.animator.setStaticProps();
+        }
+        catch (Exception )
+        {
+        }
+        this.animator.resume();
+        this.enraged = false;
+        this.setMeInvincible(false);
+        this.actions = new List<ActionNode>();
+        // Order matters: idle goes in first and move is inserted ahead of it, so move runs first
+        // and idle sits second as a fallback.
+        this.actions.Add((ActionNode)new ActionNode("idle", (ICallable)new CompilerGenerated.ActionCoroutine(this.idle), (ICallable)new CompilerGenerated.ActionHandler(this.insertFirst)));
+        this.actions.Insert((int)0, (ActionNode)new ActionNode("move", (ICallable)new CompilerGenerated.ActionCoroutine(this.move), (ICallable)new CompilerGenerated.ActionHandler(this.replaceFirst)));
+    }
+
+    public override void tongueDropped()
+    {
+        this.enrage();
+    }
+
+    public virtual void enrage()
+    {
+        CompilerGenerated.ActionCoroutine ragingRoutine = new CompilerGenerated.ActionCoroutine(this.startRaging);
+        // The rage node is sent to the current head action. Its handler only takes slot 0 for a
+        // node labelled attackSuper, so a startRaging node passed to it is dropped.
+        this.actions[(int)0].send((ActionNode)new ActionNode("startRaging", (ICallable)ragingRoutine, (ICallable)new CompilerGenerated.ActionHandler(this.replaceFirstIfAttackSuper)));
+    }
+
+    /// <summary>
+    /// Only t and this.radius are used; r is ignored. With radius 8, waypoint (-40, 12) gives (-40,
+    /// 20).
+    /// </summary>
+    public virtual Vector2 calculateCircleTarget(Vector2 t, float r)
+    {
+        return (Vector2)(t + (Vector2)new Vector2((float)0, this.radius));
+    }
+
+    public override IEnumerator move(ActionNode action)
+    {
+        // Rotating the first waypoint to the back cycles the four waypoints in order, so move,
+        // startRaging and moveEnrage all share one rotation and continue from where the last one
+        // stopped.
+        Vector2 target = (Vector2)this.targets[(int)0];
+        this.targets.RemoveAt((int)0);
+        this.targets.Add((Vector2)target);
+        this.actualTarget = (Vector2)this.calculateCircleTarget((Vector2)target, (float)this.radius);
+        // Y is offset by radius and x is not, so this divides by zero: y/0 is +inf and Atan gives
+        // 90, leaving the start angle at 90 degrees whichever side the waypoint is on.
+        this.angle = (float)(Mathf.Atan((float)(this.actualTarget.y - target.y) / (this.actualTarget.x - target.x)) * 180 / 3.1415927f);
+        // Stops once the remaining distance is under one frame's step, so the bee never
+        // overshoots; it is left up to one step short of actualTarget.
+        while ((this.coordinates - this.actualTarget).magnitude >= Globals.getSmoothDeltaTime() * this.movingSpeed)
+        {
+            this.addToAbstractCoords((this.actualTarget - this.coordinates).normalized * Globals.getSmoothDeltaTime() * this.movingSpeed);
+            yield return (object)null;
+        }
+        // Swapping slot 0 chains move and moveCircle into an endless loop. It replaces rather than
+        // inserts, so the idle node queued behind stays untouched.
+        this.actions[(int)0] = (ActionNode)new ActionNode("moveCircle", (ICallable)new CompilerGenerated.ActionCoroutine(this.moveCircle), (ICallable)new CompilerGenerated.ActionHandler(this.replaceFirst));
+        yield return (object)null;
+    }
+
+    public virtual IEnumerator moveCircle(ActionNode action)
+    {
+        // Start is taken as the circle centre one radius below the arrival point, since
+        // calculateCircleTarget put the arrival point one radius above the waypoint.
+        Vector2 start = this.coordinates;
+        start.y = start.y - this.radius;
+        Vector2 circlePos = default(Vector2);
+        float oldAngle = this.angle;
+        // The circle runs until the angle has swept 540 degrees, one and a half turns. The sign of
+        // the target's x decides the direction, so waypoints at x = -40 turn counterclockwise and
+        // x = 40 clockwise, and the sweep measured along that direction always grows.
+        while (-Mathf.Sign(this.actualTarget.x) * (this.angle - oldAngle) < 540)
+        {
+            circlePos.x = Mathf.Cos(this.angle * 3.1415927f / 180) * this.radius;
+            circlePos.y = Mathf.Sin(this.angle * 3.1415927f / 180) * this.radius;
+            // The angle advances by movingSpeed degrees per second, so the speed-ups in
+            // survivedAHit also shorten each loop.
+            this.angle = this.angle + -Mathf.Sign(this.actualTarget.x) * Globals.getSmoothDeltaTime() * this.movingSpeed;
+            // Moves by the difference to the absolute circle position rather than by a step, so
+            // the bee stays on the circle even if frame times vary.
+            this.addToAbstractCoordinates(-this.coordinates + start + circlePos);
+            yield return (object)null;
+        }
+        this.actions[(int)0] = (ActionNode)new ActionNode("move", (ICallable)new CompilerGenerated.ActionCoroutine(this.move), (ICallable)new CompilerGenerated.ActionHandler(this.replaceFirst));
+        yield return (object)null;
+    }
+
+    public override bool wantsToAttack()
+    {
+        return false;
+    }
+
+    public override Dictionary<string, float> setAnimatorProperties()
+    {
+        Dictionary<string, float> result_ = new Dictionary<string, float>();
+        result_.Add("colCount", (float)8);
+        result_.Add("rowCount", (float)3);
+        result_.Add("fps", (float)40);
+        return (Dictionary<string, float>)result_;
+    }
+
+    public override void startAttack()
+    {
+        this.props = this.animator.props;
+        this.animator.reset();
+        this.props["rowNum"] = (float)0;
+        this.animator.setStaticProps();
+        this.animator.resume();
+        // Sets the child's colour to opaque white before attacking.
+        this.gameObject.transform.GetChild(0).gameObject.renderer.material.SetColor((string)"_Color", (UnityEngine.Color)((UnityEngine.Color)new Color((float)1, (float)1, (float)1, 1f)));
+        base.startAttack();
+    }
+
+    public override IEnumerator returnFromAttack()
+    {
+        // The base routine is stepped by hand so calmDown runs only after it has fully finished.
+        IEnumerator baseRoutine = UnityRuntimeServices.GetEnumerator((object)this.baseReturnFromAttack());
+        while (baseRoutine.MoveNext())
+        {
+            object i = (object)baseRoutine.Current;
+            yield return (object)null;
+        }
+        this.calmDown();
+        yield return (object)null;
+    }
+
+    public override Drone getNew()
+    {
+        return new BumbleBeeBoss();
+    }
+
+    public override int getDamage()
+    {
+        // Dealing damage also resets the boss to its calm move/idle loop.
+        this.calmDown();
+        return (int)this.damage;
+    }
+
+    public override void badHitMe()
+    {
+        // The bounce chain's handlers only accept startRaging, putting it in slot 1, so a rage
+        // started mid-bounce runs after the bounce.
+        ActionNode hitme = new ActionNode("bounceSetup", (ICallable)new CompilerGenerated.ActionCoroutine(this.bounceSetup), (ICallable)new CompilerGenerated.ActionHandler(this.insertSecondIfStartRaging));
+        // A bad hit is ignored while already bouncing, invincible or moving to the front, so
+        // bounces never stack.
+        if (!this.getState().Contains("bounce") && !this.invincible && !this.getState().Contains("moveToFront"))
+        {
+            this.actions.Insert((int)0, (ActionNode)hitme);
+        }
+    }
+
+    public override void survivedAHit()
+    {
+        CompilerGenerated.ActionCoroutine angryRoutine = new CompilerGenerated.ActionCoroutine(this.gettingAngry);
+        // No anger, damage or speed-up during moveToFront.
+        if (!this.getState().Contains("moveToFront"))
+        {
+            // Replaces the current action outright, cancelling any move or circle in progress.
+            this.actions[(int)0] = (ActionNode)new ActionNode("gettingAngry", (ICallable)angryRoutine);
+            // Each surviving hit multiplies speeds by 1.05. After three hits of the four
+            // hitpoints, speed is about 1.158 times the start.
+            this.movingSpeed *= 1.05f;
+            this.attackSpeed *= 1.05f;
+        }
+    }
+
+    public override void die()
+    {
+        // Stops the boss track and restores normal music according to the setting before the base
+        // die runs.
+        Globals.stopClipByName(GameObject.Find("Levelmarker"), "walt_wiese_zw_gegner_02");
+        Frogo.getMe().finishedEatingClip = (string)"bumble_bee";
+        Globals.musicOn(Globals.musicEnabled);
+        base.die();
+    }
+
+    internal IEnumerator idle(ActionNode action)
+    {
+        while (true)
+        {
+            yield return (object)null;
+        }
+    }
+
+    internal void insertFirst(ActionNode action)
+    {
+        this.actions.Insert((int)0, (ActionNode)action);
+    }
+
+    internal void replaceFirst(ActionNode action)
+    {
+        this.actions[(int)0] = (ActionNode)action;
+    }
+
+    internal void replaceFirstIfAttackSuper(ActionNode action)
+    {
+        if (action.label == "attackSuper")
+        {
+            this.actions[(int)0] = (ActionNode)action;
+        }
+    }
+
+    internal void insertSecondIfStartRaging(ActionNode action)
+    {
+        if (action.label == "startRaging")
+        {
+            this.actions.Insert((int)1, (ActionNode)action);
+        }
+    }
+
+    internal IEnumerator startRaging(ActionNode action)
+    {
+        this.setMeInvincible(true);
+        this.props = this.animator.props;
+        this.animator.reset();
+        this.props["rowNum"] = (float)0;
+        this.props["mode"] = (float)0;
+        this.props["maxCol"] = (float)8;
+        this.animator.setStaticProps();
+        this.animator.resume();
+        Vector2 target = (Vector2)this.targets[(int)0];
+        this.targets.RemoveAt((int)0);
+        this.targets.Add((Vector2)target);
+        this.actualTarget = (Vector2)this.calculateCircleTarget((Vector2)target, (float)this.radius);
+        this.angle = (float)(Mathf.Atan((float)(this.actualTarget.y - target.y) / (this.actualTarget.x - target.x)) * 180 / 3.1415927f);
+        while ((this.coordinates - this.actualTarget).magnitude >= Globals.getSmoothDeltaTime() * this.movingSpeed)
+        {
+            this.addToAbstractCoords((this.actualTarget - this.coordinates).normalized * Globals.getSmoothDeltaTime() * this.movingSpeed);
+            yield return (object)null;
+        }
+        this.animator.reset();
+        this.props["mode"] = (float)0;
+        this.props["fps"] = (float)40;
+        this.props["rowNum"] = (float)1;
+        this.enraged = true;
+        this.animator.setStaticProps();
+        this.animator.resume();
+        // Waits half a second in the raging frame row before the attack begins.
+        float starttime = (float)Time.time;
+        while (Time.time < starttime + 0.5f)
+            yield return (object)null;
+        this.startAttack();
+        yield return (object)null;
+    }
+
+    internal IEnumerator bounceSetup(ActionNode action)
+    {
+        this.setMeInvincible(true);
+        this.setAnimationSpeed((double)0.0);
+        this.hitTime = (float)Time.time;
+        // The bounce direction runs along the tongue from root to tip in the x/z plane. The first
+        // bounce goes the opposite way, and backAnimation returns along it.
+        Vector2 pos = (Vector2)new Vector2((float)Tongue.getInstance().tip.x, (float)Tongue.getInstance().tip.z);
+        Vector2 pos1 = (Vector2)new Vector2((float)Tongue.getInstance().root.x, (float)Tongue.getInstance().root.z);
+        this.bounceVector = (pos - pos1).normalized;
+        action.addChild((ActionNode)new ActionNode("bounceAnimation", (ICallable)new CompilerGenerated.ActionCoroutine(this.bounceAnimation), (ICallable)new CompilerGenerated.ActionHandler(this.insertSecondIfStartRaging)));
+        yield return true;
+    }
+
+    internal IEnumerator bounceAnimation(ActionNode action)
+    {
+        action.addChild((ActionNode)new ActionNode("BackAnimation", (ICallable)new CompilerGenerated.ActionCoroutine(this.backAnimation), (ICallable)new CompilerGenerated.ActionHandler(this.insertSecondIfStartRaging)));
+        while (this.doBounce(-this.bounceVector, this.bounceSpeed).MoveNext())
+        {
+            yield return (object)null;
+        }
+        this.hitTime = (float)Time.time;
+    }
+
+    internal IEnumerator backAnimation(ActionNode action)
+    {
+        action.addChild(this.animationStarter);
+        while (this.doBounce(this.bounceVector, this.bounceBackSpeed).MoveNext())
+        {
+            yield return (object)null;
+        }
+    }
+
+    internal IEnumerator gettingAngry(ActionNode action)
+    {
+        Smash.getInstance().show((float)1);
+        Smash.getInstance().playSound("hit_zwischengegner");
+        this.setMeInvincible(true);
+        // Hitpoints drop only here, so a hit taken during moveToFront does not count.
+        this.hitpoints = this.hitpoints - 1;
+        float oldTime = (float)Time.time;
+        this.props = this.animator.props;
+        this.animator.reset();
+        this.props["rowNum"] = (float)2;
+        this.props["mode"] = (float)0;
+        this.props["maxCol"] = (float)2;
+        this.animator.setStaticProps();
+        this.animator.resume();
+        action.addChild((ActionNode)new ActionNode("moveEnrage", (ICallable)new CompilerGenerated.ActionCoroutine(this.moveEnrage)));
+        // The angry frame row plays for half a second; the child moveEnrage is attached before the
+        // wait.
+        while (Time.time < oldTime + 0.5f)
+        {
+            yield return (object)null;
+        }
+    }
+
+    internal IEnumerator moveEnrage(ActionNode action)
+    {
+        action.addChild((ActionNode)new ActionNode("enrageAnimation", (ICallable)new CompilerGenerated.ActionCoroutine(this.enrageAnimation), (ICallable)new CompilerGenerated.ActionHandler(this.replaceFirstIfAttackSuper)));
+        this.animator.reset();
+        this.props["rowNum"] = (float)0;
+        this.props["mode"] = (float)0;
+        this.props["maxCol"] = (float)8;
+        this.animator.setStaticProps();
+        this.animator.resume();
+        Vector2 target = (Vector2)this.targets[(int)0];
+        this.targets.RemoveAt((int)0);
+        this.targets.Add((Vector2)target);
+        this.actualTarget = (Vector2)this.calculateCircleTarget((Vector2)target, (float)this.radius);
+        this.angle = (float)(Mathf.Atan((float)(this.actualTarget.y - target.y) / (this.actualTarget.x - target.x)) * 180 / 3.1415927f);
+        while ((this.coordinates - this.actualTarget).magnitude >= Globals.getSmoothDeltaTime() * this.movingSpeed)
+        {
+            this.addToAbstractCoords((this.actualTarget - this.coordinates).normalized * Globals.getSmoothDeltaTime() * this.movingSpeed);
+            yield return (object)null;
+        }
+    }
+
+    internal IEnumerator enrageAnimation(ActionNode action)
+    {
+        this.props = this.animator.props;
+        this.animator.reset();
+        this.props["rowNum"] = (float)1;
+        this.props["mode"] = (float)0;
+        this.props["maxCol"] = (float)8;
+        this.animator.setStaticProps();
+        this.animator.resume();
+        float starttime = (float)Time.time;
+        while (Time.time < starttime + 1f)
+            yield return (object)null;
+        this.startAttack();
+        yield return (object)null;
+    }
+
+    internal IEnumerator baseReturnFromAttack()
+    {
+        return base.returnFromAttack();
+    }
+}
+
+[System.Serializable]
+public class CollidableObj : Collidable
+{
+    public ICallable fun;
+
+    public ICallable backupFun;
+
+    public bool schlaging;
+
+    public CollidableObj(GameObject obj, ICallable fun)
+    {
+        this.gameObject = obj;
+        this.collisionRadius = (float)24;
+        this.fun = (ICallable)fun;
+        this.backupFun = (ICallable)fun;
+    }
+
+    public override CompilerGenerated.CollisionCallback collides(Collidable other)
+    {
+        float distance;
+        if ((object)other is Frogo)
+        {
+            distance = (float)(other.coordinates - coordinates).magnitude;
+            // Touching counts at exactly the sum of both radii.
+            if (!(distance > collisionRadius + other.collisionRadius))
+            {
+                // The callback is captured now, so a later reset or change of fun does not affect
+                // this pending collision.
+                ICallable callback = (ICallable)fun;
+                return new CompilerGenerated.CollisionCallback(() =>
+                {
+                    // The object may be destroyed before the callback runs. The argument is the
+                    // DroneBehaviour instance found among the parent's children.
+                    if (this.gameObject)
+                    {
+                        callback.Call(new object[] { ((DroneBehaviour)this.gameObject.transform.parent.GetComponentInChildren(typeof(DroneBehaviour))).instance });
+                    }
+                });
+            }
+        }
+        // No hit returns an empty callback, so callers never get null.
+        return new CompilerGenerated.CollisionCallback(() =>
+        {
+        });
+    }
+
+    public override Vector3 transformToNaturalCoords()
+    {
+        // Refreshes the abstract coordinates from the transform, which the collision test in
+        // collides relies on.
+        this.coordinates = (Vector3)((Vector3)this.getAbstractCoords((Vector3)this.gameObject.transform.position));
+        return (Vector3)this.gameObject.transform.position;
+    }
+
+    public virtual void reset()
+    {
+        // Restores the callback given to the constructor after fun was changed.
+        this.fun = (ICallable)backupFun;
+    }
+}

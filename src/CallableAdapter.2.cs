@@ -1,0 +1,20 @@
+using System;
+
+using Boo.Lang;
+
+[Serializable]
+public class CallableAdapter : ICallable {
+
+	private Delegate target;
+
+	public CallableAdapter (Delegate target) {
+		this.target = target;
+	}
+
+	/// <summary>
+	/// Arguments must match the wrapped delegate's parameters, or DynamicInvoke throws.
+	/// </summary>
+	public object Call (object[] args) {
+		return this.target.DynamicInvoke(args);
+	}
+}

@@ -1,0 +1,57 @@
+using System;
+
+[Serializable]
+public class FifthBossTenti : UnityEngine.MonoBehaviour{
+	public FifthBossTentiCollidable instance;
+	public Boo.Lang.ICallable fun;
+	public string suffix;
+	public bool hasBeenInvincibleBefore;
+
+	public virtual void Start(){
+		instance = new FifthBossTentiCollidable(((UnityEngine.Component)this).gameObject, fun, suffix);
+		StringInstanceMap.addObject(((UnityEngine.Component)this).gameObject, instance);
+		StartCoroutine(instance.processActions());
+		// Both listeners are removed again in OnDestroy.
+		Observer.getInstance().registerListener("bombPicked", this, (Boo.Lang.ICallable)new CompilerGenerated.ahl(onBombPicked));
+		Observer.getInstance().registerListener("detonateBomb", this, (Boo.Lang.ICallable)new CompilerGenerated.ahl(onDetonateBomb));
+	}
+
+	public virtual void Update(){
+		// Ends the hit cooldown: a hit at 5.0 s is cleared on the first frame after 5.2 s. This
+		// also clears invincibility set by setInvincibility, but leaves realInvincible unchanged.
+		if(instance.invTime + 0.2f < UnityEngine.Time.time)
+			instance.invincible = false;
+		// Retries the boss lookup each frame while it has yielded no LevelFiveBoss.
+		if(instance.boss == null)
+			instance.setParent();
+	}
+
+	public virtual void OnDestroy(){
+		StringInstanceMap.registerObjectForRemoval(((UnityEngine.Component)this).gameObject);
+		Observer.getInstance().deregisterListener("bombPicked", this);
+		Observer.getInstance().deregisterListener("detonateBomb", this);
+	}
+
+	public virtual void Main(){
+	}
+
+	internal void onBombPicked(){
+		try
+		{
+			// Remembers the earlier state, so detonation removes only the invincibility added by
+			// this pickup. Exceptions are ignored here.
+			hasBeenInvincibleBefore = instance.invincible;
+			instance.setInvincibility(true);
+		}
+		catch(System.Exception){}
+	}
+
+	internal void onDetonateBomb(){
+		try
+		{
+			if(!hasBeenInvincibleBefore)
+				instance.setInvincibility(false);
+		}
+		catch(System.Exception){}
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using System;
+using Boo.Lang;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class FirstBoss : MonoBehaviour
+{
+    public LevelOneBoss instance;
+    
+    public FirstBoss()
+    {
+    }
+
+    /// <summary>
+    /// The drone's me must be set before the child DroneBehaviour is initialised with the instance.
+    /// </summary>
+    public override void Start()
+    {
+        this.instance = new LevelOneBoss();
+        ((Drone) this.instance).me = this.gameObject;
+        ((DroneBehaviour) ((GameObject) this.gameObject).transform.GetComponentInChildren(typeof(DroneBehaviour))).init((Drone) this.instance);
+    }
+
+    public override void Main()
+    {
+    }
+}

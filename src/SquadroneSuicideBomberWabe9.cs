@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+[Serializable]
+public class SquadroneSuicideBomberWabe9 : SquadroneSuicideBomberWabe
+{
+	public SquadroneSuicideBomberWabe9 ()
+	{
+	}
+	public override void init (GameObject g)
+	{
+		// The pattern is set before base.init so the base sees it; the values after base.init
+		// override the base's.
+		squadronePattern = "snake5";
+		base.init (g);
+		attackSpeed = 24;
+		attackDelay = 3;
+		firstAttackDelay = 1;
+		movingSpeed = 15;
+		targets = new List<Vector2> ();
+		targets.Add (new Vector2 (-100, 30));
+		targets.Add (new Vector2 (100, 30));
+		// origSpeed is copied after movingSpeed is final.
+		origSpeed = movingSpeed;
+
+		setAnimationSpeed (1);
+
+	}
+
+	public override Drone getNew ()
+	{
+		return new SquadroneSuicideBomberWabe9 ();
+	}
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Snake variant using the second snake pattern, set before base.init so the base setup reads it.
+/// </summary>
+[System.Serializable]
+public class SquadroneSuicideBomberWald1:SquadroneSuicideBomberWald {
+    #region implemented abstract members of Drone
+
+    public override void init (GameObject g)
+    {
+        squadronePattern = "snake2";
+        base.init (g);
+        attackSpeed=24;
+        attackDelay=3;
+        firstAttackDelay=5;
+        movingSpeed=15;
+        targets = new List<Vector2> ();
+        targets.Add(new Vector2 (-100, 30));
+        targets.Add(new Vector2 (100, 30));
+        origSpeed = movingSpeed;
+        setAnimationSpeed (1);
+    }
+
+    public override Drone getNew ()
+    {
+        return new SquadroneSuicideBomberWald1();
+    }
+
+    #endregion
+
+
+}

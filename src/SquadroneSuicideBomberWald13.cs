@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Delta line variant patrolling lower at y -20 with a one second first attack delay; pattern
+/// precedes base.init.
+/// </summary>
+[System.Serializable]
+public class SquadroneSuicideBomberWald13:SquadroneSuicideBomberWald {
+    #region implemented abstract members of Drone
+
+    public override void init (GameObject g)
+    {
+        squadronePattern = "deltaLine5";
+        base.init (g);
+        attackSpeed=24;
+        attackDelay=3;
+        firstAttackDelay=1;
+        movingSpeed=15;
+        targets = new List<Vector2> ();
+        targets.Add(new Vector2 (-100, -20));
+        targets.Add(new Vector2 (100, -20));
+        origSpeed = movingSpeed;
+        setAnimationSpeed (1);
+    }
+
+    public override Drone getNew ()
+    {
+        return new SquadroneSuicideBomberWald13();
+    }
+
+    #endregion
+
+
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Snake variant with the standard five second first attack delay; pattern assigned before
+/// base.init reads it.
+/// </summary>
+[System.Serializable]
+public class SquadroneSuicideBomberWald2:SquadroneSuicideBomberWald {
+    #region implemented abstract members of Drone
+
+    public override void init (GameObject g)
+    {
+        squadronePattern = "snake3";
+        base.init (g);
+        attackSpeed=24;
+        attackDelay=3;
+        firstAttackDelay=5;
+        movingSpeed=15;
+        targets = new List<Vector2> ();
+        targets.Add(new Vector2 (-100, 30));
+        targets.Add(new Vector2 (100, 30));
+        origSpeed = movingSpeed;
+        setAnimationSpeed (1);
+    }
+
+    public override Drone getNew ()
+    {
+        return new SquadroneSuicideBomberWald2();
+    }
+
+    #endregion
+
+
+}
