@@ -53,6 +53,12 @@ public class ActionNode
 			result = (IEnumerator) Boo.Lang.Runtime.RuntimeServices.Coerce(result, typeof(IEnumerator));
 		gen = (IEnumerator) result;
 	}
+	public ActionNode(string label, Func<ActionNode, IEnumerator> fun, Action<ActionNode> handler) : this(label, CallableAdapter.FromCoroutine(fun), CallableAdapter.FromHandler(handler))
+	{
+	}
+	public ActionNode(string label, Func<ActionNode, IEnumerator> fun) : this(label, CallableAdapter.FromCoroutine(fun))
+	{
+	}
 	public virtual void addChild(ActionNode node)
 	{
 		child = node;

@@ -22,7 +22,7 @@ public class BumbleBee4 : BumbleBee
         // Same setup as BumbleBee5 except the tongue-tip texture and eat animation row 0.
         this.eatSheet = (float)1;
         this.eatAnimationRow = (float)0;
-        this.eatTex = (object)(Resources.Load("Textures/zungenspitze_hummel_04") as UnityEngine.Texture);
+        this.eatTex = (Resources.Load("Textures/zungenspitze_hummel_04") as UnityEngine.Texture);
     }
 
     public override Drone getNew()
@@ -43,7 +43,7 @@ public class BumbleBee5 : BumbleBee
         base.init((GameObject)g);
         this.eatSheet = (float)1;
         this.eatAnimationRow = (float)1;
-        this.eatTex = (object)(Resources.Load("Textures/zungenspitze_hummel_05") as UnityEngine.Texture);
+        this.eatTex = (Resources.Load("Textures/zungenspitze_hummel_05") as UnityEngine.Texture);
     }
 
     public override Drone getNew()
@@ -88,7 +88,7 @@ public class BumbleBeeBoss : IntermediateEnemy
         this.targets.Add((Vector2)new Vector2((float)-40, (float)32));
         this.targets.Add((Vector2)new Vector2((float)40, (float)30));
         this.eatAnimationRow = (float)5;
-        this.eatTex = (object)(Resources.Load("Textures/zungenspitze_hummel") as UnityEngine.Texture);
+        this.eatTex = (Resources.Load("Textures/zungenspitze_hummel") as UnityEngine.Texture);
         Globals.playClipByName(g.transform.GetChild(0).gameObject, "hummel01", true);
     }
 
@@ -475,7 +475,7 @@ public class CollidableObj : Collidable
         this.backupFun = (ICallable)fun;
     }
 
-    public override CompilerGenerated.CollisionCallback collides(Collidable other)
+    public override Action collides(Collidable other)
     {
         float distance;
         if ((object)other is Frogo)
@@ -487,7 +487,7 @@ public class CollidableObj : Collidable
                 // The callback is captured now, so a later reset or change of fun does not affect
                 // this pending collision.
                 ICallable callback = (ICallable)fun;
-                return new CompilerGenerated.CollisionCallback(() =>
+                return new Action(() =>
                 {
                     // The object may be destroyed before the callback runs. The argument is the
                     // DroneBehaviour instance found among the parent's children.
@@ -499,7 +499,7 @@ public class CollidableObj : Collidable
             }
         }
         // No hit returns an empty callback, so callers never get null.
-        return new CompilerGenerated.CollisionCallback(() =>
+        return new Action(() =>
         {
         });
     }

@@ -3,7 +3,7 @@ using System;
 using Boo.Lang;
 
 [Serializable]
-public class CallableAdapter : ICallable {
+public partial class CallableAdapter : ICallable {
 
 	private Delegate target;
 
@@ -14,7 +14,7 @@ public class CallableAdapter : ICallable {
 	/// <summary>
 	/// Arguments must match the wrapped delegate's parameters, or DynamicInvoke throws.
 	/// </summary>
-	public object Call (object[] args) {
+	private object CallTarget (object[] args) {
 		return this.target.DynamicInvoke(args);
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
-[Serializable]
-public class CallableAdapter : Boo.Lang.ICallable
+public partial class CallableAdapter : Boo.Lang.ICallable
 {
 	private Action action;
 	private Func<object> function;
@@ -14,11 +13,15 @@ public class CallableAdapter : Boo.Lang.ICallable
 		this.function = function;
 	}
 	/// <summary>
-	/// When both delegates are set the function wins, but each constructor sets only one, so at
+	/// Calls whichever delegate the constructor set. Each constructor sets only one, so at
 	/// most one is ever non-null and an unset adapter returns null.
 	/// </summary>
 	public virtual object Call(object[] args)
 	{
+		if (body != null)
+			return CallBody(args);
+		if (target != null)
+			return CallTarget(args);
 		if (function != null)
 			return function();
 		if (action != null)

@@ -6,7 +6,7 @@ using Boo.Lang;
 /// Wraps a C# delegate as a Boo ICallable, so C# methods can be queued as ActionNode bodies or
 /// registered as Observer listeners.
 /// </summary>
-internal sealed class CallableAdapter : ICallable
+public partial class CallableAdapter : ICallable
 {
     private readonly Func<object[], object> body;
 
@@ -15,7 +15,7 @@ internal sealed class CallableAdapter : ICallable
         this.body = body;
     }
 
-    public object Call( object[] args )
+    private object CallBody( object[] args )
     {
         return body( args );
     }

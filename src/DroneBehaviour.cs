@@ -30,7 +30,7 @@ public class DroneBehaviour : MonoBehaviour
 		StringInstanceMap.registerObjectForAdd (parentObject, instance);
 		instance.coordinates = instance.getAbstractCoords (transform.position);
 		// Attack polling starts after the drone's own delay and repeats at its attack interval.
-		InvokeRepeating ("attack", instance.firstAttackDelay, instance.attackDelay);
+		InvokeRepeating ("attack", (float) instance.firstAttackDelay, (float) instance.attackDelay);
 		// Only live drones, not spawner prototypes, add their points to the enemy total and run
 		// their action queue.
 		if (!SpawnerProperties.getInstance ().prototypes.ContainsValue (instance.gameObject)) {

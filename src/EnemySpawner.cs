@@ -24,7 +24,7 @@ public class EnemySpawner : Collidable
     /// Uses only x distance; on a hit it swaps fun for a no-op, so a second collision spawns
     /// nothing until reset.
     /// </summary>
-    public override ICallable collides(Collidable other)
+    public override Action collides(Collidable other)
     {
         // only once if collides
         if (other is MovingContainer)
@@ -34,10 +34,10 @@ public class EnemySpawner : Collidable
             {
                 ICallable spawn = fun;
                 fun = new FunctionCallable(args => null);
-                return new FunctionCallable(args => spawn.Call(new object[] { this.gameObject }));
+                return () => spawn.Call(new object[] { this.gameObject });
             }
         }
-        return new FunctionCallable(args => null);
+        return () => { };
     }
     
     public override Vector3 transformToNaturalCoords()

@@ -31,13 +31,13 @@ public class FireBehaviour : MonoBehaviour
 			energyMap.Add(item, item.maxEnergy);
 			velocityMap.Add(item, item.localVelocity.y);
 		}
-		instance = new FireSteam(transform.gameObject, delegate
+		instance = new FireSteam(transform.gameObject, new CompilerGenerated.AnonymousCallable(delegate
 		{
 			Frogo.getMe().burning = true;
 			// Sends the hero away from the fire: +1 when he is right of it or level with it, -1
 			// when left.
 			Frogo.getMe().jumpIntoTheWater((int)Mathf.Sign(Frogo.getMe().coordinates.x - instance.coordinates.x));
-		});
+		}));
 		StringInstanceMap.addObject(transform.gameObject, instance);
 	}
 

@@ -25,7 +25,7 @@ public class FireSteam : Collidable
 		return theTransform.position.z - ((Component)Globals.getCam()).transform.position.z - 30;
 	}
 
-	public override AnonymousCallable collides(Collidable other)
+	public override Action collides(Collidable other)
 	{
 		// Only the frog is hurt, and only while burning. The check is on horizontal distance
 		// alone.
@@ -40,10 +40,10 @@ public class FireSteam : Collidable
 				fun = new AnonymousCallable(delegate
 				{
 				});
-				return (AnonymousCallable)callable;
+				return ((AnonymousCallable)callable).Invoke;
 			}
 		}
-		return new AnonymousCallable(delegate
+		return new Action(delegate
 		{
 		});
 	}

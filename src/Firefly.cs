@@ -35,7 +35,7 @@ public class Firefly : FlyingFood{
 
 	public override void doHitMe(){
 		// Random.Range with integers excludes the maximum, so the clip is "swoop1" or "swoop2".
-		Globals.playClipByName(((UnityEngine.Component)Smash.getInstance()).gameObject, Boo.Lang.Runtime.RuntimeServices.op_Addition("swoop", (object)UnityEngine.Random.Range(1, 3)));
+		Globals.playClipByName(Smash.getInstance().gameObject, Boo.Lang.Runtime.RuntimeServices.op_Addition("swoop", (object)UnityEngine.Random.Range(1, 3)));
 		die();
 		// The tongue receives the eat texture at 30% of the first child's scale; a scale of 2
 		// becomes 0.6.

@@ -15,14 +15,14 @@ public class FirstBoss : MonoBehaviour
     /// <summary>
     /// The drone's me must be set before the child DroneBehaviour is initialised with the instance.
     /// </summary>
-    public override void Start()
+    public virtual void Start()
     {
         this.instance = new LevelOneBoss();
-        ((Drone) this.instance).me = this.gameObject;
+        this.instance.me = this.gameObject;
         ((DroneBehaviour) ((GameObject) this.gameObject).transform.GetComponentInChildren(typeof(DroneBehaviour))).init((Drone) this.instance);
     }
 
-    public override void Main()
+    public virtual void Main()
     {
     }
 }

@@ -644,10 +644,10 @@ public class Frogo : Collidable
 		((Splatter) GameObject.Find("Frogo/Splatter").GetComponent( typeof( Splatter))).splatter(b);
 	}
 	
-	public override Boo.Lang.ICallable collides( Collidable other)
+	public override System.Action collides( Collidable other)
 	{
 		if( !active)
-			return new VoidCall( delegate{});
+			return delegate{};
 		
 		if( other is Drone)
 		{
@@ -657,7 +657,7 @@ public class Frogo : Collidable
 			// All three checks must pass; && stops at the first that fails.
 			if ( (drone.getState() == "attackAnimation") && boundingBoxCheck( drone) && exactMatch( drone))
 			{
-				return new VoidCall( delegate{ hurt( (float) drone.getDamage()); });
+				return delegate{ hurt( (float) drone.getDamage()); };
 			}
 		}
 		else if( other is Abwasser || other is FireSteam || other is CollidableObj)
@@ -666,7 +666,7 @@ public class Frogo : Collidable
 			return other.collides( this);
 		}
 		
-		return new VoidCall( delegate{});
+		return delegate{};
 		
 	}
 	

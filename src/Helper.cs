@@ -608,8 +608,8 @@ public class LevelMarker:Collidable
           });
         return (() =>
           {
-            // The marker passes itself, but ActionCallable ignores args, so wrapped actions never
-            // see it.
+            // The marker passes itself, which LevelMarkerBehaviour's callback reads; the no-op
+            // ActionCallable swapped in above ignores it.
             oldFun.Call(new object[] { this });
           });
       }
@@ -637,19 +637,5 @@ public class LevelMarker:Collidable
   {
     // Orders by world, then level, as strings, so level "10" sorts before "2".
     return a.world.CompareTo(b.world) != 0 ? a.world.CompareTo(b.world) : a.level.CompareTo(b.level);
-  }
-}
-public class ActionCallable : Boo.Lang.ICallable
-{
-  private readonly System.Action action;
-  public ActionCallable ( System.Action action )
-  {
-    this.action = action;
-  }
-  public object Call ( object[] args )
-  {
-    // Arguments are ignored and the result is always null.
-    action();
-    return null;
   }
 }

@@ -143,10 +143,10 @@ public class LaserCollider : UnityEngine.MonoBehaviour
 	public LaserCollidable instance;
 	public virtual void Start()
 	{
-		instance = new LaserCollidable(gameObject, delegate()
+		instance = new LaserCollidable(gameObject, new CompilerGenerated.ahl(delegate()
 		{
 			Frogo.getMe().hurt((System.Single)instance.getDamage());
-		});
+		}));
 		StringInstanceMap.addObject(gameObject, instance);
 		StartCoroutine(instance.processActions());
 	}

@@ -126,7 +126,7 @@ public class LevelFiveBoss : Boss
             bossObject.animation["tenti" + i].layer = 3*(i + 6) + 40;
             bossObject.animation["tenti_aussen" + i].layer = 3*(i + 6);
             bossObject.animation["tenti_innen" + i].layer = 3*(i + 6);
-            arm.fun = t => { tentacleHit(t); };
+            arm.fun = new CallableAdapter((FifthBossTentiCollidable t) => { tentacleHit(t); });
             arm.instance.setFun(arm.fun);
             arm.instance.setInvincibility(true);
         }
@@ -411,7 +411,7 @@ public class LevelFiveBoss : Boss
         yield return null;
     }
 
-    public override void spawnProjectile(int amount)
+    public virtual void spawnProjectile(int amount)
     {
         // Expects a non-negative amount; a negative value would loop until the int wraps.
         for (; amount != 0; amount--)

@@ -124,7 +124,7 @@ public class LevelFourBoss : Boss
 			bossObject.animation["tenti"+i].layer = 3*(i+6);
 			bossObject.animation["tenti_aussen"+i].layer = 2*i;
 			bossObject.animation.Play("tenti_aussen"+i);
-			fc.fun = (t)=>tentacleHit(t);
+			fc.fun = new CallableAdapter((FourthBossCollidable t)=>tentacleHit(t));
 			fc.instance.setFun(fc.fun);
 		}
 		bossObject.animation.Play("tenti_innen");
@@ -462,7 +462,7 @@ public class LevelFourBoss : Boss
 		}
 	}
 	
-	public override void spawnProjectile(string id)
+	public virtual void spawnProjectile(string id)
 	{
 		Globals.playClipByName(bossObject,"endgegner4_shoot2");
 		shootId = id;

@@ -16,12 +16,12 @@ public class LevelMarkerBehaviour : MonoBehaviour
 		levelMarkerInstance = new LevelMarker (_go
 			, _go.name.Split('_')[1]
 			, _go.name.Split('_')[2]
-			, delegate(System.Object self) {
+			, new CallableAdapter(delegate(System.Object self) {
 			// Fires an event named "levelmarker" + world + level, e.g. world "02", level "03"
 			// gives "levelmarker0203", and then saves progress.
 			Observer.getInstance().fireEvent("levelmarker" + (self as LevelMarker).world + (self as LevelMarker).level);
 			this.save(self as LevelMarker);
-		});
+		}));
 		levelMarkerInstance.theTransform = _go.transform;
 		StringInstanceMap.addObject(_go, levelMarkerInstance);
 		levelMarkerInstance.coordinates = levelMarkerInstance.getAbstractCoords(_go.transform.position);

@@ -113,7 +113,7 @@ public class LevelThreeBoss : Boss
         ((ActionNode) this.actions[0]).send(new ActionNode("startRoutine", new Callback(new Func<ActionNode, IEnumerator>(this.idle))));
     }
 
-    public override void spawnProjectile()
+    public virtual void spawnProjectile()
     {
         this.bossObject.animation.Play("shoota");
         Globals.playClipByName(this.bossObject, "slimeball_shoot");

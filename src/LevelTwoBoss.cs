@@ -92,12 +92,12 @@ public class LevelTwoBoss : Boss {
 				// Copy of i so each delegate captures its own arm index instead of the shared loop
 				// variable.
 				int j = i;
-				arms[i].fun = delegate(){
+				arms[i].fun = new CompilerGenerated.ahl(delegate(){
 					arms[j].instance.hit = true;
 					Smash.getInstance().show(1f);
 					Smash.getInstance().playSound("hit_zwischengegner");
 					treffer(arms[j].instance);
-				};
+				});
 				arms[i].instance.setFun( arms[i].fun );
 				arms[i].instance.init( arms[i].gameObject );
 				arms[i].instance.setActive(true);
@@ -133,9 +133,9 @@ public class LevelTwoBoss : Boss {
 								}
 							}));
 						};
-			current.fun = fun;
+			current.fun = new CompilerGenerated.ahl(fun);
 			current.notInvincible = false;
-			current.instance.setFun( fun );
+			current.instance.setFun( current.fun );
 			current.instance.init( current.gameObject );
 			current.instance.setActive(true);
 			current.instance.setInvincibility(true);

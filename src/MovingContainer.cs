@@ -138,7 +138,7 @@ public class MovingContainer : Collidable
 		moving = true;
 	}
 
-	public override CompilerGenerated.ahl collides(Collidable other)
+	public override Action collides(Collidable other)
 	{
 		// Only spawners, level markers and stop points react, and only while collisions are
 		// enabled; the other side resolves the collision.

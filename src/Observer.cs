@@ -105,4 +105,8 @@ public class Observer
 			eventMap[name] = new FunList();
 		eventMap[name].Add(handle, callback);
 	}
+	public virtual void registerListener(string name, object handle, System.Action callback)
+	{
+		registerListener(name, handle, new CompilerGenerated.ahl(callback));
+	}
 }

@@ -334,6 +334,11 @@ public class Sidekick : Drone
 		this.meSays(clipname, cb, false);
 	}
 
+	public virtual void meSays(string clipname, Action cb)
+	{
+		this.meSays(clipname, new CompilerGenerated.ahl(cb));
+	}
+
 	public virtual void meSays(string clipname, ICallable cb, bool overrideLastAction)
 	{
 		GameObject gameobj = this.gameObject.transform.GetChild(0).gameObject;

@@ -18,7 +18,7 @@ public class StopHere : Collidable
 	/// Fires the stored callback at most once: the first overlap with the MovingContainer along x
 	/// swaps fun for a no-op, so later overlaps return a no-op until reset.
 	/// </summary>
-	public override Boo.Lang.ICallable collides(Collidable other)
+	public override Action collides(Collidable other)
 	{
 		Boo.Lang.ICallable c;
 		if (other is MovingContainer)
@@ -52,7 +52,7 @@ public class StopHere : Collidable
 			{
 			});
 		}
-		return c;
+		return () => c.Call(new object[0]);
 	}
 	public override Vector3 transformToNaturalCoords()
 	{

@@ -257,8 +257,8 @@ public class SuicideBomber : Drone
 		} catch (System.Exception) {
 		}
 		;
-		actions [0].send (new ActionNode ("stopAttack", delegate {
-		}));
+		actions [0].send (new ActionNode ("stopAttack", new CompilerGenerated.ahl (delegate {
+		})));
 		return (int)damage;
 	}
 }

@@ -139,7 +139,7 @@ public class ThirdBossCollidable : Drone
 		hitMe();
 	}
 	
-	public override ICallable collides(Collidable other)
+	public override Action collides(Collidable other)
 	{
 		return null;
 	}
@@ -388,7 +388,7 @@ public class ThirdBossCollider : MonoBehaviour
 			isInitiator = true;
 		}
 	
-		public override ICallable collides(Collidable other)
+		public override Action collides(Collidable other)
 		{
 			if(other is LevelThreeBoss && burning)
 			{
@@ -396,11 +396,11 @@ public class ThirdBossCollider : MonoBehaviour
 				
 				// The test uses the sum of both radii, so with a boss radius of 10 the fire hits
 				// within 20 units.
-				if(dist <= collisionRadius + other.collisionRadius) return fun;
+				if(dist <= collisionRadius + other.collisionRadius) return () => fun.Call(new object[0]);
 			}
 			
 			// A no-op callable is returned instead of null, including when not burning.
-			return ThirdBossCallable.fromAction(() => {});
+			return () => {};
 		}
 		
 		public virtual void reset()
