@@ -125,6 +125,7 @@ namespace UnityEngine
         internal static void DrawGUITexture(GUITexture t)
         {
             Rect r = t.pixelInset;
+            if (r.width == 0 || r.height == 0) return;
             Vector3 p = t.transform.position;
             // pixelInset is in pixels from the object's viewport position, y up from the bottom.
             float x = p.x * Screen.width + r.x, y = p.y * Screen.height + r.y;

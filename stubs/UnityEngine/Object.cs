@@ -155,22 +155,19 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options) { Player.Send(this, methodName, null, false); }
         public void SendMessage(string methodName, object value) { Player.Send(this, methodName, new object[] { value }, false); }
 
-        // By name, or by path from a root ("Frogo/Eat"); active objects only.
+        // By name, or by a path of names ("Frogo/Eat"; a leading "/" starts at a root); active
+        // objects only.
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.TrimStart('/').Split('/');
-                foreach (GameObject g in Player.objects.ToArray())
-                {
-                    if (g.destroyed || g.t.parent != null || g.name != parts[0] || !g.activeInHierarchy) continue;
-                    Transform found = g.t.Find(string.Join("/", parts, 1, parts.Length - 1));
-                    if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
-                }
-                return null;
-            }
+            string[] parts = name.TrimStart('/').Split('/');
             foreach (GameObject g in Player.objects.ToArray())
-                if (!g.destroyed && g.name == name && g.activeInHierarchy) return g;
+            {
+                if (g.destroyed || g.name != parts[parts.Length - 1] || !g.activeInHierarchy) continue;
+                Transform cur = g.t;
+                int i = parts.Length - 2;
+                for (; i >= 0 && cur.parent != null && cur.parent.gameObject.name == parts[i]; i--) cur = cur.parent;
+                if (i < 0 && (!name.StartsWith("/") || cur.parent == null)) return g;
+            }
             return null;
         }
         public static GameObject FindGameObjectWithTag(string tag)

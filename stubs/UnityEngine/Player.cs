@@ -272,7 +272,7 @@ namespace UnityEngine
                     if (a != null && a.enabled) a.Advance(Time.deltaTime);
                 }
             foreach (MonoBehaviour m in Live()) if (m.enabled && m.started) Call(m, "LateUpdate");
-            foreach (MonoBehaviour m in Live()) if (m.enabled) { GUI.BeginCall(); Call(m, "OnGUI"); }
+            foreach (MonoBehaviour m in Live()) if (m.enabled && m.started) { GUI.BeginCall(); Call(m, "OnGUI"); }
             foreach (GameObject g in objects.ToArray())
                 if (!g.destroyed && g.activeInHierarchy)
                     foreach (GUITexture t in g.GetComponents(typeof(GUITexture))) if (t.enabled) GUI.DrawGUITexture(t);
@@ -389,6 +389,8 @@ namespace UnityEngine
         public static bool quiet;
         public static void Log(object message) { if (!quiet) Console.WriteLine(message); }
         public static void LogError(object message) { Console.Error.WriteLine(message); }
-        public static void LogException(Exception e) { errors.Add(e); if (!quiet) Console.Error.WriteLine(e); }
+        static readonly HashSet<string> shown = new HashSet<string>();
+        // Each different exception is printed once.
+        public static void LogException(Exception e) { errors.Add(e); if (!quiet && shown.Add(e.ToString())) Console.Error.WriteLine(e); }
     }
 }

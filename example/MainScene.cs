@@ -1,0 +1,46 @@
+using UnityEngine;
+
+// The main scene: the river, the frog, the menus and the HUD.
+public static partial class Scenes
+{
+    static void MainScene()
+    {
+        GameObject main = Obj("MainContainer", null, typeof(Globals), typeof(Menu), typeof(agc), typeof(Classes), typeof(SubtitleBehaviour));
+        Audio(main, "menue_taste", 0.3f);
+        Audio(main, "game_over", 3f);
+        Audio(main, "world_completed", 3f);
+
+        GameObject cam = Obj("Main Camera", main, new Vector3(0, 0, -50), typeof(Camera), typeof(SaturationPostEffect));
+        cam.tag = "MainCamera";
+        GameObject second = Obj("SecondaryCam", main, new Vector3(0, 0, -50), typeof(Camera));
+        second.GetComponent<Camera>().enabled = false;
+        Clip(second, "SecondaryCam", 10f);
+
+        GameObject boeing = Obj("Boeing", main, Vector3.zero, typeof(BoxCollider), typeof(MeshRenderer));
+        boeing.GetComponent<BoxCollider>().size = new Vector3(1000, 1000, 0.1f);
+
+        GameObject gui = Obj("GUIFuck", null, typeof(GUIFuck), typeof(AchievmentGUI), typeof(Credits), typeof(HighscoreList));
+
+        GameObject hs = Obj("Highscore", null, typeof(HighscoreBehaviour));
+        foreach (string n in new[] { "hs01", "hs02", "hs03", "hs04", "hs05", "hs06", "hs07", "hs08", "multi01", "multi02", "hsbegin", "hsend", "multiX", "multibegin", "multiend" })
+            Obj(n, hs, typeof(GUITexture));
+        Obj("multiSparkle", hs, typeof(GUITexture), typeof(Sparkle));
+
+        Obj("Loading", null, typeof(GUITexture)).GetComponent<GUITexture>().enabled = false;
+        Obj("CheckpointGUI", null, typeof(GUITexture), typeof(CheckpointGUI));
+        Obj("Point light", null, typeof(Light));
+        GameObject meteor = Obj("Meteor", main, new Vector3(0, 30, 10), typeof(MeshRenderer), typeof(MeteorBehaviour));
+        Clip(meteor, "Meteor", 5f);
+        Audio(meteor, "birds", 10f);
+        Clip(Obj("libelle", Obj("IntroDragonfly", main), typeof(MeshRenderer), typeof(AnimateMe)), "libelle", 5f);
+
+        GameObject enemies = Obj("Enemies", main);
+        Audio(enemies, "bling", 0.5f);
+        Audio(enemies, "libelle_intro", 5f);
+        Obj("Levelmarker", main);
+
+        Play(main);
+
+        Obj("LevelMarker_00_00", main, new Vector3(0, 0, 0), typeof(LevelMarkerBehaviour)).tag = "levelmarker";
+    }
+}
