@@ -10,8 +10,9 @@ public static partial class Scenes
         Audio(main, "game_over", 3f);
         Audio(main, "world_completed", 3f);
 
-        GameObject cam = Obj("Main Camera", main, new Vector3(0, 0, -50), typeof(Camera), typeof(SaturationPostEffect));
+        GameObject cam = Obj("Main Camera", main, new Vector3(0, 0, -50), typeof(Camera), typeof(SaturationPostEffect), typeof(BlurEffect));
         cam.tag = "MainCamera";
+        cam.GetComponent<BlurEffect>().enabled = false;
         GameObject second = Obj("SecondaryCam", main, new Vector3(0, 0, -50), typeof(Camera));
         second.GetComponent<Camera>().enabled = false;
         Clip(second, "SecondaryCam", 10f);
@@ -41,6 +42,6 @@ public static partial class Scenes
 
         Play(main);
 
-        Obj("LevelMarker_00_00", main, new Vector3(0, 0, 0), typeof(LevelMarkerBehaviour)).tag = "levelmarker";
+        Obj("LevelMarker_00_00", main, new Vector3(0, 0, 0), typeof(MeshRenderer), typeof(LevelMarkerBehaviour)).tag = "levelmarker";
     }
 }

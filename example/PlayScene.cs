@@ -5,14 +5,105 @@ public static partial class Scenes
 {
     static void Play(GameObject main)
     {
-        GameObject frogo = Obj("Frogo", main, new Vector3(0, -10, 0), typeof(MeshRenderer), typeof(AnimateMe));
-        Obj("Eat", frogo, typeof(MeshRenderer), typeof(AnimateMe));
-        Obj("Splatter", frogo, typeof(MeshRenderer), typeof(Splatter));
-        Obj("Tongue", main, typeof(MeshRenderer));
-        foreach (string n in new[] { "HealAura", "Spritz", "waltSchaum", "River", "bugwelle", "blatt_wellen", "Smash", "SSJFlame", "ComboLines", "TongueTarget", "RageTongueStem", "RageTongueTip" })
-            Obj(n, main, typeof(MeshRenderer), typeof(AnimateMe));
-        foreach (string n in new[] { "RageAura", "RageBarFrame", "RageBarButtonLeft", "RageBarButtonRight", "PapaSchaum", "PapaSchaum2", "PapaSchaum3" })
-            Obj(n, main, typeof(MeshRenderer));
+        // The camera sits at the world origin: Tongue.rotateAndTransform scales the tongue by depths
+        // measured from there.
+        main.transform.position = new Vector3(0, 0, 50);
 
+        // What scrolls with the view; the level markers and spawners stay behind in the main container.
+        GameObject moving = Obj("MovingContainer", main, Vector3.zero, typeof(MovingContainerBehaviour));
+        foreach (string n in new[] { "Main Camera", "Boeing", "Enemies" })
+            main.transform.Find(n).parent = moving.transform;
+        // The enemies fly nearer the camera, in a view about 40 units wide: their spawn points
+        // (Drone.getRandomSpawnPos, TutorialFly1) are offsets from this corner.
+        moving.transform.Find("Enemies").localPosition = new Vector3(-19, -24, -27);
+
+        River(moving);
+        Frog(moving);
+
+        GameObject smash = Obj("Smash", moving, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe), typeof(SmashBehaviour));
+        Sounds(smash, 0.5f, "slap", "swoop1", "swoop2", "wegbouncen");
+        Obj("TongueTarget", moving, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
+        Obj("SSJFlame", moving, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
+        Obj("ComboLines", moving, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
+        foreach (string n in new[] { "RageBarFrame", "RageBarButtonLeft", "RageBarButtonRight", "PapaSchaum", "PapaSchaum2", "PapaSchaum3" })
+            Obj(n, moving, typeof(MeshRenderer));
+
+        Intro(main);
+        Tutorial(main, main.transform.Find("MovingContainer/Enemies").gameObject);
+    }
+
+    static void River(GameObject moving)
+    {
+        // The water in the lower half of the view: a tap on it surfs.
+        GameObject river = Obj("River", moving, new Vector3(0, -17, -0.2f), typeof(MeshRenderer), typeof(BoxCollider), typeof(River));
+        river.transform.localScale = new Vector3(2, 1, 1);
+        river.GetComponent<BoxCollider>().size = new Vector3(50, 24, 0.1f);
+    }
+
+    static void Frog(GameObject moving)
+    {
+        // The frog's plane faces the camera (local x to the left, local z down the screen); its
+        // local units are the abstract ones, scaled by 5 under a leaf group of 0.2 as the tongue's
+        // length formula expects.
+        GameObject surfer = Obj("Surfer", moving, new Vector3(0.14f, -13.9f, -0.5f));
+        surfer.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
+        GameObject platform = Obj("Platform0", surfer, new Vector3(0, -5, 1), typeof(MeshRenderer));
+        Obj("blatt_wellen", platform, new Vector3(0, 0, -0.5f), typeof(MeshRenderer), typeof(AnimateMe));
+        Obj("Platform1", surfer, new Vector3(50, -5, 1), typeof(MeshRenderer));
+
+        GameObject frogo = Obj("Frogo", surfer, Vector3.zero, typeof(MeshRenderer), typeof(BoxCollider), typeof(AnimateMe), typeof(FrogoBehaviour));
+        frogo.transform.localRotation = Quaternion.Euler(90, 180, 0);
+        frogo.transform.localScale = new Vector3(5, 5, 5);
+        frogo.GetComponent<BoxCollider>().size = new Vector3(10, 0.2f, 10);
+        Sounds(frogo, 1f, "mampf", "ruelps", "heilung", "ouch1", "ouch2", "ouch3", "walt_explode", "squelch", "ay");
+        Sounds(frogo, 2.5f, "kidding", "great", "bet");
+        Obj("Eat", frogo, Vector3.zero, typeof(MeshRenderer), typeof(AnimateMe));
+        Obj("Splatter", frogo, Vector3.zero, typeof(MeshRenderer), typeof(Splatter));
+        GameObject fire = Obj("OIl_Fire", frogo, Vector3.zero, typeof(Light));
+        Obj("Flames", fire, Vector3.zero, typeof(ParticleEmitter));
+        Obj("bugwelle", frogo, new Vector3(0, -0.1f, 3), typeof(MeshRenderer));
+        foreach (string n in new[] { "HealAura", "Spritz", "waltSchaum" })
+            Obj(n, frogo, new Vector3(0, 0.1f, 0), typeof(MeshRenderer), typeof(AnimateMe)).renderer.enabled = false;
+        Obj("RageAuraGlow", Obj("RageAura", frogo, new Vector3(0, 0.1f, 0), typeof(MeshRenderer)), typeof(MeshRenderer));
+
+        // The tongue: its stem is one unit long on z, scaled to the tongue's length; the tip sits at its end.
+        GameObject tongue = Obj("Tongue", frogo, new Vector3(0, 0.2f, -4), typeof(TongueBehaviour));
+        Sounds(tongue, 0.3f, "zunge");
+        Obj("TongueStem", tongue, Vector3.zero, typeof(MeshRenderer), typeof(BoxCollider), typeof(TongueChildBehaviour));
+        Obj("TongueTip", tongue, new Vector3(0, 0, 0.5f), typeof(MeshRenderer), typeof(TongueChildBehaviour));
+        Obj("RageTongueStem", tongue, Vector3.zero, typeof(MeshRenderer), typeof(AnimateMe));
+        Obj("RageTongueTip", tongue, new Vector3(0, 0, 0.5f), typeof(MeshRenderer), typeof(AnimateMe));
+    }
+
+    // The intro's camera flight starts the level markers' collisions and ends the intro; the meteor falls and flashes.
+    static void Intro(GameObject main)
+    {
+        GameObject second = main.transform.Find("SecondaryCam").gameObject;
+        Art(second.AddComponent<CameraBehaviour>());
+        Event(second, "SecondaryCam", 0, "started");
+        Event(second, "SecondaryCam", second.animation["SecondaryCam"].length, "reset");
+        GameObject meteor = main.transform.Find("Meteor").gameObject;
+        Sounds(meteor, 2f, "fallingMeteor", "impactExplosion");
+        Event(meteor, "Meteor", 0, "sound");
+        Event(meteor, "Meteor", 2, "flash");
+    }
+
+    static void Tutorial(GameObject main, GameObject enemies)
+    {
+        // The sidekick: the parent carries the drone, its first child the sprite, the behaviour and the voice.
+        GameObject sidekick = Obj("sidekick", Obj("AdamsSidekick", main.transform.Find("MovingContainer").gameObject, new Vector3(100, 8, -1)),
+            typeof(MeshRenderer), typeof(AnimateMe), typeof(SidekickBehaviour));
+        sidekick.transform.localPosition = Vector3.zero;
+        Sounds(sidekick, 2.5f, "help", "need", "remember", "fling", "tilt", "fine", "skGreat", "eat_bugs", "whatAreYouDoing", "dontTouchMe");
+
+        Obj("TutorialAnimation", null, typeof(GUITexture), typeof(TutorialAnimation));
+        Obj("Tutorial_Fly", main, new Vector3(5, 0, 0), typeof(MeshRenderer), typeof(Spawner));
+        foreach (string n in new[] { "AdamsTutorialFly1", "AdamsTutorialFly2", "AdamsTutorialFly3" })
+            Obj("fly", Obj(n, enemies, Vector3.zero), Vector3.zero, typeof(MeshRenderer), typeof(AnimateMe), typeof(DroneBehaviour));
+    }
+
+    static void Sounds(GameObject g, float length, params string[] clips)
+    {
+        foreach (string c in clips) Audio(g, c, length);
     }
 }

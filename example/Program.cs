@@ -50,17 +50,17 @@ public static class Program
         switch (a[0])
         {
             case "frames": Player.Frames(Int(a[1])); return "";
-            case "tap": Press(Int(a[1]), Int(a[2])); Player.Step(); Release(); Player.Step(); return "";
+            case "tap": Press(Int(a[1]), Int(a[2])); Player.Step(); Release(); Player.Frames(2); return "";
             case "hold":
                 Press(Int(a[1]), Int(a[2]));
                 Player.Frames(Math.Max(1, Int(a[3])));
-                Release(); Player.Step(); return "";
+                Release(); Player.Frames(2); return "";
             case "drag":
             {
                 float x1 = Int(a[1]), y1 = Int(a[2]), x2 = Int(a[3]), y2 = Int(a[4]);
                 int n = Math.Max(1, Int(a[5]));
                 for (int i = 0; i <= n; i++) { Press(x1 + (x2 - x1) * i / n, y1 + (y2 - y1) * i / n); Player.Step(); }
-                Release(); Player.Step(); return "";
+                Release(); Player.Frames(2); return "";
             }
             case "key":
             {
@@ -68,7 +68,7 @@ public static class Program
                 Input.SetKey(name, true);
                 Player.Frames(a.Length > 2 ? Math.Max(1, Int(a[2])) : 1);
                 Input.SetKey(name, false);
-                Player.Step(); return "";
+                Player.Frames(2); return "";
             }
             case "tilt": Input.acceleration = new Vector3(float.Parse(a[1], CultureInfo.InvariantCulture), 0, 0); return "";
             case "screen": return Screen();

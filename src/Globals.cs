@@ -324,6 +324,7 @@ public partial class Globals : MonoBehaviour
 		waltSchaum.renderer.enabled = false;
 
 		tutorialFliesToEat = 9;
+		loadOptions();
 
 		paused = false;
 		end = false;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -9,17 +10,24 @@ using UnityEngine;
 // game's statics start again from their initializers. PlayerPrefs go to a file of the test's own.
 public static class Fresh
 {
+    static Dictionary<FieldInfo, object> initial;
+
     public static string Start(string prefsFile = null)
     {
         Player.Reset();
         Debug.quiet = true;
-        foreach (Type t in typeof(Globals).Assembly.GetTypes())
+        if (initial == null)
         {
-            if (t.IsGenericTypeDefinition) continue;
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+            // The game's statics as their initializers left them, read before any game code runs.
+            initial = new Dictionary<FieldInfo, object>();
+            foreach (Type t in typeof(Globals).Assembly.GetTypes())
+                if (!t.IsGenericTypeDefinition)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!f.IsLiteral && !f.IsInitOnly) initial[f] = f.GetValue(null);
         }
+        // Collections start again empty; everything else takes its first value.
+        foreach (KeyValuePair<FieldInfo, object> e in initial)
+            e.Key.SetValue(null, e.Value is System.Collections.ICollection ? Activator.CreateInstance(e.Value.GetType()) : e.Value);
         PlayerPrefs.path = prefsFile ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
         return PlayerPrefs.path;
     }

@@ -64,9 +64,9 @@ namespace UnityEngine
             building = new List<Drawn>(); screen = new List<Drawn>(); offsets.Clear(); pressed = false;
             matrix = Matrix4x4.identity; color = Color.white;
         }
+        internal static void EndFrame() { screen = building; }
         internal static void BeginFrame()
         {
-            screen = building;
             building = new List<Drawn>();
             Graphics.drawn.Clear();
             if (Input.pointerDownThisFrame) { press = Pointer; pressed = true; }

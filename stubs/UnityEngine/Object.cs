@@ -453,9 +453,12 @@ namespace UnityEngine
                 if (t == typeof(string)) v = "";
                 else if (t.IsArray) v = Array.CreateInstance(t.GetElementType(), 0);
                 else if (t.IsGenericType) v = Activator.CreateInstance(t);
-                else if (!path.Contains(t) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                else if (!path.Contains(t))
                 {
-                    try { v = Activator.CreateInstance(t, true); } catch (Exception) { v = null; }
+                    // With no parameterless constructor, the object is made without one, as
+                    // Unity's serializer does.
+                    bool plain = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+                    try { v = plain ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t); } catch (Exception) { v = null; }
                     if (v != null) { path.Add(t); Fill(v, depth + 1, path); path.Remove(t); }
                 }
                 if (v != null) f.SetValue(target, v);

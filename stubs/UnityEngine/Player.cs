@@ -105,7 +105,7 @@ namespace UnityEngine
         public static void Reset()
         {
             objects.Clear(); destroyQueue.Clear(); startQueue.Clear(); pressed = null;
-            Time.Reset(); Input.Reset(); GUI.Reset(); PlayerPrefs.Reset(); Debug.errors.Clear();
+            Time.Reset(); Input.Reset(); GUI.Reset(); PlayerPrefs.Reset(); Debug.errors.Clear(); Handheld.played.Clear(); AudioSource.played.Clear();
             loadedLevel = "";
         }
 
@@ -115,7 +115,7 @@ namespace UnityEngine
                 foreach (GameObject g in objects.ToArray())
                     if (g.transform.parent == null && !g.keepOnLoad) Object.Destroy(g);
             if (!additive) DestroyQueued();
-            loadedLevel = name;
+            if (!additive) loadedLevel = name;
             bool was = loading;
             loading = true;
             int first = objects.Count;
@@ -276,6 +276,7 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToArray())
                 if (!g.destroyed && g.activeInHierarchy)
                     foreach (GUITexture t in g.GetComponents(typeof(GUITexture))) if (t.enabled) GUI.DrawGUITexture(t);
+            GUI.EndFrame();
             DestroyQueued();
             Input.EndFrame();
         }

@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Starts the example as a user would, on a prefs file of the test's own, and finds what is drawn.
+public static class Host
+{
+    // A first run, or a later one that continues the saved prefs.
+    public static string Boot(string prefs = null, int frames = 200)
+    {
+        prefs = Fresh.Start(prefs);
+        Program.Boot(prefs);
+        Player.Frames(frames);
+        return prefs;
+    }
+
+    // A later run: progress saved at a marker.
+    public static string BootSaved(string world = "00", string level = "00")
+    {
+        string prefs = Fresh.Start();
+        File.WriteAllText(prefs, "{\"world\":\"s:" + world + "\",\"level\":\"s:" + level + "\",\"tiltSens\":\"f:0.7\"}");
+        return Boot(prefs);
+    }
+
+    public static Drawn Find(string texture)
+    {
+        Drawn d = GUI.screen.FirstOrDefault(x => x.texture == texture);
+        Assert.True(d != null, texture + " is not on the screen: " + Program.Screen());
+        return d;
+    }
+
+    public static void Tap(string texture)
+    {
+        Rect r = Find(texture).rect;
+        Program.Do("tap " + (int)(r.x + r.width / 2) + " " + (int)(r.y + r.height / 2));
+    }
+
+    public static void Do(string command) { Program.Do(command); }
+}

@@ -1,0 +1,115 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Boot, the main menu, options, pause and resume, credits and achievements (design.md jobs 1-4).
+public class StartTests
+{
+    [Fact]
+    public void AFirstRunPlaysTheLogoAndTheIntroThenStartsANewGame()
+    {
+        Host.Boot();
+        Assert.Equal(new[] { "logoanimation_ipad.mp4", "intro.mp4" }, Handheld.played.ToArray());
+        Assert.Equal("main", Application.loadedLevelName);
+        Assert.True(Globals.firstTime);
+        Assert.False(Menu.showMainMenu);
+    }
+
+    [Fact]
+    public void ALaterRunShowsTheMainMenuOverThePausedGame()
+    {
+        Host.BootSaved();
+        Assert.Equal(new[] { "logoanimation_ipad.mp4" }, Handheld.played.ToArray());
+        Assert.True(Menu.showMainMenu);
+        Assert.True(Globals.paused);
+        Host.Find("newGameTex");
+    }
+
+    [Theory]
+    [InlineData("newGameTex", "showConfirmation", "noTex")]
+    [InlineData("fbTex", "showFBConfirmation", "cancelTex")]
+    [InlineData("twitterTex", "showTwitterConfirmation", "cancelTex")]
+    public void EachConfirmationOpensAndItsCancelReturns(string button, string screen, string cancel)
+    {
+        Host.BootSaved();
+        Host.Tap(button);
+        Assert.True((bool)typeof(Menu).GetField(screen).GetValue(null));
+        Host.Tap(cancel);
+        Assert.True(Menu.showMainMenu);
+        Assert.False((bool)typeof(Menu).GetField(screen).GetValue(null));
+    }
+
+    [Theory]
+    [InlineData("mapTex", "showMap")]
+    [InlineData("optionsTex", "showOptionsMenu")]
+    [InlineData("highscoreTex", "showHighscore")]
+    [InlineData("creditsTex", "showCredits")]
+    [InlineData("achievementsTex", "showAchievements")]
+    public void EachMainMenuButtonOpensItsScreenAndEscapeReturns(string button, string screen)
+    {
+        Host.BootSaved();
+        Host.Tap(button);
+        Assert.False(Menu.showMainMenu);
+        Assert.True((bool)typeof(Menu).GetField(screen).GetValue(null));
+        Host.Do("key escape");
+        Assert.True(Menu.showMainMenu);
+        Assert.False((bool)typeof(Menu).GetField(screen).GetValue(null));
+    }
+
+    [Fact]
+    public void TheBackButtonReturnsToTheMainMenu()
+    {
+        Host.BootSaved();
+        Host.Tap("optionsTex");
+        Host.Tap("backTex");
+        Assert.True(Menu.showMainMenu);
+        Assert.False(Menu.showOptionsMenu);
+    }
+
+    [Fact]
+    public void OptionsToggleAreSavedAndReadBackAtTheNextStart()
+    {
+        string prefs = Host.BootSaved();
+        Assert.True(Globals.musicEnabled && Globals.sfxEnabled && Globals.subEnabled && Globals.vibEnabled);
+        Host.Tap("optionsTex");
+        Drawn[] toggles = GUI.screen.Where(d => d.kind.StartsWith("toggle")).ToArray();
+        Assert.Equal(4, toggles.Length);
+        foreach (Drawn t in toggles)
+            Host.Do("tap " + (int)(t.rect.x + t.rect.width / 2) + " " + (int)(t.rect.y + t.rect.height / 2));
+        Assert.False(Globals.musicEnabled || Globals.sfxEnabled || Globals.subEnabled || Globals.vibEnabled);
+        Assert.Equal(0, PlayerPrefs.GetInt("music"));
+
+        Host.Boot(prefs);
+        Assert.False(Globals.musicEnabled || Globals.sfxEnabled || Globals.subEnabled || Globals.vibEnabled);
+    }
+
+    [Fact]
+    public void ThePauseButtonPausesAndContinueResumes()
+    {
+        Host.BootSaved();
+        Host.Tap("contGameTex");
+        Assert.False(Globals.paused);
+        Assert.True(Globals.getSmoothDeltaTime() > 0);
+        Assert.False(Menu.showMainMenu);
+
+        Drawn pause = GUI.screen.First(d => d.kind == "button" && d.rect.x == 5 && d.rect.y == 5);
+        Host.Do("tap " + (int)(pause.rect.x + 10) + " " + (int)(pause.rect.y + 10));
+        Assert.True(Globals.paused);
+        Assert.Equal(0, Globals.getSmoothDeltaTime());
+        Assert.True(Menu.showMainMenu);
+
+        Host.Tap("contGameTex");
+        Assert.False(Globals.paused);
+    }
+
+    [Fact]
+    public void TheCreditsOpenWithTheirAchievementAndTheListShowsTheAchievements()
+    {
+        Host.BootSaved();
+        Host.Tap("creditsTex");
+        Assert.True(Achievements.getInstance().getAchievement("36").state);
+        Host.Do("key escape");
+        Host.Tap("achievementsTex");
+        Assert.True(GUI.screen.Count(d => d.kind == "label") > 10, Program.Screen());
+    }
+}
