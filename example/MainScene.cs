@@ -42,6 +42,22 @@ public static partial class Scenes
 
         Play(main);
 
-        Obj("LevelMarker_00_00", main, new Vector3(0, 0, 0), typeof(MeshRenderer), typeof(LevelMarkerBehaviour)).tag = "levelmarker";
+        for (int w = 0; w <= 5; w++) World(w);
+    
+    }
+
+    // The levels of each world, and where along the river (x) its markers stand.
+    static readonly int[][] levels = { new[] { 0, 1 }, new[] { 1, 2, 3, 4, 5, 6, 7 }, new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 },
+        new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12 }, new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, new[] { 0, 1, 2, 3, 4, 5, 6 } };
+    public static float MarkerX(int world, int level) { return world * 2000 + level * 150; }
+
+    // A world ("Welt_NN", also loaded by name as "worldNN") with its level markers.
+    static GameObject World(int w)
+    {
+        string nn = w.ToString("00");
+        GameObject welt = Obj("Welt_" + nn, null);
+        foreach (int l in levels[w])
+            Obj("LevelMarker_" + nn + "_" + l.ToString("00"), welt, new Vector3(MarkerX(w, l), 0, 0), typeof(MeshRenderer), typeof(LevelMarkerBehaviour)).tag = "levelmarker";
+        return welt;
     }
 }

@@ -13,9 +13,9 @@ public static partial class Scenes
         GameObject moving = Obj("MovingContainer", main, Vector3.zero, typeof(MovingContainerBehaviour));
         foreach (string n in new[] { "Main Camera", "Boeing", "Enemies" })
             main.transform.Find(n).parent = moving.transform;
-        // The enemies fly nearer the camera, in a view about 40 units wide: their spawn points
-        // (Drone.getRandomSpawnPos, TutorialFly1) are offsets from this corner.
-        moving.transform.Find("Enemies").localPosition = new Vector3(-19, -24, -27);
+        // Spawn points (Drone.getRandomSpawnPos, TutorialFly1) are offsets from this corner, so that
+        // the enemies come in the upper half, within the tongue's reach.
+        moving.transform.Find("Enemies").localPosition = new Vector3(-20, -20, -1);
 
         River(moving);
         Frog(moving);

@@ -13,6 +13,9 @@ public static partial class Scenes
         {
             case "logo": Logo(); break;
             case "main": MainScene(); break;
+            default:
+                if (name.StartsWith("world") && name.Length == 7) World(int.Parse(name.Substring(5)));
+                break;
         }
     }
 

@@ -33,6 +33,8 @@ public partial class Globals
 		if (!worldLoaded(inst.world))
 			yield return Application.LoadLevelAdditiveAsync("world" + inst.world);
 		unloadOtherWorlds(inst.world);
+		// One frame behind the loading screen, so the loaded objects have started.
+		yield return null;
 		setCurrentWorld(inst.world);
 		MovingContainer container = MovingContainer.getInstance();
 		container.setLastLevelMarker(inst);
