@@ -27,7 +27,7 @@ public static partial class Scenes
             Obj(n, hs, typeof(GUITexture));
         Obj("multiSparkle", hs, typeof(GUITexture), typeof(Sparkle));
 
-        Obj("Loading", null, typeof(GUITexture)).GetComponent<GUITexture>().enabled = false;
+        Obj("Loading", null, new Vector3(0.5f, 0.5f, 0), typeof(GUITexture));
         Obj("CheckpointGUI", null, typeof(GUITexture), typeof(CheckpointGUI));
         Obj("Point light", null, typeof(Light));
         GameObject meteor = Obj("Meteor", main, new Vector3(0, 30, 10), typeof(MeshRenderer), typeof(MeteorBehaviour));

@@ -5,10 +5,6 @@ public static partial class Scenes
 {
     static void Play(GameObject main)
     {
-        // The camera sits at the world origin: Tongue.rotateAndTransform scales the tongue by depths
-        // measured from there.
-        main.transform.position = new Vector3(0, 0, 50);
-
         // What scrolls with the view; the level markers and spawners stay behind in the main container.
         GameObject moving = Obj("MovingContainer", main, Vector3.zero, typeof(MovingContainerBehaviour));
         foreach (string n in new[] { "Main Camera", "Boeing", "Enemies" })
@@ -24,7 +20,12 @@ public static partial class Scenes
         Sounds(smash, 0.5f, "slap", "swoop1", "swoop2", "wegbouncen");
         Obj("TongueTarget", moving, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
         Obj("SSJFlame", moving, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
-        Obj("ComboLines", moving, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
+        // The combo line shows when an enemy is eaten; the combo point and the points popup are
+        // templates, copied from below the view.
+        Obj("ComboLines", moving, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe), typeof(ComboLines)).renderer.enabled = false;
+        Obj("ComboLineContainer", moving, Vector3.zero);
+        Obj("Counter", Obj("ComboPoint", moving, new Vector3(0, -100, -1), typeof(MeshRenderer), typeof(ComboPoint)), Vector3.zero, typeof(MeshRenderer));
+        Obj("EarnedPoints", moving, new Vector3(0, -100, -1), typeof(MeshRenderer), typeof(EarnedPointsBehaviour));
         foreach (string n in new[] { "RageBarFrame", "RageBarButtonLeft", "RageBarButtonRight", "PapaSchaum", "PapaSchaum2", "PapaSchaum3" })
             Obj(n, moving, typeof(MeshRenderer));
 
@@ -42,18 +43,14 @@ public static partial class Scenes
 
     static void Frog(GameObject moving)
     {
-        // The frog's plane faces the camera (local x to the left, local z down the screen); its
-        // local units are the abstract ones, scaled by 5 under a leaf group of 0.2 as the tongue's
-        // length formula expects.
-        GameObject surfer = Obj("Surfer", moving, new Vector3(0.14f, -13.9f, -0.5f));
-        surfer.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
-        GameObject platform = Obj("Platform0", surfer, new Vector3(0, -5, 1), typeof(MeshRenderer));
-        Obj("blatt_wellen", platform, new Vector3(0, 0, -0.5f), typeof(MeshRenderer), typeof(AnimateMe));
-        Obj("Platform1", surfer, new Vector3(50, -5, 1), typeof(MeshRenderer));
+        // The frog's plane faces the camera (local x to the left, local z down the screen), one
+        // local unit to an abstract one; its leaf is beside it.
+        GameObject platform = Obj("Platform0", moving, new Vector3(0.14f, -15, -0.3f), typeof(MeshRenderer));
+        Obj("blatt_wellen", platform, new Vector3(0, 0, -0.1f), typeof(MeshRenderer), typeof(AnimateMe));
+        Obj("Platform1", moving, new Vector3(10, -15, -0.3f), typeof(MeshRenderer));
 
-        GameObject frogo = Obj("Frogo", surfer, Vector3.zero, typeof(MeshRenderer), typeof(BoxCollider), typeof(AnimateMe), typeof(FrogoBehaviour));
+        GameObject frogo = Obj("Frogo", moving, new Vector3(0.14f, -13.9f, -0.5f), typeof(MeshRenderer), typeof(BoxCollider), typeof(AnimateMe), typeof(FrogoBehaviour));
         frogo.transform.localRotation = Quaternion.Euler(90, 180, 0);
-        frogo.transform.localScale = new Vector3(5, 5, 5);
         frogo.GetComponent<BoxCollider>().size = new Vector3(10, 0.2f, 10);
         Sounds(frogo, 1f, "mampf", "ruelps", "heilung", "ouch1", "ouch2", "ouch3", "walt_explode", "squelch", "ay");
         Sounds(frogo, 2.5f, "kidding", "great", "bet");

@@ -18,33 +18,40 @@ public partial class Globals
 	/// Brings the game to the marker behind the loading screen: its world is loaded (and the other
 	/// worlds unloaded), the container stands at the marker, and the saved hit points, the score
 	/// and the music are restored. With deferLoading the load waits a frame, so the caller's frame
-	/// ends first. A marker that was not found only hides the loading screen again.
+	/// ends first.
 	/// </summary>
 	public static IEnumerator reallyLoad(LevelMarker inst, bool deferLoading)
 	{
 		showLoadingScreen();
 		if (deferLoading)
 			yield return null;
+		// A marker that was not found (its world is not loaded) is looked up again, from the saved
+		// world and level, once its world is there.
+		string world = inst != null ? inst.world : PlayerPrefs.GetString("world");
+		if (world != string.Empty && !worldLoaded(world))
+		{
+			yield return Application.LoadLevelAdditiveAsync("world" + world);
+			// One frame, so the loaded objects have started.
+			yield return null;
+		}
+		if (inst == null)
+			inst = getLevelMarker(world, PlayerPrefs.GetString("level"));
 		if (inst == null)
 		{
 			hideLoadingScreen();
 			yield break;
 		}
-		if (!worldLoaded(inst.world))
-			yield return Application.LoadLevelAdditiveAsync("world" + inst.world);
 		unloadOtherWorlds(inst.world);
-		// One frame behind the loading screen, so the loaded objects have started.
-		yield return null;
 		setCurrentWorld(inst.world);
-		MovingContainer container = MovingContainer.getInstance();
-		container.setLastLevelMarker(inst);
-		Vector3 pos = container.gameObject.transform.position;
-		pos.x = inst.gameObject.transform.position.x;
-		container.gameObject.transform.position = pos;
+		MovingContainer.getInstance().setLastLevelMarker(inst);
+		Transform container = GameObject.Find("MovingContainer").transform;
+		container.position = new Vector3(inst.gameObject.transform.position.x, container.position.y, container.position.z);
 		if (PlayerPrefs.HasKey("waltHitpoints"))
 			Frogo.getMe().hitPoints = PlayerPrefs.GetFloat("waltHitpoints");
 		(GameObject.Find("Highscore").GetComponent(typeof(HighscoreBehaviour)) as HighscoreBehaviour).highscore.showHighscore(getHighscore());
 		musicOn(musicEnabled);
+		// The loading screen stays for this frame.
+		yield return null;
 		hideLoadingScreen();
 	}
 }

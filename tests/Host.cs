@@ -39,3 +39,20 @@ public static class Host
 
     public static void Do(string command) { Program.Do(command); }
 }
+
+public static class HostSteps
+{
+    // A press on what is drawn with this texture, held for a frame; the release comes with Release.
+    public static void Press(string texture)
+    {
+        Rect r = Host.Find(texture).rect;
+        Input.SetPointer(true, new Vector2(r.x + r.width / 2, Screen.height - (r.y + r.height / 2)));
+        Player.Step();
+    }
+
+    public static void Release()
+    {
+        Input.SetPointer(false, Input.mousePosition);
+        Player.Step();
+    }
+}
