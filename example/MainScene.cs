@@ -38,7 +38,10 @@ public static partial class Scenes
         GameObject enemies = Obj("Enemies", main);
         Audio(enemies, "bling", 0.5f);
         Audio(enemies, "libelle_intro", 5f);
-        Obj("Levelmarker", main);
+        GameObject markers = Obj("Levelmarker", main);
+        for (int w = 0; w <= 5; w++)
+            foreach (int l in levels[w])
+                Obj("LevelMarker_" + w.ToString("00") + "_" + l.ToString("00"), markers, new Vector3(MarkerX(w, l), 0, 0), typeof(MeshRenderer), typeof(LevelMarkerBehaviour)).tag = "levelmarker";
 
         Play(main);
 
@@ -48,16 +51,13 @@ public static partial class Scenes
 
     // The levels of each world, and where along the river (x) its markers stand.
     static readonly int[][] levels = { new[] { 0, 1 }, new[] { 1, 2, 3, 4, 5, 6, 7 }, new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 },
-        new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12 }, new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, new[] { 0, 1, 2, 3, 4, 5, 6 } };
+        new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12 }, new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, new[] { 0, 1, 2, 3, 4, 5, 6, 7 } };
     public static float MarkerX(int world, int level) { return world * 2000 + level * 150; }
 
-    // A world ("Welt_NN", also loaded by name as "worldNN") with its level markers.
+    // A world's art ("Welt_NN"), also loaded by name as the scene "worldNN"; the level markers stay
+    // in the main scene.
     static GameObject World(int w)
     {
-        string nn = w.ToString("00");
-        GameObject welt = Obj("Welt_" + nn, null);
-        foreach (int l in levels[w])
-            Obj("LevelMarker_" + nn + "_" + l.ToString("00"), welt, new Vector3(MarkerX(w, l), 0, 0), typeof(MeshRenderer), typeof(LevelMarkerBehaviour)).tag = "levelmarker";
-        return welt;
+        return Obj("Welt_" + w.ToString("00"), null);
     }
 }

@@ -5,7 +5,8 @@ public static partial class Scenes
 {
     static void Play(GameObject main)
     {
-        // What scrolls with the view; the level markers and spawners stay behind in the main container.
+        // What scrolls with the view (MovingContainerBehaviour moves it along x); the level markers
+        // and spawners stand still.
         GameObject moving = Obj("MovingContainer", main, Vector3.zero, typeof(MovingContainerBehaviour));
         foreach (string n in new[] { "Main Camera", "Boeing", "Enemies" })
             main.transform.Find(n).parent = moving.transform;
@@ -30,7 +31,7 @@ public static partial class Scenes
             Obj(n, moving, typeof(MeshRenderer));
 
         Intro(main);
-        Tutorial(main, main.transform.Find("MovingContainer/Enemies").gameObject);
+        Tutorial(main, moving);
     }
 
     static void River(GameObject moving)
@@ -66,7 +67,7 @@ public static partial class Scenes
         // The tongue: its stem is one unit long on z, scaled to the tongue's length; the tip sits at its end.
         GameObject tongue = Obj("Tongue", frogo, new Vector3(0, 0.2f, -4), typeof(TongueBehaviour));
         Sounds(tongue, 0.3f, "zunge");
-        Obj("TongueStem", tongue, Vector3.zero, typeof(MeshRenderer), typeof(BoxCollider), typeof(TongueChildBehaviour));
+        Obj("TongueStem", tongue, Vector3.zero, typeof(MeshRenderer), typeof(TongueChildBehaviour));
         Obj("TongueTip", tongue, new Vector3(0, 0, 0.5f), typeof(MeshRenderer), typeof(TongueChildBehaviour));
         Obj("RageTongueStem", tongue, Vector3.zero, typeof(MeshRenderer), typeof(AnimateMe));
         Obj("RageTongueTip", tongue, new Vector3(0, 0, 0.5f), typeof(MeshRenderer), typeof(AnimateMe));
@@ -85,18 +86,18 @@ public static partial class Scenes
         Event(meteor, "Meteor", 2, "flash");
     }
 
-    static void Tutorial(GameObject main, GameObject enemies)
+    static void Tutorial(GameObject main, GameObject moving)
     {
         // The sidekick: the parent carries the drone, its first child the sprite, the behaviour and the voice.
-        GameObject sidekick = Obj("sidekick", Obj("AdamsSidekick", main.transform.Find("MovingContainer").gameObject, new Vector3(100, 8, -1)),
+        GameObject sidekick = Obj("sidekick", Obj("AdamsSidekick", moving, new Vector3(100, 8, -1)), Vector3.zero,
             typeof(MeshRenderer), typeof(AnimateMe), typeof(SidekickBehaviour));
-        sidekick.transform.localPosition = Vector3.zero;
         Sounds(sidekick, 2.5f, "help", "need", "remember", "fling", "tilt", "fine", "skGreat", "eat_bugs", "whatAreYouDoing", "dontTouchMe");
 
         Obj("TutorialAnimation", null, typeof(GUITexture), typeof(TutorialAnimation));
+        // The tutorial flies' spawner stands by the first level marker; their templates wait in "Enemies".
         Obj("Tutorial_Fly", main, new Vector3(5, 0, 0), typeof(MeshRenderer), typeof(Spawner));
         foreach (string n in new[] { "AdamsTutorialFly1", "AdamsTutorialFly2", "AdamsTutorialFly3" })
-            Obj("fly", Obj(n, enemies, Vector3.zero), Vector3.zero, typeof(MeshRenderer), typeof(AnimateMe), typeof(DroneBehaviour));
+            Obj("fly", Obj(n, moving.transform.Find("Enemies").gameObject, Vector3.zero), Vector3.zero, typeof(MeshRenderer), typeof(AnimateMe), typeof(DroneBehaviour));
     }
 
     static void Sounds(GameObject g, float length, params string[] clips)
