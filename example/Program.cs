@@ -9,11 +9,14 @@ using UnityEngine;
 // with the logo scene, runs frames and reads commands from standard input, one a line:
 //   frames N | tap X Y | hold X Y N | drag X1 Y1 X2 Y2 N | key NAME [N] | tilt X
 //   screen | state | prefs | quit        (# starts a comment; X and Y from the top left)
-// PlayerPrefs go to the file named by the PREFS environment variable (default playerprefs.json).
+// PlayerPrefs go to the file named by the PREFS environment variable (default playerprefs.json);
+// SEED, if set, seeds Random.
 public static class Program
 {
     public static void Main(string[] args)
     {
+        string seed = Environment.GetEnvironmentVariable("SEED");
+        if (seed != null) UnityEngine.Random.seed = int.Parse(seed);
         Boot(Environment.GetEnvironmentVariable("PREFS") ?? "playerprefs.json");
         Run(Console.In, Console.Out);
     }

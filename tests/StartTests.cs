@@ -103,11 +103,15 @@ public class StartTests
     }
 
     [Fact]
-    public void TheCreditsOpenWithTheirAchievementAndTheListShowsTheAchievements()
+    public void TheCreditsOpenWithTheirAchievementAndScrollAndTheListShowsTheAchievements()
     {
         Host.BootSaved();
         Host.Tap("creditsTex");
         Assert.True(Achievements.getInstance().getAchievement("36").state);
+        Assert.Contains(GUI.screen, d => d.texture == "Textures/achievement_36");
+        float top = Host.Find("creditsTex").rect.y;
+        Host.Do("drag 600 500 600 200 10");
+        Assert.True(Host.Find("creditsTex").rect.y < top);
         Host.Do("key escape");
         Host.Tap("achievementsTex");
         Assert.True(GUI.screen.Count(d => d.kind == "label") > 10, Program.Screen());
