@@ -110,7 +110,7 @@ public class BombPanelSet
 		GameObject[] objs = GameObject.FindGameObjectsWithTag("bomb");
 		for (int count = objs.Length; i < count; i++)
 		{
-			Observer.getInstance().deregisterListener("detonateBomb", ((Bomb) objs[i].GetComponent(typeof(Bomb))).instance);
+			Observer.getInstance().deregisterListener("detonateBomb", (Bomb) objs[i].GetComponent(typeof(Bomb)));
 			ObjectPoolManager.DestroyPooled(objs[i]);
 		}
 		// Every bomb is gone, so the tongue is marked as carrying nothing.

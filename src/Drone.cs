@@ -268,8 +268,8 @@ public class Drone : Collidable {
         return clone(string.Empty, spawnloc);
     }
     public virtual Drone clone(string spawnerName, Vector3 spawnloc) {
-        // Damage of 0 or less is reported as food at spawn time.
-        if (((bool)(!(damage <= 0)))) {
+        // Flying food, whose init sets a negative damage, is reported as food at spawn time.
+        if (((bool)(!(this is FlyingFood)))) {
             Observer.getInstance().fireEvent("enemyspawned");
         } else {
             Observer.getInstance().fireEvent("foodspawned");

@@ -44,9 +44,8 @@ public class EnemyDeathCoordinator
 			lastTime = Time.frameCount;
 			killCounter = 0;
 		}
-		// With the default maxKillsAtOnce of 1 this is never true, so the event only fires when
-		// the limit is raised.
-		if (killCounter == 1 && killCounter < maxKillsAtOnce)
+		// The second death in a window counts as two bugs at once.
+		if (killCounter == 1)
 		{
 			Observer.getInstance().fireEvent("2beesatonce");
 		}

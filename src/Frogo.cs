@@ -174,6 +174,7 @@ public class Frogo : Collidable
 		
 		active = true;
 		dying = false;
+		burning = false;
 		
 		eatPlane = GameObject.Find( "Frogo/Eat");
 		eatPlane.renderer.enabled = false;

@@ -129,6 +129,12 @@ public class IntermediateEnemy : Drone {
         Observer.getInstance().fireEvent("IntermediateEnemyDied");
     }
 
+    // The lighter variants' own die() ends here too, so the bomb listeners are removed here as well.
+    public override void dieHard() {
+        Observer.getInstance().deregisterListener("bombPicked",this);
+        Observer.getInstance().deregisterListener("detonateBomb",this);
+        base.dieHard();
+    }
 
 
     public override void doHitMe()

@@ -19,9 +19,8 @@ public class SuicideBomberKanalisationBomb : SuicideBomber
 		if (gameObject.transform.Find ("bomb")) {
 			hasBomb = true;
 			gameObject.transform.Find ("bomb").gameObject.renderer.enabled = hasBomb;
-			// The sidekick hint is shown until the "bomb" key is stored or while the "bombs" count
-			// is zero or less.
-			if (!PlayerPrefs.HasKey ("bomb") || PlayerPrefs.GetInt ("bombs") <= 0) {
+			// The sidekick hint is shown until the "bomb" key is stored with a value above zero.
+			if (!PlayerPrefs.HasKey ("bomb") || PlayerPrefs.GetInt ("bomb") <= 0) {
 				Sidekick.getInstance ().appearSayDisappear ("pick_up_bombs");
 				PlayerPrefs.SetInt ("bomb", 1);
 				PlayerPrefs.Save ();

@@ -522,11 +522,11 @@ public class Tongue : Collidable {
 	            		if (Mathf.Sqrt(Mathf.Pow(e.coordinates.x - Frogo.getMe().coordinates.x, 2) +
 	                                          Mathf.Pow(e.coordinates.y - Frogo.getMe().coordinates.y, 2)) > 35){
 							badHitSmth = true;
-							if (!(e is Boss) && Globals.sfxEnabled)
+							if (!(e is Boss))
 							{
 								Observer.getInstance().fireEvent("knockedBack");
             					foreach (AudioSource A in Smash.getInstance().gameObject.GetComponents(typeof(AudioSource)))
-                				if (A.clip.name == "wegbouncen" && !A.isPlaying) A.PlayOneShot(A.clip);
+                				if (Globals.sfxEnabled && A.clip.name == "wegbouncen" && !A.isPlaying) A.PlayOneShot(A.clip);
             				}		
 	            			if (e is Boss) hitsmth = true;
 	            			return e.badHitMe;
