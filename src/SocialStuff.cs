@@ -385,7 +385,7 @@ public class SocialStuff
         }
     }
     
-    public virtual void twitterLoginDidSucceedEvent()
+    public virtual void twitterLoginDidSucceedEvent(string username)
     {
         if (Globals.debug())
         {
@@ -440,13 +440,13 @@ public class SocialStuff
     }
     
     /// <summary>
-    /// Each call adds these handlers again, so repeated shares can fire the handlers more than
-    /// once.
+    /// The login handler is removed before it is added again, so one login posts the update once.
     /// </summary>
     public virtual void shareOnTwitter()
     {
         TwitterAndroid.init("YOUR_TWITTER_CONSUMER_KEY", "YOUR_TWITTER_CONSUMER_SECRET");
-        TwitterAndroidManager.loginDidSucceedEvent += delegate { twitterLoginDidSucceedEvent(); };
+        TwitterAndroidManager.loginDidSucceedEvent -= twitterLoginDidSucceedEvent;
+        TwitterAndroidManager.loginDidSucceedEvent += twitterLoginDidSucceedEvent;
         TwitterAndroidManager.loginDidFailEvent += twitterLoginDidFailEvent;
         TwitterAndroidManager.requestSucceededEvent += twitterRequestSucceededEvent;
         TwitterAndroidManager.requestFailedEvent += twitterRequestFailedEvent;
