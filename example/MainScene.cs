@@ -58,6 +58,6 @@ public static partial class Scenes
     // in the main scene.
     static GameObject World(int w)
     {
-        return Obj("Welt_" + w.ToString("00"), null);
+        return Bosses(w, Obj("Welt_" + w.ToString("00"), null));
     }
 }

@@ -13,6 +13,8 @@ public static partial class Scenes
         {
             case "logo": Logo(); break;
             case "main": MainScene(); break;
+            case "world02b": Obj("Welt_02b", null); break;
+            case "endboss02": SecondBoss(); break;
             default:
                 if (name.StartsWith("world") && name.Length == 7) World(int.Parse(name.Substring(5)));
                 break;

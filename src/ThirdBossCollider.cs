@@ -533,7 +533,7 @@ public class ThirdBossFire : MonoBehaviour
 					part.localVelocity.z);
 				
 				instance.burning = false;	
-				Globals.stopClipByName(gameObject, "firesteam");
+				Globals.stopClipByName(gameObject, "feuerstoesse_schlange_01");
 			}
 		}
 		

@@ -48,7 +48,8 @@ namespace UnityEngine
         public void RemoveMixingTransform(Transform mix) { mixing.Remove(mix); }
     }
 
-    // Time runs with deltaTime x speed; a clip that is not looped stops at its end.
+    // Time runs with deltaTime x speed; a clip that is not looped stops at its end (its start when
+    // played backward). Play keeps the time that a stopped state was given.
     public class Animation : Behaviour, IEnumerable, ICopied
     {
         readonly List<AnimationState> states = new List<AnimationState>();
@@ -86,7 +87,7 @@ namespace UnityEngine
             AnimationState s = this[animation];
             foreach (AnimationState o in states)
                 if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.playing = false; o.time = 0; }
-            if (!s.playing) { s.time = 0; s.fresh = true; }
+            if (!s.playing) s.fresh = true;
             s.playing = true;
             autoPlayed = true;
             return true;
@@ -116,6 +117,12 @@ namespace UnityEngine
                     }
                     else if (wrap == WrapMode.ClampForever) s.time = len;
                     else { s.playing = false; s.time = 0; }
+                }
+                else if (s.speed < 0 && s.time <= 0)
+                {
+                    // Played backward, a clip ends at its start.
+                    if (wrap == WrapMode.Loop || wrap == WrapMode.PingPong) s.time = len > 0 ? len + s.time % len : 0;
+                    else { s.playing = wrap == WrapMode.ClampForever; s.time = 0; }
                 }
             }
         }

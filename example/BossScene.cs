@@ -1,0 +1,145 @@
+using UnityEngine;
+
+// The bosses, each in its world's art (world 2's in the scene "endboss02"): where the container
+// stops for it, its parts that the code finds by name and tag, and the clips and layers that its
+// fight waits on. Art is blank; a clip not set here is a one-second placeholder.
+public static partial class Scenes
+{
+    // The level whose marker each world's boss follows, and where it waits along the river; the
+    // container stops with the boss before it.
+    static readonly int[] bossLevels = { 0, 6, 9, 10, 9, 5 };
+    public static float BossX(int w) { return MarkerX(w, bossLevels[w]) + 30; }
+
+    static GameObject Bosses(int w, GameObject welt)
+    {
+        Obj("HealthbarFill", Obj("HealthbarFrame", welt, new Vector3(0, -100, 0), typeof(MeshRenderer), typeof(HealthbarBehaviour)), Vector3.zero, typeof(MeshRenderer));
+        if (w == 1) FirstBoss(BossRoot(welt, 1));
+        if (w == 3) ThirdBoss(BossRoot(welt, 3));
+        if (w == 4) FourthBoss(BossRoot(welt, 4));
+        if (w == 5) FifthBoss(BossRoot(welt, 5));
+        return welt;
+    }
+
+    // The boss's root at its place, with the stopper that stops the container in front of it.
+    static GameObject BossRoot(GameObject parent, int w)
+    {
+        GameObject root = Obj("endgegner_" + w.ToString("00"), parent, new Vector3(BossX(w), 0, 0));
+        Obj("Stopper", root, new Vector3(11, 0, 0), typeof(Stopper));
+        return root;
+    }
+
+    // World 1: FirstBoss starts LevelOneBoss on its DroneBehaviour child; the eye is what the tongue
+    // hits, the arm strikes the frog, the shield shows while the boss cannot be hurt.
+    static void FirstBoss(GameObject root)
+    {
+        GameObject boss = Obj("endgegner_01_ani", root, Vector3.zero, typeof(Animation), typeof(FirstBoss));
+        Obj("drone", boss, Vector3.zero, typeof(DroneBehaviour));
+        Obj("auge", boss, new Vector3(0, 5, 0), typeof(MeshRenderer)).tag = "FirstBossAuge";
+        Obj("chaba", boss, Vector3.zero, typeof(MeshRenderer));
+        Obj("arm", boss, new Vector3(0, -8, 0), typeof(MeshRenderer), typeof(CollidableObject));
+        Obj("firstbossschutzschild", root, new Vector3(0, 5, -1), typeof(MeshRenderer), typeof(AnimateMe));
+    }
+
+    // World 2, the scene "endboss02": the eyes and the hands (SecondBossCollider, each with its
+    // shield "schild", two levels below its arm) and the spike "kollision", pushed forward (local z
+    // over 20), before the coordinator that starts LevelTwoBoss on the DroneBehaviour beside it
+    // (disabled, as ThirdBoss's: the coordinator starts it). The stab and hit clips play in pairs,
+    // "_alle" and "_ohne", on the layers that init gives them.
+    static void SecondBoss()
+    {
+        GameObject boss = Obj("endgegner_02_ani", BossRoot(null, 2), Vector3.zero, typeof(Animation));
+        Obj("root", boss, new Vector3(0, 8, 0));
+        foreach (string c in new[] { "stechen_mitte", "stechen_links", "stechen_rechts", "idle", "treffer_auge_links", "treffer_auge_rechts" })
+        {
+            Clip(boss, c + "_alle", 1f);
+            Clip(boss, c + "_ohne", 1f);
+        }
+        foreach (string side in new[] { "links", "rechts" })
+        {
+            float x = side == "links" ? -1 : 1;
+            Part(boss, "Augapfel_" + side, "Augapfel_root_" + side, new Vector3(8 * x, 10, 0));
+            Part(boss, "arm_" + side + "_oben_01", "hand_" + side + "_oben", new Vector3(25 * x, 14, 0));
+            Part(boss, "arm_" + side + "_mitte_01", "hand_" + side + "_mitte", new Vector3(32 * x, 2, 0));
+            Part(boss, "arm_" + side + "_unten_01", "hand_" + side + "_unten", new Vector3(22 * x, -6, 0));
+        }
+        Obj("kollision", boss, new Vector3(0, -3, 21), typeof(SecondBossStachel));
+        Obj("drone", boss, Vector3.zero, typeof(DroneBehaviour), typeof(SecondBossCoordinator)).GetComponent<DroneBehaviour>().enabled = false;
+    }
+
+    static void Part(GameObject boss, string arm, string name, Vector3 at)
+    {
+        GameObject part = Obj(name, Obj("joint", Obj(arm, boss, at), Vector3.zero), Vector3.zero, typeof(MeshRenderer), typeof(SecondBossCollider));
+        Obj("schild", part, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
+    }
+
+    // World 3: ThirdBoss starts LevelThreeBoss on the DroneBehaviour beside it (disabled: ThirdBoss
+    // starts it), on the head seven levels below the animated body; the two levers
+    // ("hebel_spitze" + layer) on the shared pipe let their fires ("Oil_Leak" + layer, with a looped
+    // flame sound) burst at the boss, which is hurt while it shoots.
+    static void ThirdBoss(GameObject root)
+    {
+        GameObject body = Obj("endgegner_03_ani", root, Vector3.zero, typeof(Animation)), joint = body;
+        Fire(body);
+        Obj("druese_01", body, Vector3.zero);
+        for (int i = 1; i < 7; i++) joint = Obj("joint" + i, joint, Vector3.zero);
+        Fire(joint);
+        GameObject head = Obj("kopf", joint, new Vector3(0, 5, 0));
+        Obj("shield", head, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
+        Obj("drone", head, Vector3.zero, typeof(DroneBehaviour), typeof(ThirdBoss)).GetComponent<DroneBehaviour>().enabled = false;
+
+        GameObject pipe = Obj("rohr", root, Vector3.zero, typeof(Animation));
+        for (int id = 1; id <= 2; id++)
+        {
+            float x = id == 1 ? -1 : 1;
+            GameObject lever = Obj("hebel_spitze" + id, Obj("hebel" + id, pipe, new Vector3(22 * x, 0, 0)), Vector3.zero, typeof(MeshRenderer), typeof(ThirdBossCollider));
+            Obj("shield", lever, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
+            GameObject leak = Obj("Oil_Leak" + id, root, new Vector3(30 * x, -6, 0), typeof(ThirdBossFire));
+            Obj("flames", leak, Vector3.zero, typeof(ParticleEmitter));
+            Audio(leak, "feuerstoesse_schlange_01", 1f).loop = true;
+        }
+    }
+
+    // World 4: the three tentacles ("a/b/c_tentakel_spitze", FourthBossCollider with its "schild",
+    // five levels below the tentacle), out of the frog's reach, before FourthBoss, which starts
+    // LevelFourBoss on the DroneBehaviour beside it (disabled) on the head; the eye "auge" with its
+    // shield is the head's first child.
+    static void FourthBoss(GameObject root)
+    {
+        GameObject body = Obj("endgegner_04_ani", root, Vector3.zero, typeof(Animation));
+        foreach (string t in new[] { "a", "b", "c" })
+        {
+            GameObject joint = Obj(t + "_tentakel", body, new Vector3(t == "a" ? -25 : t == "b" ? 0 : 25, t == "b" ? 2 : 5, 0));
+            for (int i = 1; i < 5; i++) joint = Obj(t + "_joint" + i, joint, Vector3.zero);
+            Obj("schild", Obj(t + "_tentakel_spitze", joint, Vector3.zero, typeof(MeshRenderer), typeof(FourthBossCollider)), new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
+        }
+        GameObject head = Obj("kopf", Obj("koerper", body, Vector3.zero), Vector3.zero);
+        Obj("schild", Obj("auge", head, new Vector3(0, 8, 0), typeof(MeshRenderer)), new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
+        Obj("drone", head, Vector3.zero, typeof(DroneBehaviour), typeof(FourthBoss)).GetComponent<DroneBehaviour>().enabled = false;
+    }
+
+    // World 5: FifthBoss starts LevelFiveBoss on the head "kopf_fifthboss", whose DroneBehaviour is
+    // added after what init reads: the tentacles (FifthBossTenti with its "schild", below its "_01"
+    // arm) and the body zone (FifthBossCollider), out of the frog's reach. "Bauchplatz" bursts when
+    // it dies. The hit, freeze and die clips are on the layers that init gives them.
+    static void FifthBoss(GameObject root)
+    {
+        GameObject body = Obj("endgegner_05_ani", root, Vector3.zero, typeof(Animation));
+        foreach (string c in new[] { "treffer1", "treffer2", "still", "freeze", "die", "bodyhinten" }) Clip(body, c, 1f);
+        GameObject head = Obj("kopf_fifthboss", Obj("koerper", Obj("root_alien", body, Vector3.zero), Vector3.zero), new Vector3(0, 6, 0), typeof(FifthBoss));
+        Obj("schild", head, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
+        foreach (string t in new[] { "t_links_unten", "t_rechts_unten", "t_links_oben", "t_rechts_oben" })
+        {
+            GameObject tip = Obj(t + (t == "t_links_oben" ? "_spitze_thing" : "_spitze"), Obj("joint", Obj(t + "_01", body, new Vector3(t.Contains("links") ? -22 : 22, t.Contains("unten") ? -4 : 14, 0)), Vector3.zero), Vector3.zero, typeof(MeshRenderer), typeof(FifthBossTenti));
+            Obj("schild", tip, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
+        }
+        Obj("bauch", body, new Vector3(0, 10, 0), typeof(FifthBossCollider));
+        Clip(Obj("Bauchplatz", body, Vector3.zero), "end_endgegner_01", 1f);
+        head.AddComponent<DroneBehaviour>();
+    }
+
+    // The burning ("OIl_Fire") of the boss and of its place.
+    static void Fire(GameObject parent)
+    {
+        Obj("flames", Obj("OIl_Fire", parent, Vector3.zero, typeof(Light)), Vector3.zero, typeof(ParticleEmitter));
+    }
+}
