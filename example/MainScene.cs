@@ -20,7 +20,7 @@ public static partial class Scenes
         GameObject boeing = Obj("Boeing", main, Vector3.zero, typeof(BoxCollider), typeof(MeshRenderer));
         boeing.GetComponent<BoxCollider>().size = new Vector3(1000, 1000, 0.1f);
 
-        GameObject gui = Obj("GUIFuck", null, typeof(GUIFuck), typeof(AchievmentGUI), typeof(Credits), typeof(HighscoreList));
+        GameObject gui = Obj("GUIFuck", null, typeof(GUIFuck), typeof(AchievmentGUI), typeof(Credits), typeof(HighscoreList), typeof(ZwischenScreenBehaviour));
 
         GameObject hs = Obj("Highscore", null, typeof(HighscoreBehaviour));
         foreach (string n in new[] { "hs01", "hs02", "hs03", "hs04", "hs05", "hs06", "hs07", "hs08", "multi01", "multi02", "hsbegin", "hsend", "multiX", "multibegin", "multiend" })

@@ -237,16 +237,17 @@ public class Menu : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The game-over sound and the start time are recorded only when sound effects are on and the
-	/// screen is being shown.
+	/// The start time is recorded whenever the screen is shown; the game-over sound plays only when
+	/// sound effects are on.
 	/// </summary>
 	public static void setShowGameOver(bool b) {
 		toggleGuiObject(b);
 		showGameOver = b;
+		if(b)
+			ZwischenScreenBehaviour.showGameOverStart = Time.time;
 		if(Globals.sfxEnabled) {
 			if(b) {
 				gameOverAudioSource.PlayOneShot(gameOverAudioClip);
-				ZwischenScreenBehaviour.showGameOverStart = Time.time;
 			}
 		}
 	}
