@@ -5,6 +5,7 @@ public static partial class Scenes
 {
     static void MainScene()
     {
+        Rage();
         GameObject main = Obj("MainContainer", null, typeof(Globals), typeof(Menu), typeof(agc), typeof(Classes), typeof(SubtitleBehaviour));
         Audio(main, "menue_taste", 0.3f);
         Audio(main, "game_over", 3f);

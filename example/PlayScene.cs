@@ -27,7 +27,7 @@ public static partial class Scenes
         Obj("ComboLineContainer", moving, Vector3.zero);
         Obj("Counter", Obj("ComboPoint", moving, new Vector3(0, -100, -1), typeof(MeshRenderer), typeof(ComboPoint)), Vector3.zero, typeof(MeshRenderer));
         Obj("EarnedPoints", moving, new Vector3(0, -100, -1), typeof(MeshRenderer), typeof(EarnedPointsBehaviour));
-        foreach (string n in new[] { "RageBarFrame", "RageBarButtonLeft", "RageBarButtonRight", "PapaSchaum", "PapaSchaum2", "PapaSchaum3" })
+        foreach (string n in new[] { "PapaSchaum", "PapaSchaum2", "PapaSchaum3" })
             Obj(n, moving, typeof(MeshRenderer));
 
         Intro(main);

@@ -7,7 +7,7 @@ using UnityEngine;
 
 // The start: does the Unity player's part. It builds the scenes as placeholders (Scenes), starts
 // with the logo scene, runs frames and reads commands from standard input, one a line:
-//   frames N | tap X Y | hold X Y N | drag X1 Y1 X2 Y2 N | key NAME [N] | tilt X
+//   frames N | tap X Y | hold X Y [X Y ...] N | drag X1 Y1 X2 Y2 N | key NAME [N] | tilt X
 //   screen | state | prefs | quit        (# starts a comment; X and Y from the top left)
 // PlayerPrefs go to the file named by the PREFS environment variable (default playerprefs.json).
 public static class Program
@@ -52,8 +52,11 @@ public static class Program
             case "frames": Player.Frames(Int(a[1])); return "";
             case "tap": Press(Int(a[1]), Int(a[2])); Player.Step(); Release(); Player.Frames(2); return "";
             case "hold":
+                // One finger on each point, held together; the first is the pointer.
                 Press(Int(a[1]), Int(a[2]));
-                Player.Frames(Math.Max(1, Int(a[3])));
+                for (int i = 3; i + 1 < a.Length; i += 2) Input.SetTouch(i / 2, true, new Vector2(Int(a[i]), UnityEngine.Screen.height - Int(a[i + 1])));
+                Player.Frames(Math.Max(1, Int(a[a.Length - 1])));
+                for (int i = 3; i + 1 < a.Length; i += 2) Input.SetTouch(i / 2, false, Vector2.zero);
                 Release(); Player.Frames(2); return "";
             case "drag":
             {

@@ -1531,6 +1531,7 @@ public partial class Globals : MonoBehaviour
 	/// </summary>
 	public void Update(){
 		smoothenDeltaTime();
+		RageThing.getInstance().update();
 		if (!RuntimeServices.EqualityOperator(updateFun,null)){
 				StartCoroutine("updateFunction");
 		}

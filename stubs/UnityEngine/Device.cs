@@ -23,12 +23,13 @@ namespace UnityEngine
         public float deltaTime { get; set; }
     }
 
-    // The input device: the host sets the pointer (a finger or the mouse), keys and acceleration
-    // before each frame; the frame turns them into touches, mouse events and key edges.
+    // The input device: the host sets the pointer (a finger or the mouse), further fingers, keys and
+    // acceleration before each frame; the frame turns them into touches, mouse events and key edges.
     public static class Input
     {
         static bool down, wasDown;
         static Vector2 pointer, lastPointer;
+        static Dictionary<int, Vector2> fingers = new Dictionary<int, Vector2>(), lastFingers = new Dictionary<int, Vector2>();
         static readonly HashSet<string> keys = new HashSet<string>(), lastKeys = new HashSet<string>();
         static Touch[] current = new Touch[0];
         internal static bool pointerDownThisFrame { get { return down && !wasDown; } }
@@ -43,6 +44,13 @@ namespace UnityEngine
 
         // Host: the pointer in screen pixels from the bottom left, pressed or not.
         public static void SetPointer(bool pressed, Vector2 position) { down = pressed; pointer = position; }
+        // Host: finger 0 is the pointer; the others only touch (a lifted finger ends where it was).
+        public static void SetTouch(int finger, bool pressed, Vector2 position)
+        {
+            if (finger == 0) SetPointer(pressed, position);
+            else if (pressed) fingers[finger] = position;
+            else fingers.Remove(finger);
+        }
         public static void SetKey(string name, bool held) { if (held) keys.Add(name); else keys.Remove(name); }
 
         public static bool GetKeyDown(string name) { return keys.Contains(name) && !lastKeys.Contains(name); }
@@ -63,6 +71,7 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
+            List<Touch> list = new List<Touch>();
             if (down || wasDown)
             {
                 Touch t = new Touch();
@@ -70,20 +79,30 @@ namespace UnityEngine
                 t.position = pointer;
                 t.deltaPosition = wasDown ? pointer - lastPointer : Vector2.zero;
                 t.deltaTime = Time.deltaTime;
-                current = new Touch[] { t };
+                list.Add(t);
             }
-            else current = new Touch[0];
+            foreach (KeyValuePair<int, Vector2> f in lastFingers)
+                if (!fingers.ContainsKey(f.Key)) list.Add(new Touch { fingerId = f.Key, phase = TouchPhase.Ended, position = f.Value, deltaTime = Time.deltaTime });
+            foreach (KeyValuePair<int, Vector2> f in fingers)
+            {
+                Vector2 last;
+                bool held = lastFingers.TryGetValue(f.Key, out last);
+                list.Add(new Touch { fingerId = f.Key, phase = !held ? TouchPhase.Began : (f.Value == last ? TouchPhase.Stationary : TouchPhase.Moved),
+                    position = f.Value, deltaPosition = held ? f.Value - last : Vector2.zero, deltaTime = Time.deltaTime });
+            }
+            current = list.ToArray();
         }
         internal static void EndFrame()
         {
             wasDown = down;
             lastPointer = pointer;
+            lastFingers = new Dictionary<int, Vector2>(fingers);
             lastKeys.Clear();
             lastKeys.UnionWith(keys);
         }
         internal static void Reset()
         {
-            down = wasDown = false; pointer = lastPointer = Vector2.zero; keys.Clear(); lastKeys.Clear();
+            down = wasDown = false; pointer = lastPointer = Vector2.zero; keys.Clear(); lastKeys.Clear(); fingers.Clear(); lastFingers.Clear();
             current = new Touch[0]; acceleration = Vector3.zero;
         }
     }

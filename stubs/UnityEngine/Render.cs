@@ -225,5 +225,11 @@ namespace UnityEngine
         public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
         public Texture texture;
         public Rect pixelInset;
+        // Whether a screen point (pixels from the bottom left) lies where it is drawn.
+        public bool HitTest(Vector3 screenPosition)
+        {
+            Vector3 p = transform.position;
+            return new Rect(p.x * Screen.width + pixelInset.x, p.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height).Contains(screenPosition);
+        }
     }
 }
