@@ -5,6 +5,7 @@ public static partial class Scenes
 {
     static void MainScene()
     {
+        Rage();
         GameObject main = Obj("MainContainer", null, typeof(Globals), typeof(Menu), typeof(agc), typeof(Classes), typeof(SubtitleBehaviour));
         Audio(main, "menue_taste", 0.3f);
         Audio(main, "game_over", 3f);
@@ -20,7 +21,7 @@ public static partial class Scenes
         GameObject boeing = Obj("Boeing", main, Vector3.zero, typeof(BoxCollider), typeof(MeshRenderer));
         boeing.GetComponent<BoxCollider>().size = new Vector3(1000, 1000, 0.1f);
 
-        GameObject gui = Obj("GUIFuck", null, typeof(GUIFuck), typeof(AchievmentGUI), typeof(Credits), typeof(HighscoreList));
+        GameObject gui = Obj("GUIFuck", null, typeof(GUIFuck), typeof(AchievmentGUI), typeof(Credits), typeof(HighscoreList), typeof(ZwischenScreenBehaviour));
 
         GameObject hs = Obj("Highscore", null, typeof(HighscoreBehaviour));
         foreach (string n in new[] { "hs01", "hs02", "hs03", "hs04", "hs05", "hs06", "hs07", "hs08", "multi01", "multi02", "hsbegin", "hsend", "multiX", "multibegin", "multiend" })
