@@ -9,6 +9,8 @@ public static partial class Scenes
         Audio(main, "menue_taste", 0.3f);
         Audio(main, "game_over", 3f);
         Audio(main, "world_completed", 3f);
+        // At z 50, so that the main camera (local z -50) stands at the origin, as Tongue.rotateAndTransform assumes.
+        main.transform.position = new Vector3(0, 0, 50);
 
         GameObject cam = Obj("Main Camera", main, new Vector3(0, 0, -50), typeof(Camera), typeof(SaturationPostEffect), typeof(BlurEffect));
         cam.tag = "MainCamera";
@@ -55,9 +57,9 @@ public static partial class Scenes
     public static float MarkerX(int world, int level) { return world * 2000 + level * 150; }
 
     // A world's art ("Welt_NN"), also loaded by name as the scene "worldNN"; the level markers stay
-    // in the main scene.
+    // in the main scene; at z 50, as the main container.
     static GameObject World(int w)
     {
-        return Obj("Welt_" + w.ToString("00"), null);
+        return Obj("Welt_" + w.ToString("00"), null, new Vector3(0, 0, 50));
     }
 }

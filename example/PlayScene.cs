@@ -30,6 +30,12 @@ public static partial class Scenes
         foreach (string n in new[] { "RageBarFrame", "RageBarButtonLeft", "RageBarButtonRight", "PapaSchaum", "PapaSchaum2", "PapaSchaum3" })
             Obj(n, moving, typeof(MeshRenderer));
 
+        // The music of the tutorial at its level marker (Globals.musicOn plays the saved marker's or
+        // an earlier one's), the multiplier's bling at its sparkle, the achievement popup's sound.
+        Audio(main.transform.Find("Levelmarker/LevelMarker_00_00").gameObject, "walt_tutorial", 60f).loop = true;
+        Audio(GameObject.Find("multiSparkle"), "multiBling", 1f);
+        Audio(GameObject.Find("GUIFuck"), "achievement", 1f);
+
         Intro(main);
         Tutorial(main, moving);
     }
@@ -45,12 +51,18 @@ public static partial class Scenes
     static void Frog(GameObject moving)
     {
         // The frog's plane faces the camera (local x to the left, local z down the screen), one
-        // local unit to an abstract one; its leaf is beside it.
-        GameObject platform = Obj("Platform0", moving, new Vector3(0.14f, -15, -0.3f), typeof(MeshRenderer));
+        // local unit to an abstract one: it is scaled 5 (Tongue.rotateAndTransform divides by it)
+        // in a group scaled 0.2, where its leaf follows its local x; at rest it stands at local
+        // (5.7, 6.2), below Frogo.jumpRoutine's heights and clear of River's key offsets of 1.
+        GameObject group = Obj("FrogoGroup", moving, new Vector3(-1, -15, 0));
+        group.transform.localScale = Vector3.one * 0.2f;
+        GameObject platform = Obj("Platform0", group, new Vector3(5.7f, 0, -1.5f), typeof(MeshRenderer));
+        platform.transform.localScale = Vector3.one * 5;
         Obj("blatt_wellen", platform, new Vector3(0, 0, -0.1f), typeof(MeshRenderer), typeof(AnimateMe));
         Obj("Platform1", moving, new Vector3(10, -15, -0.3f), typeof(MeshRenderer));
 
-        GameObject frogo = Obj("Frogo", moving, new Vector3(0.14f, -13.9f, -0.5f), typeof(MeshRenderer), typeof(BoxCollider), typeof(AnimateMe), typeof(FrogoBehaviour));
+        GameObject frogo = Obj("Frogo", group, new Vector3(5.7f, 6.2f, -2.5f), typeof(MeshRenderer), typeof(BoxCollider), typeof(AnimateMe), typeof(FrogoBehaviour));
+        frogo.transform.localScale = Vector3.one * 5;
         frogo.transform.localRotation = Quaternion.Euler(90, 180, 0);
         frogo.GetComponent<BoxCollider>().size = new Vector3(10, 0.2f, 10);
         Sounds(frogo, 1f, "mampf", "ruelps", "heilung", "ouch1", "ouch2", "ouch3", "walt_explode", "squelch", "ay");

@@ -81,7 +81,8 @@ public static class Program
     static void Press(float x, float y) { Input.SetPointer(true, new Vector2(x, UnityEngine.Screen.height - y)); }
     static void Release() { Input.SetPointer(false, Input.mousePosition); }
 
-    // What a person would see: the GUI drawn in the last frame and the visible renderers.
+    // What a person would see and hear: the GUI drawn in the last frame, the visible renderers and
+    // the sounds playing.
     public static string Screen()
     {
         System.Text.StringBuilder s = new System.Text.StringBuilder();
@@ -95,6 +96,9 @@ public static class Program
                 if (p.z <= 0 || p.x < 0 || p.x > UnityEngine.Screen.width || p.y < 0 || p.y > UnityEngine.Screen.height) continue;
                 s.Append("  renderer ").Append(g.name).Append(" at (").Append((int)p.x).Append(", ").Append((int)(UnityEngine.Screen.height - p.y)).Append(")\n");
             }
+        foreach (GameObject g in Player.all.ToArray())
+            foreach (AudioSource a in g ? g.GetComponents(typeof(AudioSource)) : new Component[0])
+                if (a.isPlaying) s.Append("  sound ").Append(a.clip.name).Append(" on ").Append(g.name).Append('\n');
         return s.ToString();
     }
 

@@ -19,11 +19,11 @@ public static partial class Scenes
         }
     }
 
-    // A placeholder object under a parent, with components.
+    // A placeholder object under a parent (at its origin), with components.
     public static GameObject Obj(string name, GameObject parent, params Type[] components)
     {
         GameObject g = new GameObject(name);
-        if (parent != null) g.transform.parent = parent.transform;
+        if (parent != null) { g.transform.parent = parent.transform; g.transform.localPosition = Vector3.zero; }
         foreach (Type t in components) Art(g.AddComponent(t));
         return g;
     }

@@ -75,7 +75,7 @@ public class AchievmentGUI : MonoBehaviour
 		scaleTime = 0.75f;
 		scaleFactor = 50f;
 		maxLen = 0;
-		displayQueue = new List<Achievement>();
+		if (displayQueue == null) displayQueue = new List<Achievement>();
 		scroller = new SmoothScroll(2f, scrollFactor);
 		textStyle = new GUIStyle();
 		textStyle.normal.textColor = new Color(0, 0.89411765f, 1f);

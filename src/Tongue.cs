@@ -493,7 +493,7 @@ public class Tongue : Collidable {
 					result.x = (z - g.y) / ((v.y - g.y) / (v.x - g.x) +(v.x - g.x) / (v.y - g.y));
 					result.y = result.x * (-((v.x - g.x) / (v.y - g.y))) + z;
 					
-		        	Vector2 f = d.coordinates - new Vector2(-diff.x, -diff.z);
+		        	Vector2 f = c.coordinates - new Vector2(-diff.x, -diff.z);
 		        
 	        	// If that point lies outside the span from v to f on either axis, the tip itself
 	        	// is tested instead.

@@ -1,0 +1,231 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Play, part 1 (design.md jobs 6-9, 21, 23, 24): the intro and tutorial, the tongue, eating and the
+// score, surfing, achievements, subtitles and sound.
+public class PlayTests
+{
+    // A first run, seeded; with skip, the intro is skipped and the tutorial's flies are out.
+    static void Boot(bool skip)
+    {
+        Random.seed = 1;
+        Host.Boot();
+        if (skip) Host.Do("tap 155 52");
+        Host.Do("frames 100");
+    }
+
+    // A drag from the frog and a release: the tongue shoots the other way, up among the tutorial's
+    // flies, or to the right or the left at the frog's height, where none fly.
+    static void Shoot(string to) { Host.Do("drag 481 474 " + to + " 10"); Host.Do("frames 40"); }
+    const string Up = "481 640", Right = "300 474", Left = "660 474";
+
+    static void EatTheTutorialFlies()
+    {
+        for (int i = 0; i < 40 && !Globals.gameStart; i++) Shoot(Up);
+    }
+
+    // An enemy or a fly at x, y from the middle of the view (the frog's mouth is at about 0, -10); a
+    // plain drone (5 points, 1 damage) is made on the tutorial flies' template.
+    static void Place(Drone d, float x = 20, float y = -10)
+    {
+        SpawnerProperties.getInstance().prototypes[typeof(Drone)] = SpawnerProperties.getInstance().prototypes[typeof(TutorialFly1)];
+        d.clone(new Vector3(GameObject.Find("MovingContainer").transform.position.x + x, y, 0));
+        Host.Do("frames 2");
+    }
+
+    static Vector2 OnScreen(string name)
+    {
+        Vector3 p = Camera.main.WorldToScreenPoint(GameObject.Find(name).transform.position);
+        return new Vector2(p.x, Screen.height - p.y);
+    }
+
+    static bool Shown(string text) { return GUI.screen.Any(d => d.text == text); }
+    static bool Playing(string clip) { return Program.Screen().Contains("sound " + clip + " "); }
+
+    [Fact]
+    public void TheIntroTheDialogueTheTutorialAndNineFliesStartTheRiver()
+    {
+        Boot(false);
+        Host.Do("frames 720");
+        Assert.Equal(new[] { "help", "kidding", "need", "great", "remember", "fling" },
+            AudioSource.played.Where(c => new[] { "help", "kidding", "need", "great", "remember", "fling" }.Contains(c)));
+        Assert.True(TutorialAnimation.activated);
+        Host.Do("tap 480 320");
+        Assert.Contains("tilt", AudioSource.played);
+        Host.Do("tap 480 320");
+        Assert.False(TutorialAnimation.activated);
+        Assert.False(MovingContainer.getInstance().moving);
+        Host.Do("frames 100");
+        EatTheTutorialFlies();
+        Assert.Equal(9, Globals.foodEaten);
+        Assert.True(MovingContainer.getInstance().moving);
+        Assert.True(MovingContainer.getInstance().lastSpawnTime >= 0);
+        Host.Do("frames 100");
+        Assert.Contains("skGreat", AudioSource.played);
+    }
+
+    [Fact]
+    public void TheTongueShootsToTheMirroredTargetAndBackAndAMissSlaps()
+    {
+        Boot(true);
+        Vector2 mouth = OnScreen("TongueTip");
+        Input.SetPointer(true, new Vector2(481, 640 - 474));
+        Player.Step();
+        Input.SetPointer(true, new Vector2(380, 640 - 474));
+        Host.Do("frames 5");
+        int leftAim = Frogo.getMe().index;
+        Input.SetPointer(true, new Vector2(582, 640 - 474));
+        Host.Do("frames 5");
+        Assert.NotEqual(leftAim, Frogo.getMe().index);
+        Input.SetPointer(false, Input.mousePosition);
+        Vector2 farthest = mouth;
+        for (int i = 0; i < 40; i++)
+        {
+            Player.Step();
+            if ((OnScreen("TongueTip") - mouth).magnitude > (farthest - mouth).magnitude) farthest = OnScreen("TongueTip");
+        }
+        // Dragged to the right, the tongue shoots to the left, where nothing flies, and the slap
+        // shows where it reached.
+        Vector2 smash = OnScreen("Smash");
+        Assert.True(smash.x < mouth.x - 100, "smash at " + smash);
+        Assert.InRange((farthest - smash).magnitude, 0, 15);
+        Assert.Contains("slap", AudioSource.played);
+        Assert.InRange((OnScreen("TongueTip") - mouth).magnitude, 0, 5);
+    }
+
+    [Fact]
+    public void AnEatenEnemyScoresAndFoodHeals()
+    {
+        Boot(true);
+        Place(new Drone());
+        Shoot(Right);
+        Assert.Equal(5, Globals.highscore);
+        Assert.Equal("tex5", GameObject.Find("hs08").GetComponent<GUITexture>().texture.name);
+        Assert.Equal(1, Globals.enemiesEaten);
+        Assert.Contains("mampf", AudioSource.played);
+        string screen = Program.Screen();
+        Assert.Contains("renderer EarnedPoints(Clone)", screen);
+        Assert.Contains("renderer ComboPoint(Clone)", screen);
+
+        Frogo.getMe().hitPoints = 3;
+        Place(new TutorialFly1());
+        Shoot(Right);
+        Assert.Equal(4, Frogo.getMe().hitPoints);
+        Assert.Equal(1, Globals.foodEaten);
+        Assert.Equal(5, Globals.highscore);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void FiveEnemiesInARowRaiseTheMultiplierAndAMissOrAHitResetsIt(bool hit)
+    {
+        Boot(true);
+        for (int i = 0; i < 5; i++)
+        {
+            Place(new Drone());
+            Shoot(Right);
+        }
+        Assert.Equal(2, Multiplyers.getInstance().getValue());
+        Assert.Equal("mtex2", GameObject.Find("multi02").GetComponent<GUITexture>().texture.name);
+        Assert.StartsWith("Textures/sparkle_", GameObject.Find("multiSparkle").GetComponent<GUITexture>().texture.name);
+        Assert.Contains("multiBling", AudioSource.played);
+        Place(new Drone());
+        Shoot(Right);
+        Assert.Equal(5 + 5 + 5 + 5 + 5 + 2 * 5, Globals.highscore);
+        if (hit) Frogo.getMe().hurt(1);
+        else Shoot(Left);
+        Assert.Equal(1, Multiplyers.getInstance().getValue());
+    }
+
+    [Fact]
+    public void AShotToTheRightLeavesWhatIsBehindTheMouth()
+    {
+        Boot(true);
+        Place(new TutorialFly1(), -15, -6);
+        Shoot(Right);
+        Assert.Equal(0, Globals.foodEaten);
+        Assert.Contains("slap", AudioSource.played);
+    }
+
+    [Fact]
+    public void HealingStopsAtTheMaximum()
+    {
+        Boot(true);
+        Frogo.getMe().hitPoints = 3.5f;
+        Frogo.getMe().heal(1);
+        Assert.Equal(4, Frogo.getMe().hitPoints);
+    }
+
+    [Fact]
+    public void EverySixthBugIsFollowedByABurp()
+    {
+        Boot(true);
+        for (int i = 1; i <= 6; i++)
+        {
+            Assert.DoesNotContain("ruelps", AudioSource.played);
+            Frogo.getMe().startEating();
+            Host.Do("frames 30");
+        }
+        Assert.Single(AudioSource.played, "ruelps");
+        Assert.Equal(0, Frogo.getMe().eatCounter);
+    }
+
+    [Fact]
+    public void TiltAndTheArrowKeysMoveTheFrogAndItsLeafAndTheyComeBack()
+    {
+        Boot(true);
+        float home = OnScreen("Frogo").x;
+        Host.Do("key left 3");
+        Assert.True(OnScreen("Frogo").x < home - 10);
+        Host.Do("frames 100");
+        Host.Do("key right 3");
+        Assert.True(OnScreen("Frogo").x > home + 10);
+        Host.Do("frames 100");
+        Assert.InRange(OnScreen("Frogo").x - home, -1, 1);
+        Host.Do("tilt 0.3");
+        Host.Do("frames 60");
+        Assert.True(OnScreen("Frogo").x > home + 200);
+        Assert.InRange(OnScreen("Platform0").x - OnScreen("Frogo").x, -5, 5);
+        Host.Do("tilt 0");
+        Host.Do("frames 150");
+        Assert.InRange(OnScreen("Frogo").x - home, -5, 5);
+    }
+
+    [Fact]
+    public void TheTutorialsAchievementShowsItsPopupIsListedAndSaved()
+    {
+        Boot(true);
+        EatTheTutorialFlies();
+        Assert.True(Shown("Got it?"));
+        Assert.Contains("achievement", AudioSource.played);
+        for (int i = 0; i < 40 && PlayerPrefs.GetString("level") != "01"; i++) Host.Do("frames 30");
+        Assert.Equal(1, PlayerPrefs.GetInt("achievement_01state"));
+        Host.Do("tap 20 20");
+        Host.Tap("achievementsTex");
+        Assert.True(Shown("Got it?"));
+    }
+
+    [Fact]
+    public void SubtitlesAndSoundFollowTheOptions()
+    {
+        Boot(true);
+        Assert.True(Shown("FINE! NOW SHOW ME YOUR SKILLS\n BY EATING THESE NUTRITIOUS FLIES."));
+        Assert.True(Playing("fine") && Playing("walt_tutorial"));
+        Host.Do("tap 20 20");
+        Host.Tap("optionsTex");
+        foreach (Drawn t in GUI.screen.Where(d => d.kind.StartsWith("toggle")).Take(3).ToArray())
+            Host.Do("tap " + (int)(t.rect.x + t.rect.width / 2) + " " + (int)(t.rect.y + t.rect.height / 2));
+        Assert.False(Playing("walt_tutorial"));
+        Host.Do("key escape");
+        Host.Tap("contGameTex");
+        Host.Do("frames 100");
+        // The first hit has the sidekick say that food heals: neither heard nor shown now.
+        Frogo.getMe().hurt(1);
+        Host.Do("frames 40");
+        Assert.Equal("eat_bugs", Sidekick.getInstance().saying);
+        Assert.DoesNotContain("eat_bugs", AudioSource.played);
+        Assert.DoesNotContain(GUI.screen, d => d.kind == "label");
+    }
+}
