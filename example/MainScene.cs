@@ -44,6 +44,7 @@ public static partial class Scenes
                 Obj("LevelMarker_" + w.ToString("00") + "_" + l.ToString("00"), markers, new Vector3(MarkerX(w, l), 0, 0), typeof(MeshRenderer), typeof(LevelMarkerBehaviour)).tag = "levelmarker";
 
         Play(main);
+        Level(main);
 
         for (int w = 0; w <= 5; w++) World(w);
     

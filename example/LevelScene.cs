@@ -1,0 +1,98 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+
+// What the level needs in the main scene: the enemies' templates ("Adams..."), the placed spawners
+// with their spawn points, the stoppers, the hazards, the bomb panel and the bosses' health bar.
+public static partial class Scenes
+{
+    // The templates that SpawnerProperties finds as "Adams" + name (the tutorial's are in PlayScene).
+    static readonly string[] templates = ("Drone WaspBoss SuicideBomber SuicideBomberKanalisation SuicideBomberKanalisationBomb "
+        + "SuicideBomberWueste SuicideBomberWald SuicideBomberWabenhoehle Fly Fly2 Dragonfly Spider BumbleBeeBoss BumbleBee "
+        + "BumbleBee2 BumbleBee3 BumbleBee4 BumbleBee5 Wasp Wasp2 Wasp3 Wasp4 Wasp5 TwoFaceBoss TwoFace TwoFace2 TwoFace3 "
+        + "ThirdBossProjectile FourthBossProjectile DroneProjectile BigMouthBoss BigMouth1 BigMouth2 AlienBeeBoss AlienBee1 "
+        + "AlienBee2 BrainBeeBoss BrainBee1 IntermediateEnemyProjectile AlienEndBoss SquadroneSuicideBomberWiese "
+        + "SquadroneSuicideBomberKanalisation SquadroneSuicideBomberWueste SquadroneSuicideBomberWald SquadroneSuicideBomberWabe "
+        + "Motte Muecke Marienkaefer Firefly").Split(' ');
+
+    // The placed spawners of worlds 01 and 02, as SpawnerProperties names them ("Fly_09-22" is Fly_09
+    // to Fly_22), dealt out in turn over the world's levels but its last (the world's end). The
+    // bosses' and the intermediate enemies' spawners are not here.
+    static readonly string[][] spawners = { new string[0],
+        new[] { "Fly_01-07", "SuicideBomber_01-09", "Marienkaefer_01-06", "Fly_09-22", "Dragonfly_01-09", "Spider_01-02",
+            "DroneSpawner_50-54", "DroneSpawner_56-65", "DroneSpawner_71-84", "DroneSpawner_87-106", "DroneSpawner_108-119",
+            "DroneSpawner_121-128", "DroneSpawner_131", "DroneSpawner_133-145" },
+        new[] { "Fly_Kanalisation_01", "DroneSpawnerKanalisation_Bomb", "Fly_Kanalisation_02-10", "MueckeKanalisation_01-07",
+            "SpinneKanalisation_21", "SpinneKanalisation_24-32" } };
+
+    static void Level(GameObject main)
+    {
+        // The river's colour in worlds 02 to 05 (sewer, desert, forest, hive), white elsewhere.
+        MovingContainerBehaviour mc = main.transform.Find("MovingContainer").GetComponent<MovingContainerBehaviour>();
+        mc.standardColor = new Color32(255, 255, 255, 255);
+        mc.colorWorld = new[] { new Color32(120, 140, 80, 255), new Color32(230, 200, 120, 255), new Color32(60, 120, 60, 255),
+            new Color32(240, 170, 40, 255) };
+
+        foreach (string t in templates) Template(t);
+        for (int w = 1; w < spawners.Length; w++)
+        {
+            string[] names = spawners[w].SelectMany(Names).ToArray();
+            int n = levels[w].Length - 1, perLevel = (names.Length + n - 1) / n;
+            for (int k = 0; k < names.Length; k++)
+                Spawner(main, names[k], MarkerX(w, levels[w][k % n]) + 20 + 110 * (k / n) / perLevel);
+        }
+        // Each world's boss waits between its last two markers, where a stopper halts the container.
+        // A world's music starts at its first marker, and its second marker hands on to the next tune.
+        for (int w = 0; w <= 5; w++)
+        {
+            int[] l = levels[w];
+            if (w > 0) Obj("Stopper", main, new Vector3((MarkerX(w, l[l.Length - 2]) + MarkerX(w, l.Last())) / 2, 0, 0), typeof(Stopper));
+            for (int i = 0; i < 2; i++)
+                Audio(GameObject.Find("LevelMarker_" + w.ToString("00") + "_" + l[i].ToString("00")), "music_" + w + "_" + i, 100f);
+        }
+
+        // World 02: fire steam that burns on and off, and sewage.
+        GameObject fire = Obj("FireSteam", main, new Vector3(MarkerX(2, 2) + 100, -10, 0), typeof(FireBehaviour));
+        Obj("Steam", fire, Vector3.zero, typeof(ParticleEmitter));
+        Audio(fire, "firesteam", 2f);
+        Obj("Abwasser", main, new Vector3(MarkerX(2, 3) + 40, -10, 0), typeof(AbwasserBehaviour));
+
+        // The bomb panel that BombPanelSet copies under the frog, with the bomb it hands to the tongue.
+        GameObject panel = Obj("BombPanel", mc.gameObject, new Vector3(0, -100, -1), typeof(MeshRenderer), typeof(BombPanel));
+        Obj("shock", panel, Vector3.zero, typeof(Detonator));
+        Audio(Obj("AdamsBomb", panel, Vector3.zero, typeof(MeshRenderer), typeof(Bomb), typeof(Detonator)), "NearExplosionA", 2f);
+
+        // The health bar that the bosses copy.
+        GameObject bar = Obj("HealthbarFrame", main, new Vector3(0, -100, 0), typeof(MeshRenderer), typeof(HealthbarBehaviour));
+        Obj("HealthbarFill", bar, Vector3.zero, typeof(MeshRenderer));
+    }
+
+    // An enemy's template "Adams" + name in "Enemies": its first child holds the drone's behaviour,
+    // sprite and renderer; a bomber carries a "bomb".
+    public static GameObject Template(string name)
+    {
+        GameObject t = Obj("Adams" + name, GameObject.Find("Enemies"), Vector3.zero);
+        Obj(name, t, Vector3.zero, typeof(MeshRenderer), typeof(AnimateMe), typeof(DroneBehaviour));
+        if (name.Contains("SuicideBomber")) Obj("bomb", t, Vector3.zero, typeof(MeshRenderer));
+        return t;
+    }
+
+    // A spawner: when the container reaches it, it releases its enemies at its "SpawnLoc", up in
+    // the view ahead of the frog.
+    public static GameObject Spawner(GameObject parent, string name, float x)
+    {
+        GameObject s = Obj(name, parent, new Vector3(x, 0, 0), typeof(MeshRenderer), typeof(Spawner));
+        s.renderer.enabled = false;
+        Obj("SpawnLoc", s, new Vector3(10, 6, -1));
+        return s;
+    }
+
+    // "Fly_09-22" gives Fly_09 to Fly_22, numbered as wide as the first.
+    static string[] Names(string group)
+    {
+        Match m = Regex.Match(group, @"^(.*_)(\d+)-(\d+)$");
+        if (!m.Success) return new[] { group };
+        int a = int.Parse(m.Groups[2].Value), b = int.Parse(m.Groups[3].Value);
+        return Enumerable.Range(a, b - a + 1).Select(i => m.Groups[1].Value + i.ToString(new string('0', m.Groups[2].Value.Length))).ToArray();
+    }
+}

@@ -1,0 +1,202 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Play, part 2 (design.md jobs 10-13, 17, 19): scrolling and waves, attacks, damage and death,
+// checkpoints, bombs and hazards, played on from a checkpoint saved in the prefs.
+public class LevelTests
+{
+    // A later run continued at a saved checkpoint; the random waves are seeded alike on each run.
+    static void Continue(string world, string level, string hitPoints = "4")
+    {
+        UnityEngine.Random.seed = 1;
+        string prefs = Fresh.Start();
+        File.WriteAllText(prefs, "{\"world\":\"s:" + world + "\",\"level\":\"s:" + level + "\",\"waltHitpoints\":\"f:" + hitPoints + "\"}");
+        Host.Boot(prefs);
+        Host.Tap("contGameTex");
+    }
+
+    static bool Until(Func<bool> done, int frames = 900)
+    {
+        while (!done() && frames-- > 0) Player.Step();
+        return done();
+    }
+
+    static Drone Released(string spawner) { return DroneList.elements.FirstOrDefault(d => d.spawnerName == spawner); }
+
+    static Vector2 OnScreen(Vector3 p)
+    {
+        p = Camera.main.WorldToScreenPoint(p);
+        return new Vector2(p.x, Screen.height - p.y);
+    }
+
+    static void Press(Vector2 p) { Input.SetPointer(true, new Vector2(p.x, Screen.height - p.y)); Player.Step(); }
+
+    // The tongue, pulled from the frog and let go, shoots out mirrored, half as far again and two
+    // units short: the pull that sends it to this point.
+    static Vector2 PullFor(Vector3 target)
+    {
+        Vector3 f = Globals.getWalt().transform.position;
+        return OnScreen(new Vector3(f.x - (target.x - f.x) / 1.5f, f.y - (target.y - f.y + 2) / 1.5f, 0));
+    }
+
+    static void Shoot(Drone d)
+    {
+        Vector2 frog = OnScreen(Globals.getWalt().transform.position), pull = PullFor(d.gameObject.transform.GetChild(0).position);
+        Host.Do("drag " + (int)frog.x + " " + (int)frog.y + " " + (int)pull.x + " " + (int)pull.y + " 3");
+    }
+
+    [Fact]
+    public void TheRiverScrollsSpawnersReleaseAtTheirSpawnPointsAndWavesFollowTheLevelTable()
+    {
+        Continue("01", "01");
+        Vector3 spawnLoc = GameObject.Find("Fly_01/SpawnLoc").transform.position;
+        Assert.True(Until(() => Released("Fly_01") != null));
+        Assert.InRange(Vector2.Distance(Released("Fly_01").gameObject.transform.GetChild(0).position, spawnLoc), 0, 1);
+        // Level 01 has no table, so random waves come only once marker 01/02 is passed; its table
+        // sends bombers (and bumblebees at a chance of 0).
+        Func<Drone[]> waves = () => DroneList.elements.Where(d => d.spawnerName == "" && d.gameObject.name.Contains("Clone")).ToArray();
+        Assert.True(Until(() => waves().Length > 0, 1200));
+        Assert.Equal("02", MovingContainer.getInstance().lastLevelMarker.level);
+        Assert.All(waves(), d => Assert.IsType<SuicideBomber>(d));
+    }
+
+    [Fact]
+    public void AStopperHaltsTheRiverBeforeTheBoss()
+    {
+        Continue("01", "06");
+        Assert.True(Until(() => !MovingContainer.getInstance().moving));
+        float x = MovingContainer.getInstance().gameObject.transform.position.x;
+        Host.Do("frames 30");
+        Assert.Equal(x, MovingContainer.getInstance().gameObject.transform.position.x);
+    }
+
+    [Fact]
+    public void ABomberDivesAtTheFrogAndTakesAHitPointThenTheFrogIsInvincibleForAWhile()
+    {
+        Continue("01", "01");
+        Assert.True(Until(() => Frogo.getMe().hitPoints < 4));
+        Assert.Equal(3, Frogo.getMe().hitPoints);
+        Assert.Contains(DroneList.elements, d => d is SuicideBomber && d.getState() == "attackReturn" && d.hitpoints == 0);
+        Host.Do("frames 1");
+        Host.Find("hurtTex");
+        Frogo.getMe().hurt(1);
+        Assert.Equal(3, Frogo.getMe().hitPoints);
+        Host.Do("frames 75");
+        Assert.False(Frogo.getMe().isInvincible);
+        Assert.DoesNotContain(GUI.screen, d => d.texture == "hurtTex");
+    }
+
+    [Fact]
+    public void SlimeFallsStraightDownAndHurtsTheFrogBelow()
+    {
+        Continue("01", "01");
+        Drone slime = new DroneProjectile().clone(Globals.getWalt().transform.position + new Vector3(0, 25, 0));
+        Host.Do("frames 2");
+        float x = slime.coordinates.x, y = slime.coordinates.y;
+        Assert.True(Until(() => Frogo.getMe().hitPoints < 4, 30));
+        Assert.Equal(x, slime.coordinates.x);
+        Assert.True(slime.coordinates.y < y);
+        Assert.True(Until(() => !DroneList.elements.Contains(slime), 30));
+    }
+
+    [Fact]
+    public void FoodHealsAndAtNoHitPointsLeftTheFrogSplattersAndTheGameIsOver()
+    {
+        Continue("01", "01", "0.5");
+        Assert.True(Until(() => Released("Fly_01") != null));
+        Shoot(Released("Fly_01"));
+        Assert.True(Until(() => Frogo.getMe().hitPoints == 1.5f, 10));
+        // The bomber's dive leaves half a hit point, which counts as none.
+        Assert.True(Until(() => Frogo.getMe().dying));
+        Assert.Equal(0.5f, Frogo.getMe().hitPoints);
+        Assert.True(Until(() => Splatter.activated, 60));
+        Assert.True(Until(() => Menu.showGameOver, 60));
+        Assert.True(Globals.paused);
+    }
+
+    [Fact]
+    public void HealingStopsAtTheMaximum()
+    {
+        Continue("01", "01", "3.5");
+        Frogo.getMe().heal(1);
+        Assert.Equal(4, Frogo.getMe().hitPoints);
+    }
+
+    [Fact]
+    public void TryingAgainArmsTheSpawnersAgain()
+    {
+        Continue("01", "01");
+        Assert.True(Until(() => Released("Fly_01") != null));
+        Drone first = Released("Fly_01");
+        Globals.gameOver();
+        Host.Do("tap 20 20");
+        Host.Tap("tryAgainTex");
+        Assert.True(Until(() => Released("Fly_01") != null && Released("Fly_01") != first, 120));
+    }
+
+    [Fact]
+    public void AMarkerReachedSavesTheCheckpointShowsTheBannerAndHandsTheMusicOn()
+    {
+        Continue("01", "01", "3");
+        AudioSource before = GameObject.Find("LevelMarker_01_01").audio, after = GameObject.Find("LevelMarker_01_02").audio;
+        Host.Do("frames 100");
+        Assert.False(CheckpointGUI.showCheckpoint);
+        Assert.True(Until(() => PlayerPrefs.GetString("level") == "02", 1200));
+        string saved = File.ReadAllText(PlayerPrefs.path);
+        Assert.Contains("\"level\":\"s:02\"", saved);
+        Assert.Contains("\"waltHitpoints\":\"f:" + Frogo.getMe().hitPoints, saved);
+        // World 01 keeps its stats under world00.
+        var stats = (Dictionary<string, object>)Json.Deserialize(PlayerPrefs.GetString("worldStats"));
+        Assert.Equal(Frogo.getMe().hitPoints, Convert.ToSingle(((Dictionary<string, object>)stats["world00"])["waltHitpoints"]));
+        Assert.True(CheckpointGUI.showCheckpoint);
+        Assert.True(after.isPlaying);
+        Assert.True(Until(() => !before.isPlaying, 400));
+        Assert.True(after.isPlaying);
+    }
+
+    [Fact]
+    public void AnEatenBombCarrierLeavesAPanelWhoseBombTheTongueTakesAndSetsOffAmongTheEnemies()
+    {
+        Continue("02", "02");
+        Assert.True(Until(() => Released("DroneSpawnerKanalisation_Bomb") != null));
+        Shoot(Released("DroneSpawnerKanalisation_Bomb"));
+        Assert.True(Until(() => BombPanelSet.getInstance().elements.Count == 1, 30));
+        // Once the frog has eaten, the tongue's tip held on the panel (eight units above the finger)
+        // takes the bomb.
+        Assert.True(Until(() => Tongue.getInstance().getState() == "idle", 30));
+        Vector2 panel = BombPanelSet.getInstance().elements[0].coordinates - Frogo.getMe().coordinates;
+        Press(OnScreen(Globals.getWalt().transform.position));
+        for (int i = 0; i < 12; i++) Press(OnScreen(Globals.getWalt().transform.position + new Vector3(panel.x, panel.y - 8, 0)));
+        Assert.True(Tongue.getInstance().bombAttached);
+        // Held on, until the next flies come; then aimed at them and let go.
+        Assert.True(Until(() => Released("Fly_Kanalisation_10") != null, 400));
+        Drone fly = Released("Fly_Kanalisation_10");
+        for (int i = 0; i < 3; i++) Press(PullFor(fly.gameObject.transform.GetChild(0).position));
+        Input.SetPointer(false, Input.mousePosition);
+        Assert.True(Until(() => !DroneList.elements.Contains(fly), 30));
+        Assert.Equal(1, GameObject.FindGameObjectsWithTag("bomb").Single().GetComponent<Detonator>().explosions);
+    }
+
+    [Fact]
+    public void TheFireSteamSetsTheFrogOnFireAndItJumpsIntoTheWater()
+    {
+        Continue("02", "02");
+        Assert.True(Until(() => Frogo.getMe().getState() == "jumpIntoTheWater", 900));
+        Assert.True(Frogo.getMe().burning);
+        Assert.True(Until(() => GameObject.Find("Frogo/OIl_Fire").GetComponent<Light>().enabled, 10));
+        Assert.True(Until(() => Menu.showGameOver, 300));
+    }
+
+    [Fact]
+    public void TheSewageMakesTheFrogJumpIntoTheWaterUnburnt()
+    {
+        Continue("02", "03");
+        Assert.True(Until(() => Frogo.getMe().getState() == "jumpIntoTheWater", 300));
+        Assert.False(Frogo.getMe().burning);
+        Assert.True(Until(() => Menu.showGameOver, 300));
+    }
+}
