@@ -16,14 +16,15 @@ public static partial class Scenes
         + "Motte Muecke Marienkaefer Firefly").Split(' ');
 
     // The placed spawners of worlds 01 and 02, as SpawnerProperties names them ("Fly_09-22" is Fly_09
-    // to Fly_22), dealt out in turn over the world's levels but its last (the world's end). The
-    // bosses' and the intermediate enemies' spawners are not here.
-    static readonly string[][] spawners = { new string[0],
-        new[] { "Fly_01-07", "SuicideBomber_01-09", "Marienkaefer_01-06", "Fly_09-22", "Dragonfly_01-09", "Spider_01-02",
-            "DroneSpawner_50-54", "DroneSpawner_56-65", "DroneSpawner_71-84", "DroneSpawner_87-106", "DroneSpawner_108-119",
-            "DroneSpawner_121-128", "DroneSpawner_131", "DroneSpawner_133-145" },
-        new[] { "Fly_Kanalisation_01", "DroneSpawnerKanalisation_Bomb", "Fly_Kanalisation_02-10", "MueckeKanalisation_01-07",
-            "SpinneKanalisation_21", "SpinneKanalisation_24-32" } };
+    // to Fly_22), dealt out in turn over the world's levels from the given one (the squadrons come
+    // after the first) but its last (the world's end). The bosses' and the intermediate enemies'
+    // spawners are not here.
+    static readonly (int world, int from, string[] names)[] spawners = {
+        (1, 0, new[] { "Fly_01-07", "SuicideBomber_01-09", "Marienkaefer_01-06", "Fly_09-22", "Dragonfly_01-09", "Spider_01-02" }),
+        (1, 1, new[] { "DroneSpawner_50-54", "DroneSpawner_56-65", "DroneSpawner_71-84", "DroneSpawner_87-106", "DroneSpawner_108-119",
+            "DroneSpawner_121-128", "DroneSpawner_131", "DroneSpawner_133-145" }),
+        (2, 0, new[] { "Fly_Kanalisation_01", "DroneSpawnerKanalisation_Bomb", "Fly_Kanalisation_02-10", "MueckeKanalisation_01-07",
+            "SpinneKanalisation_21", "SpinneKanalisation_24-32" }) };
 
     static void Level(GameObject main)
     {
@@ -34,12 +35,13 @@ public static partial class Scenes
             new Color32(240, 170, 40, 255) };
 
         foreach (string t in templates) Template(t);
-        for (int w = 1; w < spawners.Length; w++)
+        foreach (var group in spawners)
         {
-            string[] names = spawners[w].SelectMany(Names).ToArray();
-            int n = levels[w].Length - 1, perLevel = (names.Length + n - 1) / n;
+            string[] names = group.names.SelectMany(Names).ToArray();
+            int[] l = levels[group.world].Skip(group.from).Take(levels[group.world].Length - 1 - group.from).ToArray();
+            int perLevel = (names.Length + l.Length - 1) / l.Length;
             for (int k = 0; k < names.Length; k++)
-                Spawner(main, names[k], MarkerX(w, levels[w][k % n]) + 20 + 110 * (k / n) / perLevel);
+                Spawner(main, names[k], MarkerX(group.world, l[k % l.Length]) + 20 + 110 * (k / l.Length) / perLevel);
         }
         // Each world's boss waits between its last two markers, where a stopper halts the container.
         // A world's music starts at its first marker, and its second marker hands on to the next tune.

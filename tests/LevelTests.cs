@@ -67,7 +67,7 @@ public class LevelTests
     [Fact]
     public void AStopperHaltsTheRiverBeforeTheBoss()
     {
-        Continue("01", "06");
+        Continue("04", "09");
         Assert.True(Until(() => !MovingContainer.getInstance().moving));
         float x = MovingContainer.getInstance().gameObject.transform.position.x;
         Host.Do("frames 30");
