@@ -28,9 +28,8 @@ public static partial class Scenes
 
     static void Level(GameObject main)
     {
-        // The river's colour in worlds 02 to 05 (sewer, desert, forest, hive), white elsewhere.
+        // The river's colour in worlds 02 to 05 (sewer, desert, forest, hive).
         MovingContainerBehaviour mc = main.transform.Find("MovingContainer").GetComponent<MovingContainerBehaviour>();
-        mc.standardColor = new Color32(255, 255, 255, 255);
         mc.colorWorld = new[] { new Color32(120, 140, 80, 255), new Color32(230, 200, 120, 255), new Color32(60, 120, 60, 255),
             new Color32(240, 170, 40, 255) };
 
@@ -56,13 +55,12 @@ public static partial class Scenes
         // World 02: fire steam that burns on and off, and sewage.
         GameObject fire = Obj("FireSteam", main, new Vector3(MarkerX(2, 2) + 100, -10, 0), typeof(FireBehaviour));
         Obj("Steam", fire, Vector3.zero, typeof(ParticleEmitter));
-        Audio(fire, "firesteam", 2f);
         Obj("Abwasser", main, new Vector3(MarkerX(2, 3) + 40, -10, 0), typeof(AbwasserBehaviour));
 
         // The bomb panel that BombPanelSet copies under the frog, with the bomb it hands to the tongue.
         GameObject panel = Obj("BombPanel", mc.gameObject, new Vector3(0, -100, -1), typeof(MeshRenderer), typeof(BombPanel));
         Obj("shock", panel, Vector3.zero, typeof(Detonator));
-        Audio(Obj("AdamsBomb", panel, Vector3.zero, typeof(MeshRenderer), typeof(Bomb), typeof(Detonator)), "NearExplosionA", 2f);
+        Obj("AdamsBomb", panel, Vector3.zero, typeof(MeshRenderer), typeof(Bomb), typeof(Detonator));
 
         // The health bar that the bosses copy.
         GameObject bar = Obj("HealthbarFrame", main, new Vector3(0, -100, 0), typeof(MeshRenderer), typeof(HealthbarBehaviour));
