@@ -2,13 +2,16 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The sewage of world 02. Like FireSteam it reaches the frog on horizontal distance alone and
-/// only once until reset; the frog, not burning, jumps into the water away from it.
+/// The sewage of world 02. Like FireSteam it reaches the frog, while it flows, on horizontal
+/// distance alone and only once until reset; the frog, not burning, jumps into the water away from
+/// it.
 /// </summary>
 [Serializable]
 public class Abwasser : Collidable
 {
 	public bool hit;
+
+	public bool flowing;
 
 	public Abwasser(GameObject obj)
 	{
@@ -18,7 +21,7 @@ public class Abwasser : Collidable
 
 	public override Action collides(Collidable other)
 	{
-		if (other is Frogo && !hit)
+		if (other is Frogo && flowing && !hit)
 		{
 			float abstand = Mathf.Abs(other.coordinates.x - coordinates.x);
 			if (!(abstand > collisionRadius + other.collisionRadius))
