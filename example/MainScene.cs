@@ -10,6 +10,8 @@ public static partial class Scenes
         Audio(main, "menue_taste", 0.3f);
         Audio(main, "game_over", 3f);
         Audio(main, "world_completed", 3f);
+        // At z 50, so that the main camera (local z -50) stands at the origin, as Tongue.rotateAndTransform assumes.
+        main.transform.position = new Vector3(0, 0, 50);
 
         GameObject cam = Obj("Main Camera", main, new Vector3(0, 0, -50), typeof(Camera), typeof(SaturationPostEffect), typeof(BlurEffect));
         cam.tag = "MainCamera";
@@ -45,6 +47,7 @@ public static partial class Scenes
                 Obj("LevelMarker_" + w.ToString("00") + "_" + l.ToString("00"), markers, new Vector3(MarkerX(w, l), 0, 0), typeof(MeshRenderer), typeof(LevelMarkerBehaviour)).tag = "levelmarker";
 
         Play(main);
+        Level(main);
 
         for (int w = 0; w <= 5; w++) World(w);
     
@@ -56,9 +59,9 @@ public static partial class Scenes
     public static float MarkerX(int world, int level) { return world * 2000 + level * 150; }
 
     // A world's art ("Welt_NN"), also loaded by name as the scene "worldNN"; the level markers stay
-    // in the main scene.
+    // in the main scene; at z 50, as the main container.
     static GameObject World(int w)
     {
-        return Bosses(w, Obj("Welt_" + w.ToString("00"), null));
+        return Bosses(w, Obj("Welt_" + w.ToString("00"), null, new Vector3(0, 0, 50)));
     }
 }
