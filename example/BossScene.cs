@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 // The bosses, each in its world's art (world 2's in the scene "endboss02"): where the container
@@ -10,13 +11,31 @@ public static partial class Scenes
     static readonly int[] bossLevels = { 0, 6, 9, 10, 9, 5 };
     public static float BossX(int w) { return MarkerX(w, bossLevels[w]) + 30; }
 
+    // Each world's intermediate enemies' spawners at their levels, then their lighter variants',
+    // dealt out over the levels between the first of them and the boss ("Wasp3_01-13" is Wasp3_01
+    // to Wasp3_13).
+    static readonly (int level, string name)[][] intermediates = { null,
+        new[] { (2, "DroneSpawner_21"), (4, "DroneSpawner_66") }, new[] { (5, "DroneSpawner_67") }, new[] { (5, "DroneSpawner_68") },
+        new[] { (5, "DroneSpawner_69") }, new[] { (2, "DroneSpawner_70") } };
+    static readonly string[] variants = { null, "BumbleBee_139-143 Wasp_143-144",
+        "BumbleBee2_41 BumbleBee2_138 BumbleBee2_100 BumbleBee2_82 BumbleBee2_64 BumbleBee2_179-182 Wasp2_53 Wasp2_134 Wasp2_95 Wasp2_70 "
+            + "Wasp2_183-184 TwoFace_169 TwoFace_146 TwoFace_126 TwoFace_108 TwoFace_87 TwoFace_177-178",
+        "BumbleBee3_01-20 Wasp3_01-13 TwoFace2_01-11 Hack_Wueste_01-11",
+        "BumbleBeeWald_01-06 WaspWald_01-03 TwoFaceWald_01-03 Hack_Wald_01-04 Alien_01-09",
+        "BumbleBeeWaben_01-03 WaspWaben_01-02 TwoFaceWaben_02 Hack_Wabe_01-02 Alien_wabe_01-04 BrainBee_01-03" };
+
     static GameObject Bosses(int w, GameObject welt)
     {
-        Obj("HealthbarFill", Obj("HealthbarFrame", welt, new Vector3(0, -100, 0), typeof(MeshRenderer), typeof(HealthbarBehaviour)), Vector3.zero, typeof(MeshRenderer));
+        if (w == 0) return welt;
+        foreach (var e in intermediates[w]) Spawner(welt, e.name, MarkerX(w, e.level) + 75);
+        string[] v = variants[w].Split(' ').SelectMany(Names).ToArray();
+        int[] l = levels[w].Where(n => n > intermediates[w][0].level && n < bossLevels[w]).ToArray();
+        for (int k = 0; k < v.Length; k++) Spawner(welt, v[k], MarkerX(w, l[k % l.Length]) + 20 + 110 * (k / l.Length) / ((v.Length + l.Length - 1) / l.Length));
         if (w == 1) FirstBoss(BossRoot(welt, 1));
         if (w == 3) ThirdBoss(BossRoot(welt, 3));
         if (w == 4) FourthBoss(BossRoot(welt, 4));
         if (w == 5) FifthBoss(BossRoot(welt, 5));
+        if (w == 5) FinalBoss(welt);
         return welt;
     }
 
@@ -47,7 +66,7 @@ public static partial class Scenes
     // "_alle" and "_ohne", on the layers that init gives them.
     static void SecondBoss()
     {
-        GameObject boss = Obj("endgegner_02_ani", BossRoot(null, 2), Vector3.zero, typeof(Animation));
+        GameObject boss = Obj("endgegner_02_ani", BossRoot(Obj("endboss02", null, new Vector3(0, 0, 50)), 2), Vector3.zero, typeof(Animation));
         Obj("root", boss, new Vector3(0, 8, 0));
         foreach (string c in new[] { "stechen_mitte", "stechen_links", "stechen_rechts", "idle", "treffer_auge_links", "treffer_auge_rechts" })
         {
@@ -135,6 +154,20 @@ public static partial class Scenes
         Obj("bauch", body, new Vector3(0, 10, 0), typeof(FifthBossCollider));
         Clip(Obj("Bauchplatz", body, Vector3.zero), "end_endgegner_01", 1f);
         head.AddComponent<DroneBehaviour>();
+    }
+
+    // The final boss: after world 5's last but one marker the container stops where "LastEnemy"
+    // releases it; "AdamsLaser" plays its laser clips, its beams (LaserCollider) beside the frog;
+    // the fireworks of the ending copy "feuerwerk".
+    static void FinalBoss(GameObject welt)
+    {
+        float x = MarkerX(5, 6) + 75;
+        Obj("Stopper", Spawner(welt, "LastEnemy", x), new Vector3(11, 0, 0), typeof(Stopper));
+        GameObject laser = Obj("AdamsLaser", welt, new Vector3(x, 0, 0), typeof(Animation));
+        Obj("laser_links", laser, new Vector3(-15, -14, 0), typeof(MeshRenderer), typeof(LaserCollider));
+        Obj("laser_rechts", laser, new Vector3(15, -14, 0), typeof(MeshRenderer), typeof(LaserCollider));
+        GameObject fireworks = Obj("Fireworks", welt, new Vector3(x, 0, 0), typeof(Fireworks));
+        fireworks.GetComponent<Fireworks>().fireworks = Obj("feuerwerk", fireworks, new Vector3(0, -100, 0), typeof(MeshRenderer)).transform;
     }
 
     // The burning ("OIl_Fire") of the boss and of its place.

@@ -42,12 +42,11 @@ public static partial class Scenes
             for (int k = 0; k < names.Length; k++)
                 Spawner(main, names[k], MarkerX(group.world, l[k % l.Length]) + 20 + 110 * (k / l.Length) / perLevel);
         }
-        // Each world's boss waits between its last two markers, where a stopper halts the container.
-        // A world's music starts at its first marker, and its second marker hands on to the next tune.
+        // A world's music starts at its first marker, and its second marker hands on to the next tune
+        // (the stoppers before the bosses are in BossScene).
         for (int w = 0; w <= 5; w++)
         {
             int[] l = levels[w];
-            if (w > 0) Obj("Stopper", main, new Vector3((MarkerX(w, l[l.Length - 2]) + MarkerX(w, l.Last())) / 2, 0, 0), typeof(Stopper));
             for (int i = 0; i < 2; i++)
                 Audio(GameObject.Find("LevelMarker_" + w.ToString("00") + "_" + l[i].ToString("00")), "music_" + w + "_" + i, 100f);
         }
@@ -72,7 +71,10 @@ public static partial class Scenes
     public static GameObject Template(string name)
     {
         GameObject t = Obj("Adams" + name, GameObject.Find("Enemies"), Vector3.zero);
-        Obj(name, t, Vector3.zero, typeof(MeshRenderer), typeof(AnimateMe), typeof(DroneBehaviour));
+        GameObject sprite = Obj(name, t, Vector3.zero, typeof(MeshRenderer), typeof(AnimateMe), typeof(DroneBehaviour));
+        // An intermediate enemy's sprite has a second material, its tint; the shielded ones hold their shield.
+        if (Regex.IsMatch(name, "Boss|BumbleBee|Wasp|TwoFace|BigMouth|AlienBee|BrainBee")) sprite.renderer.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
+        if (Regex.IsMatch(name, "TwoFace|BigMouth|AlienBee|BrainBee|AlienEndBoss")) Obj("shield", sprite, Vector3.zero, typeof(MeshRenderer), typeof(AnimateMe));
         if (name.Contains("SuicideBomber")) Obj("bomb", t, Vector3.zero, typeof(MeshRenderer));
         return t;
     }
