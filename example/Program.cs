@@ -7,7 +7,7 @@ using UnityEngine;
 
 // The start: does the Unity player's part. It builds the scenes as placeholders (Scenes), starts
 // with the logo scene, runs frames and reads commands from standard input, one a line:
-//   frames N | tap X Y | hold X Y N | drag X1 Y1 X2 Y2 N | key NAME [N] | tilt X
+//   frames N | tap X Y | hold X Y [X Y ...] N | drag X1 Y1 X2 Y2 N | key NAME [N] | tilt X
 //   screen | state | prefs | quit        (# starts a comment; X and Y from the top left)
 // PlayerPrefs go to the file named by the PREFS environment variable (default playerprefs.json);
 // SEED, if set, seeds Random.
@@ -55,8 +55,11 @@ public static class Program
             case "frames": Player.Frames(Int(a[1])); return "";
             case "tap": Press(Int(a[1]), Int(a[2])); Player.Step(); Release(); Player.Frames(2); return "";
             case "hold":
+                // One finger on each point, held together; the first is the pointer.
                 Press(Int(a[1]), Int(a[2]));
-                Player.Frames(Math.Max(1, Int(a[3])));
+                for (int i = 3; i + 1 < a.Length; i += 2) Input.SetTouch(i / 2, true, new Vector2(Int(a[i]), UnityEngine.Screen.height - Int(a[i + 1])));
+                Player.Frames(Math.Max(1, Int(a[a.Length - 1])));
+                for (int i = 3; i + 1 < a.Length; i += 2) Input.SetTouch(i / 2, false, Vector2.zero);
                 Release(); Player.Frames(2); return "";
             case "drag":
             {
@@ -84,7 +87,8 @@ public static class Program
     static void Press(float x, float y) { Input.SetPointer(true, new Vector2(x, UnityEngine.Screen.height - y)); }
     static void Release() { Input.SetPointer(false, Input.mousePosition); }
 
-    // What a person would see: the GUI drawn in the last frame and the visible renderers.
+    // What a person would see and hear: the GUI drawn in the last frame, the visible renderers and
+    // the sounds playing.
     public static string Screen()
     {
         System.Text.StringBuilder s = new System.Text.StringBuilder();
@@ -98,6 +102,9 @@ public static class Program
                 if (p.z <= 0 || p.x < 0 || p.x > UnityEngine.Screen.width || p.y < 0 || p.y > UnityEngine.Screen.height) continue;
                 s.Append("  renderer ").Append(g.name).Append(" at (").Append((int)p.x).Append(", ").Append((int)(UnityEngine.Screen.height - p.y)).Append(")\n");
             }
+        foreach (GameObject g in Player.all.ToArray())
+            foreach (AudioSource a in g ? g.GetComponents(typeof(AudioSource)) : new Component[0])
+                if (a.isPlaying) s.Append("  sound ").Append(a.clip.name).Append(" on ").Append(g.name).Append('\n');
         return s.ToString();
     }
 
