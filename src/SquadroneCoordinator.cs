@@ -18,7 +18,8 @@ public class SquadroneCoordinator
 	public SquadroneCoordinator()
 	{
 		squadron = new List<SquadroneSuicideBomber>();
-		interDroneDistance = new Vector2(10, 6);
+		// A drone's width (its collisionRadius is 9) and a little more, so that the drones do not overlap.
+		interDroneDistance = new Vector2(20, 12);
 	}
 
 	public static SquadroneCoordinator getInstance(string spawnerName)

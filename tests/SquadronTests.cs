@@ -1,10 +1,50 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Squadrons flying in formation (job 11): SquadroneCoordinator.
+// Squadrons flying in formation (design.md job 11): SquadroneCoordinator.
 public class SquadronTests
 {
+    static bool Until(Func<bool> done, int frames = 900)
+    {
+        while (!done() && frames-- > 0) Player.Step();
+        return done();
+    }
+
+    // Each drone keeps its place in the formation relative to the others.
+    static bool InFormation(SquadroneCoordinator c)
+    {
+        return c.squadron.All(a => c.squadron.All(b => Vector2.Distance(a.coordinates - b.coordinates, a.squadronePosition - b.squadronePosition) < 1));
+    }
+
+    // A pull from the frog (at 481, 474) sends the tongue the mirrored way, 0.135 units a pixel,
+    // 1.8 units short: the pull that sends it to this drone.
+    static void Shoot(Drone d)
+    {
+        Vector2 r = d.coordinates - Frogo.getMe().coordinates;
+        Host.Do("drag 481 474 " + (int)(481 - r.x / 0.135f) + " " + (int)(474 + (r.y + 1.8f) / 0.135f) + " 3");
+    }
+
+    [Fact]
+    public void AWorld01SquadronFliesInFormationKeepsItWhenOneIsEatenAndDivesAtTheFrog()
+    {
+        UnityEngine.Random.seed = 1;
+        Host.BootSaved("01", "02");
+        Host.Tap("contGameTex");
+        // DroneSpawner_71 releases three drones in a delta, which sweep to the left first.
+        SquadroneCoordinator c = SquadroneCoordinator.getInstance("DroneSpawner_71");
+        Assert.True(Until(() => c.squadron.Count == 3));
+        float x = c.squadron[0].coordinates.x;
+        Host.Do("frames 60");
+        Assert.True(InFormation(c) && c.squadron[0].coordinates.x < x - 10);
+        for (int i = 0; i < 5 && c.squadron.Count == 3; i++) Shoot(c.squadron[2]);
+        Assert.Equal(2, c.squadron.Count);
+        Host.Do("frames 30");
+        Assert.True(InFormation(c));
+        Assert.True(Until(() => DroneList.elements.OfType<SquadroneSuicideBomber>().Any(d => d.getState() == "attackAnimation")));
+    }
+
     // n drones of one squadron as its spawner releases them, all at the spawn point (the origin).
     static SquadroneSuicideBomber[] Squadron<T>(int n, string spawner) where T : SquadroneSuicideBomber, new()
     {
