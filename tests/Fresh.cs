@@ -18,6 +18,7 @@ public static class Fresh
     {
         Player.Reset();
         Debug.quiet = true;
+        UnityEngine.Random.seed = 1;
         if (initial == null)
         {
             // The game's statics as their initializers left them, read before any game code runs.
