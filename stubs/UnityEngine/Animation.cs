@@ -39,11 +39,9 @@ namespace UnityEngine
         public float time { get; set; }
         public float speed { get; set; } = 1f;
         public int layer { get; set; }
-        public float weight { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
         public bool enabled { get { return playing; } set { playing = value; } }
         public float length { get { return clip.length; } }
-        public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
         public void AddMixingTransform(Transform mix) { mixing.Add(mix); }
         public void RemoveMixingTransform(Transform mix) { mixing.Remove(mix); }
     }
@@ -68,7 +66,6 @@ namespace UnityEngine
             }
         }
         public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
-        public int GetClipCount() { return states.Count; }
 
         public void AddClip(AnimationClip clip, string newName)
         {
@@ -162,7 +159,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
         float until = float.MinValue;
 
         public bool isPlaying { get { return until > Time.time; } }

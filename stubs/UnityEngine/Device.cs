@@ -156,7 +156,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Values[key] = value; }
         public static void SetFloat(string key, float value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value ?? ""; }
-        public static void DeleteAll() { Values.Clear(); }
         public static IDictionary<string, object> all { get { return Values; } }
         public static void Save()
         {
@@ -194,7 +193,6 @@ namespace UnityEngine
         // Handed to the host, which builds that scene's placeholders.
         public static void LoadLevel(string name) { Player.LoadScene(name, false); }
         public static AsyncOperation LoadLevelAdditiveAsync(string name) { Player.LoadScene(name, true); return new AsyncOperation(); }
-        public static void LoadLevelAdditive(string name) { Player.LoadScene(name, true); }
     }
 
     public static class Handheld

@@ -118,7 +118,6 @@ namespace UnityEngine
         public static void Label(Rect position, string text, GUIStyle style) { Add("label", position, text, Tex(style)); }
         public static void Label(Rect position, Texture image) { Add("label", position, null, image); }
         public static void Box(Rect position, Texture image, GUIStyle style) { Add("box", position, null, image ?? Tex(style)); }
-        public static void Box(Rect position, string text) { Add("box", position, text, null); }
         public static void DrawTexture(Rect position, Texture image) { Add("texture", position, null, image); }
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { Add("texture", position, null, image); }
 

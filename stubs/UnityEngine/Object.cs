@@ -46,11 +46,6 @@ namespace UnityEngine
         {
             if (obj) Player.destroyQueue.Add(obj);
         }
-        public static void DontDestroyOnLoad(Object obj)
-        {
-            GameObject g = obj is Component ? ((Component)obj).gameObject : obj as GameObject;
-            if (g) g.transform.root.gameObject.keepOnLoad = true;
-        }
     }
 
     public sealed class GameObject : Object
@@ -241,7 +236,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
         public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
         public Transform parent
         {
@@ -294,7 +288,6 @@ namespace UnityEngine
         public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint(p); }
         public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint(p); }
         public void Rotate(Vector3 euler) { localRot = localRot * Quaternion.Euler(euler); }
-        public void Translate(Vector3 v) { localPos = localPos + v; }
 
         // A child by name, or a path of names ("a/b").
         public Transform Find(string path)

@@ -81,8 +81,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() { invokes.Clear(); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.name == methodName); }
-        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.name == methodName); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     // The Unity player's part: the scene's objects, loading scenes, and the frame.

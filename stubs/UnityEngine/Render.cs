@@ -9,8 +9,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public int depth;
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
@@ -105,8 +103,6 @@ namespace UnityEngine
         }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
         public Color GetColor(string prop) { Color c; return colors.TryGetValue(prop, out c) ? c : Color.white; }
         public void SetColor(string prop, Color c) { colors[prop] = c; }
         public Texture GetTexture(string prop) { Texture t; return textures.TryGetValue(prop, out t) ? t : null; }
@@ -126,7 +122,6 @@ namespace UnityEngine
             get { if (mats == null || mats.Length == 0) mats = new Material[] { new Material((Shader)null) }; return mats[0]; }
             set { if (mats == null || mats.Length == 0) mats = new Material[1]; mats[0] = value; }
         }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         public Material[] materials
         {
             get { if (mats == null || mats.Length == 0) { Material m = material; } return mats; }
