@@ -15,6 +15,10 @@ public static partial class Scenes
 
         GameObject cam = Obj("Main Camera", main, new Vector3(0, 0, -50), typeof(Camera), typeof(SaturationPostEffect), typeof(BlurEffect));
         cam.tag = "MainCamera";
+        // A 90 degree view: the abstract units then show 50 (the Boeing's distance) above and below
+        // the centre and 75 to each side, so the frog surfs its 50 on screen, the enemies at 25 to 35
+        // show, and the tongue, pulled to the bottom edge, reaches the top edge.
+        cam.GetComponent<Camera>().fieldOfView = 90;
         cam.GetComponent<BlurEffect>().enabled = false;
         GameObject second = Obj("SecondaryCam", main, new Vector3(0, 0, -50), typeof(Camera));
         second.GetComponent<Camera>().enabled = false;

@@ -10,9 +10,10 @@ public static partial class Scenes
         GameObject moving = Obj("MovingContainer", main, Vector3.zero, typeof(MovingContainerBehaviour));
         foreach (string n in new[] { "Main Camera", "Boeing", "Enemies" })
             main.transform.Find(n).parent = moving.transform;
-        // Spawn points (Drone.getRandomSpawnPos, TutorialFly1) are offsets from this corner, so that
-        // the enemies come in the upper half, within the tongue's reach.
-        moving.transform.Find("Enemies").localPosition = new Vector3(-20, -20, -1);
+        // Spawn points (Drone.getRandomSpawnPos(OutsideScreen), TutorialFly1) are world offsets from
+        // this corner: the view spans x 2.5..35.5 and y up to 36 above it, 11 in front of the camera,
+        // so that spawns at x 2 or 36, or at y 35, are at the edges or past them.
+        moving.transform.Find("Enemies").localPosition = new Vector3(-19, -25, -39);
 
         River(moving);
         Frog(moving);
@@ -43,9 +44,9 @@ public static partial class Scenes
     static void River(GameObject moving)
     {
         // The water in the lower half of the view: a tap on it surfs.
-        GameObject river = Obj("River", moving, new Vector3(0, -17, -0.2f), typeof(MeshRenderer), typeof(BoxCollider), typeof(River));
+        GameObject river = Obj("River", moving, new Vector3(0, -27, -0.2f), typeof(MeshRenderer), typeof(BoxCollider), typeof(River));
         river.transform.localScale = new Vector3(2, 1, 1);
-        river.GetComponent<BoxCollider>().size = new Vector3(50, 24, 0.1f);
+        river.GetComponent<BoxCollider>().size = new Vector3(80, 44, 0.1f);
     }
 
     static void Frog(GameObject moving)

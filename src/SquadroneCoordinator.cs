@@ -50,7 +50,8 @@ public class SquadroneCoordinator
 			s.squadronePosition = new Vector2(2 * interDroneDistance.x, 0);
 		else
 			s.squadronePosition = new Vector2(row * interDroneDistance.x, (k % 2 == 1 ? row : -row) * interDroneDistance.y);
-		s.gameObject.transform.position += (Vector3)s.squadronePosition;
+		// The places are abstract units; at the drone's depth a world unit is abstractZ / depth of them.
+		s.gameObject.transform.position += (Vector3)s.squadronePosition * (s.gameObject.transform.position.z - Globals.getCam().transform.position.z) / (float)s.getAbstractZ();
 		squadron.Add(s);
 		s.actions[0].send(new ActionNode("moveSquadron", s.move, s.moveInterruptHandler));
 		return predecessor;

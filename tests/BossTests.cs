@@ -153,13 +153,13 @@ public class BossTests
         AlienEndboss boss = DroneList.elements.OfType<AlienEndboss>().Single();
         bool ended = false;
         Observer.getInstance().registerListener("fireworksDone", this, () => ended = true);
-        // It flies mostly out of the tongue's reach here: each hit is landed as the tongue's touch does,
-        // whenever its shield is down. Eaten, the sidekick's last dialogue ends in the fireworks.
+        // The tongue hits it whenever its shield is down. Eaten, the sidekick's last dialogue ends in
+        // the fireworks.
         var ways = new System.Collections.Generic.List<BossBehaviour>(); // its way at each hit point
         Assert.True(Until(() =>
         {
             if (boss.gameObject && !boss.invincible && ways.Count < 26 - boss.hitpoints) ways.Add(boss.behaviours[0]);
-            if (boss.gameObject && !boss.invincible) boss.hitMe();
+            if (boss.gameObject && !boss.invincible && Tongue.getInstance().getState() == "idle" && Tongue.getInstance().active) Shoot(boss.gameObject.transform.position);
             return ended;
         }, 20000));
         Assert.All(ways.Zip(ways.Skip(1)), w => Assert.NotSame(w.First, w.Second));

@@ -17,20 +17,21 @@ public class PlayTests
 
     // A drag from the frog and a release: the tongue shoots the other way, up among the tutorial's
     // flies, or to the right or the left at the frog's height, where none fly.
-    static void Shoot(string to) { Host.Do("drag 481 474 " + to + " 10"); Host.Do("frames 40"); }
-    const string Up = "481 640", Right = "300 474", Left = "660 474";
+    static void Shoot(string to) { Host.Do("drag 481 409 " + to + " 10"); Host.Do("frames 40"); }
+    const string Up = "481 640", Right = "300 409", Left = "660 409";
 
     static void EatTheTutorialFlies()
     {
         for (int i = 0; i < 40 && !Globals.gameStart; i++) Shoot(Up);
     }
 
-    // An enemy or a fly at x, y from the middle of the view (the frog's mouth is at about 0, -10); a
-    // plain drone (5 points, 1 damage) is made on the tutorial flies' template.
+    // An enemy or a fly at x, y from the middle of the view (the frog's mouth is at about 0, -10), in
+    // the enemies' plane (11 in front of the camera, the Boeing 50: 0.22 world a unit); a plain drone
+    // (5 points, 1 damage) is made on the tutorial flies' template.
     static void Place(Drone d, float x = 20, float y = -10)
     {
         SpawnerProperties.getInstance().prototypes[typeof(Drone)] = SpawnerProperties.getInstance().prototypes[typeof(TutorialFly1)];
-        d.clone(new Vector3(GameObject.Find("MovingContainer").transform.position.x + x, y, 0));
+        d.clone(new Vector3(GameObject.Find("MovingContainer").transform.position.x + x * 0.22f, y * 0.22f, 0));
         Host.Do("frames 2");
     }
 
@@ -70,12 +71,12 @@ public class PlayTests
     {
         Boot(true);
         Vector2 mouth = OnScreen("TongueTip");
-        Input.SetPointer(true, new Vector2(481, 640 - 474));
+        Input.SetPointer(true, new Vector2(481, 640 - 409));
         Player.Step();
-        Input.SetPointer(true, new Vector2(380, 640 - 474));
+        Input.SetPointer(true, new Vector2(380, 640 - 409));
         Host.Do("frames 5");
         int leftAim = Frogo.getMe().index;
-        Input.SetPointer(true, new Vector2(582, 640 - 474));
+        Input.SetPointer(true, new Vector2(582, 640 - 409));
         Host.Do("frames 5");
         Assert.NotEqual(leftAim, Frogo.getMe().index);
         Input.SetPointer(false, Input.mousePosition);
@@ -186,7 +187,7 @@ public class PlayTests
         Assert.InRange(OnScreen("Frogo").x - home, -1, 1);
         Host.Do("tilt 0.3");
         Host.Do("frames 60");
-        Assert.True(OnScreen("Frogo").x > home + 200);
+        Assert.True(OnScreen("Frogo").x > home + 150);
         Assert.InRange(OnScreen("Platform0").x - OnScreen("Frogo").x, -5, 5);
         Host.Do("tilt 0");
         Host.Do("frames 150");
@@ -197,6 +198,9 @@ public class PlayTests
     public void TheTutorialsAchievementShowsItsPopupIsListedAndSaved()
     {
         Boot(true);
+        // The ninth fly starts the river and kills the flies then out; one spawned in that same
+        // frame lives on and stops the river for good, so the eating starts a moment later.
+        Host.Do("frames 20");
         EatTheTutorialFlies();
         Assert.True(Shown("Got it?"));
         Assert.Contains("achievement", AudioSource.played);

@@ -18,12 +18,12 @@ public class SquadronTests
         return c.squadron.All(a => c.squadron.All(b => Vector2.Distance(a.coordinates - b.coordinates, a.squadronePosition - b.squadronePosition) < 1));
     }
 
-    // A pull from the frog (at 481, 474) sends the tongue the mirrored way, 0.135 units a pixel,
+    // A pull from the frog (at 481, 409) sends the tongue the mirrored way, 0.234 units a pixel,
     // 1.8 units short: the pull that sends it to this drone.
     static void Shoot(Drone d)
     {
         Vector2 r = d.coordinates - Frogo.getMe().coordinates;
-        Host.Do("drag 481 474 " + (int)(481 - r.x / 0.135f) + " " + (int)(474 + (r.y + 1.8f) / 0.135f) + " 3");
+        Host.Do("drag 481 409 " + (int)(481 - r.x / 0.234f) + " " + (int)(409 + (r.y + 1.8f) / 0.234f) + " 3");
     }
 
     [Fact]
@@ -45,12 +45,14 @@ public class SquadronTests
         Assert.True(Until(() => DroneList.elements.OfType<SquadroneSuicideBomber>().Any(d => d.getState() == "attackAnimation")));
     }
 
-    // n drones of one squadron as its spawner releases them, all at the spawn point (the origin).
+    // n drones of one squadron as its spawner releases them, all at the spawn point (on the Boeing's
+    // plane, where a world unit is an abstract one).
     static SquadroneSuicideBomber[] Squadron<T>(int n, string spawner) where T : SquadroneSuicideBomber, new()
     {
         return Enumerable.Range(0, n).Select(i =>
         {
             GameObject g = new GameObject("drone");
+            g.transform.position = new Vector3(0, 0, 50);
             new GameObject("sprite", typeof(MeshRenderer)).transform.parent = g.transform;
             T d = new T();
             d.spawnerName = spawner;
@@ -62,7 +64,7 @@ public class SquadronTests
     [Fact]
     public void TheLeaderFollowsItselfAndAFollowerOfADeadDroneFollowsTheLivingOneBeforeIt()
     {
-        Fresh.Start();
+        Host.Boot();
         SquadroneSuicideBomber[] s = Squadron<SquadroneSuicideBomberWiese2>(3, "DroneSpawner_77");
         Assert.Equal(new[] { s[0], s[0], s[1] }, s.Select(d => d.predecessor));
         Assert.All(s, d => Assert.Equal("moveSquadron", d.getState()));
@@ -76,7 +78,7 @@ public class SquadronTests
     [Fact]
     public void EachDroneStartsAtItsPlaceInItsPatternsFormationBehindTheLeader()
     {
-        Fresh.Start();
+        Host.Boot();
         Vector2 d = SquadroneCoordinator.getInstance("DroneSpawner_99").interDroneDistance;
         Vector2[] Places(SquadroneSuicideBomber[] s) { return s.Select(x => (Vector2)x.gameObject.transform.position).ToArray(); }
         Assert.Equal(new[] { Vector2.zero, new Vector2(d.x, d.y), new Vector2(d.x, -d.y), new Vector2(2 * d.x, 0) },
