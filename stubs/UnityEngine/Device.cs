@@ -55,7 +55,6 @@ namespace UnityEngine
 
         public static bool GetKeyDown(string name) { return keys.Contains(name) && !lastKeys.Contains(name); }
         public static bool GetKeyUp(string name) { return !keys.Contains(name) && lastKeys.Contains(name); }
-        public static bool GetKey(string name) { return keys.Contains(name); }
         public static bool GetKeyDown(KeyCode key) { return GetKeyDown(Name(key)); }
         static string Name(KeyCode key)
         {
@@ -204,8 +203,7 @@ namespace UnityEngine
             Debug.Log("movie: " + path + " (" + controlMode + ")");
             return true;
         }
-        public static int vibrations;
-        public static void Vibrate() { vibrations++; Debug.Log("vibrate"); }
+        public static void Vibrate() { Debug.Log("vibrate"); }
     }
 
     // No network here: every request ends at once with an error.

@@ -68,7 +68,6 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             building = new List<Drawn>();
-            Graphics.drawn.Clear();
             if (Input.pointerDownThisFrame) { press = Pointer; pressed = true; }
         }
         // Each OnGUI starts with the identity matrix and no group, as each of Unity's does.

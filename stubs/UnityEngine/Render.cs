@@ -173,11 +173,10 @@ namespace UnityEngine
         public void Optimize() { }
     }
 
+    // Drawing a mesh is the renderer's part.
     public static class Graphics
     {
-        // Meshes drawn in the current frame, for the host's screen list.
-        public static readonly List<Mesh> drawn = new List<Mesh>();
-        public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { drawn.Add(mesh); }
+        public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
     }
 
     public class Font : Object { }
