@@ -829,6 +829,7 @@ public partial class Globals : MonoBehaviour
 
 	static public void newGame()
 	{
+		stopAllMusic();
 		PlayerPrefs.SetString("world", "00");
 		PlayerPrefs.SetString("level", "00");
 		PlayerPrefs.SetInt("gotHit", 0);

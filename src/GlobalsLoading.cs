@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 public partial class Globals
@@ -16,9 +17,9 @@ public partial class Globals
 
 	/// <summary>
 	/// Brings the game to the marker behind the loading screen: its world is loaded (and the other
-	/// worlds unloaded), the container stands at the marker, and the saved hit points, the score
-	/// and the music are restored. With deferLoading the load waits a frame, so the caller's frame
-	/// ends first.
+	/// worlds unloaded), the container stands at the marker, and the saved hit points, the world's
+	/// eaten counts, the score and the music are restored. With deferLoading the load waits a
+	/// frame, so the caller's frame ends first.
 	/// </summary>
 	public static IEnumerator reallyLoad(LevelMarker inst, bool deferLoading)
 	{
@@ -49,6 +50,11 @@ public partial class Globals
 		if (PlayerPrefs.HasKey("waltHitpoints"))
 			Frogo.getMe().hitPoints = PlayerPrefs.GetFloat("waltHitpoints");
 		(GameObject.Find("Highscore").GetComponent(typeof(HighscoreBehaviour)) as HighscoreBehaviour).highscore.showHighscore(getHighscore());
+		// The world's eaten counts go on from its stats, loaded by getHighscore (world 01's stand under "00").
+		Dictionary<string, object> stats = worldStats["world" + (inst.world == "01" ? "00" : inst.world)];
+		enemiesEaten = int.Parse(stats["enemiesEaten"].ToString());
+		interEnemiesEaten = int.Parse(stats["interEnemiesEaten"].ToString());
+		foodEaten = int.Parse(stats["foodEaten"].ToString());
 		musicOn(musicEnabled);
 		// The loading screen stays for this frame.
 		yield return null;

@@ -9,12 +9,12 @@ public class LoadingTests
     static bool LoadingShown() { return GUI.screen.Any(d => d.texture == "Loading"); }
     static float ContainerX() { return MovingContainer.getInstance().gameObject.transform.position.x; }
 
-    // Progress saved at marker 01/03 with 2 hit points and a score of 1234.
+    // Progress saved at marker 01/03 with 2 hit points, a score of 1234 and 9 enemies eaten.
     static string Saved()
     {
         string prefs = Fresh.Start();
         File.WriteAllText(prefs, "{\"world\":\"s:01\",\"level\":\"s:03\",\"waltHitpoints\":\"f:2\",\"worldStats\":\"s:"
-            + "{\\\"world00\\\":{\\\"bestHighscore\\\":1234,\\\"highscore\\\":1234,\\\"enabled\\\":1},\\\"world02\\\":{\\\"bestHighscore\\\":0,\\\"highscore\\\":0,\\\"enabled\\\":0}}\"}");
+            + "{\\\"world00\\\":{\\\"bestHighscore\\\":1234,\\\"highscore\\\":1234,\\\"enemiesEaten\\\":9,\\\"interEnemiesEaten\\\":1,\\\"foodEaten\\\":2,\\\"enabled\\\":1},\\\"world02\\\":{\\\"bestHighscore\\\":0,\\\"highscore\\\":0,\\\"enabled\\\":0}}\"}");
         return Host.Boot(prefs);
     }
 
@@ -32,6 +32,7 @@ public class LoadingTests
         Assert.Equal(Frogo.getMe().maxHitPoints, Frogo.getMe().hitPoints);
         Assert.Equal(0, Globals.getHighscore());
         Assert.Equal(Scenes.MarkerX(0, 0), ContainerX());
+        Assert.False(GameObject.Find("LevelMarker_01_02").audio.isPlaying);
     }
 
     [Fact]
@@ -44,6 +45,7 @@ public class LoadingTests
         Assert.Equal("01", Globals.currentWorld);
         Assert.Equal(2, Frogo.getMe().health());
         Assert.Equal(1234, Globals.getHighscore());
+        Assert.Equal((9, 1, 2), (Globals.enemiesEaten, Globals.interEnemiesEaten, Globals.foodEaten));
         Assert.InRange(ContainerX(), Scenes.MarkerX(1, 3), Scenes.MarkerX(1, 3) + 1);
     }
 

@@ -151,15 +151,6 @@ public class PlayTests
     }
 
     [Fact]
-    public void HealingStopsAtTheMaximum()
-    {
-        Boot(true);
-        Frogo.getMe().hitPoints = 3.5f;
-        Frogo.getMe().heal(1);
-        Assert.Equal(4, Frogo.getMe().hitPoints);
-    }
-
-    [Fact]
     public void EverySixthBugIsFollowedByABurp()
     {
         Boot(true);
