@@ -78,7 +78,11 @@ public static partial class Scenes
         Obj("RageAuraGlow", Obj("RageAura", frogo, new Vector3(0, 0.1f, 0), typeof(MeshRenderer)), typeof(MeshRenderer));
 
         // The tongue: its stem is one unit long on z, scaled to the tongue's length; the tip sits at its end.
-        GameObject tongue = Obj("Tongue", frogo, new Vector3(0, 0.2f, -4), typeof(TongueBehaviour));
+        // It rides with the frog in its mouth, a plain child of Frogo's, so the frog's surfing does not
+        // shift its root again (Tongue.root is counted from the frog, as Tongue.collides reads it).
+        GameObject mouth = Obj("Mouth", frogo, Vector3.zero);
+        mouth.transform.localRotation = Quaternion.identity;
+        GameObject tongue = Obj("Tongue", mouth, new Vector3(0, 0.2f, -4), typeof(TongueBehaviour));
         Sounds(tongue, 0.3f, "zunge");
         Obj("TongueStem", tongue, Vector3.zero, typeof(MeshRenderer), typeof(TongueChildBehaviour));
         Obj("TongueTip", tongue, new Vector3(0, 0, 0.5f), typeof(MeshRenderer), typeof(TongueChildBehaviour));

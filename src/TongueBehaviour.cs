@@ -65,12 +65,9 @@ public class TongueBehaviour : MonoBehaviour
         Globals.getBoeing().collider.Raycast(ray, out hit, 200);
         ti.tip = Globals.getWalt().transform.InverseTransformPoint(hit.point);
         ti.tip.z = ti.tip.z + 2 * ti.root.z;
-        // Shifts the tip by twice Walt's horizontal offset from his default position; doAutoDrag
-        // applies the same shift.
-        ti.tip.x = ti.tip.x - 2 * (Frogo.getMe().waltDefaultPosition.x - Globals.getWalt().transform.localPosition.x);
         ti.rotateAndTransform();
         ti.target = ti.calcEndpoint();
-        TongueTarget.getInstance().coordinates = new Vector2(-ti.target.x + 5.875f * ti.root.x, -ti.target.z + Frogo.getMe().coordinates.y);
+        TongueTarget.getInstance().coordinates = new Vector2(-ti.target.x + Frogo.getMe().coordinates.x, -ti.target.z + Frogo.getMe().coordinates.y);
     }
 
     public virtual void doAutoDrag()
@@ -80,9 +77,8 @@ public class TongueBehaviour : MonoBehaviour
         if ((ti.target - ti.autoDragTarget).magnitude > ti.autoDragSpeed * Globals.getSmoothDeltaTime())
         {
             ti.tip = ti.calcStartpoint(ti.target);
-            ti.tip.x = ti.tip.x - 2 * (Frogo.getMe().waltDefaultPosition.x - Globals.getWalt().transform.localPosition.x);
             ti.rotateAndTransform();
-            TongueTarget.getInstance().coordinates = new Vector2(-ti.target.x + 5.875f * ti.root.x, -ti.target.z + Frogo.getMe().coordinates.y);
+            TongueTarget.getInstance().coordinates = new Vector2(-ti.target.x + Frogo.getMe().coordinates.x, -ti.target.z + Frogo.getMe().coordinates.y);
         }
         else
         {

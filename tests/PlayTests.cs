@@ -96,6 +96,25 @@ public class PlayTests
     }
 
     [Fact]
+    public void SurfedOffCentreTheTongueRestsAtTheMouthAndShootsMirrored()
+    {
+        Boot(true);
+        Host.Do("tilt -0.3");
+        Host.Do("frames 60");
+        Vector2 frog = OnScreen("Frogo");
+        Assert.True(frog.x < 400, "frog at " + frog);
+        Assert.InRange(OnScreen("TongueTip").x - frog.x, -3, 3);
+        Input.SetPointer(true, new Vector2(frog.x, 640 - 409));
+        Player.Step();
+        Input.SetPointer(true, new Vector2(frog.x + 90, 640 - 409));
+        Host.Do("frames 3");
+        Assert.InRange(OnScreen("TongueTarget").x, frog.x - 200, frog.x - 100);
+        Input.SetPointer(false, Input.mousePosition);
+        Host.Do("frames 5");
+        Assert.InRange(OnScreen("Smash").x, frog.x - 200, frog.x - 100);
+    }
+
+    [Fact]
     public void AnEatenEnemyScoresAndFoodHeals()
     {
         Boot(true);
