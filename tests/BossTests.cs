@@ -7,14 +7,11 @@ using Xunit;
 // stops at it, wakes, attacks, takes the hits its code allows, dies, and the river scrolls on.
 public class BossTests
 {
-    // Frames until done; the frog is healed before each (its damage is another job's).
+    // Frames until done, or until the frog has died.
     static bool Until(Func<bool> done, int frames = 5000)
     {
-        for (int i = 0; i < frames && !done(); i++)
-        {
-            Frogo.getMe().hitPoints = Frogo.getMe().maxHitPoints;
+        for (int i = 0; i < frames && !done() && !Menu.showGameOver; i++)
             Host.Do("frames 1");
-        }
         return done();
     }
 
