@@ -60,10 +60,10 @@ public static partial class Scenes
     }
 
     // World 2, the scene "endboss02": the eyes and the hands (SecondBossCollider, each with its
-    // shield "schild", two levels below its arm) and the spike "kollision", pushed forward (local z
-    // over 20), before the coordinator that starts LevelTwoBoss on the DroneBehaviour beside it
-    // (disabled, as ThirdBoss's: the coordinator starts it). The stab and hit clips play in pairs,
-    // "_alle" and "_ohne", on the layers that init gives them.
+    // shield "schild", two levels below its arm) and the spike "kollision" at rest (a stab's clip
+    // pushes it past local z 20), before the coordinator that starts LevelTwoBoss on the
+    // DroneBehaviour beside it (disabled, as ThirdBoss's: the coordinator starts it). The stab and
+    // hit clips play in pairs, "_alle" and "_ohne", on the layers that init gives them.
     static void SecondBoss()
     {
         GameObject boss = Obj("endgegner_02_ani", BossRoot(Obj("endboss02", null, new Vector3(0, 0, 50)), 2), Vector3.zero, typeof(Animation));
@@ -81,7 +81,7 @@ public static partial class Scenes
             Part(boss, "arm_" + side + "_mitte_01", "hand_" + side + "_mitte", new Vector3(32 * x, 2, 0));
             Part(boss, "arm_" + side + "_unten_01", "hand_" + side + "_unten", new Vector3(22 * x, -6, 0));
         }
-        Obj("kollision", boss, new Vector3(0, -3, 21), typeof(SecondBossStachel));
+        Obj("kollision", boss, new Vector3(0, -3, 0), typeof(SecondBossStachel));
         Obj("drone", boss, Vector3.zero, typeof(DroneBehaviour), typeof(SecondBossCoordinator)).GetComponent<DroneBehaviour>().enabled = false;
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -15,12 +16,13 @@ public class BossTests
         return done();
     }
 
-    // From the saved checkpoint until the container stops at the boss.
-    static void ToTheBoss(string world, string level)
+    // From the saved checkpoint until the container stops at the boss, fighting on the way when asked.
+    static void ToTheBoss(string world, string level, bool fight = false)
     {
         Host.BootSaved(world, level);
         Host.Tap("contGameTex");
-        Assert.True(Until(() => !MovingContainer.getInstance().moving));
+        if (fight) Fight(() => !MovingContainer.getInstance().moving, () => null);
+        else Assert.True(Until(() => !MovingContainer.getInstance().moving));
     }
 
     // The tongue at what stands at this point: a drag from the frog away from it.
@@ -30,16 +32,44 @@ public class BossTests
         Host.Do("drag " + (int)f.x + " " + (int)(Screen.height - f.y) + " " + (int)d.x + " " + (int)Mathf.Min(Screen.height - d.y, Screen.height - 1) + " 10");
     }
 
-    // Until done, the tongue eats the enemies that come and hits the target when there is one.
+    // Where each enemy was when last looked at, and how far it moved since: a player sees how they move.
+    static Dictionary<Drone, Vector2> seen = new Dictionary<Drone, Vector2>(), moved = new Dictionary<Drone, Vector2>();
+
+    // A player surfs away from a dive whose path crosses the frog's row near it (sooner than a
+    // second), or aside while the boss shows danger, else back to the middle. True while no
+    // intermediate enemy winds up or dives, so a drag may start.
+    static bool Surf(bool danger)
+    {
+        Vector2 f = Frogo.getMe().coordinates;
+        float tilt = danger ? 0.7f : 0, soonest = 30;
+        moved = DroneList.elements.ToDictionary(d => d, d => seen.ContainsKey(d) ? (Vector2)d.coordinates - seen[d] : Vector2.zero);
+        seen = DroneList.elements.ToDictionary(d => d, d => (Vector2)d.coordinates);
+        foreach (Drone d in DroneList.elements.Where(d => d.getState() == "attackAnimation" && moved[d].y < -0.01f))
+        {
+            Vector2 v = moved[d];
+            float frames = Math.Max(0, (d.coordinates.y - f.y - 9.5f) / -v.y), a = d.coordinates.x + v.x * frames, b = d.coordinates.x + v.x * (d.coordinates.y - f.y) / -v.y;
+            float lo = Math.Min(a, b) - 11, hi = Math.Max(a, b) + 11;
+            if (frames < soonest && f.x > lo && f.x < hi) { soonest = frames; tilt = (f.x - lo < hi - f.x ? lo > -48 : hi > 48) ? -0.7f : 0.7f; }
+        }
+        Host.Do("tilt " + tilt.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        return !danger && !DroneList.elements.Any(d => d is IntermediateEnemy && new[] { "startRaging", "enrageAnimation", "attackSuper", "attackSetup", "attackAnimation" }.Contains(d.getState()));
+    }
+
+    // Until done, the frog surfs as Surf does, and the tongue eats the nearest enemy that comes
+    // (aimed where it will be when the drag ends) or hits the target when there is one.
     // True if the frog was hurt meanwhile.
-    static bool Fight(Func<bool> done, Func<GameObject> target)
+    static bool Fight(Func<bool> done, Func<GameObject> target, Func<bool> danger = null)
     {
         bool hurt = false;
         Assert.True(Until(() =>
         {
             hurt |= Frogo.getMe().hitPoints < Frogo.getMe().maxHitPoints;
-            GameObject t = Globals.enemies.FirstOrDefault(g => g && g.transform.parent.name.Contains("Clone")) ?? target();
-            if (t && Tongue.getInstance().getState() == "idle" && Tongue.getInstance().active) Shoot(t.transform.position);
+            bool safe = Surf(danger != null && danger());
+            Drone e = DroneList.elements.Where(d => d.gameObject && d.gameObject.name.Contains("Clone") && !d.invincible && d.coordinates.y > -10 && Math.Abs(d.coordinates.x) < 60)
+                .OrderBy(d => ((Vector2)d.coordinates - Frogo.getMe().coordinates).magnitude).FirstOrDefault();
+            GameObject t = target();
+            if (safe && (e != null || t) && Tongue.getInstance().getState() == "idle" && Tongue.getInstance().active)
+                Shoot(e == null ? t.transform.position : e.gameObject.transform.GetChild(0).position + (Vector3)(moved[e] * (float)(14 * e.zValue / e.getAbstractZ())));
             return done();
         }));
         return hurt;
@@ -50,14 +80,16 @@ public class BossTests
     [Fact]
     public void TheFirstBossIsHitInTheEyeOnlyWhenItsShieldIsDownAndDiesAfterFourHits()
     {
-        ToTheBoss("01", "06");
+        ToTheBoss("01", "06", true);
         LevelOneBoss boss = Boss<LevelOneBoss>("endgegner_01_ani");
-        GameObject eye = GameObject.FindGameObjectWithTag("FirstBossAuge");
+        GameObject eye = GameObject.FindGameObjectWithTag("FirstBossAuge"), arm = boss.gameObject.transform.Find("arm").gameObject;
+        Color calm = arm.renderer.materials[0].color;
+        Func<bool> strike = () => boss.isSchlaging || arm.renderer.materials[0].color != calm; // the arm reddens, then strikes
         Assert.Equal("sleep", boss.getState());
         Shoot(eye.transform.position);
         Assert.Equal(4, boss.hitpoints);
-        Assert.True(Fight(() => boss.healthBar, () => null)); // two strikes of its arm, then the eye opens
-        Fight(() => boss.getState() == "dead", () => boss.invincible ? null : eye);
+        Assert.False(Fight(() => boss.healthBar, () => null, strike)); // two strikes of its arm, surfed aside, then the eye opens
+        Fight(() => boss.getState() == "dead", () => boss.invincible ? null : eye, strike);
         Assert.False(boss.healthBar);
         Assert.True(Until(() => MovingContainer.getInstance().moving));
     }
@@ -65,12 +97,13 @@ public class BossTests
     [Fact]
     public void TheSecondBossBaresItsHandsWhenBothEyesAreHitAndDiesWhenTheyAreDown()
     {
-        ToTheBoss("02", "09");
+        ToTheBoss("02", "09", true);
         LevelTwoBoss boss = Boss<LevelTwoBoss>("endgegner_02_ani");
         Assert.Equal("sleep", boss.getState());
         Assert.True(boss.eyes.Values.Concat(boss.arms.Values).All(p => p.instance.invincible));
         SecondBossCollidable[] parts = boss.eyes.Values.Concat(boss.arms.Values).Select(p => p.instance).ToArray();
-        Assert.True(Fight(() => !boss.gameObject, () => parts.FirstOrDefault(p => !p.invincible && p.active)?.gameObject));
+        // The spike hurts only when a stab pushes it forward: the frog, surfing as it shoots, is not hurt.
+        Assert.False(Fight(() => !boss.gameObject, () => parts.FirstOrDefault(p => !p.invincible && p.active)?.gameObject));
         Assert.True(Until(() => MovingContainer.getInstance().moving));
     }
 
@@ -130,17 +163,33 @@ public class BossTests
     [Fact]
     public void AnIntermediateEnemyFliesInBeforeTheSecondaryCameraIsEatenAndItsLighterVariantsCome()
     {
-        ToTheBoss("01", "02");
+        ToTheBoss("01", "02", true);
         BumbleBeeBoss bee = DroneList.elements.OfType<BumbleBeeBoss>().Single(d => d.spawnerName == "DroneSpawner_21");
         Camera second = GameObject.Find("SecondaryCam").GetComponent<Camera>();
         Assert.True(Until(() => second.enabled));
         Assert.True(bee.invincible);
         Assert.True(Until(() => !second.enabled));
+        Eat(bee);
+        Fight(() => DroneList.elements.Any(d => d is BumbleBee && d.spawnerName == "BumbleBee_139"), () => null);
+    }
+
+    // The intermediate enemies of worlds 1 and 2 after the bumblebee: each, fought from its
+    // checkpoint, is eaten, and the river goes on.
+    [Theory]
+    [InlineData("01", "04", "DroneSpawner_66")]
+    [InlineData("02", "05", "DroneSpawner_67")]
+    public void TheWaspAndTheTwoFacedIntermediateEnemiesAreEatenAndTheRiverGoesOn(string world, string level, string spawner)
+    {
+        ToTheBoss(world, level, true);
+        Eat(DroneList.elements.OfType<IntermediateEnemy>().Single(d => d.spawnerName == spawner));
+    }
+
+    // Fought until the tongue has eaten it and the river moves on.
+    void Eat(IntermediateEnemy enemy)
+    {
         bool eaten = false;
         Observer.getInstance().registerListener("eatinterenemy", this, () => eaten = true);
-        Fight(() => eaten && !bee.gameObject, () => null);
-        Assert.True(Until(() => MovingContainer.getInstance().moving));
-        Assert.True(Until(() => DroneList.elements.Any(d => d is BumbleBee && d.spawnerName == "BumbleBee_139")));
+        Fight(() => eaten && !enemy.gameObject && MovingContainer.getInstance().moving, () => null);
     }
 
     [Fact]
