@@ -157,15 +157,16 @@ public static partial class Scenes
     }
 
     // The final boss: after world 5's last but one marker the container stops where "LastEnemy"
-    // releases it; "AdamsLaser" plays its laser clips, its beams (LaserCollider) beside the frog;
-    // the fireworks of the ending copy "feuerwerk".
+    // releases it; "AdamsLaser" plays its laser clips, its beams (LaserCollider) where the boss
+    // fires them (abstract y 31), out of the frog's reach until the clips sweep them down; the
+    // fireworks of the ending copy "feuerwerk".
     static void FinalBoss(GameObject welt)
     {
         float x = MarkerX(5, 6) + 75;
         Obj("Stopper", Spawner(welt, "LastEnemy", x), new Vector3(11, 0, 0), typeof(Stopper));
         GameObject laser = Obj("AdamsLaser", welt, new Vector3(x, 0, 0), typeof(Animation));
-        Obj("laser_links", laser, new Vector3(-15, -14, 0), typeof(MeshRenderer), typeof(LaserCollider));
-        Obj("laser_rechts", laser, new Vector3(15, -14, 0), typeof(MeshRenderer), typeof(LaserCollider));
+        Obj("laser_links", laser, new Vector3(-15, 31, 0), typeof(MeshRenderer), typeof(LaserCollider));
+        Obj("laser_rechts", laser, new Vector3(15, 31, 0), typeof(MeshRenderer), typeof(LaserCollider));
         GameObject fireworks = Obj("Fireworks", welt, new Vector3(x, 0, 0), typeof(Fireworks));
         fireworks.GetComponent<Fireworks>().fireworks = Obj("feuerwerk", fireworks, new Vector3(0, -100, 0), typeof(MeshRenderer)).transform;
     }

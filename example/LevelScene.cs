@@ -53,12 +53,13 @@ public static partial class Scenes
 
         // World 02: fire steam that burns on and off, and sewage.
         GameObject fire = Obj("FireSteam", main, new Vector3(MarkerX(2, 2) + 100, -10, 0), typeof(FireBehaviour));
-        Obj("Steam", fire, Vector3.zero, typeof(ParticleEmitter));
+        Obj("Steam", fire, Vector3.zero, typeof(ParticleEmitter), typeof(MaxParticleSizeNew));
         Obj("Abwasser", main, new Vector3(MarkerX(2, 3) + 40, -10, 0), typeof(AbwasserBehaviour));
 
-        // The bomb panel that BombPanelSet copies under the frog, with the bomb it hands to the tongue.
+        // The bomb panel that BombPanelSet copies under the frog, with the bomb it hands to the tongue;
+        // its shock stays with the panel, which goes back to the pool (a destroyTime of 0).
         GameObject panel = Obj("BombPanel", mc.gameObject, new Vector3(0, -100, -1), typeof(MeshRenderer), typeof(BombPanel));
-        Obj("shock", panel, Vector3.zero, typeof(Detonator));
+        Obj("shock", panel, Vector3.zero, typeof(Detonator)).GetComponent<Detonator>().destroyTime = 0;
         Obj("AdamsBomb", panel, Vector3.zero, typeof(MeshRenderer), typeof(Bomb), typeof(Detonator));
 
         // The health bar that the bosses copy.

@@ -6,7 +6,7 @@ public static partial class Scenes
     static void MainScene()
     {
         Rage();
-        GameObject main = Obj("MainContainer", null, typeof(Globals), typeof(Menu), typeof(agc), typeof(Classes), typeof(SubtitleBehaviour));
+        GameObject main = Obj("MainContainer", null, typeof(Globals), typeof(Menu), typeof(agc), typeof(Classes), typeof(SubtitleBehaviour), typeof(Timer));
         Audio(main, "menue_taste", 0.3f);
         Audio(main, "game_over", 3f);
         Audio(main, "world_completed", 3f);
@@ -37,7 +37,7 @@ public static partial class Scenes
         Obj("Loading", null, new Vector3(0.5f, 0.5f, 0), typeof(GUITexture));
         Obj("CheckpointGUI", null, typeof(GUITexture), typeof(CheckpointGUI));
         Obj("Point light", null, typeof(Light));
-        GameObject meteor = Obj("Meteor", main, new Vector3(0, 30, 10), typeof(MeshRenderer), typeof(MeteorBehaviour));
+        GameObject meteor = Obj("Meteor", main, new Vector3(0, 30, 10), typeof(MeshRenderer), typeof(MeteorBehaviour), typeof(PlaySound));
         Clip(meteor, "Meteor", 5f);
         Audio(meteor, "birds", 10f);
         Clip(Obj("libelle", Obj("IntroDragonfly", main), typeof(MeshRenderer), typeof(AnimateMe)), "libelle", 5f);
@@ -66,6 +66,14 @@ public static partial class Scenes
     // in the main scene; at z 50, as the main container.
     static GameObject World(int w)
     {
-        return Bosses(w, Obj("Welt_" + w.ToString("00"), null, new Vector3(0, 0, 50)));
+        GameObject welt = Obj("Welt_" + w.ToString("00"), null, new Vector3(0, 0, 50));
+        // World 01's waterfall above the river past its first marker: its planes "wasserfall N"
+        // scroll their texture, the faster the higher N.
+        if (w == 1)
+        {
+            GameObject waterfall = Obj("Waterfall", welt, new Vector3(MarkerX(1, 1) + 40, 25, 0), typeof(Waterfall));
+            for (int n = 1; n <= 3; n++) Obj("wasserfall " + n, waterfall, new Vector3(0, 0, -0.1f * n), typeof(MeshRenderer));
+        }
+        return Bosses(w, welt);
     }
 }

@@ -75,15 +75,16 @@ public static partial class Scenes
         Obj("bugwelle", frogo, new Vector3(0, -0.1f, 3), typeof(MeshRenderer));
         foreach (string n in new[] { "HealAura", "Spritz", "waltSchaum" })
             Obj(n, frogo, new Vector3(0, 0.1f, 0), typeof(MeshRenderer), typeof(AnimateMe)).renderer.enabled = false;
-        Obj("RageAuraGlow", Obj("RageAura", frogo, new Vector3(0, 0.1f, 0), typeof(MeshRenderer)), typeof(MeshRenderer));
+        GameObject rageAura = Obj("RageAura", frogo, new Vector3(0, 0.1f, 0), typeof(MeshRenderer));
+        rageAura.renderer.enabled = Obj("RageAuraGlow", rageAura, typeof(MeshRenderer)).renderer.enabled = false;
 
         // The tongue: its stem is one unit long on z, scaled to the tongue's length; the tip sits at its end.
         GameObject tongue = Obj("Tongue", frogo, new Vector3(0, 0.2f, -4), typeof(TongueBehaviour));
         Sounds(tongue, 0.3f, "zunge");
         Obj("TongueStem", tongue, Vector3.zero, typeof(MeshRenderer), typeof(TongueChildBehaviour));
         Obj("TongueTip", tongue, new Vector3(0, 0, 0.5f), typeof(MeshRenderer), typeof(TongueChildBehaviour));
-        Obj("RageTongueStem", tongue, Vector3.zero, typeof(MeshRenderer), typeof(AnimateMe));
-        Obj("RageTongueTip", tongue, new Vector3(0, 0, 0.5f), typeof(MeshRenderer), typeof(AnimateMe));
+        Obj("RageTongueStem", tongue, Vector3.zero, typeof(MeshRenderer), typeof(AnimateMe)).renderer.enabled = false;
+        Obj("RageTongueTip", tongue, new Vector3(0, 0, 0.5f), typeof(MeshRenderer), typeof(AnimateMe)).renderer.enabled = false;
     }
 
     // The intro's camera flight starts the level markers' collisions and ends the intro; the meteor falls and flashes.

@@ -87,8 +87,8 @@ public static class Program
     static void Press(float x, float y) { Input.SetPointer(true, new Vector2(x, UnityEngine.Screen.height - y)); }
     static void Release() { Input.SetPointer(false, Input.mousePosition); }
 
-    // What a person would see and hear: the GUI drawn in the last frame, the visible renderers and
-    // the sounds playing.
+    // What a person would see and hear: the GUI drawn in the last frame, the visible renderers (not
+    // fully transparent) and the sounds playing.
     public static string Screen()
     {
         System.Text.StringBuilder s = new System.Text.StringBuilder();
@@ -97,7 +97,7 @@ public static class Program
         if (cam != null)
             foreach (GameObject g in Player.all.ToArray())
             {
-                if (!g || !g.activeInHierarchy || g.renderer == null || !g.renderer.enabled) continue;
+                if (!g || !g.activeInHierarchy || g.renderer == null || !g.renderer.enabled || g.renderer.material.color.a <= 0) continue;
                 Vector3 p = cam.WorldToScreenPoint(g.transform.position);
                 if (p.z <= 0 || p.x < 0 || p.x > UnityEngine.Screen.width || p.y < 0 || p.y > UnityEngine.Screen.height) continue;
                 s.Append("  renderer ").Append(g.name).Append(" at (").Append((int)p.x).Append(", ").Append((int)(UnityEngine.Screen.height - p.y)).Append(")\n");

@@ -117,14 +117,15 @@ public class ZwischenScreenBehaviour : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A menu-sized button at the bottom centre; true when pressed, with the button sound.
+	/// A menu-sized button where the main menu has its continue button, clear of the water (a tap
+	/// on the water also reaches the river); true when pressed, with the button sound.
 	/// </summary>
 	public virtual bool showButton(Texture2D tex, Texture2D texPop)
 	{
 		GUIStyle btnStyle = new GUIStyle();
 		btnStyle.active.background = texPop;
 		btnStyle.normal.background = tex;
-		if (GUI.Button(new Rect((Screen.width - menu.buttonWidth) / 2, Screen.height - menu.buttonHeight - 20 * Globals.screenScale.y, menu.buttonWidth, menu.buttonHeight), String.Empty, btnStyle))
+		if (GUI.Button(new Rect((Screen.width - menu.buttonWidth) / 2, Screen.height / 2 - menu.buttonHeight / 2 - (menu.buttonHeight + 10), menu.buttonWidth, menu.buttonHeight), String.Empty, btnStyle))
 		{
 			Menu.playButtonSound();
 			return true;

@@ -147,6 +147,17 @@ public class BossTests
     }
 
     [Fact]
+    public void TheFinalBossesLaserHurtsNotBeforeTheBossComes()
+    {
+        Host.BootSaved("05", "06");
+        Host.Tap("contGameTex");
+        float hitPoints = Frogo.getMe().hitPoints;
+        for (int i = 0; i < 2000 && !DroneList.elements.OfType<AlienEndboss>().Any(); i++) Host.Do("frames 1");
+        Assert.True(DroneList.elements.OfType<AlienEndboss>().Any());
+        Assert.Equal(hitPoints, Frogo.getMe().hitPoints);
+    }
+
+    [Fact]
     public void TheFinalBossChangesItsWayOnEachHitIsEatenAndTheEndingRuns()
     {
         ToTheBoss("05", "06");

@@ -165,6 +165,7 @@ public class LevelTests
         Assert.True(Until(() => Released("DroneSpawnerKanalisation_Bomb") != null));
         Shoot(Released("DroneSpawnerKanalisation_Bomb"));
         Assert.True(Until(() => BombPanelSet.getInstance().elements.Count == 1, 30));
+        GameObject panelObject = BombPanelSet.getInstance().elements[0].gameObject;
         // Once the frog has eaten, the tongue's tip held on the panel (eight units above the finger)
         // takes the bomb.
         Assert.True(Until(() => Tongue.getInstance().getState() == "idle", 30));
@@ -178,7 +179,11 @@ public class LevelTests
         for (int i = 0; i < 3; i++) Press(PullFor(fly.gameObject.transform.GetChild(0).position));
         Input.SetPointer(false, Input.mousePosition);
         Assert.True(Until(() => !DroneList.elements.Contains(fly), 30));
-        Assert.Equal(1, GameObject.FindGameObjectsWithTag("bomb").Single().GetComponent<Detonator>().explosions);
+        GameObject bomb = GameObject.FindGameObjectsWithTag("bomb").Single();
+        Assert.Equal(1, bomb.GetComponent<Detonator>().explosions);
+        // Four seconds on, the effect removes the bomb, which hands its panel back to the pool.
+        Assert.True(Until(() => !bomb, 121));
+        Assert.True(panelObject && !panelObject.activeSelf);
     }
 
     [Fact]

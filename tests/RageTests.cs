@@ -7,12 +7,13 @@ using Xunit;
 public class RageTests
 {
     static int used, full;
-    // The buttons as drawn: blank art named after them, or the frames of their animation.
-    static List<Rect> Buttons() { return GUI.screen.Where(d => d.texture != null && (d.texture.StartsWith("RageBarButton") || d.texture.StartsWith("Textures/ragebutton"))).Select(d => d.rect).ToList(); }
+    // The buttons as drawn: the frames of their animation.
+    static List<Rect> Buttons() { return GUI.screen.Where(d => d.texture != null && d.texture.StartsWith("Textures/ragebutton")).Select(d => d.rect).ToList(); }
     static bool BarDrawn() { return GUI.screen.Any(d => d.texture != null && d.texture.StartsWith("Textures/ragebar")); }
     static string At(Rect r) { return " " + (int)(r.x + r.width / 2) + " " + (int)(r.y + r.height / 2); }
 
-    // A first run's play, the score counted up to `left` short of a full bar.
+    // A first run's play, the score counted up to `left` short of a full bar; a full bar's buttons
+    // show their first frame three frames on.
     static void Play(int left = 0)
     {
         Host.Boot();
@@ -20,7 +21,7 @@ public class RageTests
         Observer.getInstance().registerListener("rageUsed", typeof(RageTests), () => used++);
         Observer.getInstance().registerListener("enrageWalt", typeof(RageTests), () => full++);
         for (int i = left; i < RageThing.getInstance().maxAmount; i++) Globals.addToHighscore(1);
-        Host.Do("frames 1");
+        Host.Do("frames 3");
     }
 
     static void TouchBoth() { List<Rect> b = Buttons(); Host.Do("hold" + At(b[0]) + At(b[1]) + " 2"); }
@@ -32,7 +33,7 @@ public class RageTests
         Assert.True(BarDrawn());
         Assert.Empty(Buttons());
         Globals.addToHighscore(1);
-        Host.Do("frames 1");
+        Host.Do("frames 3");
         Assert.False(BarDrawn());
         Assert.Equal(2, Buttons().Count);
 
@@ -68,7 +69,7 @@ public class RageTests
         Host.Do("hold 64 416 896 416 2");
         Assert.False(Frogo.getMe().enraged);
         Globals.addToHighscore(1);
-        Host.Do("frames 1");
+        Host.Do("frames 3");
         List<Rect> b = Buttons();
         Host.Do("hold" + At(b[0]) + " 2");
         Host.Do("hold" + At(b[1]) + " 2");
@@ -114,9 +115,19 @@ public class RageTests
         Globals.addToHighscore(1);
         LevelMarkerBehaviour marker = GameObject.Find("LevelMarker_00_01").GetComponent<LevelMarkerBehaviour>();
         marker.save(marker.levelMarkerInstance);
-        Host.Do("frames 1");
+        Host.Do("frames 3");
         Assert.Equal(1, full);
         Assert.Equal(2, Buttons().Count);
         Assert.False(BarDrawn());
+    }
+
+    [Fact]
+    public void AContinuedGameShowsNoRageWhileTheBarFills()
+    {
+        Host.BootSaved("01", "01");
+        Host.Tap("contGameTex");
+        Host.Do("frames 30");
+        Assert.True(BarDrawn());
+        Assert.DoesNotContain("Rage", Program.Screen());
     }
 }

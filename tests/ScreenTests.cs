@@ -48,6 +48,7 @@ public class ScreenTests
         Host.Tap("tryAgainTex");
         Host.Do("frames 3");
         Assert.False(Globals.paused || Menu.showGameOver);
+        Assert.False(Frogo.getMe().tipped);
         Assert.Equal(2, Frogo.getMe().health());
         Assert.InRange(ContainerX(), Scenes.MarkerX(1, 3), Scenes.MarkerX(1, 3) + 1);
 
@@ -142,5 +143,17 @@ public class ScreenTests
         Assert.True(Globals.paused && Menu.showCredits && !Menu.showMainMenu);
         Host.Find("creditsTex");
         Assert.Equal(1, PlayerPrefs.GetInt("achievement_11state"));
+    }
+
+    [Fact]
+    public void TheScreenListsNothingTransparent()
+    {
+        Host.BootSaved("05", "06");
+        Host.Tap("contGameTex");
+        Host.Do("frames 100");
+        string screen = Program.Screen();
+        Assert.DoesNotContain("CheckpointGUI", screen);
+        Assert.DoesNotContain("TutorialAnimation", screen);
+        Assert.DoesNotContain("laser", screen);
     }
 }

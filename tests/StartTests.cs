@@ -87,7 +87,12 @@ public class StartTests
     public void ThePauseButtonPausesAndContinueResumes()
     {
         Host.BootSaved();
+        // A multiplier's timer waits while the game is paused, and runs out in play.
+        TimerThing timer = Multiplyers.getInstance().map[0].timer;
+        Host.Do("frames 10");
+        Assert.Contains(timer, TimerList.getInstance().timers);
         Host.Tap("contGameTex");
+        Assert.DoesNotContain(timer, TimerList.getInstance().timers);
         Assert.False(Globals.paused);
         Assert.True(Globals.getSmoothDeltaTime() > 0);
         Assert.False(Menu.showMainMenu);
@@ -115,5 +120,20 @@ public class StartTests
         Host.Do("key escape");
         Host.Tap("achievementsTex");
         Assert.True(GUI.screen.Count(d => d.kind == "label") > 10, Program.Screen());
+    }
+
+    [Fact]
+    public void EffectsSwitchedOffStopTheAchievementSound()
+    {
+        Host.BootSaved();
+        Host.Tap("creditsTex");
+        AudioSource achievement = GameObject.Find("GUIFuck").audio;
+        Assert.True(achievement.isPlaying);
+        Host.Do("key escape");
+        Host.Tap("optionsTex");
+        Rect sfx = GUI.screen.Where(d => d.kind.StartsWith("toggle")).ElementAt(1).rect;
+        Host.Do("tap " + (int)(sfx.x + sfx.width / 2) + " " + (int)(sfx.y + sfx.height / 2));
+        Assert.False(Globals.sfxEnabled);
+        Assert.False(achievement.isPlaying);
     }
 }

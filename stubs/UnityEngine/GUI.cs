@@ -120,14 +120,15 @@ namespace UnityEngine
         public static void DrawTexture(Rect position, Texture image) { Add("texture", position, null, image); }
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { Add("texture", position, null, image); }
 
+        // One with no texture, or fully transparent, shows nothing.
         internal static void DrawGUITexture(GUITexture t)
         {
             Rect r = t.pixelInset;
-            if (r.width == 0 || r.height == 0) return;
+            if (r.width == 0 || r.height == 0 || t.texture == null || t.color.a <= 0) return;
             Vector3 p = t.transform.position;
             // pixelInset is in pixels from the object's viewport position, y up from the bottom.
             float x = p.x * Screen.width + r.x, y = p.y * Screen.height + r.y;
-            building.Add(new Drawn { kind = "guitexture", rect = new Rect(x, Screen.height - y - r.height, r.width, r.height), texture = t.texture != null ? t.texture.name : t.name });
+            building.Add(new Drawn { kind = "guitexture", rect = new Rect(x, Screen.height - y - r.height, r.width, r.height), texture = t.texture.name });
         }
 
         public static void BeginGroup(Rect position) { offsets.Push(new Vector2(position.x, position.y)); }

@@ -325,10 +325,11 @@ namespace UnityEngine
             }
         }
 
+        // OnDestroy still sees the object's parent, as in Unity.
         static void DestroyTree(GameObject g)
         {
-            if (g.transform.parent != null) { g.transform.parent.children.Remove(g.transform); g.transform.parentT = null; }
             Tear(g, g.activeInHierarchy);
+            if (g.transform.parent != null) { g.transform.parent.children.Remove(g.transform); g.transform.parentT = null; }
         }
 
         static void Tear(GameObject g, bool active)
