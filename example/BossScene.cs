@@ -167,6 +167,21 @@ public static partial class Scenes
         GameObject laser = Obj("AdamsLaser", welt, new Vector3(x, 0, 0), typeof(Animation));
         Obj("laser_links", laser, new Vector3(-15, 31, 0), typeof(MeshRenderer), typeof(LaserCollider));
         Obj("laser_rechts", laser, new Vector3(15, 31, 0), typeof(MeshRenderer), typeof(LaserCollider));
+        // "shoot" sweeps both beams straight down past the frog's row (abstract y -14) on either side
+        // of the middle, "shootdiag" across the middle; "shootmove" brings them down at the sides and
+        // then in, short of the middle.
+        foreach (var (clip, xs, ys) in new[] {
+            ("shoot", new[] { new Keyframe(0, 15), new Keyframe(2, 15) }, new[] { new Keyframe(0, 31), new Keyframe(2, -25) }),
+            ("shootdiag", new[] { new Keyframe(0, 15), new Keyframe(2, -15) }, new[] { new Keyframe(0, 31), new Keyframe(2, -25) }),
+            ("shootmove", new[] { new Keyframe(1, 40), new Keyframe(3, 12) }, new[] { new Keyframe(0, 31), new Keyframe(1, -20) }) })
+        {
+            AnimationClip c = Clip(laser, clip, xs[1].time)[clip].clip;
+            foreach (var (beam, side) in new[] { ("laser_links", -1), ("laser_rechts", 1) })
+            {
+                c.SetCurve(beam, typeof(Transform), "localPosition.x", new AnimationCurve(xs.Select(k => new Keyframe(k.time, k.value * side)).ToArray()));
+                c.SetCurve(beam, typeof(Transform), "localPosition.y", new AnimationCurve(ys));
+            }
+        }
         GameObject fireworks = Obj("Fireworks", welt, new Vector3(x, 0, 0), typeof(Fireworks));
         fireworks.GetComponent<Fireworks>().fireworks = Obj("feuerwerk", fireworks, new Vector3(0, -100, 0), typeof(MeshRenderer)).transform;
     }

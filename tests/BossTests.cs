@@ -147,14 +147,24 @@ public class BossTests
     }
 
     [Fact]
-    public void TheFinalBossesLaserHurtsNotBeforeTheBossComes()
+    public void TheFinalBossesLaserHurtsNotBeforeTheBossComesAndThenWhenItSweepsOverTheFrog()
     {
         Host.BootSaved("05", "06");
         Host.Tap("contGameTex");
         float hitPoints = Frogo.getMe().hitPoints;
         for (int i = 0; i < 2000 && !DroneList.elements.OfType<AlienEndboss>().Any(); i++) Host.Do("frames 1");
-        Assert.True(DroneList.elements.OfType<AlienEndboss>().Any());
         Assert.Equal(hitPoints, Frogo.getMe().hitPoints);
+        // Two hits bring its first laser attack; of its sweeps, the one across the middle hits the frog.
+        AlienEndboss boss = DroneList.elements.OfType<AlienEndboss>().Single();
+        LaserCollidable laser = GameObject.Find("laser_links").GetComponent<LaserCollider>().instance;
+        for (int i = 0; i < 3000 && !laser.active; i++)
+        {
+            if (!boss.invincible && Tongue.getInstance().getState() == "idle") Shoot(boss.gameObject.transform.position);
+            Host.Do("frames 1");
+        }
+        hitPoints = Frogo.getMe().hitPoints;
+        for (int i = 0; i < 300 && laser.active; i++) Host.Do("frames 1");
+        Assert.Equal(hitPoints - 1, Frogo.getMe().hitPoints);
     }
 
     [Fact]

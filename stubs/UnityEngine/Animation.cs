@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): animation clips with lengths, wrap modes and events,
-// and audio sources that play clips for their length. A clip that an object does not hold is
+// Stand-in for the Unity engine (UnityEngine): animation clips with lengths, wrap modes, events and
+// linear curves of the local position of the animated object's children, and audio sources that play clips for their length. A clip that an object does not hold is
 // missing art: a blank placeholder clip one second long.
 using System;
 using System.Collections;
@@ -20,14 +20,37 @@ namespace UnityEngine
         public Object objectReferenceParameter;
     }
 
+    public struct Keyframe
+    {
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
+    }
+
+    // Straight lines between its keys, held before the first and after the last.
+    public class AnimationCurve
+    {
+        readonly Keyframe[] keys;
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public float Evaluate(float time)
+        {
+            int i = 1;
+            while (i < keys.Length - 1 && time > keys[i].time) i++;
+            Keyframe a = keys[i - 1], b = keys[i];
+            return a.value + (b.value - a.value) * Mathf.Clamp01((time - a.time) / (b.time - a.time));
+        }
+    }
+
     public class AnimationClip : Object
     {
         public float length = 1f;
         public WrapMode wrapMode;
         internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+        internal readonly List<(string path, string property, AnimationCurve curve)> curves = new List<(string, string, AnimationCurve)>();
         public AnimationClip() { }
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
         public void AddEvent(AnimationEvent e) { events.Add(e); events.Sort((a, b) => a.time.CompareTo(b.time)); }
+        // Only Transform's "localPosition.x", ".y" and ".z" are animated here.
+        public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) { curves.Add((relativePath, propertyName, curve)); }
     }
 
     public class AnimationState
@@ -105,6 +128,7 @@ namespace UnityEngine
                 WrapMode wrap = s.wrapMode != WrapMode.Default ? s.wrapMode : (wrapMode != WrapMode.Default ? wrapMode : s.clip.wrapMode);
                 float len = s.clip.length;
                 Fire(s, from, Math.Min(s.time, len), first);
+                Sample(s.clip, Math.Min(s.time, len));
                 if (s.speed >= 0 && s.time >= len)
                 {
                     if (wrap == WrapMode.Loop || wrap == WrapMode.PingPong)
@@ -133,6 +157,18 @@ namespace UnityEngine
                         : (e.stringParameter != "" ? (object)e.stringParameter : (e.intParameter != 0 ? (object)e.intParameter : (object)e.floatParameter));
                     Player.Send(gameObject, e.functionName, new object[] { arg }, false);
                 }
+        }
+
+        void Sample(AnimationClip c, float time)
+        {
+            foreach (var (path, property, curve) in c.curves)
+            {
+                Transform t = path == "" ? transform : transform.Find(path);
+                Vector3 p = t.localPosition;
+                float v = curve.Evaluate(time);
+                if (property.EndsWith(".x")) p.x = v; else if (property.EndsWith(".y")) p.y = v; else p.z = v;
+                t.localPosition = p;
+            }
         }
 
         void ICopied.Copied(Component original, Dictionary<object, object> map)
