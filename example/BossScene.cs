@@ -148,7 +148,7 @@ public static partial class Scenes
         Obj("schild", head, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
         foreach (string t in new[] { "t_links_unten", "t_rechts_unten", "t_links_oben", "t_rechts_oben" })
         {
-            GameObject tip = Obj(t + (t == "t_links_oben" ? "_spitze_thing" : "_spitze"), Obj("joint", Obj(t + "_01", body, new Vector3(t.Contains("links") ? -22 : 22, t.Contains("unten") ? -4 : 14, 0)), Vector3.zero), Vector3.zero, typeof(MeshRenderer), typeof(FifthBossTenti));
+            GameObject tip = Obj(t + (t == "t_links_oben" ? "_spitze_thing" : "_spitze"), Obj("joint", Obj(t + "_01", body, new Vector3(t.Contains("links") ? -22 : 22, t.Contains("unten") ? 8 : 14, 0)), Vector3.zero), Vector3.zero, typeof(MeshRenderer), typeof(FifthBossTenti));
             Obj("schild", tip, new Vector3(0, 0, -1), typeof(MeshRenderer), typeof(AnimateMe));
         }
         Obj("bauch", body, new Vector3(0, 10, 0), typeof(FifthBossCollider));
