@@ -223,6 +223,19 @@ public class BossTests
         Eat(DroneList.elements.OfType<IntermediateEnemy>().Single(d => d.spawnerName == spawner));
     }
 
+    // World 3's BigMouth, fought dodging from its checkpoint, is eaten and the river goes on.
+    [Fact]
+    public void TheBigMouthIsEatenAndTheRiverGoesOn()
+    {
+        Host.BootSaved("03", "05");
+        Host.Tap("contGameTex");
+        bool eaten = false;
+        Observer.getInstance().registerListener("eatinterenemy", this, () => eaten = true);
+        FightDodging(() => DroneList.elements.OfType<BigMouthBoss>().Any(), () => null);
+        BigMouthBoss enemy = DroneList.elements.OfType<BigMouthBoss>().Single();
+        FightDodging(() => eaten && !enemy.gameObject && MovingContainer.getInstance().moving, () => null);
+    }
+
     // Fought until the tongue has eaten it and the river moves on.
     void Eat(IntermediateEnemy enemy)
     {
