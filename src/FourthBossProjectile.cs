@@ -62,8 +62,8 @@ public class FourthBossProjectile : SuicideBomber
         // Start and target are captured once, so the arc does not follow the player after launch.
         UnityEngine.Vector2 start = coordinates;
         UnityEngine.Vector2 target = Frogo.getMe().coordinates;
-        // Two half-parabolas share a vertex at x = e, the midpoint, with height c. The half for x
-        // > e passes through start and the other through target. For example, start (200, 50) and
+        // Two half-parabolas share a vertex at x = e, the midpoint, with height c. Start's side
+        // of e passes through start and the other through target. For example, start (200, 50) and
         // target (0, 10) give a = 1.25, c = 41.25 and e = 100. Then l = 0.000875 on the start side
         // and -0.003125 on the target side.
         Func<float, float> curve = delegate( float x )
@@ -73,7 +73,7 @@ public class FourthBossProjectile : SuicideBomber
             float c = start.y + b;
             float e = ( start.x + target.x ) / 2;
             float l;
-            if ( ! ( x <= e ) )
+            if ( ( x - e ) * ( start.x - e ) > 0 )
             {
                 l = ( start.y - c ) / ( ( start.x - e ) * ( start.x - e ) );
             }

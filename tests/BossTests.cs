@@ -112,6 +112,63 @@ public class BossTests
         }, frames));
     }
 
+    static Dictionary<Drone, Vector2> seenLast = new Dictionary<Drone, Vector2>();
+    static Dictionary<Drone, float> aimed = new Dictionary<Drone, float>();
+
+    // Surfing as a player watching the screen: an attacker passes low over the river along a
+    // stretch of x (its course drawn on, or where the frog stood when it set off) in some frames;
+    // the frog tilts to the spot furthest from these, near the middle, not crossing one that is
+    // about to pass. True while the frog moves or something is about to hit it.
+    static bool SurfClear()
+    {
+        Vector2 f = Frogo.getMe().coordinates;
+        List<Vector3> low = new List<Vector3>(); // from x, to x, frames until then
+        foreach (Drone d in DroneList.elements.Where(d => d.gameObject && d.getState() == "attackAnimation"
+            && d.coordinates.y > f.y - 12 && d.coordinates.y < f.y + 70))
+        {
+            Vector2 c = d.coordinates, v = seenLast.TryGetValue(d, out Vector2 p) ? c - p : Vector2.zero;
+            aimed.TryAdd(d, f.x);
+            float h = c.y - f.y, t = Mathf.Max(0, (h - 9) / Mathf.Max(-v.y, 0.5f));
+            float a = v.y < -0.5f ? c.x + v.x * t : aimed[d], b = v.y < -0.5f ? c.x + v.x * Mathf.Max(0, h / -v.y) : aimed[d];
+            if (h < 9) { a = Mathf.Min(a, c.x); b = Mathf.Max(b, c.x); }
+            low.Add(new Vector3(Mathf.Min(a, b), Mathf.Max(a, b), t));
+        }
+        seenLast = DroneList.elements.ToDictionary(d => d, d => d.coordinates);
+        foreach (Drone d in aimed.Keys.Where(d => !seenLast.ContainsKey(d) || d.getState() != "attackAnimation").ToList()) aimed.Remove(d);
+        Func<float, Vector3, float> gap = (x, l) => Mathf.Max(0, Mathf.Max(l.x - x, x - l.y));
+        float to = Enumerable.Range(-9, 19).Select(i => i * 5f).OrderByDescending(x => Mathf.Min(20, low.Select(l => gap(x, l)).DefaultIfEmpty(20).Min())
+            - Mathf.Abs(x - f.x) / 10 - Mathf.Abs(x) / 30 - (Mathf.Abs(x) > 30 ? 10 : 0)
+            - (low.Any(l => l.z < 14 && gap(f.x, l) >= 10 && Mathf.Min(f.x, x) < l.y + 10 && Mathf.Max(f.x, x) > l.x - 10) ? 20 : 0)).First();
+        Host.Do("tilt " + Math.Clamp((4 * to - 3 * f.x) / 100, -0.5f, 0.5f).ToString(CultureInfo.InvariantCulture));
+        return Mathf.Abs(to - f.x) > 2 || low.Any(l => l.z < 16 && gap(f.x, l) < 12);
+    }
+
+    // Until done, as a player: surfs, and while the frog stands safe shoots the target if there is
+    // one, else the nearest enemy that dives, where it will be when the tongue gets there (within
+    // the edges of its flight).
+    static void Play(Func<bool> done, Func<Drone> target)
+    {
+        List<(Drone d, Vector2 c)> track = new List<(Drone d, Vector2 c)>();
+        Assert.True(Until(() =>
+        {
+            Drone t = target() ?? DroneList.elements.Where(d => d.gameObject && d.gameObject.name.Contains("Clone") && d.getState().StartsWith("attack")
+                && d.getState() != "attackReturn" && !(d is DroneProjectile || d is ThirdBossProjectile || d is FourthBossProjectile))
+                .OrderBy(d => (d.coordinates - Frogo.getMe().coordinates).magnitude).FirstOrDefault();
+            bool busy = SurfClear();
+            track.Add((t, t?.coordinates ?? Vector2.zero));
+            if (track.Count > 3) track.RemoveAt(0);
+            if (!busy && t != null && track.Count == 3 && track[0].d == t && Tongue.getInstance().getState() == "idle" && Tongue.getInstance().active)
+            {
+                Vector2 c = t.coordinates + (t.coordinates - track[0].c) * 6;
+                c.x = Math.Clamp(c.x, -40, 40);
+                Shoot(t.gameObject.transform.GetChild(0).position + (Vector3)((c - t.coordinates) * (float)(t.zValue / t.getAbstractZ())));
+                track.Clear();
+            }
+            return done();
+        }));
+        Assert.True(Frogo.getMe().hitPoints > 0);
+    }
+
     static T Boss<T>(string head) where T : Drone { return (T)((DroneBehaviour)GameObject.Find(head).GetComponentInChildren(typeof(DroneBehaviour))).instance; }
 
     [Fact]
@@ -177,11 +234,9 @@ public class BossTests
     {
         ToTheBoss("04", "09");
         LevelFourBoss boss = LevelFourBoss.instance;
-        GameObject eye = GameObject.Find("auge");
         Assert.Equal("sleep", boss.getState());
         Assert.True(boss.healthBar);
-        // Not yet beaten by play here (issue 15): the frog is healed meanwhile.
-        Assert.True(Fight(() => { Frogo.getMe().hitPoints = Frogo.getMe().maxHitPoints; return !boss.gameObject; }, () => boss.invincible ? null : eye));
+        Play(() => !boss.gameObject, () => boss.invincible ? null : boss);
         Assert.True(Until(() => MovingContainer.getInstance().moving));
     }
 
@@ -234,6 +289,20 @@ public class BossTests
         FightDodging(() => DroneList.elements.OfType<BigMouthBoss>().Any(), () => null);
         BigMouthBoss enemy = DroneList.elements.OfType<BigMouthBoss>().Single();
         FightDodging(() => eaten && !enemy.gameObject && MovingContainer.getInstance().moving, () => null);
+    }
+
+    [Fact]
+    public void TheAlienBeeIsEatenAndTheRiverGoesOn()
+    {
+        Host.BootSaved("04", "05");
+        Host.Tap("contGameTex");
+        AlienBeeBoss bee = null;
+        bool eaten = false;
+        Observer.getInstance().registerListener("eatinterenemy", this, () => eaten = true);
+        // Shot as it comes to its corner or circles there.
+        Play(() => eaten && !bee.gameObject, () => (bee ??= DroneList.elements.OfType<AlienBeeBoss>().FirstOrDefault(d => d.spawnerName == "DroneSpawner_69")) == null
+            || Mathf.Abs(bee.coordinates.x - bee.actualTarget.x) > 25 || bee.getState() != "move" && bee.invincible ? null : bee);
+        Assert.True(Until(() => MovingContainer.getInstance().moving));
     }
 
     // Fought until the tongue has eaten it and the river moves on.
