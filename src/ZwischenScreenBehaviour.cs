@@ -99,11 +99,12 @@ public class ZwischenScreenBehaviour : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A heading and, for a world, its stats one line each.
+	/// A heading and, for a world, its stats one line each, right of the pause button and left of
+	/// showButton's button.
 	/// </summary>
 	public virtual void showStats(Texture2D heading, string world)
 	{
-		Rect r = new Rect((Screen.width - 500 * Globals.screenScale.x) / 2, 40 * Globals.screenScale.y, 500 * Globals.screenScale.x, 150 * Globals.screenScale.y);
+		Rect r = new Rect(150 * Globals.screenScale.x, 40 * Globals.screenScale.y, 500 * Globals.screenScale.x, 150 * Globals.screenScale.y);
 		GUI.DrawTexture(r, heading);
 		if (world != null)
 		{
@@ -117,15 +118,16 @@ public class ZwischenScreenBehaviour : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A menu-sized button where the main menu has its continue button, clear of the water (a tap
-	/// on the water also reaches the river); true when pressed, with the button sound.
+	/// A menu-sized button at the height of the main menu's continue button, clear of the water (a
+	/// tap on the water also reaches the river), right of showStats' heading and lines; true when
+	/// pressed, with the button sound.
 	/// </summary>
 	public virtual bool showButton(Texture2D tex, Texture2D texPop)
 	{
 		GUIStyle btnStyle = new GUIStyle();
 		btnStyle.active.background = texPop;
 		btnStyle.normal.background = tex;
-		if (GUI.Button(new Rect((Screen.width - menu.buttonWidth) / 2, Screen.height / 2 - menu.buttonHeight / 2 - (menu.buttonHeight + 10), menu.buttonWidth, menu.buttonHeight), String.Empty, btnStyle))
+		if (GUI.Button(new Rect(655 * Globals.screenScale.x, Screen.height / 2 - menu.buttonHeight / 2 - (menu.buttonHeight + 10), menu.buttonWidth, menu.buttonHeight), String.Empty, btnStyle))
 		{
 			Menu.playButtonSound();
 			return true;

@@ -25,6 +25,13 @@ public class ScreenTests
         return Host.Boot(prefs);
     }
 
+    // The button lies over neither the heading nor a stats line.
+    static void Uncovered(string button, string heading)
+    {
+        Rect b = GUI.screen.First(d => d.texture == button).rect;
+        Assert.DoesNotContain(GUI.screen, d => (d.kind == "label" || d.texture == heading) && d.rect.x < b.xMax && b.x < d.rect.xMax && d.rect.y < b.yMax && b.y < d.rect.yMax);
+    }
+
     // Holds a press on a world's first area of the map, as the map wants it held.
     static void HoldWorld(string world)
     {
@@ -45,6 +52,7 @@ public class ScreenTests
         Host.Do("frames 40");
         Host.Find("gameOverTex");
         Assert.Equal(1f, GameObject.Find("hs01").GetComponent<GUITexture>().color.a);
+        Uncovered("tryAgainTex", "gameOverTex");
         Host.Tap("tryAgainTex");
         Host.Do("frames 3");
         Assert.False(Globals.paused || Menu.showGameOver);
@@ -79,6 +87,7 @@ public class ScreenTests
         HoldWorld("02");
         Assert.True(Menu.showWorldStats);
         Assert.Contains(GUI.screen, d => d.text == "enemiesEaten: 30");
+        Uncovered("playTex", "worldStatsTex");
         Host.Tap("playTex");
         Host.Do("frames 3");
         Assert.False(Globals.paused || Menu.showWorldStats);
@@ -124,6 +133,7 @@ public class ScreenTests
         Host.Do("frames 3");
         Assert.True(Menu.showWorldCompleted && Globals.paused);
         Assert.Contains(GUI.screen, d => d.text == "bestHighscore: 500");
+        Uncovered("playTex", "worldCompletedTex");
         Assert.True(Globals.worldEnabled("02"));
         Assert.Contains("\"world02\":{\"bestHighscore\":700,\"highscore\":300,\"enemiesEaten\":30,\"interEnemiesEaten\":2,\"foodEaten\":4,\"enabled\":1}", PlayerPrefs.GetString("worldStats"));
         Host.Tap("playTex");
