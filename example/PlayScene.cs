@@ -68,6 +68,10 @@ public static partial class Scenes
         frogo.GetComponent<BoxCollider>().size = new Vector3(10, 0.2f, 10);
         Sounds(frogo, 1f, "mampf", "ruelps", "heilung", "ouch1", "ouch2", "ouch3", "walt_explode", "squelch", "ay");
         Sounds(frogo, 2.5f, "kidding", "great", "bet");
+        // The frog's lines at the bosses, after an intermediate enemy is eaten, and at the ending.
+        Sounds(frogo, 2.5f, "walt_boss_1_1", "walt_boss_1_2", "walt_boss_2_1", "walt_boss_2_2", "walt_boss_3_1", "walt_boss_3_2",
+            "walt_boss_4_1", "walt_boss_4_2", "walt_boss_5_1", "bumble_bee", "wasp", "twoface", "bigmouth", "alienbee", "brainbee",
+            "walt_ende1", "walt_ende2", "walt_ende3", "walt_ende4", "walt_ende5", "walt_ende6");
         Obj("Eat", frogo, Vector3.zero, typeof(MeshRenderer), typeof(AnimateMe));
         Obj("Splatter", frogo, Vector3.zero, typeof(MeshRenderer), typeof(Splatter));
         GameObject fire = Obj("OIl_Fire", frogo, Vector3.zero, typeof(Light));
@@ -110,6 +114,9 @@ public static partial class Scenes
         GameObject sidekick = Obj("sidekick", Obj("AdamsSidekick", moving, new Vector3(100, 8, -1)), Vector3.zero,
             typeof(MeshRenderer), typeof(AnimateMe), typeof(SidekickBehaviour));
         Sounds(sidekick, 2.5f, "help", "need", "remember", "fling", "tilt", "fine", "skGreat", "eat_bugs", "whatAreYouDoing", "dontTouchMe");
+        // Its hints at the bosses and the bombs, the rage explanation and its lines at the ending.
+        Sounds(sidekick, 2.5f, "slappingHand", "eye", "eye2", "slapHands", "quick", "snakeFlames", "tentis", "larves", "dont_let_him_escape",
+            "pick_up_bombs", "rageButtons", "rageInvincible", "sidekick_ende1", "sidekick_ende2");
 
         Obj("TutorialAnimation", null, typeof(GUITexture), typeof(TutorialAnimation));
         // The tutorial flies' spawner stands by the first level marker; their templates wait in "Enemies".

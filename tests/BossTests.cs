@@ -117,8 +117,9 @@ public class BossTests
 
     // Surfing as a player watching the screen: an attacker passes low over the river along a
     // stretch of x (its course drawn on, or where the frog stood when it set off) in some frames;
-    // the frog tilts to the spot furthest from these, near the middle, not crossing one that is
-    // about to pass. True while the frog moves or something is about to hit it.
+    // the frog tilts to the spot furthest from these (one more than 20 frames off counts up to 5
+    // less), near the middle, not crossing one that is about to pass. True while the frog moves or
+    // something is about to hit it.
     static bool SurfClear()
     {
         Vector2 f = Frogo.getMe().coordinates;
@@ -136,7 +137,7 @@ public class BossTests
         seenLast = DroneList.elements.ToDictionary(d => d, d => d.coordinates);
         foreach (Drone d in aimed.Keys.Where(d => !seenLast.ContainsKey(d) || d.getState() != "attackAnimation").ToList()) aimed.Remove(d);
         Func<float, Vector3, float> gap = (x, l) => Mathf.Max(0, Mathf.Max(l.x - x, x - l.y));
-        float to = Enumerable.Range(-9, 19).Select(i => i * 5f).OrderByDescending(x => Mathf.Min(20, low.Select(l => gap(x, l)).DefaultIfEmpty(20).Min())
+        float to = Enumerable.Range(-9, 19).Select(i => i * 5f).OrderByDescending(x => Mathf.Min(20, low.Select(l => gap(x, l) + Mathf.Min(l.z / 4, 5)).DefaultIfEmpty(20).Min())
             - Mathf.Abs(x - f.x) / 10 - Mathf.Abs(x) / 30 - (Mathf.Abs(x) > 30 ? 10 : 0)
             - (low.Any(l => l.z < 14 && gap(f.x, l) >= 10 && Mathf.Min(f.x, x) < l.y + 10 && Mathf.Max(f.x, x) > l.x - 10) ? 20 : 0)).First();
         Host.Do("tilt " + Math.Clamp((4 * to - 3 * f.x) / 100, -0.5f, 0.5f).ToString(CultureInfo.InvariantCulture));

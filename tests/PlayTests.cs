@@ -222,6 +222,19 @@ public class PlayTests
     }
 
     [Fact]
+    public void AtTheFirstBossTheFrogAndThenTheSidekickSayTheirLinesForTheLengthOfTheirClips()
+    {
+        Host.BootSaved("01", "06");
+        Host.Tap("contGameTex");
+        for (int i = 0; i < 600 && !Playing("walt_boss_1_1"); i++) Host.Do("frames 1");
+        Host.Do("frames 60");
+        Assert.True(Playing("walt_boss_1_1") && Shown("LOOK WHO'S BAGGING FOR A HIGH FIVE..."));
+        Assert.DoesNotContain("slappingHand", AudioSource.played);
+        Host.Do("frames 60");
+        Assert.True(Playing("slappingHand") && Shown("BEWARE OF HIS SLAPPING HAND!"));
+    }
+
+    [Fact]
     public void SubtitlesAndSoundFollowTheOptions()
     {
         Boot(true);
