@@ -63,7 +63,10 @@ public static partial class Scenes
     // shield "schild", two levels below its arm) and the spike "kollision" at rest (a stab's clip
     // pushes it past local z 20), before the coordinator that starts LevelTwoBoss on the
     // DroneBehaviour beside it (disabled, as ThirdBoss's: the coordinator starts it). The stab and
-    // hit clips play in pairs, "_alle" and "_ohne", on the layers that init gives them.
+    // hit clips play in pairs, "_alle" and "_ohne", on the layers that init gives them. A stab's
+    // "_ohne" clip brings the spike out to local z 25 at 0.8 s and back by its end, down to the
+    // frog's row (local y -21, abstract y -14 at that depth): the middle stab at the middle, a side
+    // stab to local x 70 on its side (abstract about 45, its radius of 42 covering that side).
     static void SecondBoss()
     {
         GameObject boss = Obj("endgegner_02_ani", BossRoot(Obj("endboss02", null, new Vector3(0, 0, 50)), 2), Vector3.zero, typeof(Animation));
@@ -72,6 +75,13 @@ public static partial class Scenes
         {
             Clip(boss, c + "_alle", 1f);
             Clip(boss, c + "_ohne", 1f);
+        }
+        foreach (var (side, x) in new[] { ("mitte", 0), ("links", -70), ("rechts", 70) })
+        {
+            AnimationClip c = boss.GetComponent<Animation>()["stechen_" + side + "_ohne"].clip;
+            c.SetCurve("kollision", typeof(Transform), "localPosition.x", new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.8f, x), new Keyframe(1, 0)));
+            c.SetCurve("kollision", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0, -3), new Keyframe(0.8f, -21), new Keyframe(1, -3)));
+            c.SetCurve("kollision", typeof(Transform), "localPosition.z", new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.8f, 25), new Keyframe(1, 0)));
         }
         foreach (string side in new[] { "links", "rechts" })
         {

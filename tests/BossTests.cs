@@ -36,13 +36,14 @@ public class BossTests
     // Where each enemy was when last looked at, and how far it moved since: a player sees how they move.
     static Dictionary<Drone, Vector2> seen = new Dictionary<Drone, Vector2>(), moved = new Dictionary<Drone, Vector2>();
 
-    // A player surfs away from a dive whose path crosses the frog's row near it (sooner than a
-    // second), or aside while the boss shows danger, else back to the middle. True while no
-    // intermediate enemy winds up or dives, so a drag may start.
-    static bool Surf(bool danger)
+    // A player surfs the way that the boss's danger shows (a tilt, 0 for none), else away from a
+    // dive whose path crosses the frog's row near it (sooner than a second), else back to the
+    // middle. True while no danger shows and no intermediate enemy winds up or dives, so a drag may
+    // start.
+    static bool Surf(float danger)
     {
         Vector2 f = Frogo.getMe().coordinates;
-        float tilt = danger ? 0.7f : 0, soonest = 30;
+        float tilt = danger, soonest = danger != 0 ? 0 : 30;
         moved = DroneList.elements.ToDictionary(d => d, d => seen.ContainsKey(d) ? (Vector2)d.coordinates - seen[d] : Vector2.zero);
         seen = DroneList.elements.ToDictionary(d => d, d => (Vector2)d.coordinates);
         foreach (Drone d in DroneList.elements.Where(d => d.getState() == "attackAnimation" && moved[d].y < -0.01f))
@@ -53,19 +54,19 @@ public class BossTests
             if (frames < soonest && f.x > lo && f.x < hi) { soonest = frames; tilt = (f.x - lo < hi - f.x ? lo > -48 : hi > 48) ? -0.7f : 0.7f; }
         }
         Host.Do("tilt " + tilt.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        return !danger && !DroneList.elements.Any(d => d is IntermediateEnemy && new[] { "startRaging", "enrageAnimation", "attackSuper", "attackSetup", "attackAnimation" }.Contains(d.getState()));
+        return danger == 0 && !DroneList.elements.Any(d => d is IntermediateEnemy && new[] { "startRaging", "enrageAnimation", "attackSuper", "attackSetup", "attackAnimation" }.Contains(d.getState()));
     }
 
     // Until done, the frog surfs as Surf does, and the tongue eats the nearest enemy that comes
     // (aimed where it will be when the drag ends) or hits the target when there is one.
     // True if the frog was hurt meanwhile.
-    static bool Fight(Func<bool> done, Func<GameObject> target, Func<bool> danger = null)
+    static bool Fight(Func<bool> done, Func<GameObject> target, Func<float> danger = null)
     {
         bool hurt = false;
         Assert.True(Until(() =>
         {
             hurt |= Frogo.getMe().hitPoints < Frogo.getMe().maxHitPoints;
-            bool safe = Surf(danger != null && danger());
+            bool safe = Surf(danger != null ? danger() : 0);
             Drone e = DroneList.elements.Where(d => d.gameObject && d.gameObject.name.Contains("Clone") && !d.invincible && d.coordinates.y > -10 && Math.Abs(d.coordinates.x) < 60)
                 .OrderBy(d => ((Vector2)d.coordinates - Frogo.getMe().coordinates).magnitude).FirstOrDefault();
             GameObject t = target();
@@ -178,7 +179,7 @@ public class BossTests
         LevelOneBoss boss = Boss<LevelOneBoss>("endgegner_01_ani");
         GameObject eye = GameObject.FindGameObjectWithTag("FirstBossAuge"), arm = boss.gameObject.transform.Find("arm").gameObject;
         Color calm = arm.renderer.materials[0].color;
-        Func<bool> strike = () => boss.isSchlaging || arm.renderer.materials[0].color != calm; // the arm reddens, then strikes
+        Func<float> strike = () => boss.isSchlaging || arm.renderer.materials[0].color != calm ? 0.7f : 0; // the arm reddens, then strikes: aside
         Assert.Equal("sleep", boss.getState());
         Shoot(eye.transform.position);
         Assert.Equal(4, boss.hitpoints);
@@ -189,15 +190,25 @@ public class BossTests
     }
 
     [Fact]
-    public void TheSecondBossBaresItsHandsWhenBothEyesAreHitAndDiesWhenTheyAreDown()
+    public void TheSecondBossStabsAFrogInItsWayBaresItsHandsWhenBothEyesAreHitAndDiesWhenTheyAreDown()
     {
         ToTheBoss("02", "09", true);
         LevelTwoBoss boss = Boss<LevelTwoBoss>("endgegner_02_ani");
         Assert.Equal("sleep", boss.getState());
         Assert.True(boss.eyes.Values.Concat(boss.arms.Values).All(p => p.instance.invincible));
         SecondBossCollidable[] parts = boss.eyes.Values.Concat(boss.arms.Values).Select(p => p.instance).ToArray();
-        // The spike hurts only when a stab pushes it forward: the frog, surfing as it shoots, is not hurt.
-        Assert.False(Fight(() => !boss.gameObject, () => parts.FirstOrDefault(p => !p.invincible && p.active)?.gameObject));
+        // A frog that stays in the middle is hurt by the first stab, while its spike is out.
+        float hitPoints = Frogo.getMe().hitPoints;
+        Host.Do("tilt 0");
+        Assert.True(Until(() => Frogo.getMe().hitPoints < hitPoints));
+        Assert.True(boss.stachel.instance.schlaging);
+        Assert.Equal(hitPoints - 1, Frogo.getMe().hitPoints);
+        // A player surfs away from each stab until its spike is back (0.9 s): aside from the middle
+        // one, past the middle from a side one; and shoots the parts bared. The boss dies, the frog alive.
+        Func<float> stab = () => !boss.gameObject ? 0 : boss.gameObject.animation.Cast<AnimationState>()
+            .Where(a => a.enabled && a.name.StartsWith("stechen") && a.time < 0.9f).Select(a => a.name.Contains("rechts") ? -0.25f : a.name.Contains("links") ? 0.25f : 0.5f).FirstOrDefault();
+        Fight(() => !boss.gameObject, () => parts.FirstOrDefault(p => !p.invincible && p.active)?.gameObject, stab);
+        Assert.True(Frogo.getMe().hitPoints > 0);
         Assert.True(Until(() => MovingContainer.getInstance().moving));
     }
 
