@@ -79,8 +79,6 @@ public static class Program
             case "tilt": Input.acceleration = new Vector3(float.Parse(a[1], CultureInfo.InvariantCulture), 0, 0); return "";
             case "screen": return Screen();
             case "state": return State();
-            case "dbg": { var t = Tongue.getInstance(); var f = Frogo.getMe(); var w = Globals.getWalt().transform; var tt = t.transform;
-                return $"  frog coords {f.coordinates} local {w.localPosition} default {f.waltDefaultPosition} world {w.position}\n  root {t.root} tip {t.tip} target {t.target} tt {TongueTarget.getInstance().coordinates}\n  tongue local {tt.localPosition} scale {tt.localScale} world {tt.position} tipworld {TongueBehaviour.tongueTip.transform.position}\n"; }
             case "prefs": return string.Concat(PlayerPrefs.all.OrderBy(e => e.Key).Select(e => "  " + e.Key + " = " + e.Value + "\n"));
             default: return "unknown command: " + a[0] + "\n";
         }

@@ -331,7 +331,7 @@ public class BossTests
         Host.BootSaved("05", "06");
         Host.Tap("contGameTex");
         float hitPoints = Frogo.getMe().hitPoints;
-        for (int i = 0; i < 2000 && !DroneList.elements.OfType<AlienEndboss>().Any(); i++) Host.Do("frames 1");
+        Until(() => DroneList.elements.OfType<AlienEndboss>().Any(), 2000);
         Assert.Equal(hitPoints, Frogo.getMe().hitPoints);
         // Two hits bring its first laser attack; of its sweeps, the one across the middle hits the frog.
         AlienEndboss boss = DroneList.elements.OfType<AlienEndboss>().Single();
@@ -342,7 +342,7 @@ public class BossTests
             Host.Do("frames 1");
         }
         hitPoints = Frogo.getMe().hitPoints;
-        for (int i = 0; i < 300 && laser.active; i++) Host.Do("frames 1");
+        Until(() => !laser.active, 300);
         Assert.Equal(hitPoints - 1, Frogo.getMe().hitPoints);
     }
 
