@@ -200,8 +200,9 @@ public class FrogoBehaviour : MonoBehaviour
 
 	public virtual void touchMe()
 	{
-		// Release is taken from the touch kept since the previous tick, before it is replaced.
-		if ((!(RuntimeServices.EqualityOperator(touch, null)))) { if (((touch.phase == TouchPhase.Ended) || (touch.phase == TouchPhase.Canceled))) { OnMouseUp(); } }
+		// Release is taken from the touch kept since the previous tick, before it is replaced; once
+		// handled, the kept touch is cleared so the release is handled only once.
+		if ((!(RuntimeServices.EqualityOperator(touch, null)))) { if (((touch.phase == TouchPhase.Ended) || (touch.phase == TouchPhase.Canceled))) { OnMouseUp(); touch = new Touch(); } }
 		touchCount = Input.touchCount;
 		if ((touchCount == 1))
 		{
@@ -232,7 +233,7 @@ public class FrogoBehaviour : MonoBehaviour
 				Color guiColor = GUI.color;
 				guiColor.a = alpha;
 				GUI.color = guiColor;
-				GUI.DrawTexture(new Rect(0, 0, Screen.width, 768), hurtTex, ScaleMode.StretchToFill);
+				GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), hurtTex, ScaleMode.StretchToFill);
 				// Restore full opacity so later GUI drawing is not faded.
 				var alpha2 = 1;
 				guiColor = GUI.color;

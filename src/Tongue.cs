@@ -402,9 +402,10 @@ public class Tongue : Collidable {
 	
 	private IEnumerator returnToEat(ActionNode action, Drone instance) {
 					target = root-((target - root) / (float)(4 * stretchiness));    
-					// The inner coroutine is stepped here one frame at a time, so the pull back
-					// runs inside this action.
-					while (targetTillMid(action).MoveNext())
+					// The inner coroutine is made once and stepped here one frame at a time, so the
+					// pull back runs inside this action.
+					IEnumerator back = targetTillMid(action);
+					while (back.MoveNext())
 					{ 
 						yield return null;
 					}
@@ -513,7 +514,7 @@ public class Tongue : Collidable {
 		            	if (e.innerCollisionRadius >= e.collisionRadius || Mathf.Sqrt(Mathf.Pow(e.coordinates.x - s.x, 2) +
 	                                          Mathf.Pow(e.coordinates.y - s.y, 2)) <= e.innerCollisionRadius) {
 							hitsmth = true;
-	                		if (((new Vector2(e.coordinates.x, e.coordinates.y) - new Vector2(root.x, root.z)).magnitude > 60))
+	                		if (((new Vector2(e.coordinates.x, e.coordinates.y) - d.coordinates).magnitude > 60))
 		                    Observer.getInstance().fireEvent("longshot");
 	                		return e.hitMe;
 	            		}

@@ -62,7 +62,11 @@ public class TongueBehaviour : MonoBehaviour
     public virtual void doDrag()
     {
         ray = Camera.mainCamera.ScreenPointToRay(Input.mousePosition);
-        Globals.getBoeing().collider.Raycast(ray, out hit, 200);
+        // Off the plane the ray finds no point, so the tongue stays where it was.
+        if (!Globals.getBoeing().collider.Raycast(ray, out hit, 200))
+        {
+            return;
+        }
         ti.tip = Globals.getWalt().transform.InverseTransformPoint(hit.point);
         ti.tip.z = ti.tip.z + 2 * ti.root.z;
         ti.rotateAndTransform();
