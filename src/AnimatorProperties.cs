@@ -156,13 +156,14 @@ public class AnimatorProperties {
 				}
 			}
 		}
-		// If no object has this name, Find returns null and using it as a dictionary key throws
-		// ArgumentNullException. Any exception here stops init part way through.
+		// An object that is not in the scene gets no entry.
 		tmp = new System.Collections.Generic.Dictionary<string, float>();
 		tmp["colCount"] = 8;
 		tmp["fps"] = 9;
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("blatt_wellen")] = tmp;
+		if (GameObject.Find("blatt_wellen")) {
+			this.map[GameObject.Find("blatt_wellen")] = tmp;
+		}
 		// pPlane1 uses 8 columns and 5 rows, and rowNum defaults to 0, so its animator shows the
 		// top row of a 40-frame sheet.
 		if (GameObject.Find("pPlane1")) {
@@ -177,18 +178,24 @@ public class AnimatorProperties {
 		tmp["colCount"] = 5;
 		tmp["fps"] = 12;
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("SSJFlame")] = tmp;
+		if (GameObject.Find("SSJFlame")) {
+			this.map[GameObject.Find("SSJFlame")] = tmp;
+		}
 		tmp = new System.Collections.Generic.Dictionary<string, float>();
 		tmp["colCount"] = 4;
 		tmp["fps"] = 12;
 		tmp["mode"] = 0;
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("HealAura")] = tmp;
+		if (GameObject.Find("HealAura")) {
+			this.map[GameObject.Find("HealAura")] = tmp;
+		}
 		tmp = new System.Collections.Generic.Dictionary<string, float>();
 		tmp["colCount"] = 8;
 		tmp["fps"] = 12;
 		this.fillMissingValues(tmp);
-		this.map[Globals.bugwelle()] = tmp;
+		if (Globals.bugwelle()) {
+			this.map[Globals.bugwelle()] = tmp;
+		}
 		if (GameObject.Find("geier")) {
 			tmp = new System.Collections.Generic.Dictionary<string, float>();
 			tmp["colCount"] = 8;
@@ -205,7 +212,9 @@ public class AnimatorProperties {
 		tmp["scaleX"] = 20;
 		tmp["scaleY"] = 8;
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("River")] = tmp;
+		if (GameObject.Find("River")) {
+			this.map[GameObject.Find("River")] = tmp;
+		}
 		tmp = new System.Collections.Generic.Dictionary<string, float>();
 		tmp["colCount"] = 8;
 		tmp["rowCount"] = 8;
@@ -214,12 +223,16 @@ public class AnimatorProperties {
 		// reaches maxCol.
 		tmp["mode"] = 2;
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("Frogo")] = tmp;
+		if (GameObject.Find("Frogo")) {
+			this.map[GameObject.Find("Frogo")] = tmp;
+		}
 		tmp = new System.Collections.Generic.Dictionary<string, float>();
 		tmp["colCount"] = 5;
 		tmp["fps"] = 7;
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("TongueTarget")] = tmp;
+		if (GameObject.Find("TongueTarget")) {
+			this.map[GameObject.Find("TongueTarget")] = tmp;
+		}
 		if (GameObject.Find("vogel_01")) {
 			tmp = new System.Collections.Generic.Dictionary<string, float>();
 			tmp["colCount"] = 20;
@@ -233,49 +246,65 @@ public class AnimatorProperties {
 		tmp["fps"] = 80;
 		tmp["mode"] = 2;
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("Smash")] = tmp;
+		if (GameObject.Find("Smash")) {
+			this.map[GameObject.Find("Smash")] = tmp;
+		}
 		tmp = new System.Collections.Generic.Dictionary<string, float>();
 		tmp["colCount"] = 4;
 		tmp["fps"] = 20;
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("RageTongueStem")] = tmp;
+		if (GameObject.Find("RageTongueStem")) {
+			this.map[GameObject.Find("RageTongueStem")] = tmp;
+		}
 		tmp = new System.Collections.Generic.Dictionary<string, float>();
 		tmp["colCount"] = 4;
 		tmp["fps"] = 20;
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("RageTongueTip")] = tmp;
+		if (GameObject.Find("RageTongueTip")) {
+			this.map[GameObject.Find("RageTongueTip")] = tmp;
+		}
 		tmp = new System.Collections.Generic.Dictionary<string, float>();
 		tmp["colCount"] = 8;
 		tmp["fps"] = 38;
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("IntroDragonfly/libelle")] = tmp;
+		if (GameObject.Find("IntroDragonfly/libelle")) {
+			this.map[GameObject.Find("IntroDragonfly/libelle")] = tmp;
+		}
 		tmp = new System.Collections.Generic.Dictionary<string, float>();
 		tmp["colCount"] = 8;
 		tmp["rowCount"] = 1;
 		tmp["fps"] = 20;
 		tmp["mode"] = 2;
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("Spritz")] = tmp;
+		if (GameObject.Find("Spritz")) {
+			this.map[GameObject.Find("Spritz")] = tmp;
+		}
 		tmp = new System.Collections.Generic.Dictionary<string, float>();
 		tmp["colCount"] = 7;
 		tmp["rowCount"] = 1;
 		tmp["fps"] = (7);
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("waltSchaum")] = tmp;
+		if (GameObject.Find("waltSchaum")) {
+			this.map[GameObject.Find("waltSchaum")] = tmp;
+		}
 		tmp = new System.Collections.Generic.Dictionary<string, float>();
 		tmp["colCount"] = 8;
 		tmp["rowCount"] = 8;
 		tmp["fps"] = 20;
 		tmp["mode"] = 2;
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("Eat")] = tmp;
+		if (GameObject.Find("Eat")) {
+			this.map[GameObject.Find("Eat")] = tmp;
+		}
 		tmp = new System.Collections.Generic.Dictionary<string, float>();
 		tmp["colCount"] = 8;
 		tmp["rowCount"] = 1;
 		tmp["fps"] = 15;
 		tmp["mode"] = 2;
 		this.fillMissingValues(tmp);
-		this.map[GameObject.Find("ComboLines")] = tmp;
+		if (GameObject.Find("ComboLines")) {
+			this.map[GameObject.Find("ComboLines")] = tmp;
+		}
 	}
 
 	/// <summary>

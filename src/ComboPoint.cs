@@ -50,6 +50,7 @@ public class ComboPoint : MonoBehaviour
     public virtual void show(Vector3 p)
     {
         startTime = Time.time;
+        alpha = 1f;
         killMe = true;
         activated = true;
 

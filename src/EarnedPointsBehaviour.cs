@@ -91,6 +91,7 @@ public class EarnedPointsBehaviour : MonoBehaviour
     public virtual void show(string points, Vector3 pos)
     {
         startTime = Time.time;
+        alpha = 1f;
 
         transform.position = pos;
 

@@ -93,12 +93,13 @@ public class GuiTextureAnimator{
 						break;
 					}
 					case 1:{
+						// Static: the index stays on the texture shown.
+						index--;
 						break;
 					}
 					case 2:{
-						// Stops when index reaches Count - 1, so the final texture in the list is
-						// never shown in this mode.
-						if(index == texs.Count -1){
+						// Stops once the final texture in the list has been shown.
+						if(index == texs.Count){
 							index = 0;
 							paused = true;
 							callback.Call(new object[0]);

@@ -23,6 +23,7 @@ public class SpriteAnimator {
 	public float propsRowNum;
 	public float propsScaleX;
 	public float propsScaleY;
+	public int direction;
 	public Vector2 size;
 	public Vector2 offset;
 	public Vector2 scale;
@@ -37,6 +38,7 @@ public class SpriteAnimator {
 		this.callback = new EmptyCallable();
 		this.calls = 0;
 		this.index = 0;
+		this.direction = 1;
 		this.obj = obj;
 		this.setProps();
 	}
@@ -111,20 +113,18 @@ public class SpriteAnimator {
 		// The result is truncated to an int. When calcFPS is 1 or less, calls is always 0 and the
 		// cell advances on every frame.
 		this.calls = (int)(this.calls % calcFPS);
-		// direction is set back to 1 on every call, so in mode 1 a value of -1 lasts for only one
-		// step.
-		int direction = 1;
 		if (this.calls == 0) {
 			if (this.propsMode == 0) {
 				// In loop mode the index wraps to 0 once it passes the smaller of colCount and
 				// maxCol.
 				this.index = (int)(this.index % Mathf.Min(this.propsColCount, this.propsMaxCol));
 			} else if (this.propsMode == 1) {
-				if (this.index == this.propsColCount) {
-					direction = -1;
+				// Ping-pong: the last column turns the direction back, the first turns it forward.
+				if (this.index == this.propsColCount - 1) {
+					this.direction = -1;
 				}
 				if (this.index == 0) {
-					direction = 1;
+					this.direction = 1;
 				}
 			} else if (this.propsMode == 2) {
 				if (this.index == this.propsMaxCol) {
@@ -141,7 +141,7 @@ public class SpriteAnimator {
 				this.offset = new Vector2(this.index * this.size.x, 1 - this.size.y - this.propsRowNum * this.size.y);
 				this.scale = new Vector2(this.size.x * this.propsScaleX, this.size.y * this.propsScaleY);
 				Globals.setTextureStuff(go, "_MainTex", this.offset, this.scale);
-				this.index += direction;
+				this.index += this.direction;
 			}else {
 				// Holding the index at colCount lets mode 2 stop when maxCol equals colCount.
 				this.index = ((int)this.propsColCount);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -157,6 +158,54 @@ public class PlayTests
         if (hit) Frogo.getMe().hurt(1);
         else Shoot(Left);
         Assert.Equal(1, Multiplyers.getInstance().getValue());
+    }
+
+    [Fact]
+    public void TheSparkleOfTheBerserkMultiplierPlaysToItsLastFrame()
+    {
+        Host.BootSaved("01", "03");
+        Host.Tap("contGameTex");
+        Frogo.getMe().hitPoints = 2;
+        Frogo.getMe().hurt(1);
+        Host.Do("frames 40");
+        Assert.Equal("Textures/sparkle_14", GameObject.Find("multiSparkle").GetComponent<GUITexture>().texture.name);
+    }
+
+    [Fact]
+    public void AStaticGuiAnimationKeepsItsTexture()
+    {
+        Host.BootSaved();
+        Host.Tap("contGameTex");
+        GameObject g = new GameObject("still", typeof(GUITexture));
+        GuiTextureAnimator still = new GuiTextureAnimator(g, new List<Texture2D> { new Texture2D(1, 1), new Texture2D(1, 1) });
+        still.mode = 1;
+        still.fps = 60;
+        for (int i = 0; i < 3; i++) still.animate();
+        Assert.Same(still.texs[0], g.GetComponent<GUITexture>().texture);
+    }
+
+    // Sprite sheets: the settings of an animated object, and a sheet played back and forth.
+    [Fact]
+    public void AnAnimatedObjectGetsItsSettingsInASceneWithoutTheOthers()
+    {
+        Fresh.Start();
+        GameObject eat = new GameObject("Eat", typeof(MeshRenderer), typeof(AnimateMe));
+        Assert.Equal(8, eat.GetComponent<AnimateMe>().animator.propsRowCount);
+    }
+
+    [Fact]
+    public void APingPongSpriteSheetTurnsBackAtItsLastColumn()
+    {
+        Host.BootSaved();
+        Host.Tap("contGameTex");
+        GameObject g = new GameObject("sheet", typeof(MeshRenderer));
+        Dictionary<string, float> props = new Dictionary<string, float> { { "colCount", 4 }, { "fps", 60 }, { "mode", 1 } };
+        AnimatorProperties.getInstance().fillMissingValues(props);
+        AnimatorProperties.getInstance().map[g] = props;
+        SpriteAnimator sheet = new SpriteAnimator(g);
+        string cells = "";
+        for (int i = 0; i < 7; i++) { sheet.animate(); cells += sheet.offset.x * 4; }
+        Assert.Equal("0123210", cells);
     }
 
     [Fact]
