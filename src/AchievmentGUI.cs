@@ -130,8 +130,9 @@ public class AchievmentGUI : MonoBehaviour
 				}
 				// Over the first half of scaleTime the popup grows by scaleFactor per second, over
 				// the second half it shrinks by the same rate, and after that it snaps back to
-				// half size.
-				if (Time.time <= startTime + scaleTime / 2)
+				// half size. OnGUI runs for each GUI event, so it grows and shrinks only on the
+				// frame's repaint event.
+				if (Time.time <= startTime + scaleTime / 2 && Event.current.type == EventType.Repaint)
 				{
 					iWidth += scaleFactor * Globals.getSmoothDeltaTime();
 					iHeight += scaleFactor * Globals.getSmoothDeltaTime();
@@ -140,7 +141,7 @@ public class AchievmentGUI : MonoBehaviour
 				}
 				else
 				{
-					if (Time.time > startTime + scaleTime / 2 && Time.time <= startTime + scaleTime)
+					if (Time.time > startTime + scaleTime / 2 && Time.time <= startTime + scaleTime && Event.current.type == EventType.Repaint)
 					{
 						iWidth -= scaleFactor * Globals.getSmoothDeltaTime();
 						iHeight -= scaleFactor * Globals.getSmoothDeltaTime();

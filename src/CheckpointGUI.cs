@@ -90,7 +90,8 @@ public class CheckpointGUI : UnityEngine.MonoBehaviour
             gt.pixelInset = pixelInset3 = gt_pixelInset2;
 			float num = UnityEngine.Time.time - startTime;
 
-            if (num < 3.0f)
+            // OnGUI runs for each GUI event, so the fade steps only on the frame's repaint event.
+            if (num < 3.0f && UnityEngine.Event.current.type == UnityEngine.EventType.Repaint)
             {
                 // Alpha drops by a third per second of frame time and is clamped at 0, so a full
                 // fade takes about 3 seconds, matching the 3-second window.
@@ -101,7 +102,7 @@ public class CheckpointGUI : UnityEngine.MonoBehaviour
                 UnityEngine.Color color2;
                 gt.color = color2 = gt_color;
             }
-            else
+            else if (num >= 3.0f)
             {
                 showCheckpoint = false;
             }

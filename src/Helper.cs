@@ -306,8 +306,8 @@ public class HighscoreList:MonoBehaviour
     // positions 0 to 9 have a rank image.
     for (var i = 1; i <= 10; i++)
       this.rankTexs[i - 1] = createPointsTex(i.ToString());
-    // Requires an object named "Highscore" carrying HighscoreBehaviour; its highscore may still be
-    // null here, see drawHighscore.
+    // Requires an object named "Highscore" carrying HighscoreBehaviour; its highscore may not be
+    // built yet here, see drawHighscore.
     highscoreBehaviour = (HighscoreBehaviour)GameObject.Find("Highscore").GetComponent(typeof(HighscoreBehaviour));
     highscore = highscoreBehaviour.highscore;
     this.maxLen = 0;
@@ -329,6 +329,8 @@ public class HighscoreList:MonoBehaviour
   
   public virtual  void  repositionHighscore ()
   {
+    if (highscore != highscoreBehaviour.highscore)
+      highscore = highscoreBehaviour.highscore;
     highscore.width = (int)(25 * Globals.screenScale.x);
     highscore.height = (int)(40 * Globals.screenScale.y);
     highscore.widthOffset = (int)(40 * Globals.screenScale.x);
@@ -343,8 +345,8 @@ public class HighscoreList:MonoBehaviour
   {
     var offsetY = 0;
     // Covers the case where this Start ran before HighscoreBehaviour.Start had built the
-    // Highscore.
-    if (highscore == null)
+    // Highscore, and took the empty one that the field held until then.
+    if (highscore != highscoreBehaviour.highscore)
       highscore = highscoreBehaviour.highscore;
     var renderers = highscoreBehaviour.gameObject.GetComponentsInChildren<GUITexture>();
     foreach (var renderer in renderers)

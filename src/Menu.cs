@@ -581,6 +581,8 @@ public class Menu : MonoBehaviour {
 				screenImageLeft = (int)((Screen.width - bgWidth) / 2);
 				screenImageTop = (int)((Screen.height - bgHeight) / 2);
 				
+				GUI.DrawTexture(new Rect(screenImageLeft, screenImageTop, bgWidth, bgHeight), bgTex);
+				
 				// Toggles share one column 150 scaled units from the panel's right edge. Rows
 				// start at 0.4 toggle heights and step by 0.965 toggle heights.
 				float curToggle = 150 * Globals.screenScale.x;
@@ -624,8 +626,6 @@ public class Menu : MonoBehaviour {
 					PlayerPrefs.SetInt("vibration", !wasVibrationEnabled ? 0 : 1);
 					PlayerPrefs.Save();				
 				}
-				
-				GUI.DrawTexture(new Rect(screenImageLeft, screenImageTop, bgWidth, bgHeight), bgTex);
 					
 				showBackButton(() => {
 					setShowOptionsMenu(false);

@@ -49,7 +49,7 @@ public class SmoothScroll
                 t = (Time.time - timeTouchPhaseEnded) / inertiaDuration;
                 frameVelocity = Mathf.Lerp(scrollVelocity, 0, t);
                 scrollPosition.y = setScrollPosition(scrollPosition, frameVelocity * Time.smoothDeltaTime, min, max);
-                if (t >= inertiaDuration)
+                if (t >= 1)
                 {
                     scrollVelocity = 0;
                 }

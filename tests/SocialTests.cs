@@ -25,6 +25,21 @@ public class SocialTests
         Host.Find("fbInviteButton");
     }
 
+    // Unity starts a scene's behaviours in no set order: here the list starts before the display
+    // has built the highscore digits, and the GUI runs with no screen open.
+    [Fact]
+    public void TheHighscoreListStartedBeforeItsDisplayRunsTheGUIWithoutErrors()
+    {
+        Fresh.Start();
+        Scenes.Obj("GUIFuck", null, typeof(HighscoreList));
+        GameObject hs = Scenes.Obj("Highscore", null, typeof(HighscoreBehaviour));
+        foreach (string n in "hs01 hs02 hs03 hs04 hs05 hs06 hs07 hs08 multi01 multi02 hsbegin hsend multiX multibegin multiend".Split(' '))
+            Scenes.Obj(n, hs, typeof(GUITexture));
+        Scenes.Obj("multiSparkle", hs, typeof(GUITexture), typeof(Sparkle));
+        Player.Frames(2);
+        Assert.Empty(Debug.errors);
+    }
+
     [Fact]
     public void SharingOnFacebookPostsTheBestScoreUnlocksItsAchievementAndListsIt()
     {

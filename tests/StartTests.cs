@@ -84,6 +84,14 @@ public class StartTests
     }
 
     [Fact]
+    public void TheOptionsPanelIsDrawnUnderItsToggles()
+    {
+        Host.BootSaved();
+        Host.Tap("optionsTex");
+        Assert.True(GUI.screen.FindIndex(d => d.kind.StartsWith("toggle")) > GUI.screen.IndexOf(Host.Find("bgTex")), Program.Screen());
+    }
+
+    [Fact]
     public void ThePauseButtonPausesAndContinueResumes()
     {
         Host.BootSaved();

@@ -36,6 +36,16 @@ namespace UnityEngine
         }
     }
 
+    public enum EventType { Repaint }
+
+    // The GUI event that OnGUI is called for. The stand-in calls OnGUI once a frame, to draw it
+    // (taking that frame's clicks too), so each call is the frame's repaint.
+    public class Event
+    {
+        public static Event current { get; } = new Event();
+        public EventType type { get { return EventType.Repaint; } }
+    }
+
     public static class GUIUtility
     {
         public static void ScaleAroundPivot(Vector2 scale, Vector2 pivot)
