@@ -232,8 +232,7 @@ public partial class Globals : MonoBehaviour
 			light.intensity = Mathf.Max(light.intensity - 4 * getSmoothDeltaTime() / 8, 0);
 			yield return null;
 		}
-		// Clearing the field stops Update from starting lightDimming again, and only then are the
-		// meteor particles switched off.
+		// Once the light is out, the meteor particles are switched off.
 		lightDimmer = null;
 		showMeteorEffects(false);
 	}
@@ -762,11 +761,9 @@ public partial class Globals : MonoBehaviour
 		musicOn(false);
 		videoPlayed = false;
 		
-		// The enumerator is made once and wrapped, so each restart by Update moves the same
-		// sequence forward instead of starting again.
+		// The enumerator is made once and wrapped; runEnumerator drains the whole intro enumerator
+		// in a single loop, started once by Update.
 		IEnumerator introVideo = showIntroVideo();
-		// runEnumerator drains the whole intro enumerator in a single loop. The intro clears
-		// videoFader itself only when the video actually runs, and not on its skip path.
 		self.videoFader = new CallableFunction(() => runEnumerator(introVideo));
 		
 		hideLoadingScreen();
@@ -1526,9 +1523,9 @@ public partial class Globals : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Each frame starts a new coroutine for every callable that is not null. Each callable has to
-	/// clear its own field, either at its start (fadeInMusic) or at its end (dimLight,
-	/// showIntroVideo), or it keeps being restarted.
+	/// Each frame starts a coroutine for every callable that is not null. updateFun clears itself
+	/// at its start (fadeInMusic); lightDimmer and videoFader are cleared once started, so each
+	/// runs once for each time it is set.
 	/// </summary>
 	public void Update(){
 		smoothenDeltaTime();
@@ -1538,9 +1535,11 @@ public partial class Globals : MonoBehaviour
 		}
 		if (!RuntimeServices.EqualityOperator(lightDimmer,null)){
 				StartCoroutine("lightDimming");
+				lightDimmer = null;
 		}
 		if (!RuntimeServices.EqualityOperator(videoFader,null)){
 				StartCoroutine("videoFading");
+				videoFader = null;
 		}
 	}
 	

@@ -40,9 +40,9 @@ public class LevelMarkerBehaviour : MonoBehaviour
 				gameObject.audio.Play();
 				float volume = lastPlaying.audio.volume;
 				float volumeDelta = Globals.getSmoothDeltaTime()/10;
-				// Ramps in steps of smooth delta time / 10 per frame until this track is louder
-				// than the previous one was at the start, fading the old one by the same amount.
-				while (gameObject.audio.volume <= volume){
+				// Ramps in steps of smooth delta time / 10 per frame until this track is as loud
+				// as the previous one was at the start, fading the old one by the same amount.
+				while (gameObject.audio.volume < volume){
 					gameObject.audio.volume += volumeDelta;
 					lastPlaying.audio.volume -= volumeDelta;
 					yield return null;

@@ -27,10 +27,7 @@ public class Multiplyer
 
 	public virtual void save()
 	{
-		// A zero count is not written, so an earlier stored value survives; reset writes zero
-		// explicitly.
-		if (gots != 0)
-			PlayerPrefs.SetInt(getPlayerPrefKey(), gots);
+		PlayerPrefs.SetInt(getPlayerPrefKey(), gots);
 	}
 
 	public virtual Dictionary<string, int> getSaveDict()

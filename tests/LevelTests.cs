@@ -159,6 +159,21 @@ public class LevelTests
     }
 
     [Fact]
+    public void AMultiplierStreakBrokenByAHitIsNotBackAfterARestart()
+    {
+        Continue("01", "01");
+        LevelMarkerBehaviour marker = GameObject.Find("LevelMarker_01_01").GetComponent<LevelMarkerBehaviour>();
+        for (int i = 0; i < 10; i++) Observer.getInstance().fireEvent("eatenemy");
+        marker.save(marker.levelMarkerInstance);
+        Assert.Equal(3, Multiplyers.getInstance().getValue());
+        Frogo.getMe().hurt(1);
+        marker.save(marker.levelMarkerInstance);
+        Host.Boot(PlayerPrefs.path);
+        Host.Tap("contGameTex");
+        Assert.Equal(1, Multiplyers.getInstance().getValue());
+    }
+
+    [Fact]
     public void AnEatenBombCarrierLeavesAPanelWhoseBombTheTongueTakesAndSetsOffAmongTheEnemies()
     {
         Continue("02", "02");

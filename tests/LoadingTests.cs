@@ -36,6 +36,17 @@ public class LoadingTests
     }
 
     [Fact]
+    public void TheNewGamesIntroComesBackFromBlackOverThirtySeconds()
+    {
+        Saved();
+        Host.Tap("newGameTex");
+        Host.Tap("yesTex");
+        // From black (-256) the picture brightens by 256 in 30 seconds: by about 26 in three.
+        Host.Do("frames 90");
+        Assert.InRange(Globals.getSatEffect().brightness, -235, -225);
+    }
+
+    [Fact]
     public void ContinueAfterARestartResumesAtTheSavedCheckpoint()
     {
         Saved();

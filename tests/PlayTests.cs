@@ -67,6 +67,17 @@ public class PlayTests
     }
 
     [Fact]
+    public void TheMeteorsFlashDimsByItsRangeOf5000ASecond()
+    {
+        Host.Boot();
+        // The meteor flashed a moment ago, lighting the point light to a range of 99999.
+        Light light = GameObject.Find("Point light").light;
+        float range = light.range;
+        Host.Do("frames 30");
+        Assert.InRange(range - light.range, 4900, 5100);
+    }
+
+    [Fact]
     public void TheTongueShootsToTheMirroredTargetAndBackAndAMissSlaps()
     {
         Boot(true);

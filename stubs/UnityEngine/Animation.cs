@@ -188,11 +188,13 @@ namespace UnityEngine
     }
 
     // Plays a clip for its length (looped, until stopped); what was played is logged for the host.
+    // Its volume stays between 0 and 1, as Unity's does.
     public class AudioSource : Behaviour
     {
         public static readonly List<string> played = new List<string>();
         public AudioClip clip;
-        public float volume = 1f;
+        float level = 1f;
+        public float volume { get { return level; } set { level = Mathf.Clamp01(value); } }
         public float pitch = 1f;
         public bool loop;
         float until = float.MinValue;
