@@ -23,8 +23,6 @@ public class BombPanelC : Collidable
         gameObject = obj;
         collisionRadius = 4.0f;
         isInitiator = true;
-        // fun is still null here, so reset() restores null unless backupFun is set again later.
-        backupFun = fun;
 
         this.index = index;
 
@@ -35,8 +33,9 @@ public class BombPanelC : Collidable
         UnityEngine.Color color2;
         gameObject.renderer.materials[(int) 0].color = color2 = gameObject_color;
         // Stored as a Boo callable so reset() and other code can swap the action; atk runs by
-        // default.
+        // default, and reset() restores it.
         fun = new AtkCallable(this);
+        backupFun = fun;
     }
 
     /// <summary>

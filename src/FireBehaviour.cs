@@ -18,9 +18,10 @@ public class FireBehaviour : MonoBehaviour
 
 	public void Start()
 	{
-		// Each instance bumps the shared counter, so fires start a second apart. The first lights
-		// at 1s and dies at 3s, then every 5s it is lit for 2s and dark for 3s.
-		InvokeRepeating("fireOn", startingTime = startingTime + 1, 5f);
+		// Each instance bumps the shared counter, so fires start a second apart, at 1s to 5s in
+		// turn, also when a level is loaded again. A fire lights at its start and dies 2s later,
+		// then every 5s it is lit for 2s and dark for 3s.
+		InvokeRepeating("fireOn", startingTime = startingTime % 5 + 1, 5f);
 		InvokeRepeating("fireOff", startingTime + 2, 5f);
 		energyMap = new Dictionary<ParticleEmitter, float>();
 		velocityMap = new Dictionary<ParticleEmitter, float>();

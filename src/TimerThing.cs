@@ -98,11 +98,13 @@ public class TimerThing
 	}
 	/// <summary>
 	/// Shifts the start forward by the paused span, e.g. started at 10, paused at 14, resumed at 20
-	/// gives a start of 16, so 4 seconds still count as elapsed.
+	/// gives a start of 16, so 4 seconds still count as elapsed. A timer that was not paused keeps
+	/// its start.
 	/// </summary>
 	public virtual void resume()
 	{
-		time = Time.time - (pauseTime - time);
+		if (paused)
+			time = Time.time - (pauseTime - time);
 		paused = false;
 		active = true;
 	}

@@ -65,7 +65,8 @@ public class agc : MonoBehaviour
 		Observer.getInstance().registerListener("levelmarker0208", this, new CallableAdapter(delegate()
 		{
 			// The previous part is unloaded before the boss scene loads; markers 0208 and 0209
-			// both do this, so whichever is reached first starts the load.
+			// both do this, so whichever is reached first starts the load, and 0209 starts none
+			// while the load of 0208 runs.
 			Globals.unloadWorld("02", "a");
 			if (!Globals.bossLoaded("02") && loaderChecker() != "0208")
 			{
@@ -76,7 +77,7 @@ public class agc : MonoBehaviour
 		Observer.getInstance().registerListener("levelmarker0209", this, new CallableAdapter(delegate()
 		{
 			Globals.unloadWorld("02", "a");
-			if (!Globals.bossLoaded("02") && loaderChecker() != "0209")
+			if (!Globals.bossLoaded("02") && loaderChecker() != "0209" && !loaderMap["0208"])
 			{
 				Application.LoadLevelAdditiveAsync("endboss02");
 				loaderMap["0209"] = true;
@@ -137,9 +138,9 @@ public class agc : MonoBehaviour
 		return string.Empty;
 	}
 	/// <summary>
-	/// Returns an empty string when Unity reports no level loading; otherwise it records the
-	/// flagged key and arms a per-frame check that clears that flag once loading ends and then
-	/// resets itself to a no-op.
+	/// Returns an empty string when Unity reports no level loading, and clears every flag, as no
+	/// load is in progress; otherwise it records the flagged key and arms a per-frame check that
+	/// clears that flag once loading ends and then resets itself to a no-op.
 	/// </summary>
 	public virtual string loaderChecker()
 	{
@@ -159,6 +160,11 @@ public class agc : MonoBehaviour
 					});
 				}
 			});
+		}
+		else
+		{
+			foreach (string level in new List<string>(loaderMap.Keys))
+				loaderMap[level] = false;
 		}
 		return loadLev;
 	}

@@ -67,7 +67,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void TheMeteorsFlashDimsByItsRangeOf5000ASecond()
+    public void AfterTheMeteorsFlashTheLightLoses5000OfItsRangeASecond()
     {
         Host.Boot();
         // The meteor flashed a moment ago, lighting the point light to a range of 99999.

@@ -108,6 +108,17 @@ public class StartTests
     }
 
     [Fact]
+    public void ATimerMadeWhileTheGameIsPausedRunsOutOnTimeAfterContinue()
+    {
+        Host.BootSaved();
+        bool fired = false;
+        TimerList.getInstance().newTimer(CallableAdapter.FromAction(() => fired = true), 1f);
+        Host.Tap("contGameTex");
+        Host.Do("frames 30");
+        Assert.True(fired);
+    }
+
+    [Fact]
     public void TheCreditsOpenWithTheirAchievementAndScrollAndTheListShowsTheAchievements()
     {
         Host.BootSaved();
