@@ -17,9 +17,9 @@ public class FifthBossTenti : UnityEngine.MonoBehaviour{
 	}
 
 	public virtual void Update(){
-		// Ends the hit cooldown: a hit at 5.0 s is cleared on the first frame after 5.2 s. This
-		// also clears invincibility set by setInvincibility, but leaves realInvincible unchanged.
-		if(instance.invTime + 0.2f < UnityEngine.Time.time)
+		// Ends the hit cooldown: a hit at 5.0 s is cleared on the first frame after 5.2 s, unless
+		// setInvincibility made the tentacle invincible (realInvincible).
+		if(instance.invTime + 0.2f < UnityEngine.Time.time && !instance.realInvincible)
 			instance.invincible = false;
 		// Retries the boss lookup each frame while it has yielded no LevelFiveBoss.
 		if(instance.boss == null)

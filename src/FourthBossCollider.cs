@@ -63,9 +63,9 @@ public class FourthBossCollider : MonoBehaviour
     
     public virtual void Update()
     {
-        // This runs every frame, so it also clears invincible set by a bomb pickup once the last
-        // hit is over 0.2 s old. realInvincible is left as is.
-        if ( ! ( instance.invTime + 0.2f >= UnityEngine.Time.time ) )
+        // Ends the hit cooldown once the last hit is over 0.2 s old, unless setInvincibility made
+        // the tentacle invincible (realInvincible), as a bomb pickup does.
+        if ( ! ( instance.invTime + 0.2f >= UnityEngine.Time.time ) && ! instance.realInvincible )
         {
             instance.invincible = false;
         }

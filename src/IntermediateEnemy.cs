@@ -75,10 +75,9 @@ public class IntermediateEnemy : Drone {
 
     public virtual void setMeInvincible(bool b) {
 
-        // Both branches end non-invincible whatever b is, and the material tint is set to zero
-        // alpha either way.
-        invincible = false;
-        gameObject.transform.GetChild(0).gameObject.renderer.materials[1].SetColor("_Color", new Color(1,1,1,0));
+        // The second material tints the enemy while it is invincible.
+        invincible = b;
+        gameObject.transform.GetChild(0).gameObject.renderer.materials[1].SetColor("_Color", new Color(1,1,1,b ? 1 : 0));
     }
 
     public virtual IEnumerator move(ActionNode action) {

@@ -443,6 +443,8 @@ public class LevelFiveBoss : Boss
         Observer.getInstance().fireEvent("dieHard");
         Observer.getInstance().deregisterListener("bombPicked", this);
         Observer.getInstance().deregisterListener("detonateBomb", this);
+        Observer.getInstance().deregisterListener("stop", this);
+        Observer.getInstance().deregisterListener("levelmarker0505", this);
         Globals.stopClipByName(bossObject, "endgegner5_larvae");
         Globals.stopClipByName(bossObject, "endgegner5_geflatter");
         invincible = true;

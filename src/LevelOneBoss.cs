@@ -354,9 +354,9 @@ public class LevelOneBoss : Boss
 				
 				i++;
 			}
-			// A listener is registered on every outer pass, three per round, each decrementing
-			// myEnemies on one "dieHard" event. The laughing loop clamps myEnemies back to zero
-			// when it goes below.
+			// Registered on every outer pass; the observer keeps one listener per handle, so each
+			// "dieHard" event decrements myEnemies once. The laughing loop clamps myEnemies back to
+			// zero when it goes below.
 			Observer.getInstance().registerListener("dieHard", this, callable(new Func<int>(() => {	
 					return (myEnemies--);
 				})));

@@ -42,8 +42,7 @@ public class AlienBee1 : AlienBeeBoss
             }
         }
         invincible = b;
-        // The shield is switched off whichever value b has.
-        toggleShield(false);
+        toggleShield(b);
     }
 
     public override void die()

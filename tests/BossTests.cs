@@ -173,6 +173,14 @@ public class BossTests
 
     static T Boss<T>(string head) where T : Drone { return (T)((DroneBehaviour)GameObject.Find(head).GetComponentInChildren(typeof(DroneBehaviour))).instance; }
 
+    // The tongue takes a bomb from its panel.
+    static void PickABomb()
+    {
+        GameObject g = new GameObject("AdamsBomb", typeof(MeshRenderer), typeof(Bomb));
+        g.transform.parent = new GameObject("BombPanel").transform;
+        g.GetComponent<Bomb>().pick();
+    }
+
     [Fact]
     public void TheFirstBossIsHitInTheEyeOnlyWhenItsShieldIsDownAndDiesAfterFourHits()
     {
@@ -253,6 +261,18 @@ public class BossTests
     }
 
     [Fact]
+    public void TheFourthBossesTentaclesStayShieldedWhileTheFrogHoldsABomb()
+    {
+        ToTheBoss("04", "09");
+        FourthBossCollidable arm = GameObject.Find("a_tentakel_spitze").GetComponent<FourthBossCollider>().instance;
+        PickABomb();
+        Host.Do("frames 10");
+        Assert.True(arm.invincible);
+        Observer.getInstance().fireEvent("detonateBomb");
+        Assert.False(arm.invincible);
+    }
+
+    [Fact]
     public void TheFifthBossIsHitInTheHeadWhileItRagesAndBurstsWhenItDies()
     {
         ToTheBoss("05", "05");
@@ -267,6 +287,20 @@ public class BossTests
     }
 
     [Fact]
+    public void TheFifthBossesTentaclesStayShieldedWhileTheFrogHoldsABomb()
+    {
+        ToTheBoss("05", "05");
+        FifthBossTentiCollidable arm = GameObject.Find("t_links_unten_spitze").GetComponent<FifthBossTenti>().instance;
+        // Its rage sends the tentacle out unshielded.
+        Assert.True(Until(() => !arm.invincible));
+        PickABomb();
+        Host.Do("frames 10");
+        Assert.True(arm.invincible);
+        Observer.getInstance().fireEvent("detonateBomb");
+        Assert.False(arm.invincible);
+    }
+
+    [Fact]
     public void AnIntermediateEnemyFliesInBeforeTheSecondaryCameraIsEatenAndItsLighterVariantsCome()
     {
         ToTheBoss("01", "02", true);
@@ -277,6 +311,18 @@ public class BossTests
         Assert.True(Until(() => !second.enabled));
         Eat(bee);
         Fight(() => DroneList.elements.Any(d => d is BumbleBee && d.spawnerName == "BumbleBee_139"), () => null);
+    }
+
+    [Fact]
+    public void AnIntermediateEnemyIsInvincibleWhileTheFrogHoldsABomb()
+    {
+        ToTheBoss("01", "02", true);
+        BumbleBeeBoss bee = DroneList.elements.OfType<BumbleBeeBoss>().Single(d => d.spawnerName == "DroneSpawner_21");
+        Assert.True(Until(() => !bee.invincible));
+        PickABomb();
+        Assert.True(bee.invincible);
+        Observer.getInstance().fireEvent("detonateBomb");
+        Assert.False(bee.invincible);
     }
 
     // The intermediate enemies of worlds 1 and 2 after the bumblebee: each, fought from its
