@@ -116,9 +116,11 @@ public class Bomb : MonoBehaviour
 		}
 		public System.Collections.IEnumerator Invoke(ActionNode action)
 		{
-			// Moves the bomb to the tongue target, plays the effects, hides the bomb by setting
-			// alpha to 0, and stops listening for detonation.
+			// Moves the bomb to the tongue target, where it stays (the tongue no longer carries it),
+			// plays the effects, hides the bomb by setting alpha to 0, and stops listening for
+			// detonation.
 			Bomb.BomberHolder holder = new Bomb.BomberHolder();
+			bomb.picked = false;
 			bomb.instance.coordinates = TongueTarget.getInstance().coordinates;
 			bomb.gameObject.transform.position = ((Transformer) bomb.instance).transformToNaturalCoords();
 			Globals.playClipByName(bomb.gameObject, "NearExplosionA");
@@ -171,7 +173,8 @@ public class Bomb : MonoBehaviour
 							else
 							{
 								// Suicide bombers have their actions replaced by a death sequence
-								// instead of being killed right away.
+								// instead of being killed right away, each with a holder of its own.
+								holder = new Bomb.BomberHolder();
 								holder.bomber = drone as SuicideBomber;
 								UnityRuntimeServices.Update(beeEnumerator, drone);
 								holder.bomber.actions = new List<ActionNode>();

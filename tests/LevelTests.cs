@@ -187,6 +187,22 @@ public class LevelTests
     }
 
     [Fact]
+    public void ABombGoingOffAmongBombersBringsDownEachOfThem()
+    {
+        Continue("01", "01");
+        Vector3 at = Globals.getWalt().transform.position + new Vector3(0, 30, 0);
+        Drone[] bombers = { new SuicideBomber().clone(at), new SuicideBomber().clone(at), new SuicideBomber().clone(at) };
+        GameObject g = new GameObject("AdamsBomb", typeof(MeshRenderer), typeof(Detonator), typeof(Bomb));
+        g.transform.parent = new GameObject("BombPanel").transform;
+        g.GetComponent<Bomb>().pick();
+        Host.Do("frames 2");
+        // Set off at the tongue's target, among them.
+        TongueTarget.getInstance().coordinates = bombers[0].coordinates;
+        Observer.getInstance().fireEvent("detonateBomb");
+        Assert.True(Until(() => bombers.All(b => b.getState() == "dieMovement"), 30));
+    }
+
+    [Fact]
     public void TheFireSteamSetsTheFrogOnFireAndItJumpsIntoTheWater()
     {
         Continue("02", "02");
