@@ -173,10 +173,10 @@ public class BossTests
 
     static T Boss<T>(string head) where T : Drone { return (T)((DroneBehaviour)GameObject.Find(head).GetComponentInChildren(typeof(DroneBehaviour))).instance; }
 
-    // The tongue takes a bomb from its panel.
-    static void PickABomb()
+    // The tongue takes a bomb, made as the scene's, from its panel.
+    public static void PickABomb()
     {
-        GameObject g = new GameObject("AdamsBomb", typeof(MeshRenderer), typeof(Bomb));
+        GameObject g = new GameObject("AdamsBomb", typeof(MeshRenderer), typeof(Bomb), typeof(Detonator));
         g.transform.parent = new GameObject("BombPanel").transform;
         g.GetComponent<Bomb>().pick();
     }

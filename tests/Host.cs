@@ -38,6 +38,13 @@ public static class Host
     }
 
     public static void Do(string command) { Program.Do(command); }
+
+    // Frames run until done, at most this many; true if done.
+    public static bool Until(Func<bool> done, int frames = 900)
+    {
+        while (!done() && frames-- > 0) Player.Step();
+        return done();
+    }
 }
 
 public static class HostSteps

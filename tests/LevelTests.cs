@@ -19,12 +19,6 @@ public class LevelTests
         Host.Tap("contGameTex");
     }
 
-    static bool Until(Func<bool> done, int frames = 900)
-    {
-        while (!done() && frames-- > 0) Player.Step();
-        return done();
-    }
-
     static Drone Released(string spawner) { return DroneList.elements.FirstOrDefault(d => d.spawnerName == spawner); }
 
     static Vector2 OnScreen(Vector3 p)
@@ -54,12 +48,12 @@ public class LevelTests
     {
         Continue("01", "01");
         Vector3 spawnLoc = GameObject.Find("Fly_01/SpawnLoc").transform.position;
-        Assert.True(Until(() => Released("Fly_01") != null));
+        Assert.True(Host.Until(() => Released("Fly_01") != null));
         Assert.InRange(Vector2.Distance(Released("Fly_01").gameObject.transform.GetChild(0).position, spawnLoc), 0, 1);
         // Level 01 has no table, so random waves come only once marker 01/02 is passed; its table
         // sends bombers (and bumblebees at a chance of 0).
         Func<Drone[]> waves = () => DroneList.elements.Where(d => d.spawnerName == "" && d.gameObject.name.Contains("Clone")).ToArray();
-        Assert.True(Until(() => waves().Length > 0, 1200));
+        Assert.True(Host.Until(() => waves().Length > 0, 1200));
         Assert.Equal("02", MovingContainer.getInstance().lastLevelMarker.level);
         Assert.All(waves(), d => Assert.IsType<SuicideBomber>(d));
     }
@@ -68,7 +62,7 @@ public class LevelTests
     public void AStopperHaltsTheRiverBeforeTheBoss()
     {
         Continue("04", "09");
-        Assert.True(Until(() => !MovingContainer.getInstance().moving));
+        Assert.True(Host.Until(() => !MovingContainer.getInstance().moving));
         float x = MovingContainer.getInstance().gameObject.transform.position.x;
         Host.Do("frames 30");
         Assert.Equal(x, MovingContainer.getInstance().gameObject.transform.position.x);
@@ -78,7 +72,7 @@ public class LevelTests
     public void ABomberDivesAtTheFrogAndTakesAHitPointThenTheFrogIsInvincibleForAWhile()
     {
         Continue("01", "01");
-        Assert.True(Until(() => Frogo.getMe().hitPoints < 4));
+        Assert.True(Host.Until(() => Frogo.getMe().hitPoints < 4));
         Assert.Equal(3, Frogo.getMe().hitPoints);
         Assert.Contains(DroneList.elements, d => d is SuicideBomber && d.getState() == "attackReturn" && d.hitpoints == 0);
         Host.Do("frames 1");
@@ -97,24 +91,24 @@ public class LevelTests
         Drone slime = new DroneProjectile().clone(Globals.getWalt().transform.position + new Vector3(0, 25, 0));
         Host.Do("frames 2");
         float x = slime.coordinates.x, y = slime.coordinates.y;
-        Assert.True(Until(() => Frogo.getMe().hitPoints < 4, 30));
+        Assert.True(Host.Until(() => Frogo.getMe().hitPoints < 4, 30));
         Assert.Equal(x, slime.coordinates.x);
         Assert.True(slime.coordinates.y < y);
-        Assert.True(Until(() => !DroneList.elements.Contains(slime), 30));
+        Assert.True(Host.Until(() => !DroneList.elements.Contains(slime), 30));
     }
 
     [Fact]
     public void FoodHealsAndAtNoHitPointsLeftTheFrogSplattersAndTheGameIsOver()
     {
         Continue("01", "01", "0.5");
-        Assert.True(Until(() => Released("Fly_01") != null));
+        Assert.True(Host.Until(() => Released("Fly_01") != null));
         Shoot(Released("Fly_01"));
-        Assert.True(Until(() => Frogo.getMe().hitPoints == 1.5f, 10));
+        Assert.True(Host.Until(() => Frogo.getMe().hitPoints == 1.5f, 10));
         // The bomber's dive leaves half a hit point, which counts as none.
-        Assert.True(Until(() => Frogo.getMe().dying));
+        Assert.True(Host.Until(() => Frogo.getMe().dying));
         Assert.Equal(0.5f, Frogo.getMe().hitPoints);
-        Assert.True(Until(() => Splatter.activated, 60));
-        Assert.True(Until(() => Menu.showGameOver, 60));
+        Assert.True(Host.Until(() => Splatter.activated, 60));
+        Assert.True(Host.Until(() => Menu.showGameOver, 60));
         Assert.True(Globals.paused);
     }
 
@@ -130,12 +124,12 @@ public class LevelTests
     public void TryingAgainArmsTheSpawnersAgain()
     {
         Continue("01", "01");
-        Assert.True(Until(() => Released("Fly_01") != null));
+        Assert.True(Host.Until(() => Released("Fly_01") != null));
         Drone first = Released("Fly_01");
         Globals.gameOver();
         Host.Do("tap 20 20");
         Host.Tap("tryAgainTex");
-        Assert.True(Until(() => Released("Fly_01") != null && Released("Fly_01") != first, 120));
+        Assert.True(Host.Until(() => Released("Fly_01") != null && Released("Fly_01") != first, 120));
     }
 
     [Fact]
@@ -145,7 +139,7 @@ public class LevelTests
         AudioSource before = GameObject.Find("LevelMarker_01_01").audio, after = GameObject.Find("LevelMarker_01_02").audio;
         Host.Do("frames 100");
         Assert.False(CheckpointGUI.showCheckpoint);
-        Assert.True(Until(() => PlayerPrefs.GetString("level") == "02", 1200));
+        Assert.True(Host.Until(() => PlayerPrefs.GetString("level") == "02", 1200));
         string saved = File.ReadAllText(PlayerPrefs.path);
         Assert.Contains("\"level\":\"s:02\"", saved);
         Assert.Contains("\"waltHitpoints\":\"f:" + Frogo.getMe().hitPoints, saved);
@@ -154,7 +148,7 @@ public class LevelTests
         Assert.Equal(Frogo.getMe().hitPoints, Convert.ToSingle(((Dictionary<string, object>)stats["world00"])["waltHitpoints"]));
         Assert.True(CheckpointGUI.showCheckpoint);
         Assert.True(after.isPlaying);
-        Assert.True(Until(() => !before.isPlaying, 400));
+        Assert.True(Host.Until(() => !before.isPlaying, 400));
         Assert.True(after.isPlaying);
     }
 
@@ -177,27 +171,27 @@ public class LevelTests
     public void AnEatenBombCarrierLeavesAPanelWhoseBombTheTongueTakesAndSetsOffAmongTheEnemies()
     {
         Continue("02", "02");
-        Assert.True(Until(() => Released("DroneSpawnerKanalisation_Bomb") != null));
+        Assert.True(Host.Until(() => Released("DroneSpawnerKanalisation_Bomb") != null));
         Shoot(Released("DroneSpawnerKanalisation_Bomb"));
-        Assert.True(Until(() => BombPanelSet.getInstance().elements.Count == 1, 30));
+        Assert.True(Host.Until(() => BombPanelSet.getInstance().elements.Count == 1, 30));
         GameObject panelObject = BombPanelSet.getInstance().elements[0].gameObject;
         // Once the frog has eaten, the tongue's tip held on the panel (eight units above the finger)
         // takes the bomb.
-        Assert.True(Until(() => Tongue.getInstance().getState() == "idle", 30));
+        Assert.True(Host.Until(() => Tongue.getInstance().getState() == "idle", 30));
         Vector2 panel = BombPanelSet.getInstance().elements[0].coordinates - Frogo.getMe().coordinates;
         Press(OnScreen(Globals.getWalt().transform.position));
         for (int i = 0; i < 12; i++) Press(OnScreen(Globals.getWalt().transform.position + new Vector3(panel.x, panel.y - 8, 0)));
         Assert.True(Tongue.getInstance().bombAttached);
         // Held on, until the next flies come; then aimed at them and let go.
-        Assert.True(Until(() => Released("Fly_Kanalisation_10") != null, 400));
+        Assert.True(Host.Until(() => Released("Fly_Kanalisation_10") != null, 400));
         Drone fly = Released("Fly_Kanalisation_10");
         for (int i = 0; i < 3; i++) Press(PullFor(fly.gameObject.transform.GetChild(0).position));
         Input.SetPointer(false, Input.mousePosition);
-        Assert.True(Until(() => !DroneList.elements.Contains(fly), 30));
+        Assert.True(Host.Until(() => !DroneList.elements.Contains(fly), 30));
         GameObject bomb = GameObject.FindGameObjectsWithTag("bomb").Single();
         Assert.Equal(1, bomb.GetComponent<Detonator>().explosions);
         // Four seconds on, the effect removes the bomb, which hands its panel back to the pool.
-        Assert.True(Until(() => !bomb, 121));
+        Assert.True(Host.Until(() => !bomb, 121));
         Assert.True(panelObject && !panelObject.activeSelf);
     }
 
@@ -207,32 +201,30 @@ public class LevelTests
         Continue("01", "01");
         Vector3 at = Globals.getWalt().transform.position + new Vector3(0, 30, 0);
         Drone[] bombers = { new SuicideBomber().clone(at), new SuicideBomber().clone(at), new SuicideBomber().clone(at) };
-        GameObject g = new GameObject("AdamsBomb", typeof(MeshRenderer), typeof(Detonator), typeof(Bomb));
-        g.transform.parent = new GameObject("BombPanel").transform;
-        g.GetComponent<Bomb>().pick();
+        BossTests.PickABomb();
         Host.Do("frames 2");
         // Set off at the tongue's target, among them.
         TongueTarget.getInstance().coordinates = bombers[0].coordinates;
         Observer.getInstance().fireEvent("detonateBomb");
-        Assert.True(Until(() => bombers.All(b => b.getState() == "dieMovement"), 30));
+        Assert.True(Host.Until(() => bombers.All(b => b.getState() == "dieMovement"), 30));
     }
 
     [Fact]
     public void TheFireSteamSetsTheFrogOnFireAndItJumpsIntoTheWater()
     {
         Continue("02", "02");
-        Assert.True(Until(() => Frogo.getMe().getState() == "jumpIntoTheWater", 900));
+        Assert.True(Host.Until(() => Frogo.getMe().getState() == "jumpIntoTheWater", 900));
         Assert.True(Frogo.getMe().burning);
-        Assert.True(Until(() => GameObject.Find("Frogo/OIl_Fire").GetComponent<Light>().enabled, 10));
-        Assert.True(Until(() => Menu.showGameOver, 300));
+        Assert.True(Host.Until(() => GameObject.Find("Frogo/OIl_Fire").GetComponent<Light>().enabled, 10));
+        Assert.True(Host.Until(() => Menu.showGameOver, 300));
     }
 
     [Fact]
     public void TheSewageMakesTheFrogJumpIntoTheWaterUnburnt()
     {
         Continue("02", "03");
-        Assert.True(Until(() => Frogo.getMe().getState() == "jumpIntoTheWater", 300));
+        Assert.True(Host.Until(() => Frogo.getMe().getState() == "jumpIntoTheWater", 300));
         Assert.False(Frogo.getMe().burning);
-        Assert.True(Until(() => Menu.showGameOver, 300));
+        Assert.True(Host.Until(() => Menu.showGameOver, 300));
     }
 }

@@ -286,7 +286,7 @@ public class PlayTests
     {
         Host.BootSaved("01", "06");
         Host.Tap("contGameTex");
-        for (int i = 0; i < 600 && !Playing("walt_boss_1_1"); i++) Host.Do("frames 1");
+        Host.Until(() => Playing("walt_boss_1_1"), 600);
         Host.Do("frames 60");
         Assert.True(Playing("walt_boss_1_1") && Shown("LOOK WHO'S BAGGING FOR A HIGH FIVE..."));
         Assert.DoesNotContain("slappingHand", AudioSource.played);

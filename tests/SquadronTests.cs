@@ -6,12 +6,6 @@ using Xunit;
 // Squadrons flying in formation (design.md job 11): SquadroneCoordinator.
 public class SquadronTests
 {
-    static bool Until(Func<bool> done, int frames = 900)
-    {
-        while (!done() && frames-- > 0) Player.Step();
-        return done();
-    }
-
     // Each drone keeps its place in the formation relative to the others.
     static bool InFormation(SquadroneCoordinator c)
     {
@@ -34,7 +28,7 @@ public class SquadronTests
         Host.Tap("contGameTex");
         // DroneSpawner_71 releases three drones in a delta, which sweep to the left first.
         SquadroneCoordinator c = SquadroneCoordinator.getInstance("DroneSpawner_71");
-        Assert.True(Until(() => c.squadron.Count == 3));
+        Assert.True(Host.Until(() => c.squadron.Count == 3));
         float x = c.squadron[0].coordinates.x;
         Host.Do("frames 60");
         Assert.True(InFormation(c) && c.squadron[0].coordinates.x < x - 10);
@@ -42,7 +36,7 @@ public class SquadronTests
         Assert.Equal(2, c.squadron.Count);
         Host.Do("frames 30");
         Assert.True(InFormation(c));
-        Assert.True(Until(() => DroneList.elements.OfType<SquadroneSuicideBomber>().Any(d => d.getState() == "attackAnimation")));
+        Assert.True(Host.Until(() => DroneList.elements.OfType<SquadroneSuicideBomber>().Any(d => d.getState() == "attackAnimation")));
     }
 
     // n drones of one squadron as its spawner releases them, all at the spawn point (on the Boeing's
