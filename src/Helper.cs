@@ -329,8 +329,8 @@ public class HighscoreList:MonoBehaviour
   
   public virtual  void  repositionHighscore ()
   {
-    if (highscore != highscoreBehaviour.highscore)
-      highscore = highscoreBehaviour.highscore;
+    // The display's Highscore, built by now, also where this Start ran first (see drawHighscore).
+    highscore = highscoreBehaviour.highscore;
     highscore.width = (int)(25 * Globals.screenScale.x);
     highscore.height = (int)(40 * Globals.screenScale.y);
     highscore.widthOffset = (int)(40 * Globals.screenScale.x);
