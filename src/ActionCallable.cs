@@ -12,8 +12,12 @@ public class ActionCallable : Boo.Lang.ICallable {
 		this.action = action;
 	}
 
-	public object Call(object[] args){
+	public void Invoke(){
 		action();
+	}
+
+	public object Call(object[] args){
+		Invoke();
 		return null;
 	}
 }

@@ -43,7 +43,7 @@ public class ActionNode
 		else
 			initialized = true;
 		// With no handler given, messages are ignored.
-		handleMessage = new CompilerGenerated.ahl(() => { }
+		handleMessage = new ActionCallable(() => { }
 		);
 		this.label = label;
 		this.fun = fun;

@@ -79,8 +79,8 @@ public class AlienBeeBoss : IntermediateEnemy
 		actions = new List<ActionNode>();
 		// Idle sits at the bottom forever; move is put in front of it and replaces itself with
 		// moveCircle and back.
-		actions.Add(new ActionNode("idle", new CompilerGenerated.aho(idleForever), new CompilerGenerated.ahw(storeInFront)));
-		actions.Insert(0, new ActionNode("move", new CompilerGenerated.aho(move), new CompilerGenerated.ahw(replaceCurrent)));
+		actions.Add(new ActionNode("idle", new CompilerGenerated.ActionCoroutine(idleForever), new CompilerGenerated.ActionHandler(storeInFront)));
+		actions.Insert(0, new ActionNode("move", new CompilerGenerated.ActionCoroutine(move), new CompilerGenerated.ActionHandler(replaceCurrent)));
 	}
 
 	public override void tongueDropped()
@@ -89,10 +89,10 @@ public class AlienBeeBoss : IntermediateEnemy
 
 	public virtual void enrage()
 	{
-		CompilerGenerated.aho all = new CompilerGenerated.aho(startRaging);
+		CompilerGenerated.ActionCoroutine all = new CompilerGenerated.ActionCoroutine(startRaging);
 		// Only an incoming "attackSuper" node may replace the rage; anything else sent to it is
 		// dropped.
-		actions[0].send(new ActionNode("startRaging", all, new CompilerGenerated.ahw(takeOverAttackSuper)));
+		actions[0].send(new ActionNode("startRaging", all, new CompilerGenerated.ActionHandler(takeOverAttackSuper)));
 	}
 
 	public virtual IEnumerator shootPlasma()
@@ -164,7 +164,7 @@ public class AlienBeeBoss : IntermediateEnemy
 			yield return null;
 		}
 		setMeInvincible(false);
-		actions[0] = new ActionNode("moveCircle", new CompilerGenerated.aho(moveCircle), new CompilerGenerated.ahw(replaceCurrent));
+		actions[0] = new ActionNode("moveCircle", new CompilerGenerated.ActionCoroutine(moveCircle), new CompilerGenerated.ActionHandler(replaceCurrent));
 		yield return null;
 	}
 
@@ -195,7 +195,7 @@ public class AlienBeeBoss : IntermediateEnemy
 			}
 			yield return null;
 		}
-		actions[0] = new ActionNode("move", new CompilerGenerated.aho(move), new CompilerGenerated.ahw(replaceCurrent));
+		actions[0] = new ActionNode("move", new CompilerGenerated.ActionCoroutine(move), new CompilerGenerated.ActionHandler(replaceCurrent));
 		yield return null;
 	}
 
@@ -251,7 +251,7 @@ public class AlienBeeBoss : IntermediateEnemy
 			// Within 20 units of the target (400 is 20 squared) a disrupted attack is stopped.
 			if (disruptAttack && (dist.sqrMagnitude <= 400))
 			{
-				actions[0].send(new ActionNode("stopAttack", new CompilerGenerated.ahl(() =>
+				actions[0].send(new ActionNode("stopAttack", new ActionCallable(() =>
 				{
 				})));
 			}
@@ -309,7 +309,7 @@ public class AlienBeeBoss : IntermediateEnemy
 
 	public override void badHitMe()
 	{
-		ActionNode bounceAnimationAction = new ActionNode("bounceSetup", new CompilerGenerated.aho(bounceSetup), new CompilerGenerated.ahw(keepRagingBehind));
+		ActionNode bounceAnimationAction = new ActionNode("bounceSetup", new CompilerGenerated.ActionCoroutine(bounceSetup), new CompilerGenerated.ActionHandler(keepRagingBehind));
 		// No bounce while already bouncing, shielded or moving to the front, so bounces never
 		// stack.
 		if (!getState().Contains("bounce") && (invincible == false) && (!getState().Contains("moveToFront")))
@@ -320,7 +320,7 @@ public class AlienBeeBoss : IntermediateEnemy
 
 	public override void survivedAHit()
 	{
-		CompilerGenerated.aho flash = new CompilerGenerated.aho(getAngry);
+		CompilerGenerated.ActionCoroutine flash = new CompilerGenerated.ActionCoroutine(getAngry);
 		// Replaces the current action with the flash; each survived hit makes moving and attacking
 		// 2.5% faster.
 		actions[0] = new ActionNode("gettingAngry", flash);
@@ -354,7 +354,7 @@ public class AlienBeeBoss : IntermediateEnemy
 				shieldAnimator.props["mode"] = 2f;
 				shieldAnimator.setStaticProps();
 				Globals.playClipByName(GameObject.Find("Enemies"), "buzz");
-				 shieldAnimator.registerCallback(new CompilerGenerated.ahl(resetShield));
+				 shieldAnimator.registerCallback(new ActionCallable(resetShield));
 				 shieldAnimator.resume();
 			}
 		}
@@ -454,13 +454,13 @@ public class AlienBeeBoss : IntermediateEnemy
 		Vector2 b = new Vector2(Tongue.getInstance().tip.x, Tongue.getInstance().tip.z);
 		Vector2 a = new Vector2(Tongue.getInstance().root.x, Tongue.getInstance().root.z);
 		bounceVector = (b - a).normalized;
-		action.addChild(new ActionNode("bounceAnimation", new CompilerGenerated.aho(bounceAnimation), new CompilerGenerated.ahw(keepRagingBehind)));
+		action.addChild(new ActionNode("bounceAnimation", new CompilerGenerated.ActionCoroutine(bounceAnimation), new CompilerGenerated.ActionHandler(keepRagingBehind)));
 		yield return true;
 	}
 
 	internal IEnumerator bounceAnimation(ActionNode action)
 	{
-		action.addChild(new ActionNode("BackAnimation", new CompilerGenerated.aho(backAnimation), new CompilerGenerated.ahw(keepRagingBehind)));
+		action.addChild(new ActionNode("BackAnimation", new CompilerGenerated.ActionCoroutine(backAnimation), new CompilerGenerated.ActionHandler(keepRagingBehind)));
 		while (doBounce(-bounceVector, bounceSpeed).MoveNext())
 		{
 			yield return null;
@@ -492,7 +492,7 @@ public class AlienBeeBoss : IntermediateEnemy
 		props["maxCol"] = 2f;
 		animator.setStaticProps();
 		animator.resume();
-		action.addChild(new ActionNode("moveEnrage", new CompilerGenerated.aho(moveEnrage)));
+		action.addChild(new ActionNode("moveEnrage", new CompilerGenerated.ActionCoroutine(moveEnrage)));
 		while (Time.time < starttime + 0.3f)
 		{
 			yield return null;
@@ -507,7 +507,7 @@ public class AlienBeeBoss : IntermediateEnemy
 		props["maxCol"] = 8f;
 		animator.setStaticProps();
 		animator.resume();
-		action.addChild(new ActionNode("move", new CompilerGenerated.aho(move), new CompilerGenerated.ahw(replaceCurrent)));
+		action.addChild(new ActionNode("move", new CompilerGenerated.ActionCoroutine(move), new CompilerGenerated.ActionHandler(replaceCurrent)));
 		yield return null;
 	}
 

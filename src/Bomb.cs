@@ -25,7 +25,7 @@ public class Bomb : MonoBehaviour
 			instance.initActions();
 			// The idle action is replaced by the explosion, which the running processActions loop
 			// picks up.
-			instance.actions[0] = new ActionNode("explode", (CompilerGenerated.aho) new CompilerGenerated.aho(new Bomb.Explosion(new Color(), this, 0).Invoke));
+			instance.actions[0] = new ActionNode("explode", (CompilerGenerated.ActionCoroutine) new CompilerGenerated.ActionCoroutine(new Bomb.Explosion(new Color(), this, 0).Invoke));
 		}
 	}
 	public virtual void pick()
@@ -38,7 +38,7 @@ public class Bomb : MonoBehaviour
 		StringInstanceMap.registerObjectForAdd(this.gameObject, instance);
 		StartCoroutine(((ActionProcessor) instance).processActions());
 		Observer.getInstance().fireEvent("bombPicked");
-		Observer.getInstance().registerListener("detonateBomb", this, (Boo.Lang.ICallable) new CompilerGenerated.ahl(() => explode()));
+		Observer.getInstance().registerListener("detonateBomb", this, (Boo.Lang.ICallable) new ActionCallable(() => explode()));
 	}
 	public virtual void Update()
 	{
@@ -94,7 +94,7 @@ public class Bomb : MonoBehaviour
 		public System.Collections.IEnumerator Invoke(ActionNode action)
 		{
 			// EnforceDie is queued as the child, so dieHard runs after the death movement ends.
-			action.addChild(new ActionNode("enforceDie", (CompilerGenerated.aho) new CompilerGenerated.aho(new Bomb.EnforceDie(holder).Invoke)));
+			action.addChild(new ActionNode("enforceDie", (CompilerGenerated.ActionCoroutine) new CompilerGenerated.ActionCoroutine(new Bomb.EnforceDie(holder).Invoke)));
 			holder.bomber.getDamage();
 			// The death movement goes to the left or to the right at random.
 			System.Collections.IEnumerator die = holder.bomber.dieMovement(new Vector2((float)(Random.Range(0, 2) == 0 ? -1 : 1), (float)0));
@@ -178,7 +178,7 @@ public class Bomb : MonoBehaviour
 								holder.bomber = drone as SuicideBomber;
 								UnityRuntimeServices.Update(beeEnumerator, drone);
 								holder.bomber.actions = new List<ActionNode>();
-								holder.bomber.actions.Add(new ActionNode("dieMovement", (CompilerGenerated.aho) new CompilerGenerated.aho(new Bomb.DieMovement(holder).Invoke)));
+								holder.bomber.actions.Add(new ActionNode("dieMovement", (CompilerGenerated.ActionCoroutine) new CompilerGenerated.ActionCoroutine(new Bomb.DieMovement(holder).Invoke)));
 							}
 						}
 						yield return null;

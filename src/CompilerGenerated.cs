@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using Boo.Lang;
 
-// Boo's callable types, named as the decompiler left them. Each wraps a delegate of its shape:
+// Boo's callable types. Each wraps a delegate of its shape:
 // Invoke runs it, and Call, as an ICallable, passes the arguments on to Invoke.
 namespace CompilerGenerated
 {
@@ -15,31 +15,7 @@ namespace CompilerGenerated
 		}
 	}
 
-	/// <summary>
-	/// void (); the arguments of Call are ignored and it returns null.
-	/// </summary>
-	public class ahl : ICallable
-	{
-		private readonly Action body;
-
-		public ahl(Action body)
-		{
-			this.body = body;
-		}
-
-		public void Invoke()
-		{
-			body();
-		}
-
-		public object Call(object[] args)
-		{
-			Invoke();
-			return null;
-		}
-	}
-
-	public class AnonymousCallable : ahl
+	public class AnonymousCallable : ActionCallable
 	{
 		public AnonymousCallable(Action body) : base(body)
 		{
@@ -49,11 +25,11 @@ namespace CompilerGenerated
 	/// <summary>
 	/// IEnumerator (ActionNode action): an action's coroutine.
 	/// </summary>
-	public class aho : ICallable
+	public class ActionCoroutine : ICallable
 	{
 		private readonly Func<ActionNode, IEnumerator> body;
 
-		public aho(Func<ActionNode, IEnumerator> body)
+		public ActionCoroutine(Func<ActionNode, IEnumerator> body)
 		{
 			this.body = body;
 		}
@@ -69,14 +45,7 @@ namespace CompilerGenerated
 		}
 	}
 
-	public class ActionCoroutine : aho
-	{
-		public ActionCoroutine(Func<ActionNode, IEnumerator> body) : base(body)
-		{
-		}
-	}
-
-	public class AnonymousCoroutine : aho
+	public class AnonymousCoroutine : ActionCoroutine
 	{
 		public AnonymousCoroutine(Func<ActionNode, IEnumerator> body) : base(body)
 		{
@@ -86,11 +55,11 @@ namespace CompilerGenerated
 	/// <summary>
 	/// void (ActionNode action): an action's message handler. Call returns null.
 	/// </summary>
-	public class ahw : ICallable
+	public class ActionHandler : ICallable
 	{
 		private readonly Action<ActionNode> body;
 
-		public ahw(Action<ActionNode> body)
+		public ActionHandler(Action<ActionNode> body)
 		{
 			this.body = body;
 		}
@@ -107,14 +76,7 @@ namespace CompilerGenerated
 		}
 	}
 
-	public class ActionHandler : ahw
-	{
-		public ActionHandler(Action<ActionNode> body) : base(body)
-		{
-		}
-	}
-
-	public class ActionCallback : ahw
+	public class ActionCallback : ActionHandler
 	{
 		public ActionCallback(Action<ActionNode> body) : base(body)
 		{
@@ -124,11 +86,11 @@ namespace CompilerGenerated
 	/// <summary>
 	/// int (); the arguments of Call are ignored.
 	/// </summary>
-	public class ahm : ICallable
+	public class IntCallable : ICallable
 	{
 		private readonly Func<int> body;
 
-		public ahm(Func<int> body)
+		public IntCallable(Func<int> body)
 		{
 			this.body = body;
 		}
@@ -147,11 +109,11 @@ namespace CompilerGenerated
 	/// <summary>
 	/// bool (); the arguments of Call are ignored.
 	/// </summary>
-	public class aht : ICallable
+	public class BoolCallable : ICallable
 	{
 		private readonly Func<bool> body;
 
-		public aht(Func<bool> body)
+		public BoolCallable(Func<bool> body)
 		{
 			this.body = body;
 		}
@@ -168,18 +130,18 @@ namespace CompilerGenerated
 	}
 
 	/// <summary>
-	/// ahl (Multiplyer target): makes a listener for the given multiplier.
+	/// ActionCallable (Multiplyer target): makes a listener for the given multiplier.
 	/// </summary>
-	public class ain : ICallable
+	public class ListenerFactory : ICallable
 	{
-		private readonly Func<Multiplyer, ahl> body;
+		private readonly Func<Multiplyer, ActionCallable> body;
 
-		public ain(Func<Multiplyer, ahl> body)
+		public ListenerFactory(Func<Multiplyer, ActionCallable> body)
 		{
 			this.body = body;
 		}
 
-		public ahl Invoke(Multiplyer target)
+		public ActionCallable Invoke(Multiplyer target)
 		{
 			return body(target);
 		}
@@ -193,11 +155,11 @@ namespace CompilerGenerated
 	/// <summary>
 	/// void (Multiplyer multiplyer). Call returns null.
 	/// </summary>
-	public class aio : ICallable
+	public class MultiplyerSetup : ICallable
 	{
 		private readonly Action<Multiplyer> body;
 
-		public aio(Action<Multiplyer> body)
+		public MultiplyerSetup(Action<Multiplyer> body)
 		{
 			this.body = body;
 		}
@@ -215,18 +177,18 @@ namespace CompilerGenerated
 	}
 
 	/// <summary>
-	/// ahm (Multiplyer multiplyer): makes the value getter for the given multiplier.
+	/// IntCallable (Multiplyer multiplyer): makes the value getter for the given multiplier.
 	/// </summary>
-	public class aip : ICallable
+	public class ValueGetterFactory : ICallable
 	{
-		private readonly Func<Multiplyer, ahm> body;
+		private readonly Func<Multiplyer, IntCallable> body;
 
-		public aip(Func<Multiplyer, ahm> body)
+		public ValueGetterFactory(Func<Multiplyer, IntCallable> body)
 		{
 			this.body = body;
 		}
 
-		public ahm Invoke(Multiplyer multiplyer)
+		public IntCallable Invoke(Multiplyer multiplyer)
 		{
 			return body(multiplyer);
 		}

@@ -32,7 +32,7 @@ public class FifthBossCollidable : Drone{
 		actions = new System.Collections.Generic.List<ActionNode>();
 		// The only action is an idle loop that never ends. pushAction puts new actions in front of
 		// it.
-		actions.Add(new ActionNode("idle", (Boo.Lang.ICallable)new CompilerGenerated.aho(idleLoop), (Boo.Lang.ICallable)new CompilerGenerated.ahw(pushAction)));
+		actions.Add(new ActionNode("idle", (Boo.Lang.ICallable)new CompilerGenerated.ActionCoroutine(idleLoop), (Boo.Lang.ICallable)new CompilerGenerated.ActionHandler(pushAction)));
 	}
 
 	public override void die(){

@@ -7,7 +7,7 @@ public class FifthBossCollider : UnityEngine.MonoBehaviour{
 	public virtual void Start(){
 		// Starts with a handler that does nothing; setFun can replace it. The map entry lets hits
 		// reach this drone.
-		instance = new FifthBossCollidable(((UnityEngine.Component)this).gameObject, new CompilerGenerated.ahl(doNothing));
+		instance = new FifthBossCollidable(((UnityEngine.Component)this).gameObject, new ActionCallable(doNothing));
 		StringInstanceMap.addObject(((UnityEngine.Component)this).gameObject, (Drone)instance);
 		// The action loop runs as this component's coroutine, so it stops when the component is
 		// destroyed.

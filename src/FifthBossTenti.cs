@@ -12,8 +12,8 @@ public class FifthBossTenti : UnityEngine.MonoBehaviour{
 		StringInstanceMap.addObject(((UnityEngine.Component)this).gameObject, instance);
 		StartCoroutine(instance.processActions());
 		// Both listeners are removed again in OnDestroy.
-		Observer.getInstance().registerListener("bombPicked", this, (Boo.Lang.ICallable)new CompilerGenerated.ahl(onBombPicked));
-		Observer.getInstance().registerListener("detonateBomb", this, (Boo.Lang.ICallable)new CompilerGenerated.ahl(onDetonateBomb));
+		Observer.getInstance().registerListener("bombPicked", this, (Boo.Lang.ICallable)new ActionCallable(onBombPicked));
+		Observer.getInstance().registerListener("detonateBomb", this, (Boo.Lang.ICallable)new ActionCallable(onDetonateBomb));
 	}
 
 	public virtual void Update(){

@@ -35,7 +35,7 @@ public class FifthBossTentiCollidable : Drone{
 		// getParentTransform reads gameObject, so gameObject must be assigned before this line.
 		parent = ((UnityEngine.Component)getParentTransform()).gameObject;
 		actions = new System.Collections.Generic.List<ActionNode>();
-		actions.Add(new ActionNode("idle", (Boo.Lang.ICallable)new CompilerGenerated.aho(idleLoop), (Boo.Lang.ICallable)new CompilerGenerated.ahw(pushAction)));
+		actions.Add(new ActionNode("idle", (Boo.Lang.ICallable)new CompilerGenerated.ActionCoroutine(idleLoop), (Boo.Lang.ICallable)new CompilerGenerated.ActionHandler(pushAction)));
 		initShieldStuff(g);
 		// The shield stays hidden until toggleShield(true) is called.
 		toggleShield(false);

@@ -8,7 +8,7 @@ public class Firefly : FlyingFood{
 		base.init(g);
 		// Replaces the idle action that base.init put in slot 0, so the actions list must already
 		// be filled.
-		actions[0] = new ActionNode("idle", (Boo.Lang.ICallable)new CompilerGenerated.aho(idleLoop), (Boo.Lang.ICallable)new CompilerGenerated.ahw(pushAction));
+		actions[0] = new ActionNode("idle", (Boo.Lang.ICallable)new CompilerGenerated.ActionCoroutine(idleLoop), (Boo.Lang.ICallable)new CompilerGenerated.ActionHandler(pushAction));
 		eatSheet = 3.0f;
 		eatAnimationRow = 2.0f;
 		eatSprite = "zungenspitze_gluehwuermchen";

@@ -143,7 +143,7 @@ public class LaserCollider : UnityEngine.MonoBehaviour
 	public LaserCollidable instance;
 	public virtual void Start()
 	{
-		instance = new LaserCollidable(gameObject, new CompilerGenerated.ahl(delegate()
+		instance = new LaserCollidable(gameObject, new ActionCallable(delegate()
 		{
 			Frogo.getMe().hurt((System.Single)instance.getDamage());
 		}));

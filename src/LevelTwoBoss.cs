@@ -92,7 +92,7 @@ public class LevelTwoBoss : Boss {
 				// Copy of i so each delegate captures its own arm index instead of the shared loop
 				// variable.
 				int j = i;
-				arms[i].fun = new CompilerGenerated.ahl(delegate(){
+				arms[i].fun = new ActionCallable(delegate(){
 					arms[j].instance.hit = true;
 					Smash.getInstance().show(1f);
 					Smash.getInstance().playSound("hit_zwischengegner");
@@ -133,7 +133,7 @@ public class LevelTwoBoss : Boss {
 								}
 							}));
 						};
-			current.fun = new CompilerGenerated.ahl(fun);
+			current.fun = new ActionCallable(fun);
 			current.notInvincible = false;
 			current.instance.setFun( current.fun );
 			current.instance.init( current.gameObject );

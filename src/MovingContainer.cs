@@ -52,7 +52,7 @@ public class MovingContainer : Collidable
 		actions.Add(
 			new ActionNode(
 				"idle",
-				new CompilerGenerated.aho(idle))
+				new CompilerGenerated.ActionCoroutine(idle))
 			);
 	}
 
@@ -94,15 +94,15 @@ public class MovingContainer : Collidable
 		Observer.getInstance().registerListener(
 			"activateLevelMarkerCollisions",
 			this,
-			new CompilerGenerated.ahl(delegate { actions.Insert(0, new ActionNode("activateLevelMarkerCollisions", new CompilerGenerated.aho(activateLevelMarkerCollisions))); })
+			new ActionCallable(delegate { actions.Insert(0, new ActionNode("activateLevelMarkerCollisions", new CompilerGenerated.ActionCoroutine(activateLevelMarkerCollisions))); })
 			);
-		Observer.getInstance().registerListener("TutorialFlySpawned", this, new CompilerGenerated.ahl(stop));
-		Observer.getInstance().registerListener("newGame", this, new CompilerGenerated.ahl(stop));
-		Observer.getInstance().registerListener("IntermediateEnemyDied", this, new CompilerGenerated.ahl(start));
+		Observer.getInstance().registerListener("TutorialFlySpawned", this, new ActionCallable(stop));
+		Observer.getInstance().registerListener("newGame", this, new ActionCallable(stop));
+		Observer.getInstance().registerListener("IntermediateEnemyDied", this, new ActionCallable(start));
 		Observer.getInstance().registerListener(
 			"killTutorialFlysAndDontSpawnThemNoMo",
 			this,
-			new CompilerGenerated.ahl(delegate
+			new ActionCallable(delegate
 			{
 				foreach (var o in StringInstanceMap.map.Values)
 				{
@@ -123,7 +123,7 @@ public class MovingContainer : Collidable
 		Observer.getInstance().registerListener(
 			"TutorialFlyDied",
 			this,
-			new CompilerGenerated.aht(tutorialFlyCounter.MoveNext)
+			new CompilerGenerated.BoolCallable(tutorialFlyCounter.MoveNext)
 		);
 		newColor = standardColor;
 	}

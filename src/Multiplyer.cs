@@ -22,7 +22,7 @@ public class Multiplyer
 		// The getValue callable is called with this multiplier and its result is stored as the
 		// value getter, coerced to a callable when needed.
 		multiplyer.getValue = o as Boo.Lang.ICallable ?? (Boo.Lang.ICallable) RuntimeServices.Coerce(o, typeof (Boo.Lang.ICallable));
-		timer = TimerList.getInstance().newTimer(new CompilerGenerated.ahl(() => { }), 0);
+		timer = TimerList.getInstance().newTimer(new ActionCallable(() => { }), 0);
 	}
 
 	public virtual void save()

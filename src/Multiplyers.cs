@@ -55,69 +55,69 @@ public class Multiplyers
 		// Each Multiplyer gets a setup callable that registers its Observer listeners and a
 		// factory for its value getter. The Multiplyer itself is the listener handle, so one
 		// handle holds one callback per event.
-		map.Add(new Multiplyer("consecutiveEnemies", new CompilerGenerated.aio((Multiplyer multiplyer) =>
+		map.Add(new Multiplyer("consecutiveEnemies", new CompilerGenerated.MultiplyerSetup((Multiplyer multiplyer) =>
 			{
-			listenerSetup(multiplyer, "eatenemy", new CompilerGenerated.ain((Multiplyer target) =>
+			listenerSetup(multiplyer, "eatenemy", new CompilerGenerated.ListenerFactory((Multiplyer target) =>
 				{
 				Multiplyers.EatEnemyContext context = new Multiplyers.EatEnemyContext();
 				context.target = target;
-				return new CompilerGenerated.ahl(new Multiplyers.EatEnemyHandler(context, this).Invoke);
+				return new ActionCallable(new Multiplyers.EatEnemyHandler(context, this).Invoke);
 				}
 			));
-			listenerSetup(multiplyer, "eatinterenemy", new CompilerGenerated.ain((Multiplyer target) =>
+			listenerSetup(multiplyer, "eatinterenemy", new CompilerGenerated.ListenerFactory((Multiplyer target) =>
 				{
 				Multiplyers.EatInterEnemyContext context = new Multiplyers.EatInterEnemyContext();
 				context.target = target;
-				return new CompilerGenerated.ahl(new Multiplyers.EatInterEnemyHandler(this, context).Invoke);
+				return new ActionCallable(new Multiplyers.EatInterEnemyHandler(this, context).Invoke);
 				}
 			));
 			// A hit resets the streak to 0 and fires MultiplyerMinusMinus unconditionally, even
 			// when the streak is already 0.
-			listenerSetup(multiplyer, "hit", new CompilerGenerated.ain((Multiplyer target) =>
+			listenerSetup(multiplyer, "hit", new CompilerGenerated.ListenerFactory((Multiplyer target) =>
 				{
 				Multiplyers.HitContext context = new Multiplyers.HitContext();
 				context.target = target;
-				return new CompilerGenerated.ahl(new Multiplyers.HitHandler(context).Invoke);
+				return new ActionCallable(new Multiplyers.HitHandler(context).Invoke);
 				}
 			));
 			// The TongueReachedTarget event also breaks the streak, the same way a hit does.
-			listenerSetup(multiplyer, "TongueReachedTarget", new CompilerGenerated.ain((Multiplyer target) =>
+			listenerSetup(multiplyer, "TongueReachedTarget", new CompilerGenerated.ListenerFactory((Multiplyer target) =>
 				{
 				Multiplyers.TongueContext context = new Multiplyers.TongueContext();
 				context.target = target;
-				return new CompilerGenerated.ahl(new Multiplyers.TongueHandler(context).Invoke);
+				return new ActionCallable(new Multiplyers.TongueHandler(context).Invoke);
 				}
 			));
-			}), new CompilerGenerated.aip((Multiplyer multiplyer) =>
+			}), new CompilerGenerated.ValueGetterFactory((Multiplyer multiplyer) =>
 			{
 			Multiplyers.ConsecutiveValueContext context = new Multiplyers.ConsecutiveValueContext();
 			context.target = multiplyer;
-			return new CompilerGenerated.ahm(new Multiplyers.ConsecutiveValueGetter(this, context).Invoke);
+			return new CompilerGenerated.IntCallable(new Multiplyers.ConsecutiveValueGetter(this, context).Invoke);
 			}
 		)));
-		map.Add(new Multiplyer("beserk", new CompilerGenerated.aio((Multiplyer multiplyer) =>
+		map.Add(new Multiplyer("beserk", new CompilerGenerated.MultiplyerSetup((Multiplyer multiplyer) =>
 			{
 			// Both Multiplyers listen to "hit". The order the two handlers run in follows the
 			// observer's dictionary order, not the order they were added here.
-			listenerSetup(multiplyer, "hit", new CompilerGenerated.ain((Multiplyer target) =>
+			listenerSetup(multiplyer, "hit", new CompilerGenerated.ListenerFactory((Multiplyer target) =>
 				{
 				Multiplyers.BeserkHitContext context = new Multiplyers.BeserkHitContext();
 				context.target = target;
-				return new CompilerGenerated.ahl(new Multiplyers.BeserkHitHandler(context).Invoke);
+				return new ActionCallable(new Multiplyers.BeserkHitHandler(context).Invoke);
 				}
 			));
-			listenerSetup(multiplyer, "heal", new CompilerGenerated.ain((Multiplyer target) =>
+			listenerSetup(multiplyer, "heal", new CompilerGenerated.ListenerFactory((Multiplyer target) =>
 				{
 				Multiplyers.HealContext context = new Multiplyers.HealContext();
 				context.target = target;
-				return new CompilerGenerated.ahl(new Multiplyers.HealHandler(context).Invoke);
+				return new ActionCallable(new Multiplyers.HealHandler(context).Invoke);
 				}
 			));
-			}), new CompilerGenerated.aip((Multiplyer multiplyer) =>
+			}), new CompilerGenerated.ValueGetterFactory((Multiplyer multiplyer) =>
 			{
 			Multiplyers.BeserkValueContext context = new Multiplyers.BeserkValueContext();
 			context.target = multiplyer;
-			return new CompilerGenerated.ahm(new Multiplyers.BeserkValueGetter(context).Invoke);
+			return new CompilerGenerated.IntCallable(new Multiplyers.BeserkValueGetter(context).Invoke);
 			}
 		)));
 		// Restores saved counts from PlayerPrefs; entries with no stored key keep their

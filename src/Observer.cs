@@ -107,6 +107,6 @@ public class Observer
 	}
 	public virtual void registerListener(string name, object handle, System.Action callback)
 	{
-		registerListener(name, handle, new CompilerGenerated.ahl(callback));
+		registerListener(name, handle, new ActionCallable(callback));
 	}
 }

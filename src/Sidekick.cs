@@ -18,8 +18,8 @@ public class Sidekick : Drone
 	public Sidekick() : base()
 	{
 		// No-op defaults so Call is valid before any dialogue assigns them.
-		this.waltCb = new CompilerGenerated.ahl(delegate () {});
-		this.meCb = new CompilerGenerated.ahl(delegate () {});
+		this.waltCb = new ActionCallable(delegate () {});
+		this.meCb = new ActionCallable(delegate () {});
 		this.complaints = new List<string>();
 	}
 
@@ -55,7 +55,7 @@ public class Sidekick : Drone
 	public virtual void appearSayDisappear(string name)
 	{
 		this.appear(true);
-		this.meSays(name, new CompilerGenerated.ahl(this.vanish));
+		this.meSays(name, new ActionCallable(this.vanish));
 	}
 
 	public virtual IEnumerator move(ActionNode action)
@@ -99,10 +99,10 @@ public class Sidekick : Drone
 			if (Globals.debug()) Debug.Log("hit sidekick");
 			// Only appear sets this back, so repeated hits during one stun are ignored.
 			this.hittable = false;
-			ICallable meSpeaks = new CompilerGenerated.aho(this.stunned);
+			ICallable meSpeaks = new CompilerGenerated.ActionCoroutine(this.stunned);
 			// While stunned, only speech sent to it is kept, placed second; anything else is
 			// dropped.
-			this.actions[0].send(new ActionNode("stunning", meSpeaks, new CompilerGenerated.ahw(this.queueSpeaking)));
+			this.actions[0].send(new ActionNode("stunning", meSpeaks, new CompilerGenerated.ActionHandler(this.queueSpeaking)));
 		}
 	}
 
@@ -121,7 +121,7 @@ public class Sidekick : Drone
 		List<string> SkichgunSays = new List<string>();
 		SkichgunSays.Add("sidekick_ende1");
 		SkichgunSays.Add("sidekick_ende2");
-		this.meCb = new CompilerGenerated.ahl(delegate ()
+		this.meCb = new ActionCallable(delegate ()
 		{
 			if (SkichgunSays.Count > 0)
 			{
@@ -140,7 +140,7 @@ public class Sidekick : Drone
 		});
 		// These closures overwrite the shared callbacks, so starting another dialogue mid-way
 		// redirects this one.
-		this.waltCb = new CompilerGenerated.ahl(delegate ()
+		this.waltCb = new ActionCallable(delegate ()
 		{
 			if (BetSays.Count > 0)
 			{
@@ -152,7 +152,7 @@ public class Sidekick : Drone
 			}
 			else if (SkichgunSays.Count == 1)
 			{
-				this.meSays(SkichgunSays[0], new CompilerGenerated.ahl(delegate ()
+				this.meSays(SkichgunSays[0], new ActionCallable(delegate ()
 				{
 					SkichgunSays.RemoveAt(0);
 					this.disappear(true);
@@ -173,7 +173,7 @@ public class Sidekick : Drone
 		BetSays.Add("bet");
 		List<string> SkichgunSays = new List<string>();
 		SkichgunSays.Add("skGreat");
-		this.meCb = new CompilerGenerated.ahl(delegate ()
+		this.meCb = new ActionCallable(delegate ()
 		{
 			if (SkichgunSays.Count > 0)
 			{
@@ -184,7 +184,7 @@ public class Sidekick : Drone
 				Frogo.getMe().meSays(BetSays[0], this.waltCb);
 			}
 		});
-		this.waltCb = new CompilerGenerated.ahl(delegate ()
+		this.waltCb = new ActionCallable(delegate ()
 		{
 			if (BetSays.Count > 0)
 			{
@@ -204,7 +204,7 @@ public class Sidekick : Drone
 	{
 		List<string> SkichgunSays = new List<string>();
 		SkichgunSays.Add("fine");
-		this.meSays(SkichgunSays[0], new CompilerGenerated.ahl(delegate ()
+		this.meSays(SkichgunSays[0], new ActionCallable(delegate ()
 		{
 			if (SkichgunSays.Count > 0)
 			{
@@ -226,8 +226,8 @@ public class Sidekick : Drone
 		if (moveOut)
 		{
 			this.coordinates = current;
-			ICallable disappeared = new CompilerGenerated.aho((ActionNode action) => this.slideOut(destination));
-			ICallable queue = new CompilerGenerated.ahw(this.queueSecond);
+			ICallable disappeared = new CompilerGenerated.ActionCoroutine((ActionNode action) => this.slideOut(destination));
+			ICallable queue = new CompilerGenerated.ActionHandler(this.queueSecond);
 			// Inserted at the front so the slide runs ahead of the current action; actions sent to
 			// it meanwhile go second.
 			this.actions.Insert(0, new ActionNode("disappearing", disappeared, queue));
@@ -253,8 +253,8 @@ public class Sidekick : Drone
 		if (moveIn)
 		{
 			this.coordinates = start;
-			ICallable appeared = new CompilerGenerated.aho((ActionNode action) => this.slideIn(destination));
-			ICallable queue = new CompilerGenerated.ahw(this.queueSecond);
+			ICallable appeared = new CompilerGenerated.ActionCoroutine((ActionNode action) => this.slideIn(destination));
+			ICallable queue = new CompilerGenerated.ActionHandler(this.queueSecond);
 			this.actions.Insert(0, new ActionNode("appearing", appeared, queue));
 		}
 		this.hittable = true;
@@ -271,7 +271,7 @@ public class Sidekick : Drone
 		WaltSays.Add("help");
 		WaltSays.Add("need");
 		WaltSays.Add("remember");
-		this.meCb = new CompilerGenerated.ahl(delegate ()
+		this.meCb = new ActionCallable(delegate ()
 		{
 			if (WaltSays.Count > 0)
 			{
@@ -287,7 +287,7 @@ public class Sidekick : Drone
 				Tongue.getInstance().active = true;
 			}
 		});
-		this.waltCb = new CompilerGenerated.ahl(delegate ()
+		this.waltCb = new ActionCallable(delegate ()
 		{
 			if (SkichgunSays.Count > 0)
 			{
@@ -301,7 +301,7 @@ public class Sidekick : Drone
 			{
 				// The last line has its own callback so the tutorial starts only after the slide
 				// out is queued.
-				this.meSays(WaltSays[0], new CompilerGenerated.ahl(delegate ()
+				this.meSays(WaltSays[0], new ActionCallable(delegate ()
 				{
 					WaltSays.RemoveAt(0);
 					this.disappear(true);
@@ -326,7 +326,7 @@ public class Sidekick : Drone
 
 	public virtual void meSays(string clipName)
 	{
-		this.meSays(clipName, new CompilerGenerated.ahl(delegate () {}));
+		this.meSays(clipName, new ActionCallable(delegate () {}));
 	}
 
 	public virtual void meSays(string clipname, ICallable cb)
@@ -336,18 +336,18 @@ public class Sidekick : Drone
 
 	public virtual void meSays(string clipname, Action cb)
 	{
-		this.meSays(clipname, new CompilerGenerated.ahl(cb));
+		this.meSays(clipname, new ActionCallable(cb));
 	}
 
 	public virtual void meSays(string clipname, ICallable cb, bool overrideLastAction)
 	{
 		GameObject gameobj = this.gameObject.transform.GetChild(0).gameObject;
-		ICallable speaking = new CompilerGenerated.aho((ActionNode action) => this.speak(clipname, cb, gameobj));
+		ICallable speaking = new CompilerGenerated.ActionCoroutine((ActionNode action) => this.speak(clipname, cb, gameobj));
 		ICallable stunning = null;
 		// If a stun arrives while this line is active, the stun goes to the front and the same
 		// line is queued right behind it, so it replays after the stun; another line arriving just
 		// queues second.
-		stunning = new CompilerGenerated.ahw((ActionNode action) =>
+		stunning = new CompilerGenerated.ActionHandler((ActionNode action) =>
 		{
 			if (action.getLabel() == "stunning")
 			{
@@ -378,7 +378,7 @@ public class Sidekick : Drone
 		props["rowNum"] = rowNumber;
 		if (!Globals.paused) props["mode"] = (0.0f);
 		this.animator.setStaticProps();
-		this.animator.registerCallback(new CompilerGenerated.ahl(delegate ()
+		this.animator.registerCallback(new ActionCallable(delegate ()
 		{
 			Tongue.getInstance().setVisibility(true);
 			Globals.stopClipByName(gameobj, clipname);
@@ -461,7 +461,7 @@ public class Sidekick : Drone
 		this.disappear(true);
 		// The list was cleared, so actions[0] is the disappearing node just inserted; it was built
 		// with queueSecond, which queues idle behind it.
-		this.actions[0].send(new ActionNode("idle", new CompilerGenerated.aho(this.idle), new CompilerGenerated.ahw(this.queueFirst)));
+		this.actions[0].send(new ActionNode("idle", new CompilerGenerated.ActionCoroutine(this.idle), new CompilerGenerated.ActionHandler(this.queueFirst)));
 	}
 
 	internal IEnumerator idle(ActionNode action)

@@ -83,7 +83,7 @@ public class SpriteAnimator {
 		SpriteAnimator local0 = this;
 		object temp0_ = cb;
 		if (!(cb is ICallable)) {
-			temp0_ = cb is System.Action ? new CompilerGenerated.ahl((System.Action)cb) : RuntimeServices.Coerce(temp0_, typeof(ICallable));
+			temp0_ = cb is System.Action ? new ActionCallable((System.Action)cb) : RuntimeServices.Coerce(temp0_, typeof(ICallable));
 		}
 		local0.callback = ((ICallable)temp0_);
 	}

@@ -257,7 +257,7 @@ public class SuicideBomber : Drone
 		} catch (System.Exception) {
 		}
 		;
-		actions [0].send (new ActionNode ("stopAttack", new CompilerGenerated.ahl (delegate {
+		actions [0].send (new ActionNode ("stopAttack", new ActionCallable (delegate {
 		})));
 		return (int)damage;
 	}

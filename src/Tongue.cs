@@ -376,8 +376,8 @@ public class Tongue : Collidable {
 	
 	}
 	
-	public virtual CompilerGenerated.aho hitEnemy(Texture tex, Vector3 scaling,Drone instance) {
-		return new CompilerGenerated.aho(action => prepareToEat(action, tex, scaling, instance));
+	public virtual CompilerGenerated.ActionCoroutine hitEnemy(Texture tex, Vector3 scaling,Drone instance) {
+		return new CompilerGenerated.ActionCoroutine(action => prepareToEat(action, tex, scaling, instance));
 	}
 	
 	private IEnumerator prepareToEat(ActionNode action, Texture tex, Vector3 scaling, Drone instance) {

@@ -70,8 +70,8 @@ public class TwoFaceBoss : global::IntermediateEnemy
         this.setMeInvincible(false);
         this.actions = new global::System.Collections.Generic.List<global::ActionNode>();
         // Rebuild the queue: move sits at index 0 with idle behind it as a fallback.
-        this.actions.Add(new global::ActionNode("idle", new CompilerGenerated.aho(this.idleLoop), new CompilerGenerated.ahw(this.insertFirstAction)));
-        this.actions.Insert(0, new global::ActionNode("move", new CompilerGenerated.aho(this.move), new CompilerGenerated.ahw(this.replaceFirstAction)));
+        this.actions.Add(new global::ActionNode("idle", new CompilerGenerated.ActionCoroutine(this.idleLoop), new CompilerGenerated.ActionHandler(this.insertFirstAction)));
+        this.actions.Insert(0, new global::ActionNode("move", new CompilerGenerated.ActionCoroutine(this.move), new CompilerGenerated.ActionHandler(this.replaceFirstAction)));
     }
     
     public override void tongueDropped()
@@ -81,10 +81,10 @@ public class TwoFaceBoss : global::IntermediateEnemy
     
     public virtual void enrage()
     {
-        CompilerGenerated.aho enrageGenerator = new CompilerGenerated.aho(this.rageToTarget);
+        CompilerGenerated.ActionCoroutine enrageGenerator = new CompilerGenerated.ActionCoroutine(this.rageToTarget);
         // The enrage request is passed to the current action, whose handler decides whether to
         // accept it.
-        this.actions[0].send(new global::ActionNode("startRaging", enrageGenerator, new CompilerGenerated.ahw(this.acceptSuperAttack)));
+        this.actions[0].send(new global::ActionNode("startRaging", enrageGenerator, new CompilerGenerated.ActionHandler(this.acceptSuperAttack)));
     }
     
     public override System.Collections.IEnumerator move(global::ActionNode action)
@@ -121,7 +121,7 @@ public class TwoFaceBoss : global::IntermediateEnemy
         }
         // Swap this action for the back-and-forth line; moveLine swaps back to move, so the two
         // alternate.
-        this.actions[0] = new global::ActionNode("moveLine", new CompilerGenerated.aho(this.moveLine), new CompilerGenerated.ahw(this.replaceFirstAction));
+        this.actions[0] = new global::ActionNode("moveLine", new CompilerGenerated.ActionCoroutine(this.moveLine), new CompilerGenerated.ActionHandler(this.replaceFirstAction));
         yield return null;
     }
     
@@ -144,7 +144,7 @@ public class TwoFaceBoss : global::IntermediateEnemy
             side *= -1;
             turns++;
         }
-        this.actions[0] = new global::ActionNode("move", new CompilerGenerated.aho(this.move), new CompilerGenerated.ahw(this.replaceFirstAction));
+        this.actions[0] = new global::ActionNode("move", new CompilerGenerated.ActionCoroutine(this.move), new CompilerGenerated.ActionHandler(this.replaceFirstAction));
         yield return null;
     }
     
@@ -202,7 +202,7 @@ public class TwoFaceBoss : global::IntermediateEnemy
             // stopAttack instead of finishing.
             if (this.disruptAttack && !(distanceVector.sqrMagnitude > 400))
             {
-                this.actions[0].send(new global::ActionNode("stopAttack", new CompilerGenerated.ahl(() => { })));
+                this.actions[0].send(new global::ActionNode("stopAttack", new ActionCallable(() => { })));
             }
             yield return null;
         }
@@ -255,7 +255,7 @@ public class TwoFaceBoss : global::IntermediateEnemy
     
     public override void badHitMe()
     {
-        global::ActionNode badHit = new global::ActionNode("bounceSetup", new CompilerGenerated.aho(this.bounceSetup), new CompilerGenerated.ahw(this.keepRagingQueued));
+        global::ActionNode badHit = new global::ActionNode("bounceSetup", new CompilerGenerated.ActionCoroutine(this.bounceSetup), new CompilerGenerated.ActionHandler(this.keepRagingQueued));
         // No new bounce while already bouncing, invincible or moving to the front, so bounce
         // actions don't pile up.
         if (!this.getState().Contains("bounce") && !this.invincible && !this.getState().Contains("moveToFront")) this.actions.Insert(0, badHit);
@@ -263,7 +263,7 @@ public class TwoFaceBoss : global::IntermediateEnemy
     
     public override void survivedAHit()
     {
-        CompilerGenerated.aho gettingAngry = new CompilerGenerated.aho(this.gettingAngry);
+        CompilerGenerated.ActionCoroutine gettingAngry = new CompilerGenerated.ActionCoroutine(this.gettingAngry);
         this.actions[0] = new global::ActionNode("gettingAngry", gettingAngry);
         // Each hit the boss survives makes movement and attacks 2.5% faster; after three hits the
         // factor is about 1.077.
@@ -303,7 +303,7 @@ public class TwoFaceBoss : global::IntermediateEnemy
                 global::Globals.playClipByName(global::UnityEngine.GameObject.Find("Enemies"), "buzz");
                 // When the hit animation ends, go back to the idle shield row and stop the buzz
                 // that started above.
-                this.shieldAnimator.registerCallback((object)new CompilerGenerated.ahl(() =>
+                this.shieldAnimator.registerCallback((object)new ActionCallable(() =>
                 {
                     this.shieldAnimator.props["rowNum"] = (float)0;
                     this.shieldAnimator.props["mode"] = (float)0;
@@ -402,13 +402,13 @@ public class TwoFaceBoss : global::IntermediateEnemy
         global::UnityEngine.Vector2 root = new global::UnityEngine.Vector2(global::Tongue.getInstance().root.x, global::Tongue.getInstance().root.z);
         // Knockback runs along the tongue's direction in the x/z plane.
         this.bounceVector = (tip - root).normalized;
-        action.addChild(new global::ActionNode("bounceAnimation", new CompilerGenerated.aho(this.bounceAnimation), new CompilerGenerated.ahw(this.keepRagingQueued)));
+        action.addChild(new global::ActionNode("bounceAnimation", new CompilerGenerated.ActionCoroutine(this.bounceAnimation), new CompilerGenerated.ActionHandler(this.keepRagingQueued)));
         yield return true;
     }
     
     private System.Collections.IEnumerator bounceAnimation(global::ActionNode action)
     {
-        action.addChild(new global::ActionNode("BackAnimation", new CompilerGenerated.aho(this.bounceBack), new CompilerGenerated.ahw(this.keepRagingQueued)));
+        action.addChild(new global::ActionNode("BackAnimation", new CompilerGenerated.ActionCoroutine(this.bounceBack), new CompilerGenerated.ActionHandler(this.keepRagingQueued)));
         while (this.doBounce(-this.bounceVector, this.bounceSpeed).MoveNext()) yield return null;
         this.hitTime = global::UnityEngine.Time.time;
     }
@@ -436,14 +436,14 @@ public class TwoFaceBoss : global::IntermediateEnemy
         base.animator.setStaticProps();
         base.animator.resume();
         // The child movement is queued to follow this 0.5 s reaction.
-        action.addChild(new global::ActionNode("moveEnrage", new CompilerGenerated.aho(this.moveEnrage)));
+        action.addChild(new global::ActionNode("moveEnrage", new CompilerGenerated.ActionCoroutine(this.moveEnrage)));
         while (global::UnityEngine.Time.time < starttime + 0.5f) yield return null;
     }
     
     private System.Collections.IEnumerator moveEnrage(global::ActionNode action)
     {
         // The enrage animation follows the move and accepts only attackSuper while it runs.
-        action.addChild(new global::ActionNode("enrageAnimation", new CompilerGenerated.aho(this.enrageAnimation), new CompilerGenerated.ahw(this.acceptSuperAttack)));
+        action.addChild(new global::ActionNode("enrageAnimation", new CompilerGenerated.ActionCoroutine(this.enrageAnimation), new CompilerGenerated.ActionHandler(this.acceptSuperAttack)));
         base.animator.reset();
         this.props["rowNum"] = (float)0;
         this.props["mode"] = (float)0;
