@@ -99,10 +99,10 @@ public class Sidekick : Drone
 			if (Globals.debug()) Debug.Log("hit sidekick");
 			// Only appear sets this back, so repeated hits during one stun are ignored.
 			this.hittable = false;
-			ICallable meSpeaks = new CompilerGenerated.ActionCoroutine(this.stunned);
+			ICallable stun = new CompilerGenerated.ActionCoroutine(this.stunned);
 			// While stunned, only speech sent to it is kept, placed second; anything else is
 			// dropped.
-			this.actions[0].send(new ActionNode("stunning", meSpeaks, new CompilerGenerated.ActionHandler(this.queueSpeaking)));
+			this.actions[0].send(new ActionNode("stunning", stun, new CompilerGenerated.ActionHandler(this.queueSpeaking)));
 		}
 	}
 
@@ -114,24 +114,24 @@ public class Sidekick : Drone
 	public virtual void lastDialogue()
 	{
 		Globals.showPauseButton = false;
-		List<string> BetSays = new List<string>();
-		BetSays.Add("walt_ende1");
-		BetSays.Add("walt_ende2");
-		BetSays.Add("walt_ende3");
-		List<string> SkichgunSays = new List<string>();
-		SkichgunSays.Add("sidekick_ende1");
-		SkichgunSays.Add("sidekick_ende2");
+		List<string> waltLines = new List<string>();
+		waltLines.Add("walt_ende1");
+		waltLines.Add("walt_ende2");
+		waltLines.Add("walt_ende3");
+		List<string> sidekickLines = new List<string>();
+		sidekickLines.Add("sidekick_ende1");
+		sidekickLines.Add("sidekick_ende2");
 		this.meCb = new ActionCallable(delegate ()
 		{
-			if (SkichgunSays.Count > 0)
+			if (sidekickLines.Count > 0)
 			{
-				SkichgunSays.RemoveAt(0);
+				sidekickLines.RemoveAt(0);
 			}
-			if (BetSays.Count > 0)
+			if (waltLines.Count > 0)
 			{
 				// Order: walt_ende1, sidekick_ende1, walt_ende2, sidekick_ende2 then slide out,
-				// walt_ende3, then fireworks once BetSays is empty.
-				Frogo.getMe().meSays(BetSays[0], this.waltCb, false);
+				// walt_ende3, then fireworks once waltLines is empty.
+				Frogo.getMe().meSays(waltLines[0], this.waltCb, false);
 			}
 			else
 			{
@@ -142,19 +142,19 @@ public class Sidekick : Drone
 		// redirects this one.
 		this.waltCb = new ActionCallable(delegate ()
 		{
-			if (BetSays.Count > 0)
+			if (waltLines.Count > 0)
 			{
-				BetSays.RemoveAt(0);
+				waltLines.RemoveAt(0);
 			}
-			if (SkichgunSays.Count > 1)
+			if (sidekickLines.Count > 1)
 			{
-				this.meSays(SkichgunSays[0], this.meCb);
+				this.meSays(sidekickLines[0], this.meCb);
 			}
-			else if (SkichgunSays.Count == 1)
+			else if (sidekickLines.Count == 1)
 			{
-				this.meSays(SkichgunSays[0], new ActionCallable(delegate ()
+				this.meSays(sidekickLines[0], new ActionCallable(delegate ()
 				{
-					SkichgunSays.RemoveAt(0);
+					sidekickLines.RemoveAt(0);
 					this.disappear(true);
 					this.meCb.Call(new object[0]);
 				}));
@@ -164,51 +164,51 @@ public class Sidekick : Drone
 				this.meCb.Call(new object[0]);
 			}
 		});
-		Frogo.getMe().meSays(BetSays[0], this.waltCb);
+		Frogo.getMe().meSays(waltLines[0], this.waltCb);
 	}
 
 	public virtual void thirdDialogue()
 	{
-		List<string> BetSays = new List<string>();
-		BetSays.Add("bet");
-		List<string> SkichgunSays = new List<string>();
-		SkichgunSays.Add("skGreat");
+		List<string> waltLines = new List<string>();
+		waltLines.Add("bet");
+		List<string> sidekickLines = new List<string>();
+		sidekickLines.Add("skGreat");
 		this.meCb = new ActionCallable(delegate ()
 		{
-			if (SkichgunSays.Count > 0)
+			if (sidekickLines.Count > 0)
 			{
-				SkichgunSays.RemoveAt(0);
+				sidekickLines.RemoveAt(0);
 			}
-			if (BetSays.Count > 0)
+			if (waltLines.Count > 0)
 			{
-				Frogo.getMe().meSays(BetSays[0], this.waltCb);
+				Frogo.getMe().meSays(waltLines[0], this.waltCb);
 			}
 		});
 		this.waltCb = new ActionCallable(delegate ()
 		{
-			if (BetSays.Count > 0)
+			if (waltLines.Count > 0)
 			{
-				BetSays.RemoveAt(0);
+				waltLines.RemoveAt(0);
 			}
-			if (SkichgunSays.Count == 0)
+			if (sidekickLines.Count == 0)
 			{
 				Globals.showSkipButton = false;
 				this.disappear(true);
 			}
 		});
 		// skGreat, then Frogo's bet, then the skip button is hidden and this character leaves.
-		this.meSays(SkichgunSays[0], this.meCb);
+		this.meSays(sidekickLines[0], this.meCb);
 	}
 
 	public virtual void secondDialogue()
 	{
-		List<string> SkichgunSays = new List<string>();
-		SkichgunSays.Add("fine");
-		this.meSays(SkichgunSays[0], new ActionCallable(delegate ()
+		List<string> sidekickLines = new List<string>();
+		sidekickLines.Add("fine");
+		this.meSays(sidekickLines[0], new ActionCallable(delegate ()
 		{
-			if (SkichgunSays.Count > 0)
+			if (sidekickLines.Count > 0)
 			{
-				SkichgunSays.RemoveAt(0);
+				sidekickLines.RemoveAt(0);
 			}
 			this.disappear(true);
 		}));
@@ -262,24 +262,24 @@ public class Sidekick : Drone
 
 	public virtual void firstDialogue()
 	{
-		// WaltSays lines are spoken by this character and SkichgunSays by Frogo; they alternate
+		// sidekickLines are spoken by this character and waltLines by Frogo; they alternate
 		// help, kidding, need, great, remember.
-		List<string> SkichgunSays = new List<string>();
-		SkichgunSays.Add("kidding");
-		SkichgunSays.Add("great");
-		List<string> WaltSays = new List<string>();
-		WaltSays.Add("help");
-		WaltSays.Add("need");
-		WaltSays.Add("remember");
+		List<string> waltLines = new List<string>();
+		waltLines.Add("kidding");
+		waltLines.Add("great");
+		List<string> sidekickLines = new List<string>();
+		sidekickLines.Add("help");
+		sidekickLines.Add("need");
+		sidekickLines.Add("remember");
 		this.meCb = new ActionCallable(delegate ()
 		{
-			if (WaltSays.Count > 0)
+			if (sidekickLines.Count > 0)
 			{
-				WaltSays.RemoveAt(0);
+				sidekickLines.RemoveAt(0);
 			}
-			if (SkichgunSays.Count > 0)
+			if (waltLines.Count > 0)
 			{
-				Frogo.getMe().meSays(SkichgunSays[0], this.waltCb, false);
+				Frogo.getMe().meSays(waltLines[0], this.waltCb, false);
 			}
 			else
 			{
@@ -289,21 +289,21 @@ public class Sidekick : Drone
 		});
 		this.waltCb = new ActionCallable(delegate ()
 		{
-			if (SkichgunSays.Count > 0)
+			if (waltLines.Count > 0)
 			{
-				SkichgunSays.RemoveAt(0);
+				waltLines.RemoveAt(0);
 			}
-			if (WaltSays.Count > 1)
+			if (sidekickLines.Count > 1)
 			{
-				this.meSays(WaltSays[0], this.meCb);
+				this.meSays(sidekickLines[0], this.meCb);
 			}
-			else if (WaltSays.Count == 1)
+			else if (sidekickLines.Count == 1)
 			{
 				// The last line has its own callback so the tutorial starts only after the slide
 				// out is queued.
-				this.meSays(WaltSays[0], new ActionCallable(delegate ()
+				this.meSays(sidekickLines[0], new ActionCallable(delegate ()
 				{
-					WaltSays.RemoveAt(0);
+					sidekickLines.RemoveAt(0);
 					this.disappear(true);
 					TutorialAnimation.activate(true);
 					Globals.showSkipButton = false;
@@ -312,7 +312,7 @@ public class Sidekick : Drone
 				}));
 			}
 		});
-		this.meSays(WaltSays[0], this.meCb);
+		this.meSays(sidekickLines[0], this.meCb);
 	}
 
 	public virtual void stopTalking()
