@@ -36,8 +36,8 @@ public class Tongue : Collidable {
 	public Frogo waltInstance;
 	public int dragCount;
 	public List<Drone> droneEatQueue = new List<Drone>();
-	public bool hitsmth;
-	public bool badHitSmth;
+	public bool hitSomething;
+	public bool badHitSomething;
 	
 	private class DragFade {
 		public float opacity;
@@ -98,8 +98,8 @@ public class Tongue : Collidable {
 			active = true;
 		    setVisibility(true);
 			GameObject.Find("blatt_wellen").renderer.enabled = false;
-			hitsmth = false;
-			badHitSmth = false;
+			hitSomething = false;
+			badHitSomething = false;
 			Observer.getInstance().registerListener("bombPicked", this,
 			                                        delegate {
 			                                            bombAttached = true;
@@ -113,44 +113,44 @@ public class Tongue : Collidable {
 	public virtual void drag() {
 		// One DragFade is shared by both coroutine closures, so the opacity keeps growing across
 		// frames instead of restarting at 0.
-		DragFade a = new DragFade();
+		DragFade fade = new DragFade();
 		if(active == false)
 			return;
 		Observer.getInstance().fireEvent("tongueDrag");
-		a.opacity = 0;
-		actions[0].send(new ActionNode("dragTheTongue", action => startDragging(action, a)));
+		fade.opacity = 0;
+		actions[0].send(new ActionNode("dragTheTongue", action => startDragging(action, fade)));
     	waltInstance.stopAnimation();
 	}
 	
-	private IEnumerator startDragging(ActionNode action, DragFade a) {
+	private IEnumerator startDragging(ActionNode action, DragFade fade) {
 		if (Globals.sfxEnabled)
 			StringInstanceMap.getGameObjectByInstance(this).audio.Play();
 	    TongueTarget.getInstance().theTransform.gameObject.renderer.enabled = true;
 		dragged = true;
 		isCollidable = false;
 		if (waltInstance.getState() != "tongueNotIdle" && waltInstance.getState() != "camZoom" && waltInstance.getState() != "speaking")
-			waltInstance.actions.Insert(0,new ActionNode("tongueNotIdle", step => followWhileDragged(step, a), tongueNotIdleHandler));
+			waltInstance.actions.Insert(0,new ActionNode("tongueNotIdle", step => followWhileDragged(step, fade), tongueNotIdleHandler));
 		yield return null;
 	}
 	
-	private IEnumerator followWhileDragged(ActionNode action, DragFade a) {
+	private IEnumerator followWhileDragged(ActionNode action, DragFade fade) {
 		while (true) {
 			waltInstance.followTongue(alpha);
 			setVisibility(true);
-			if (a.opacity < 1)
-			{a.opacity = a.opacity + Globals.getSmoothDeltaTime()/5; 
+			if (fade.opacity < 1)
+			{fade.opacity = fade.opacity + Globals.getSmoothDeltaTime()/5; 
 			        TongueTarget.getInstance().theTransform.gameObject.renderer
-						.material.SetColor("_Color", new Color(1,1,1,a.opacity));
+						.material.SetColor("_Color", new Color(1,1,1,fade.opacity));
 			}
 			 yield return null; 
 		}
 	}
 	
-	private void tongueNotIdleHandler(ActionNode Aaction) {
-		if (Aaction.label == "TongueIdle" && waltInstance.getState() != "speaking")
+	private void tongueNotIdleHandler(ActionNode action) {
+		if (action.label == "TongueIdle" && waltInstance.getState() != "speaking")
 			waltInstance.actions.RemoveAt(0);
 		// Ducking or diving resets the tongue and lets that action replace the follow action.
-		if (Aaction.getLabel() == "duckAnimate" || Aaction.getLabel() == "jumpIntoTheWater"){ init(); dragged = false; waltInstance.actions[0] = Aaction; }
+		if (action.getLabel() == "duckAnimate" || action.getLabel() == "jumpIntoTheWater"){ init(); dragged = false; waltInstance.actions[0] = action; }
 	}
 	
 	public virtual void drop() {
@@ -167,8 +167,8 @@ public class Tongue : Collidable {
 			// Phases chain through addChild: back to root, out to target (the only collidable
 			// phase), back past root at double speed, overshoot, then return to the mouth.
 			actions[0].send(new ActionNode("snapTheTongue",dropTillMid,hitMeHandler));
-            GameObject a = GameObject.Find("blatt_wellen");
-            a.renderer.enabled = true;
+            GameObject waves = GameObject.Find("blatt_wellen");
+            waves.renderer.enabled = true;
 			BombPanelSet.getInstance().setCollidable(true);
 		}
 	}
@@ -257,7 +257,7 @@ public class Tongue : Collidable {
 		{
 			// bombTarget is copied before target is mirrored below, so the bomb goes off where the
 			// tongue reached.
-			hitsmth = true;
+			hitSomething = true;
 			bombTarget = target;
 			Observer.getInstance().fireEvent("detonateBomb");
 			bombAttached = false;
@@ -266,7 +266,7 @@ public class Tongue : Collidable {
 		// root z -4 gives z -4.5.
 		target = root-((target - root) / (float)(4*stretchiness));
 		// The slap only plays when the stroke touched nothing and no bomb went off.
-		if (!hitsmth && !badHitSmth && !bombAttached)
+		if (!hitSomething && !badHitSomething && !bombAttached)
 		{
 		{Smash.getInstance().show(0);
 		Smash.getInstance().playSound("slap");}
@@ -300,9 +300,9 @@ public class Tongue : Collidable {
 			yield return null;
 		}
 		// TongueReachedTarget fires whenever nothing was hit; TongueMiss also needs no knock-back.
-		if (!bombAttached && !hitsmth)
+		if (!bombAttached && !hitSomething)
 		{Observer.getInstance().fireEvent("TongueReachedTarget");
-		if (!badHitSmth)
+		if (!badHitSomething)
 		Observer.getInstance().fireEvent("TongueMiss");}
 		init();
 		if (waltInstance.getState() != "speaking")
@@ -425,9 +425,9 @@ public class Tongue : Collidable {
 
 	public virtual void setVisibility(bool state) {
 			// An inactive tongue stays hidden whatever state is passed.
-			bool a = active && state;
-	    TongueBehaviour.tongueTip.renderer.enabled = a;
-	    GameObject.Find("TongueStem").renderer.enabled = a;
+			bool visible = active && state;
+	    TongueBehaviour.tongueTip.renderer.enabled = visible;
+	    GameObject.Find("TongueStem").renderer.enabled = visible;
 	}
 	
 	public virtual void setTransform(Transform t) {
@@ -478,9 +478,9 @@ public class Tongue : Collidable {
 		    if ((UnityEngine.Object)StringInstanceMap.invertedMap[other] != null && (!((UnityEngine.Object)StringInstanceMap.invertedMap[other]).name.Contains("Adams") || ((UnityEngine.Object)StringInstanceMap.invertedMap[other]).name.Contains("Clone")
            || ((UnityEngine.Object)StringInstanceMap.invertedMap[other]).name.Contains("Sidekick"))) {
 		        // A cheap box test runs before the exact distance maths.
-		        bool part1 = c.boundingBoxCheck(e);
+		        bool inBox = c.boundingBoxCheck(e);
 
-		        if (part1) {
+		        if (inBox) {
 		        	
 		        	Vector2 v = c.coordinates;
 		        	Vector2 u = e.coordinates;
@@ -513,23 +513,23 @@ public class Tongue : Collidable {
 		            	// one, or the aimed target point inside the inner radius.
 		            	if (e.innerCollisionRadius >= e.collisionRadius || Mathf.Sqrt(Mathf.Pow(e.coordinates.x - s.x, 2) +
 	                                          Mathf.Pow(e.coordinates.y - s.y, 2)) <= e.innerCollisionRadius) {
-							hitsmth = true;
+							hitSomething = true;
 	                		if (((new Vector2(e.coordinates.x, e.coordinates.y) - d.coordinates).magnitude > 60))
 		                    Observer.getInstance().fireEvent("longshot");
 	                		return e.hitMe;
 	            		}
 	            		// Off-centre hits count as knock-backs only beyond 35 units from the frog.
-	            		// Bosses also set hitsmth so no miss is reported.
+	            		// Bosses also set hitSomething so no miss is reported.
 	            		if (Mathf.Sqrt(Mathf.Pow(e.coordinates.x - Frogo.getMe().coordinates.x, 2) +
 	                                          Mathf.Pow(e.coordinates.y - Frogo.getMe().coordinates.y, 2)) > 35){
-							badHitSmth = true;
+							badHitSomething = true;
 							if (!(e is Boss))
 							{
 								Observer.getInstance().fireEvent("knockedBack");
-            					foreach (AudioSource A in Smash.getInstance().gameObject.GetComponents(typeof(AudioSource)))
-                				if (Globals.sfxEnabled && A.clip.name == "wegbouncen" && !A.isPlaying) A.PlayOneShot(A.clip);
+            					foreach (AudioSource source in Smash.getInstance().gameObject.GetComponents(typeof(AudioSource)))
+                				if (Globals.sfxEnabled && source.clip.name == "wegbouncen" && !source.isPlaying) source.PlayOneShot(source.clip);
             				}		
-	            			if (e is Boss) hitsmth = true;
+	            			if (e is Boss) hitSomething = true;
 	            			return e.badHitMe;
 	            		}
 	            		// Off-centre non-boss hits near the frog still count as hits; a boss there
