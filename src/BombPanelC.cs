@@ -26,15 +26,12 @@ public class BombPanelC : Collidable
 
         this.index = index;
 
-        float temp_0_0 = 1.0f;
-        UnityEngine.Color gameObject_color = gameObject.renderer.materials[(int) 0].color;
-        float a;
-        gameObject_color.a = a = temp_0_0;
-        UnityEngine.Color color2;
-        gameObject.renderer.materials[(int) 0].color = color2 = gameObject_color;
-        // Stored as a Boo callable so reset() and other code can swap the action; atk runs by
+        UnityEngine.Color color = gameObject.renderer.materials[0].color;
+        color.a = 1.0f;
+        gameObject.renderer.materials[0].color = color;
+        // Stored as a Boo callable so reset() and other code can swap the action; pickBomb runs by
         // default, and reset() restores it.
-        fun = new AtkCallable(this);
+        fun = new PickBombCallable(this);
         backupFun = fun;
     }
 
@@ -52,12 +49,9 @@ public class BombPanelC : Collidable
         }
         else
         {
-            int a = (int) 0;
-            UnityEngine.Color gameObject_color = gameObject.renderer.materials[(int) 0].color;
-            float a2;
-            gameObject_color.a = a2 = a;
-            UnityEngine.Color color2;
-            gameObject.renderer.materials[(int) 0].color = color2 = gameObject_color;
+            UnityEngine.Color color = gameObject.renderer.materials[0].color;
+            color.a = 0;
+            gameObject.renderer.materials[0].color = color;
         }
     }
 
@@ -67,7 +61,7 @@ public class BombPanelC : Collidable
 
         if (!b)
         {
-            framesHold = (int) 0;
+            framesHold = 0;
         }
     }
 
@@ -121,7 +115,7 @@ public class BombPanelC : Collidable
                 {
                     // Leaving the panel restarts the hold from zero.
                     scaleDown();
-                    framesHold = (int) 0;
+                    framesHold = 0;
                 }
             }
         }
@@ -147,7 +141,7 @@ public class BombPanelC : Collidable
         {
             gameObject.transform.localScale = origScale;
 
-            if (this.index == (int) 0 || this.index == (int) 2)
+            if (this.index == 0 || this.index == 2)
             {
                 gameObject.transform.localScale = origScale * 0.9f;
             }
@@ -159,50 +153,50 @@ public class BombPanelC : Collidable
     public virtual void reset()
     {
         fun = backupFun;
-        ((Transformer) this).transformToNaturalCoords();
+        transformToNaturalCoords();
     }
 
     /// <summary>
     /// Plays the pickup sound, explodes the "shock" child, spawns a pooled copy of the "AdamsBomb"
     /// child in its place, hands it over via pick(), then hides this panel without destroying it.
     /// </summary>
-    internal void atk(object obj)
+    internal void pickBomb(object obj)
     {
         if (Globals.debug())
         {
-            UnityEngine.Debug.Log((object) "BombPanel!");
+            UnityEngine.Debug.Log("BombPanel!");
         }
 
         Globals.playClipByName(UnityEngine.GameObject.Find("Enemies"), "pickup_bomb");
-        ((Detonator) ((UnityEngine.Component) gameObject.transform.Find("shock")).gameObject.GetComponent(typeof(Detonator))).Explode();
-        UnityEngine.GameObject bomb = ((UnityEngine.Component) gameObject.transform.Find("AdamsBomb")).gameObject;
-        bombObject = ObjectPoolManager.CreatePooled((UnityEngine.GameObject) bomb, new UnityEngine.Vector3((float)0, (float)0, (float)0), UnityEngine.Quaternion.identity);
+        ((Detonator) gameObject.transform.Find("shock").gameObject.GetComponent(typeof(Detonator))).Explode();
+        UnityEngine.GameObject bomb = gameObject.transform.Find("AdamsBomb").gameObject;
+        bombObject = ObjectPoolManager.CreatePooled(bomb, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity);
         // Parent is set before position so the copy lands at the template's world position under
         // the same parent.
         bombObject.transform.parent = bomb.transform.parent;
         bombObject.transform.position = bomb.transform.position;
-        bombObject.transform.localRotation = UnityEngine.Quaternion.Euler((float)0, (float)0, (float)0);
-        bombObject.transform.localScale = new UnityEngine.Vector3((float)1, (float)1, (float)1);
+        bombObject.transform.localRotation = UnityEngine.Quaternion.Euler(0, 0, 0);
+        bombObject.transform.localScale = new UnityEngine.Vector3(1, 1, 1);
         bombObject.tag = "bomb";
         bombObject.SetActive(true);
-        ((Detonator) ((UnityEngine.Component) bombObject.transform).GetComponent(typeof(Detonator))).destroyTime = 4.0f;
-        ((Bomb) ((UnityEngine.Component) bombObject.transform).GetComponent(typeof(Bomb))).pick();
+        ((Detonator) bombObject.transform.GetComponent(typeof(Detonator))).destroyTime = 4.0f;
+        ((Bomb) bombObject.transform.GetComponent(typeof(Bomb))).pick();
         delete(false);
     }
 
     [Serializable]
-    internal class AtkCallable : Boo.Lang.ICallable
+    internal class PickBombCallable : Boo.Lang.ICallable
     {
         internal BombPanelC owner;
 
-        public AtkCallable(BombPanelC owner)
+        public PickBombCallable(BombPanelC owner)
         {
             this.owner = owner;
         }
 
         public object Call(object[] args)
         {
-            owner.atk(args[0]);
+            owner.pickBomb(args[0]);
             return null;
         }
     }
