@@ -229,15 +229,13 @@ public class FrogoBehaviour : MonoBehaviour
 				// OnGUI can run several times per frame, and each run lowers the alpha by
 				// delta/invincibleTime².
 				instance.hurtAlpha = Mathf.Max(0, (instance.hurtAlpha - (Globals.getSmoothDeltaTime()/(instance.invincibleTime*instance.invincibleTime))));
-				var alpha = instance.hurtAlpha;
 				Color guiColor = GUI.color;
-				guiColor.a = alpha;
+				guiColor.a = instance.hurtAlpha;
 				GUI.color = guiColor;
 				GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), hurtTex, ScaleMode.StretchToFill);
 				// Restore full opacity so later GUI drawing is not faded.
-				var alpha2 = 1;
 				guiColor = GUI.color;
-				guiColor.a = alpha2;
+				guiColor.a = 1;
 				GUI.color = guiColor;
 			}
 			else

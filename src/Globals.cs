@@ -1501,7 +1501,6 @@ public partial class Globals : MonoBehaviour
 	public IEnumerator updateFunction(){
 		IEnumerator b = UnityRuntimeServices.GetEnumerator(updateFun.Call(new object[] {}));
 		while (b.MoveNext()){
-				object i = b.Current;
 				yield return null;
 		}
 	}
@@ -1509,7 +1508,6 @@ public partial class Globals : MonoBehaviour
 	public IEnumerator lightDimming(){
 		IEnumerator b = UnityRuntimeServices.GetEnumerator(lightDimmer.Call(new object[] {}));
 		while (b.MoveNext()){
-				object i = b.Current;
 				yield return null;
 		}
 	}
@@ -1517,7 +1515,6 @@ public partial class Globals : MonoBehaviour
 	public IEnumerator videoFading(){
 		IEnumerator b = UnityRuntimeServices.GetEnumerator(videoFader.Call(new object[] {}));
 		while (b.MoveNext()){
-				object i = b.Current;
 				yield return null;
 		}
 	}

@@ -10,21 +10,20 @@ public class LevelMarkerBehaviour : MonoBehaviour
 {
 	public LevelMarker levelMarkerInstance;
 	public virtual void Start(){
-		GameObject _go = gameObject;
 		// The object name must have at least three '_'-separated parts: the second is the world
 		// and the third the level, so a name with fewer parts throws here.
-		levelMarkerInstance = new LevelMarker (_go
-			, _go.name.Split('_')[1]
-			, _go.name.Split('_')[2]
+		levelMarkerInstance = new LevelMarker (gameObject
+			, gameObject.name.Split('_')[1]
+			, gameObject.name.Split('_')[2]
 			, new CallableAdapter(delegate(System.Object self) {
 			// Fires an event named "levelmarker" + world + level, e.g. world "02", level "03"
 			// gives "levelmarker0203", and then saves progress.
 			Observer.getInstance().fireEvent("levelmarker" + (self as LevelMarker).world + (self as LevelMarker).level);
 			this.save(self as LevelMarker);
 		}));
-		levelMarkerInstance.theTransform = _go.transform;
-		StringInstanceMap.addObject(_go, levelMarkerInstance);
-		levelMarkerInstance.coordinates = levelMarkerInstance.getAbstractCoords(_go.transform.position);
+		levelMarkerInstance.theTransform = gameObject.transform;
+		StringInstanceMap.addObject(gameObject, levelMarkerInstance);
+		levelMarkerInstance.coordinates = levelMarkerInstance.getAbstractCoords(gameObject.transform.position);
 		// Restores state only at the marker matching the saved world and level, and not on a first
 		// run.
 		if (PlayerPrefs.GetString("world") == levelMarkerInstance.world &&

@@ -17,11 +17,10 @@ public class Multiplyer
 		// The listener setup runs before getValue is assigned, so a listener firing during setup
 		// sees it unset.
 		listenerSetup.Call(new object[] { this });
-		var multiplyer = this;
 		var o = getValue.Call(new object[] { this });
 		// The getValue callable is called with this multiplier and its result is stored as the
 		// value getter, coerced to a callable when needed.
-		multiplyer.getValue = o as Boo.Lang.ICallable ?? (Boo.Lang.ICallable) RuntimeServices.Coerce(o, typeof (Boo.Lang.ICallable));
+		this.getValue = o as Boo.Lang.ICallable ?? (Boo.Lang.ICallable) RuntimeServices.Coerce(o, typeof (Boo.Lang.ICallable));
 		timer = TimerList.getInstance().newTimer(new ActionCallable(() => { }), 0);
 	}
 

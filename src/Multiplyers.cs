@@ -195,17 +195,15 @@ public class Multiplyers
 	/// Wraps the handler factory result as an ICallable and registers it under the event name,
 	/// using the Multiplyer as the handle.
 	/// </summary>
-	public virtual void listenerSetup(Multiplyer multiplyer, string listener, Boo.Lang.ICallable cb)
+	public virtual void listenerSetup(Multiplyer multiplyer, string eventName, Boo.Lang.ICallable cb)
 	{
 		Observer observer = Observer.getInstance();
-		string name = listener;
-		Multiplyer handle = multiplyer;
 		// The factory binds the target Multiplyer now, and the callable it returns takes no
 		// arguments when the event fires.
 		object callback = cb.Call(new object[] { multiplyer });
 		if (!(callback is Boo.Lang.ICallable))
 			callback = Boo.Lang.Runtime.RuntimeServices.Coerce(callback, typeof(Boo.Lang.ICallable));
-		observer.registerListener(name, handle, (Boo.Lang.ICallable)callback);
+		observer.registerListener(eventName, multiplyer, (Boo.Lang.ICallable)callback);
 	}
 	public virtual void Main()
 	{
