@@ -720,14 +720,14 @@ public class Frogo : Collidable
 	
 	public virtual void jumpIntoTheWater( int dir)
 	{
-		Boo.Lang.ICallable res = new RoutineCall( delegate( ActionNode action)
+		Boo.Lang.ICallable jump = new RoutineCall( delegate( ActionNode action)
 		{
 			return jumpRoutine( dir);
 		});
 		
 		// godMode or rage cancels the jump entirely.
 		if( !Globals.godMode && !enraged)
-			actions[ 0].send( new ActionNode("jumpIntoTheWater", res));
+			actions[ 0].send( new ActionNode("jumpIntoTheWater", jump));
 	}
 	
 	IEnumerator jumpRoutine( int dir)

@@ -285,10 +285,10 @@ public class MovingContainer : Collidable
 								.GetComponent(typeof (DroneBehaviour));
 						droneBehaviour.init((Drone) Activator.CreateInstance(type));
 						var drone = droneBehaviour.instance;
-						var i = UnityEngine.Random.value;
+						var roll = UnityEngine.Random.value;
 						// Each enemy type in the level's map spawns independently, with its mapped
 						// value as probability.
-						if (i <= epm.map[type])
+						if (roll <= epm.map[type])
 						{
 							(drone as Drone).clone(new Vector3(-1, -1, -1));
 						}
@@ -321,7 +321,7 @@ public class MovingContainer : Collidable
 	{
 		// Waits 30 frames before resetting spawners, stop points and markers and re-enabling
 		// collisions.
-		for (var start = 0; start < 30; start++)
+		for (var frame = 0; frame < 30; frame++)
 		{
 			yield return null;
 		}

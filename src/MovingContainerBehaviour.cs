@@ -37,8 +37,8 @@ public class MovingContainerBehaviour : MonoBehaviour
 		}
 		// Wave phase depends on x rather than time, so bobbing stops while the container is
 		// stopped. Two sines of amplitude 0.2 keep y within normalY ± 0.4.
-		var wtt = instance.waveratio / instance.speed * transform.position.x;
-		double newY = normalY + 0.2f * (Mathf.Sin(wtt) + Mathf.Sin(2 * wtt + 1));
+		var phase = instance.waveratio / instance.speed * transform.position.x;
+		double newY = normalY + 0.2f * (Mathf.Sin(phase) + Mathf.Sin(2 * phase + 1));
 		var set = transform.position;
 		set.y = (float) newY;
 		transform.position = set;

@@ -166,9 +166,9 @@ public class River : MonoBehaviour
 		//Turn bugwelle
 		float x = waltInstance.surfDirection * Mathf.Abs(Globals.bugwelle().renderer.transform.localScale.x);
 		
-		Vector3 fls = Globals.bugwelle().renderer.transform.localScale;
-		fls.x = x;
-		Globals.bugwelle().renderer.transform.localScale = fls;
+		Vector3 scale = Globals.bugwelle().renderer.transform.localScale;
+		scale.x = x;
+		Globals.bugwelle().renderer.transform.localScale = scale;
 
 		Globals.bugwelle().renderer.enabled = true;
 	}

@@ -104,9 +104,9 @@ public class SidekickBehaviour : MonoBehaviour
         {
             Debug.Log("skipping intro event received");
         }
-        Light light76 = (((Light)(((Light)GameObject.Find("Point light").light).GetComponent<Light>()))).light;
-        light76.range = 0;
-        light76.intensity = 0;
+        Light pointLight = GameObject.Find("Point light").light.GetComponent<Light>().light;
+        pointLight.range = 0;
+        pointLight.intensity = 0;
         Globals.stopClipByName(GameObject.Find("Meteor"), "impactExplosion");
         Globals.stopClipByName(GameObject.Find("Meteor"), "fallingMeteor");
         (((Animation)(((Animation)GameObject.Find("Meteor").GetComponent<Animation>())))).animation.Stop();

@@ -20,18 +20,18 @@ public class Spawner : MonoBehaviour
             {
                 foreach (Collidable collidable in properties.map[this.gameObject.name].list)
                 {
-                    Drone collect = collidable as Drone;
+                    Drone drone = collidable as Drone;
                     GameObject obj = (GameObject)args[0];
                     // positioning at prototype's SpawnLoc or a predefined abstract position
                     if (Globals.getChildByName(obj, "SpawnLoc") != null)
                     {
-                        collect.clone(this.gameObject.name, Globals.getChildByName(obj, "SpawnLoc").transform.position);
+                        drone.clone(this.gameObject.name, Globals.getChildByName(obj, "SpawnLoc").transform.position);
                     }
                     else
                     {
                         // The (-1, -1, -1) position is the fallback used when the container has no
                         // SpawnLoc.
-                        collect.clone(new Vector3(-1, -1, -1));
+                        drone.clone(new Vector3(-1, -1, -1));
                     }
                 }
             }

@@ -30,13 +30,13 @@ public class StopHere : Collidable
 			{
 				// Captured before fun is replaced so the returned callable still runs the original
 				// action.
-				Boo.Lang.ICallable sfun = fun;
+				Boo.Lang.ICallable stopAction = fun;
 				fun = new CallableAdapter(delegate()
 				{
 				});
 				c = new CallableAdapter(delegate()
 				{
-					return sfun.Call(new object[0]);
+					return stopAction.Call(new object[0]);
 				});
 			}
 			else

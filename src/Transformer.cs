@@ -105,12 +105,12 @@ public class Transformer : ActionProcessor
 		theTransform = gameObject.transform;
 		if (includeChildren)
 		{
-			foreach (Transform trn in theTransform)
+			foreach (Transform child in theTransform)
 			{
-				var trf = (Transformer)(StringInstanceMap.getInstanceByGameObject(trn.gameObject));
-				if (trf != null)
+				Transformer childTransformer = StringInstanceMap.getInstanceByGameObject(child.gameObject);
+				if (childTransformer != null)
 				{
-					trf.addToAbstractCoordinates(v);
+					childTransformer.addToAbstractCoordinates(v);
 				}
 			}
 		}

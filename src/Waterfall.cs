@@ -26,12 +26,12 @@ public class Waterfall : MonoBehaviour
         step = (int)(step % (9 * (textureHeight / waterfallspeed)));
         for (int i = 0; i < transform.childCount; i++)
         {
-            GameObject miplane = transform.GetChild(i).gameObject;
-            miname = miplane.name;
+            GameObject plane = transform.GetChild(i).gameObject;
+            miname = plane.name;
             miname = miname.Replace("wasserfall ", string.Empty);
             // Children must be named "wasserfall N" with integer N, or int.Parse throws.
             int num = int.Parse(miname);
-            move(miplane, num, step);
+            move(plane, num, step);
         }
         ++step;
     }
@@ -39,9 +39,9 @@ public class Waterfall : MonoBehaviour
     public virtual void move(GameObject plane, int num, int step)
     {
         // Scroll speed grows with num squared.
-        float num2 = waterfallspeed * Mathf.Pow(num, 2);
-        float num3 = step * num2;
-        plane.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, num3));
+        float speed = waterfallspeed * Mathf.Pow(num, 2);
+        float offset = step * speed;
+        plane.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, offset));
     }
 
     public virtual void Main()
