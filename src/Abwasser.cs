@@ -16,7 +16,7 @@ public class Abwasser : Collidable
 	public Abwasser(GameObject obj)
 	{
 		gameObject = obj;
-		collisionRadius = (float)20;
+		collisionRadius = 20;
 	}
 
 	public override Action collides(Collidable other)

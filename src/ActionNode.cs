@@ -32,7 +32,7 @@ public class ActionNode
 		// for the first next call.
 		object result = this.fun.Call(new object[]{this});
 		if (!(result is IEnumerator))
-			result = (IEnumerator) Boo.Lang.Runtime.RuntimeServices.Coerce(result, typeof(IEnumerator));
+			result = Boo.Lang.Runtime.RuntimeServices.Coerce(result, typeof(IEnumerator));
 		gen = (IEnumerator) result;
 	}
 	public ActionNode(string label, ICallable fun)
@@ -50,7 +50,7 @@ public class ActionNode
 		obj = this;
 		object result = this.fun.Call(new object[]{this});
 		if (!(result is IEnumerator))
-			result = (IEnumerator) Boo.Lang.Runtime.RuntimeServices.Coerce(result, typeof(IEnumerator));
+			result = Boo.Lang.Runtime.RuntimeServices.Coerce(result, typeof(IEnumerator));
 		gen = (IEnumerator) result;
 	}
 	public ActionNode(string label, Func<ActionNode, IEnumerator> fun, Action<ActionNode> handler) : this(label, CallableAdapter.FromCoroutine(fun), CallableAdapter.FromHandler(handler))

@@ -37,6 +37,6 @@ public class ActionProcessor
 	public virtual string getState()
 	{
 		// Empty string when no action is queued.
-		return (((actions.Count <= 0))) ? string.Empty : ((string)(actions[0].getLabel()));
+		return (((actions.Count <= 0))) ? string.Empty : actions[0].getLabel();
 	}
 }

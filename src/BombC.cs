@@ -14,7 +14,7 @@ public class BombC : Collidable
 	public virtual void initActions()
 	{
 		actions = new List<ActionNode>();
-		actions.Add(new ActionNode("idle", (CompilerGenerated.ActionCoroutine) new CompilerGenerated.ActionCoroutine(idle)));
+		actions.Add(new ActionNode("idle", new CompilerGenerated.ActionCoroutine(idle)));
 	}
 	/// <summary>
 	/// This coroutine never finishes, so the bomb stays put until its action is replaced.

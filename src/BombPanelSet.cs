@@ -46,7 +46,7 @@ public class BombPanelSet
 			panel.transform.Find("AdamsBomb").gameObject.SetActive(false);
 			BombPanelC b = new BombPanelC(panel, key);
 			((BombPanel) panel.GetComponent(typeof(BombPanel))).instance = b;
-			((Transformer) b).coordinates = positions[key];
+			b.coordinates = positions[key];
 			StringInstanceMap.registerObjectForAdd(panel, b);
 			elements.Add(key, b);
 			Observer.getInstance().fireEvent("bombCollected");
@@ -71,7 +71,7 @@ public class BombPanelSet
 		{
 			object current = panelEnumerator.Current;
 			if (!(current is BombPanelC))
-				current = (BombPanelC) Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(BombPanelC));
+				current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(BombPanelC));
 			BombPanelC item = (BombPanelC) current;
 			item.setCollidable(b);
 			UnityRuntimeServices.Update(panelEnumerator, item);
@@ -96,7 +96,7 @@ public class BombPanelSet
 		{
 			object current = panelEnumerator.Current;
 			if (!(current is BombPanelC))
-				current = (BombPanelC) Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(BombPanelC));
+				current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(BombPanelC));
 			BombPanelC item = (BombPanelC) current;
 			item.setCollidable(false);
 			UnityRuntimeServices.Update(panelEnumerator, item);

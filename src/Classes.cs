@@ -15,14 +15,14 @@ public class Classes : UnityEngine.MonoBehaviour
     public virtual void Awake()
     {
         self = this;
-        counter = (int) 0;
+        counter = 0;
     }
 
     public virtual void Start()
     {
         // A full reposition once per second, first after 0.23 s, as a backstop to the per-frame
         // pass.
-        InvokeRepeating("updateCoords", 0.23f, (float) 1);
+        InvokeRepeating("updateCoords", 0.23f, 1);
     }
 
     public virtual void updateCoords()
@@ -51,7 +51,7 @@ public class Classes : UnityEngine.MonoBehaviour
         if ((counter % 10) == 0)
         {
 	        StringInstanceMap.transformPeriodicObjectsToNaturalCoords();
-	        counter = (int) 0;
+	        counter = 0;
         }
 
         counter++;

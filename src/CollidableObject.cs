@@ -46,10 +46,10 @@ public class CollidableObject : MonoBehaviour
             schlaging = (obj as LevelOneBoss).isSchlaging;
 
             if ((obj as LevelOneBoss).isSchlaging)
-                Frogo.getMe().hurt((float) obj.getDamage());
+                Frogo.getMe().hurt(obj.getDamage());
         }
         else
-            Frogo.getMe().hurt((float) obj.getDamage());
+            Frogo.getMe().hurt(obj.getDamage());
     }
 
     private sealed class Callable : Boo.Lang.ICallable

@@ -15,14 +15,14 @@ public class FireSteam : Collidable
 	public FireSteam(GameObject obj, ICallable fun)
 	{
 		gameObject = obj;
-		collisionRadius = (float)20;
+		collisionRadius = 20;
 		this.fun = fun;
 		backupFun = fun;
 	}
 
 	public override float getZValue()
 	{
-		return theTransform.position.z - ((Component)Globals.getCam()).transform.position.z - 30;
+		return theTransform.position.z - Globals.getCam().transform.position.z - 30;
 	}
 
 	public override Action collides(Collidable other)
@@ -57,7 +57,7 @@ public class FireSteam : Collidable
 
 	public override Vector3 transformToNaturalCoords()
 	{
-		coordinates = ((Transformer)this).getAbstractCoords(gameObject.transform.position);
+		coordinates = getAbstractCoords(gameObject.transform.position);
 		return gameObject.transform.position;
 	}
 }

@@ -658,7 +658,7 @@ public class Frogo : Collidable
 			// All three checks must pass; && stops at the first that fails.
 			if ( (drone.getState() == "attackAnimation") && boundingBoxCheck( drone) && exactMatch( drone))
 			{
-				return delegate{ hurt( (float) drone.getDamage()); };
+				return delegate{ hurt( drone.getDamage()); };
 			}
 		}
 		else if( other is Abwasser || other is FireSteam || other is CollidableObj)

@@ -43,7 +43,7 @@ public class FrogoBehaviour : MonoBehaviour
 	{
 		// Horizontal distance between the current platform and "Platform1", truncated to an int.
 		// It is 0 if either one is missing.
-		platformDistance = ((Globals.getPlatform() != null) && GameObject.Find("Platform1")) ? (int)(Mathf.Abs((Globals.getPlatform().renderer.transform.position.x - GameObject.Find("Platform1").renderer.transform.position.x))) : (int)0;
+		platformDistance = ((Globals.getPlatform() != null) && GameObject.Find("Platform1")) ? (int)(Mathf.Abs((Globals.getPlatform().renderer.transform.position.x - GameObject.Find("Platform1").renderer.transform.position.x))) : 0;
 		surfDistance = 50;
 		surfSpeed = 50;
 		surfPosition = 0;
@@ -115,7 +115,7 @@ public class FrogoBehaviour : MonoBehaviour
 		maxAcceleration = Globals.tiltSens;
 		var lowPass = LowPassFilterAccelerometer();
 		orientationFactor = Screen.orientation == ScreenOrientation.LandscapeLeft  ? (short)1 : (short)-1;
-		orientationFactor = (short)(1);
+		orientationFactor = 1;
 		if ((Mathf.Abs(lowPass) > 0.0001f))
 		{
 			if (!Frogo.getMe().isSurfing) { Observer.getInstance().fireEvent("surfstart"); }
@@ -125,7 +125,7 @@ public class FrogoBehaviour : MonoBehaviour
 			Frogo.getMe().surfDirection = (int)(orientationFactor*((Mathf.Abs((tilt - lowPass)) <= 0.005f) ? Frogo.getMe().surfDirection : Mathf.Sign((tilt - lowPass))));
 			var bugwelleScale = Globals.bugwelle().renderer.transform.localScale;
 			// Mirror the wave sprite by the sign of its x scale, keeping the magnitude.
-			bugwelleScale.x = ((float)(Frogo.getMe().surfDirection))*Mathf.Abs(bugwelleScale.x);
+			bugwelleScale.x = Frogo.getMe().surfDirection*Mathf.Abs(bugwelleScale.x);
 			Globals.bugwelle().renderer.transform.localScale = bugwelleScale;
 			tilt = lowPass;
 			// Cubic in tilt. For example, lowPass 0.25 gives 0.5³ = 0.125, and at a 0.016 s delta

@@ -411,7 +411,7 @@ public partial class Globals : MonoBehaviour
 		}
 		
 		// Throws KeyNotFoundException for any world that is not in the table above.
-		maxEnemies = (int)maxEnemiesMap[world];
+		maxEnemies = maxEnemiesMap[world];
 	}
 
 
@@ -1012,7 +1012,7 @@ public partial class Globals : MonoBehaviour
 			{
 				// Objects named "Adams" are kept unless they are clones. The same check is used in
 				// toggleEnemySounds.
-				if (((GameObject)StringInstanceMap.invertedMap[collidable]).name.Contains("Adams") && !((GameObject)StringInstanceMap.invertedMap[collidable]).name.Contains("Clone"))
+				if (StringInstanceMap.invertedMap[collidable].name.Contains("Adams") && !StringInstanceMap.invertedMap[collidable].name.Contains("Clone"))
 				{
 					continue;
 				}
@@ -1022,7 +1022,7 @@ public partial class Globals : MonoBehaviour
 					if (bossesToo)
 					{
 						// boss always die
-						((Drone)(collidable as Boss)).dieHard();
+						(collidable as Boss).dieHard();
 					}
 					else
 					{

@@ -277,9 +277,8 @@ public class MovingContainer : Collidable
 					var epm = SpawnerProperties.getInstance().levelEnemyMap[
 						lastLevelMarker.world + lastLevelMarker.level
 					];
-					foreach (var o in epm.map.Keys)
+					foreach (var type in epm.map.Keys)
 					{
-						var type = o as Type;
 						var droneBehaviour =
 							(DroneBehaviour) SpawnerProperties.getInstance().prototypes[type].transform.GetChild(0)
 								.GetComponent(typeof (DroneBehaviour));
@@ -290,7 +289,7 @@ public class MovingContainer : Collidable
 						// value as probability.
 						if (roll <= epm.map[type])
 						{
-							(drone as Drone).clone(new Vector3(-1, -1, -1));
+							drone.clone(new Vector3(-1, -1, -1));
 						}
 					}
 					// The counter restarts and the next interval is drawn from a normal
@@ -325,9 +324,8 @@ public class MovingContainer : Collidable
 		{
 			yield return null;
 		}
-		foreach (var o in StringInstanceMap.periodicMap.Keys)
+		foreach (var g in StringInstanceMap.periodicMap.Keys)
 		{
-			var g = o as GameObject;
 			if (g != null && !Equals(StringInstanceMap.periodicMap[g], null) &&
 			    StringInstanceMap.periodicMap[g] as EnemySpawner != null)
 				(StringInstanceMap.periodicMap[g] as EnemySpawner).reset();
@@ -335,9 +333,8 @@ public class MovingContainer : Collidable
 			    StringInstanceMap.periodicMap[g] as StopHere != null)
 				(StringInstanceMap.periodicMap[g] as StopHere).reset();
 		}
-		foreach (var o in Globals.getAllLevelMarkers())
+		foreach (var lm in Globals.getAllLevelMarkers())
 		{
-			var lm = o as LevelMarker;
 			lm.reset();
 		}
 		collidableWithLevelMarker = true;

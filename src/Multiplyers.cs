@@ -154,7 +154,7 @@ public class Multiplyers
 			item = (Multiplyer)current;
 			// Values come back as untyped callable results, so they are round-tripped through
 			// ToString and int.Parse. A non-integer result throws FormatException here.
-			total += int.Parse(((object)item.getValue.Call(new object[0])).ToString());
+			total += int.Parse(item.getValue.Call(new object[0]).ToString());
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, item);
 		}
 		return UnityEngine.Mathf.Min(maxMultiplyer, total);

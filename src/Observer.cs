@@ -53,7 +53,7 @@ public class Observer
 			// While blocked, deregisterListener queues removals instead of mutating the
 			// dictionary.
 			blocked = true;
-			executionList = new System.Collections.Generic.List<Boo.Lang.ICallable>((System.Collections.Generic.IEnumerable<Boo.Lang.ICallable>)eventMap[name].dic.Values);
+			executionList = new System.Collections.Generic.List<Boo.Lang.ICallable>(eventMap[name].dic.Values);
 			callbacks = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(executionList);
 			while (callbacks.MoveNext())
 			{

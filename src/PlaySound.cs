@@ -10,18 +10,18 @@ public class PlaySound : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		if ((bool)(UnityEngine.Object)((UnityEngine.Component)this).gameObject.audio)
+		if (gameObject.audio)
 		{
 			if (Globals.sfxEnabled)
-				((UnityEngine.Component)this).gameObject.audio.Play();
-			Globals.registerSound(((UnityEngine.Component)this).gameObject.audio);
+				gameObject.audio.Play();
+			Globals.registerSound(gameObject.audio);
 		}
 	}
 	/// <summary>
 	/// Passes the audio reference even when none exists. That can be null, since Start skipped
 	/// registration in that case.
 	/// </summary>
-	public virtual void OnDestroy() => Globals.deregisterSound(((UnityEngine.Component)this).gameObject.audio);
+	public virtual void OnDestroy() => Globals.deregisterSound(gameObject.audio);
 	public virtual void Main()
 	{
 	}

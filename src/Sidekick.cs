@@ -35,7 +35,7 @@ public class Sidekick : Drone
 	public override void init(GameObject g)
 	{
 		base.init(g);
-		this.setAnimationSpeed((double)1f);
+		this.setAnimationSpeed(1);
 		this.points = 0;
 		this.damage = 0;
 		this.collisionRadius = 3f;
@@ -44,7 +44,7 @@ public class Sidekick : Drone
 		complaints.Add("dontTouchMe");
 		Dictionary<string,float> props = this.setAnimatorProperties();
 		AnimatorProperties.getInstance().fillMissingValues(props);
-		AnimatorProperties.getInstance().map[((GameObject)this.gameObject.transform.GetChild(0).gameObject)] = props;
+		AnimatorProperties.getInstance().map[this.gameObject.transform.GetChild(0).gameObject] = props;
 	}
 
 	public override float getInnerCollisionRadius()
@@ -234,7 +234,7 @@ public class Sidekick : Drone
 		}
 		else
 		{
-			((GameObject)this.gameObject.transform.GetChild(0).gameObject).renderer.enabled = false;
+			this.gameObject.transform.GetChild(0).gameObject.renderer.enabled = false;
 		}
 		this.hittable = false;
 	}
@@ -249,7 +249,7 @@ public class Sidekick : Drone
 		Vector2 start = new Vector2(100.0f, 8.0f);
 		Vector2 destination = new Vector2(35.0f, 8.0f);
 		if (this.gameObject == null) this.gameObject = GameObject.Find("AdamsSidekick");
-		((GameObject)this.gameObject.transform.GetChild(0).gameObject).renderer.enabled = true;
+		this.gameObject.transform.GetChild(0).gameObject.renderer.enabled = true;
 		if (moveIn)
 		{
 			this.coordinates = start;
@@ -435,7 +435,7 @@ public class Sidekick : Drone
 			this.addToAbstractCoords(new Vector2((Globals.getSmoothDeltaTime() * 75.0f), 0.0f));
 			yield return null;
 		}
-		((GameObject)this.gameObject.transform.GetChild(0).gameObject).renderer.enabled = false;
+		this.gameObject.transform.GetChild(0).gameObject.renderer.enabled = false;
 		yield return null;
 	}
 

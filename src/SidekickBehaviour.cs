@@ -96,7 +96,7 @@ public class SidekickBehaviour : MonoBehaviour
         // The idle node is handed to the current first action, whose send callback re-inserts it
         // at the front of the queue.
         instance.actions[0].send(new ActionNode("idle", idleAction, sendToSidekick));
-        Frogo frogo = (Frogo)Frogo.getMe();
+        Frogo frogo = Frogo.getMe();
         frogo.stopTalking();
         frogo.actions.Clear();
         frogo.actions.Add(new ActionNode("idle", new FunctionCallable(args => frogo.idleFunction((ActionNode)args[0])), new FunctionCallable(args => frogo.idleHandler((ActionNode)args[0]))));
@@ -109,7 +109,7 @@ public class SidekickBehaviour : MonoBehaviour
         pointLight.intensity = 0;
         Globals.stopClipByName(GameObject.Find("Meteor"), "impactExplosion");
         Globals.stopClipByName(GameObject.Find("Meteor"), "fallingMeteor");
-        (((Animation)(((Animation)GameObject.Find("Meteor").GetComponent<Animation>())))).animation.Stop();
+        GameObject.Find("Meteor").GetComponent<Animation>().animation.Stop();
         // Moves the meteor far off-screen instead of destroying it, so later lookups by name still
         // find it.
         GameObject.Find("Meteor").transform.position = new Vector3(-18337.55f, 20, 680.0081f);

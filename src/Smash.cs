@@ -31,17 +31,17 @@ public class Smash : Collidable
     /// </summary>
     public virtual void show(float row)
     {
-        animator = ((AnimateMe)(GameObject.Find("Smash").transform).GetComponent<AnimateMe>()).animator;
+        animator = GameObject.Find("Smash").transform.GetComponent<AnimateMe>().animator;
         animator.reset();
         Dictionary<string, float> props = animator.props;
         props["rowNum"] = row;
         animator.setStaticProps();
         // Placed at the tongue target so the effect appears where the tongue hit.
         coordinates = TongueTarget.getInstance().coordinates;
-        ((Renderer)this.gameObject.renderer).enabled = true;
+        this.gameObject.renderer.enabled = true;
         animator.registerCallback(new FunctionCallable(delegate(object[] args)
         {
-            return ((Renderer)this.gameObject.renderer).enabled = false;
+            return this.gameObject.renderer.enabled = false;
         }
 ));
         animator.resume();

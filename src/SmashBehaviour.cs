@@ -15,7 +15,7 @@ public class SmashBehaviour : MonoBehaviour
         smashInstance = Smash.getInstance();
         smashInstance.theTransform = smash.gameObject.transform;
         smashInstance.gameObject = smash;
-        ((Renderer)smash.renderer).enabled = false;
+        smash.renderer.enabled = false;
         StringInstanceMap.addObject(smash, smashInstance);
         smashInstance.coordinates = new Vector2(0, 0);
     }

@@ -2274,9 +2274,8 @@ public class SpawnerProperties
 	public virtual void setProps(Type[] prototypeType, string spawnerName)
 	{
 		CollidableList collidableList;
-		// The cast to Array only reads Length. Entries are visited in array order, and a repeated
-		// type yields one drone per occurrence.
-		for (int i = 0; i < ((Array)prototypeType).Length; i++)
+		// Entries are visited in array order, and a repeated type yields one drone per occurrence.
+		for (int i = 0; i < prototypeType.Length; i++)
 		{
 			// The null test on the Type comes first and short-circuits the dictionary lookup. The
 			// lookup throws KeyNotFoundException for a type that init never registered. The
@@ -2287,8 +2286,7 @@ public class SpawnerProperties
 				// The DroneBehaviour sits on the template's first child, not on the template
 				// itself. A template with no children throws here. If the first child lacks the
 				// component, the init call below throws NullReferenceException.
-				DroneBehaviour droneBehaviour = (DroneBehaviour)((Component)this.prototypes[prototypeType[i]].transform.GetChild(0)).GetComponent(typeof(DroneBehaviour));
-				DroneBehaviour behaviour = droneBehaviour;
+				DroneBehaviour droneBehaviour = (DroneBehaviour)this.prototypes[prototypeType[i]].transform.GetChild(0).GetComponent(typeof(DroneBehaviour));
 				// Creates a new drone of the listed type through its public parameterless
 				// constructor. A type without one makes Activator throw MissingMethodException.
 				object obj = Activator.CreateInstance(prototypeType[i], new object[0]);
@@ -2299,7 +2297,7 @@ public class SpawnerProperties
 				{
 					obj = RuntimeServices.Coerce(obj, typeof(Drone));
 				}
-				behaviour.init((Drone)obj);
+				droneBehaviour.init((Drone)obj);
 				// The list receives the behaviour's instance field as it stands after init. That
 				// value is read back from the template's behaviour, not taken from obj directly.
 				Drone instance = droneBehaviour.instance;

@@ -56,7 +56,7 @@ public class StopHere : Collidable
 	}
 	public override Vector3 transformToNaturalCoords()
 	{
-		coordinates = ((Transformer)this).getAbstractCoords(gameObject.transform.position);
+		coordinates = getAbstractCoords(gameObject.transform.position);
 		return gameObject.transform.position;
 	}
 	/// <summary>

@@ -475,8 +475,8 @@ public class Tongue : Collidable {
 		    Drone e = other as Drone;
 		    // Objects named with "Adams" are skipped unless the name also has "Clone" or
 		    // "Sidekick".
-		    if ((UnityEngine.Object)StringInstanceMap.invertedMap[other] != null && (!((UnityEngine.Object)StringInstanceMap.invertedMap[other]).name.Contains("Adams") || ((UnityEngine.Object)StringInstanceMap.invertedMap[other]).name.Contains("Clone")
-           || ((UnityEngine.Object)StringInstanceMap.invertedMap[other]).name.Contains("Sidekick"))) {
+		    if (StringInstanceMap.invertedMap[other] != null && (!StringInstanceMap.invertedMap[other].name.Contains("Adams") || StringInstanceMap.invertedMap[other].name.Contains("Clone")
+           || StringInstanceMap.invertedMap[other].name.Contains("Sidekick"))) {
 		        // A cheap box test runs before the exact distance maths.
 		        bool inBox = c.boundingBoxCheck(e);
 
