@@ -931,7 +931,7 @@ public partial class Globals : MonoBehaviour
 		paused = b;
 		toggleBlur(b);
 		toggleAllAnimations();
-		MovingContainer.getInstance().lastSpawnTime = ((b) ? -1 : 0);
+		MovingContainer.getInstance().timeSinceSpawn = ((b) ? -1 : 0);
 		// While playing the button is always shown; while paused it is shown only on the game-over
 		// screen.
 		showPauseButton = ((b && end) || !b);

@@ -19,7 +19,7 @@ public class MovingContainer : Collidable
 	public static MovingContainer instance;
 
 	public LevelMarker lastLevelMarker;
-	public float lastSpawnTime;
+	public float timeSinceSpawn;
 	public float nextSpawnTime;
 	public bool reset;
 	public float speed = 5f;
@@ -90,7 +90,7 @@ public class MovingContainer : Collidable
         moving = true;
 		isInitiator = true;
 		collisionRadius = 10;
-		lastSpawnTime = -1;
+		timeSinceSpawn = -1;
 		Observer.getInstance().registerListener(
 			"activateLevelMarkerCollisions",
 			this,
@@ -262,13 +262,13 @@ public class MovingContainer : Collidable
 
 	public virtual void spawnEnemies()
 	{
-		// Spawning is off while lastSpawnTime is negative, which init sets and delayedStart
+		// Spawning is off while timeSinceSpawn is negative, which init sets and delayedStart
 		// clears.
-		if (lastSpawnTime >= 0)
+		if (timeSinceSpawn >= 0)
 		{
 			// Spawns once the counter has caught up with nextSpawnTime; the tolerance absorbs
 			// float error.
-			if (nextSpawnTime - lastSpawnTime <= 0.001f)
+			if (nextSpawnTime - timeSinceSpawn <= 0.001f)
 			{
 				if (SpawnerProperties.getInstance().levelEnemyMap.ContainsKey(
 					lastLevelMarker.world + lastLevelMarker.level
@@ -294,7 +294,7 @@ public class MovingContainer : Collidable
 					}
 					// The counter restarts and the next interval is drawn from a normal
 					// distribution with the level's mean and sigma.
-					lastSpawnTime = 0;
+					timeSinceSpawn = 0;
 					nextSpawnTime = Globals.normallyDistributedRandomValue(
 						epm.avgEnemySpawnTime,
 						epm.enemySpawnTimeSigma
@@ -303,7 +303,7 @@ public class MovingContainer : Collidable
 			}
 			else
 			{
-				lastSpawnTime += Time.deltaTime;
+				timeSinceSpawn += Time.deltaTime;
 			}
 		}
 	}
@@ -352,7 +352,7 @@ public class MovingContainer : Collidable
 			yield return null;
 		}
 		start();
-		lastSpawnTime = 0;
+		timeSinceSpawn = 0;
 		Observer.getInstance().fireEvent("killTutorialFlysAndDontSpawnThemNoMo");
 		// lastLevelMarker must be set by now, otherwise this throws.
 		if (SpawnerProperties.getInstance().levelEnemyMap.ContainsKey(lastLevelMarker.world + lastLevelMarker.level)

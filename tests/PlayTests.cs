@@ -62,7 +62,7 @@ public class PlayTests
         EatTheTutorialFlies();
         Assert.Equal(9, Globals.foodEaten);
         Assert.True(MovingContainer.getInstance().moving);
-        Assert.True(MovingContainer.getInstance().lastSpawnTime >= 0);
+        Assert.True(MovingContainer.getInstance().timeSinceSpawn >= 0);
         Host.Do("frames 100");
         Assert.Contains("skGreat", AudioSource.played);
     }
