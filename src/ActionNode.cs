@@ -13,7 +13,7 @@ public class ActionNode
 	public string label;
 	public bool finished;
 	public IEnumerator gen;
-	public ActionNode obj;
+	public ActionNode current;
 	private bool initialized;
 	public ActionNode(string label, ICallable fun, ICallable handler)
 	{
@@ -25,9 +25,9 @@ public class ActionNode
 		handleMessage = handler;
 		this.label = label;
 		this.fun = fun;
-		// obj moves along the chain as each coroutine finishes, and the getters read from
+		// current moves along the chain as each coroutine finishes, and the getters read from
 		// whichever node is current.
-		obj = this;
+		current = this;
 		// fun is called right away, so the coroutine is created at construction and does not wait
 		// for the first next call.
 		object result = this.fun.Call(new object[]{this});
@@ -47,7 +47,7 @@ public class ActionNode
 		);
 		this.label = label;
 		this.fun = fun;
-		obj = this;
+		current = this;
 		object result = this.fun.Call(new object[]{this});
 		if (!(result is IEnumerator))
 			result = Boo.Lang.Runtime.RuntimeServices.Coerce(result, typeof(IEnumerator));
@@ -65,23 +65,23 @@ public class ActionNode
 	}
 	public virtual void send(ActionNode node)
 	{
-		obj.propagateMessage(node);
+		current.propagateMessage(node);
 	}
 	public virtual void propagateMessage(ActionNode node)
 	{
-		obj.handleMessage.Call(new object[]{node});
+		current.handleMessage.Call(new object[]{node});
 	}
 	public virtual IEnumerator getFun()
 	{
-		return obj.gen;
+		return current.gen;
 	}
 	public virtual ActionNode getChild()
 	{
-		return obj.child;
+		return current.child;
 	}
 	public virtual string getLabel()
 	{
-		return obj.label;
+		return current.label;
 	}
 	public virtual bool next()
 	{
@@ -101,16 +101,16 @@ public class ActionNode
 		bool res = getFun().MoveNext();
 		if (!res)
 		{
-			// A finished node with no child resets obj to this and returns false, which marks the
+			// A finished node with no child resets current to this and returns false, which marks the
 			// whole chain as done.
-			obj = getChild();
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(obj, null))
+			current = getChild();
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(current, null))
 			{
-				obj = this;
+				current = this;
 				return false;
 			}
 			else
-				return obj.next(name);
+				return current.next(name);
 		}
 		else
 			return res;

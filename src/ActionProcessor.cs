@@ -25,7 +25,7 @@ public class ActionProcessor
 				// extra frame passes.
 				while (actions.Count > 0 && actions[0].next(this.ToString()))
 				{
-					currentAction = actions[0].obj;
+					currentAction = actions[0].current;
 					yield return null;
 				}
 				if (actions.Count > 0) actions.RemoveAt(0);

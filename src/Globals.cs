@@ -1053,8 +1053,8 @@ public partial class Globals : MonoBehaviour
 	
 	public static Drone getClosestEnemy()
 	{
-		float closestEnemy = 0;
-		Drone d = null;
+		float closestDistance = 0;
+		Drone closest = null;
 		foreach (GameObject obj in enemies)
 		{
 			Drone enemy = (obj.transform.GetComponent(typeof(DroneBehaviour)) as DroneBehaviour).instance;
@@ -1062,23 +1062,23 @@ public partial class Globals : MonoBehaviour
 			// A distance of zero counts as "nothing found yet", so an enemy in exactly the frog's
 			// position is replaced by the next one in the list. Returns null when the list is
 			// empty.
-			if (closestEnemy == 0)
+			if (closestDistance == 0)
 			{
-				closestEnemy = (Frogo.getMe().coordinates - enemy.coordinates).sqrMagnitude;
-				d = enemy;
+				closestDistance = (Frogo.getMe().coordinates - enemy.coordinates).sqrMagnitude;
+				closest = enemy;
 			}
 			else
 			{
-				float curr = (Frogo.getMe().coordinates - enemy.coordinates).sqrMagnitude;
-				if (curr < closestEnemy)
+				float distance = (Frogo.getMe().coordinates - enemy.coordinates).sqrMagnitude;
+				if (distance < closestDistance)
 				{
-					closestEnemy = curr;
-					d = enemy;
+					closestDistance = distance;
+					closest = enemy;
 				}
 			}
 		}
 		
-		return d;
+		return closest;
 	}
 	
 	public static void unloadOtherWorlds(string world)
