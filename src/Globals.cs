@@ -1215,21 +1215,17 @@ public partial class Globals : MonoBehaviour
 		if (loadingTex)
 		{
 			loadingTex.gameObject.SetActive(true);
-			float screenWidth = Screen.width;
 			Rect inset = loadingTex.guiTexture.pixelInset;
-			inset.width = screenWidth;
+			inset.width = Screen.width;
 			loadingTex.guiTexture.pixelInset = inset;
-			float screenHeight = Screen.height;
 			inset = loadingTex.guiTexture.pixelInset;
-			inset.height = screenHeight;
+			inset.height = Screen.height;
 			loadingTex.guiTexture.pixelInset = inset;
-			float xpos = -Screen.width / 2f;
 			inset = loadingTex.guiTexture.pixelInset;
-			inset.x = xpos;
+			inset.x = -Screen.width / 2f;
 			loadingTex.guiTexture.pixelInset = inset;
-			float ypos = -Screen.height / 2f;
 			inset = loadingTex.guiTexture.pixelInset;
-			inset.y = ypos;
+			inset.y = -Screen.height / 2f;
 			loadingTex.guiTexture.pixelInset = inset;
 		}
 

@@ -85,8 +85,6 @@ public class MovingContainer : Collidable
 
 	public virtual void init()
 	{
-		// Captured so the listener delegates below refer to this instance.
-		var movingContainer = this;
         moving = true;
 		isInitiator = true;
 		collisionRadius = 10;
@@ -114,7 +112,7 @@ public class MovingContainer : Collidable
 					}
 				}
 				Globals.gameStart = true;
-				movingContainer.collidableWithLevelMarker = true;
+				collidableWithLevelMarker = true;
 			})
 			);
 		// One iterator shared by every TutorialFlyDied event: each event advances it one step, so

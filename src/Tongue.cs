@@ -383,15 +383,11 @@ public class Tongue : Collidable {
 	private IEnumerator prepareToEat(ActionNode action, Texture tex, Vector3 scaling, Drone instance) {
 			if (tex != null) {
 				Vector3 parentScale = TongueBehaviour.tongueTip.renderer.transform.parent.localScale;
-				float tempRatio;
 				// Divides by the parent scale so the tip's world width matches the prey's
 				// scaling.x. size and tongueSpeed stay changed until init resets them.
-				tempRatio = scaling.x / parentScale.x;
-				
-				Vector3 tempScale;
-				tempScale = TongueBehaviour.tongueTip.renderer.transform.localScale;
-				tempScale.x = tempRatio;
-				TongueBehaviour.tongueTip.renderer.transform.localScale = tempScale;
+				Vector3 tipScale = TongueBehaviour.tongueTip.renderer.transform.localScale;
+				tipScale.x = scaling.x / parentScale.x;
+				TongueBehaviour.tongueTip.renderer.transform.localScale = tipScale;
 				TongueBehaviour.tongueTip.renderer.material.SetTexture("_MainTex", tex);
 				size = scaling.z;
 				tongueSpeed = 1000;
