@@ -385,33 +385,33 @@ public class Menu : MonoBehaviour {
 			if(showGameOver) {
 			}
 			else if(showMainMenu) {
-				GUIStyle btnStyle3 = new GUIStyle();
-				btnStyle3.active.background = fbTexPop;
-				btnStyle3.normal.background = fbTex;
+				GUIStyle fbStyle = new GUIStyle();
+				fbStyle.active.background = fbTexPop;
+				fbStyle.normal.background = fbTex;
 				
 				// Social buttons are placed in multiples of their own size, so they keep their
 				// layout at any screen scale.
-				if (GUI.Button(new Rect(Screen.width - 1.3f * socialButtonWidth, 1.3f * socialButtonHeight, socialButtonWidth, socialButtonHeight), String.Empty, btnStyle3)) {
+				if (GUI.Button(new Rect(Screen.width - 1.3f * socialButtonWidth, 1.3f * socialButtonHeight, socialButtonWidth, socialButtonHeight), String.Empty, fbStyle)) {
 					playButtonSound();
 					setShowMainMenu(false);
 					setShowFBConfirmation(true);
 				}
 
-				GUIStyle btnStyle314 = new GUIStyle();
-				btnStyle314.active.background = twitterTexPop;
-				btnStyle314.normal.background = twitterTex;
+				GUIStyle twitterStyle = new GUIStyle();
+				twitterStyle.active.background = twitterTexPop;
+				twitterStyle.normal.background = twitterTex;
 				
-				if (GUI.Button(new Rect(Screen.width - 2 * socialButtonWidth, 0.45f * socialButtonHeight, socialButtonWidth, socialButtonHeight), String.Empty, btnStyle314)) {
+				if (GUI.Button(new Rect(Screen.width - 2 * socialButtonWidth, 0.45f * socialButtonHeight, socialButtonWidth, socialButtonHeight), String.Empty, twitterStyle)) {
 					playButtonSound();
 					setShowMainMenu(false);
 					setShowTwitterConfirmation(true);
 				}
 				
-				GUIStyle btnStyle36 = new GUIStyle();
-				btnStyle36.active.background = creditsTexPop;
-				btnStyle36.normal.background = creditsTex;
+				GUIStyle creditsStyle = new GUIStyle();
+				creditsStyle.active.background = creditsTexPop;
+				creditsStyle.normal.background = creditsTex;
 				
-				if (GUI.Button(new Rect(0.3f * socialButtonWidth, 1.3f * socialButtonHeight, socialButtonWidth, socialButtonHeight), String.Empty, btnStyle36)) {
+				if (GUI.Button(new Rect(0.3f * socialButtonWidth, 1.3f * socialButtonHeight, socialButtonWidth, socialButtonHeight), String.Empty, creditsStyle)) {
 					playButtonSound();
 					setShowMainMenu(false);
 					setShowOptionsMenu(false);
@@ -420,11 +420,11 @@ public class Menu : MonoBehaviour {
 					Observer.getInstance().fireEvent("credits");
 				}
 		
-				GUIStyle btnStyle35 = new GUIStyle();
-				btnStyle35.active.background = achievementsTexPop;
-				btnStyle35.normal.background = achievementsTex;
+				GUIStyle achievementsStyle = new GUIStyle();
+				achievementsStyle.active.background = achievementsTexPop;
+				achievementsStyle.normal.background = achievementsTex;
 				
-				if (GUI.Button(new Rect(1 * socialButtonWidth, 0.45f * socialButtonHeight, socialButtonWidth, socialButtonHeight), String.Empty, btnStyle35)) {
+				if (GUI.Button(new Rect(1 * socialButtonWidth, 0.45f * socialButtonHeight, socialButtonWidth, socialButtonHeight), String.Empty, achievementsStyle)) {
 					playButtonSound();
 					setShowOptionsMenu(false);
 					setShowCredits(false);
@@ -432,23 +432,23 @@ public class Menu : MonoBehaviour {
 					setShowAchievements(true);
 				}
 		
-				GUIStyle btnStyle2 = new GUIStyle();
-				btnStyle2.active.background = newGameTexPop;
-				btnStyle2.normal.background = newGameTex;
+				GUIStyle newGameStyle = new GUIStyle();
+				newGameStyle.active.background = newGameTexPop;
+				newGameStyle.normal.background = newGameTex;
 				
-				if (GUI.Button(new Rect(screenImageLeft, screenImageTop - 2 * (buttonHeight + 10), buttonWidth, buttonHeight), String.Empty, btnStyle2)) {
+				if (GUI.Button(new Rect(screenImageLeft, screenImageTop - 2 * (buttonHeight + 10), buttonWidth, buttonHeight), String.Empty, newGameStyle)) {
 					playButtonSound();
 					setShowMainMenu(false);
 					setShowConfirmation(true);
 				}
 				
-				GUIStyle btnStyle6 = new GUIStyle();
+				GUIStyle continueStyle = new GUIStyle();
 				// Once the game has ended, this button switches to its try-again look and
 				// behaviour.
-				btnStyle6.active.background = (Globals.end ? tryAgainTexPop : contGameTexPop);
-				btnStyle6.normal.background = (Globals.end ? tryAgainTex : contGameTex);
+				continueStyle.active.background = (Globals.end ? tryAgainTexPop : contGameTexPop);
+				continueStyle.normal.background = (Globals.end ? tryAgainTex : contGameTex);
 				
-				if (GUI.Button(new Rect(screenImageLeft, screenImageTop - (buttonHeight + 10), buttonWidth, buttonHeight), String.Empty, btnStyle6)) {
+				if (GUI.Button(new Rect(screenImageLeft, screenImageTop - (buttonHeight + 10), buttonWidth, buttonHeight), String.Empty, continueStyle)) {
 					playButtonSound();
 					if(Globals.end) {
 						// Try again rebuilds the game state and reloads the level saved under the
@@ -461,31 +461,31 @@ public class Menu : MonoBehaviour {
 					Globals.freshStart = false;
 				}
 		
-				GUIStyle btnStyle4 = new GUIStyle();
-				btnStyle4.active.background = mapTexPop;
-				btnStyle4.normal.background = mapTex;
+				GUIStyle mapStyle = new GUIStyle();
+				mapStyle.active.background = mapTexPop;
+				mapStyle.normal.background = mapTex;
 				
-				if (GUI.Button(new Rect(screenImageLeft, screenImageTop, buttonWidth, buttonHeight), String.Empty, btnStyle4)) {
+				if (GUI.Button(new Rect(screenImageLeft, screenImageTop, buttonWidth, buttonHeight), String.Empty, mapStyle)) {
 					playButtonSound();
 					setShowMainMenu(false);
 					setShowMap(true);
 				}
 						
-				GUIStyle btnStyle5 = new GUIStyle();
-				btnStyle5.active.background = optionsTexPop;
-				btnStyle5.normal.background = optionsTex;
+				GUIStyle optionsStyle = new GUIStyle();
+				optionsStyle.active.background = optionsTexPop;
+				optionsStyle.normal.background = optionsTex;
 				
-				if (GUI.Button(new Rect(screenImageLeft, screenImageTop + (buttonHeight + 10), buttonWidth, buttonHeight), String.Empty, btnStyle5)) {
+				if (GUI.Button(new Rect(screenImageLeft, screenImageTop + (buttonHeight + 10), buttonWidth, buttonHeight), String.Empty, optionsStyle)) {
 					playButtonSound();
 					setShowMainMenu(false);
 					setShowOptionsMenu(true);
 				}
 			
-				GUIStyle btnStyle313 = new GUIStyle();
-				btnStyle313.active.background = highscoreTexPop;
-				btnStyle313.normal.background = highscoreTex;
+				GUIStyle highscoreStyle = new GUIStyle();
+				highscoreStyle.active.background = highscoreTexPop;
+				highscoreStyle.normal.background = highscoreTex;
 				
-				if (GUI.Button(new Rect(screenImageLeft, screenImageTop + 2 * (buttonHeight + 10), buttonWidth, buttonHeight), String.Empty, btnStyle313)) {
+				if (GUI.Button(new Rect(screenImageLeft, screenImageTop + 2 * (buttonHeight + 10), buttonWidth, buttonHeight), String.Empty, highscoreStyle)) {
 					playButtonSound();
 					setShowMainMenu(false);
 					setShowHighscore(true);
@@ -511,24 +511,24 @@ public class Menu : MonoBehaviour {
 				// centred on the button row.
 				GUI.Label(new Rect((Screen.width - lblW) / 2 + 75 * Globals.screenScale.x, screenImageTop - lblH / 2, lblW, lblH), confirmationFBTex);
 
-				GUIStyle btnStyle15 = new GUIStyle();
-				btnStyle15.active.background = highscoreOkTexPop;
-				btnStyle15.normal.background = highscoreOkTex;
+				GUIStyle okStyle = new GUIStyle();
+				okStyle.active.background = highscoreOkTexPop;
+				okStyle.normal.background = highscoreOkTex;
 		
 				// Yes and no buttons sit to either side of the centre point, each offset by half a
 				// button width plus 10.
-				if (GUI.Button(new Rect(screenImageLeft - (btnW / 2 + 10), screenImageTop, btnW, btnH), String.Empty, btnStyle15)) {
+				if (GUI.Button(new Rect(screenImageLeft - (btnW / 2 + 10), screenImageTop, btnW, btnH), String.Empty, okStyle)) {
 					playButtonSound();
 					setShowFBConfirmation(false);
 					setShowHighscore(true);
 					SocialStuff.getInstance().shareOnFB();
 				}
 				
-				GUIStyle btnStyle3 = new GUIStyle();
-				btnStyle3.active.background = cancelTexPop;
-				btnStyle3.normal.background = cancelTex;
+				GUIStyle cancelStyle = new GUIStyle();
+				cancelStyle.active.background = cancelTexPop;
+				cancelStyle.normal.background = cancelTex;
 				
-				if (GUI.Button(new Rect(screenImageLeft + (btnW / 2 + 10), screenImageTop, btnW, btnH), String.Empty, btnStyle3)) {
+				if (GUI.Button(new Rect(screenImageLeft + (btnW / 2 + 10), screenImageTop, btnW, btnH), String.Empty, cancelStyle)) {
 					playButtonSound();
 					setShowFBConfirmation(false);
 					setShowMainMenu(true);
@@ -547,22 +547,22 @@ public class Menu : MonoBehaviour {
 				
 				GUI.Label(new Rect((Screen.width - lblW) / 2 + 75 * Globals.screenScale.x, screenImageTop - lblH / 2, lblW, lblH), confirmationTwitterTex);
 		
-				GUIStyle btnStyle151 = new GUIStyle();
-				btnStyle151.active.background = highscoreOkTexPop;
-				btnStyle151.normal.background = highscoreOkTex;
+				GUIStyle okStyle = new GUIStyle();
+				okStyle.active.background = highscoreOkTexPop;
+				okStyle.normal.background = highscoreOkTex;
 		
-				if (GUI.Button(new Rect(screenImageLeft - (btnW / 2 + 10), screenImageTop, btnW, btnH), String.Empty, btnStyle151)) {
+				if (GUI.Button(new Rect(screenImageLeft - (btnW / 2 + 10), screenImageTop, btnW, btnH), String.Empty, okStyle)) {
 					playButtonSound();
 					setShowTwitterConfirmation(false);
 					setShowHighscore(true);
 					SocialStuff.getInstance().shareOnTwitter();
 				}
 				
-				GUIStyle btnStyle31 = new GUIStyle();
-				btnStyle31.active.background = cancelTexPop;
-				btnStyle31.normal.background = cancelTex;
+				GUIStyle cancelStyle = new GUIStyle();
+				cancelStyle.active.background = cancelTexPop;
+				cancelStyle.normal.background = cancelTex;
 				
-				if (GUI.Button(new Rect(screenImageLeft + (btnW / 2 + 10), screenImageTop, btnW, btnH), String.Empty, btnStyle31)) {
+				if (GUI.Button(new Rect(screenImageLeft + (btnW / 2 + 10), screenImageTop, btnW, btnH), String.Empty, cancelStyle)) {
 					playButtonSound();
 					setShowTwitterConfirmation(false);
 					setShowMainMenu(true);
@@ -591,39 +591,39 @@ public class Menu : MonoBehaviour {
 				
 				// A toggle returns its new state; a difference from the stored flag means the user
 				// clicked it this frame.
-				bool wasMusicEnabled = GUI.Toggle(new Rect(screenImageLeft + bgWidth - curToggle, screenImageTop + start * toggleHeight, labelWidth, labelHeight), Globals.musicEnabled, String.Empty);
-				if(wasMusicEnabled != Globals.musicEnabled) {
+				bool musicEnabled = GUI.Toggle(new Rect(screenImageLeft + bgWidth - curToggle, screenImageTop + start * toggleHeight, labelWidth, labelHeight), Globals.musicEnabled, String.Empty);
+				if(musicEnabled != Globals.musicEnabled) {
 					playButtonSound();
-					Globals.musicEnabled = wasMusicEnabled;
+					Globals.musicEnabled = musicEnabled;
 					// Settings are stored as 1 for on and 0 for off, and saved right away so they
 					// survive the app being killed.
-					PlayerPrefs.SetInt("music", !wasMusicEnabled ? 0 : 1);
+					PlayerPrefs.SetInt("music", !musicEnabled ? 0 : 1);
 					PlayerPrefs.Save();
-					Globals.musicOn(wasMusicEnabled);
+					Globals.musicOn(musicEnabled);
 				}
 				
-				bool wasSfxEnabled = GUI.Toggle(new Rect(screenImageLeft + bgWidth - curToggle, screenImageTop + (start + dist) * toggleHeight, labelWidth, labelHeight), Globals.sfxEnabled, String.Empty);
-				if(wasSfxEnabled != Globals.sfxEnabled) {
+				bool sfxEnabled = GUI.Toggle(new Rect(screenImageLeft + bgWidth - curToggle, screenImageTop + (start + dist) * toggleHeight, labelWidth, labelHeight), Globals.sfxEnabled, String.Empty);
+				if(sfxEnabled != Globals.sfxEnabled) {
 					playButtonSound();
-					Globals.sfxEnabled = wasSfxEnabled;
-					PlayerPrefs.SetInt("sfx", !wasSfxEnabled ? 0 : 1);
+					Globals.sfxEnabled = sfxEnabled;
+					PlayerPrefs.SetInt("sfx", !sfxEnabled ? 0 : 1);
 					PlayerPrefs.Save();
-					Globals.sfxOn(wasSfxEnabled);
+					Globals.sfxOn(sfxEnabled);
 				}
 				
-				bool wasSubEnabled = GUI.Toggle(new Rect(screenImageLeft + bgWidth - curToggle, screenImageTop + (start + 2 * dist) * toggleHeight, labelWidth, labelHeight), Globals.subEnabled, String.Empty);
-				if(wasSubEnabled != Globals.subEnabled) {
+				bool subEnabled = GUI.Toggle(new Rect(screenImageLeft + bgWidth - curToggle, screenImageTop + (start + 2 * dist) * toggleHeight, labelWidth, labelHeight), Globals.subEnabled, String.Empty);
+				if(subEnabled != Globals.subEnabled) {
 					playButtonSound();
-					Globals.subEnabled = wasSubEnabled;
-					PlayerPrefs.SetInt("subtitles", !wasSubEnabled ? 0 : 1);
+					Globals.subEnabled = subEnabled;
+					PlayerPrefs.SetInt("subtitles", !subEnabled ? 0 : 1);
 					PlayerPrefs.Save();
 				}
 				
-				bool wasVibrationEnabled = GUI.Toggle(new Rect(screenImageLeft + bgWidth - curToggle, screenImageTop + (start + 3 * dist) * toggleHeight, labelWidth, labelHeight), Globals.vibEnabled, String.Empty);
-				if(wasVibrationEnabled != Globals.vibEnabled) {
+				bool vibrationEnabled = GUI.Toggle(new Rect(screenImageLeft + bgWidth - curToggle, screenImageTop + (start + 3 * dist) * toggleHeight, labelWidth, labelHeight), Globals.vibEnabled, String.Empty);
+				if(vibrationEnabled != Globals.vibEnabled) {
 					playButtonSound();
-					Globals.vibEnabled = wasVibrationEnabled;
-					PlayerPrefs.SetInt("vibration", !wasVibrationEnabled ? 0 : 1);
+					Globals.vibEnabled = vibrationEnabled;
+					PlayerPrefs.SetInt("vibration", !vibrationEnabled ? 0 : 1);
 					PlayerPrefs.Save();				
 				}
 					
@@ -645,11 +645,11 @@ public class Menu : MonoBehaviour {
 			
 				GUI.Label(new Rect((Screen.width - lblW) / 2 + 75 * Globals.screenScale.x, screenImageTop - lblH / 2, lblW, lblH), confirmationTex);
 
-				GUIStyle btnStyle115 = new GUIStyle();
-				btnStyle115.active.background = yesTexPop;
-				btnStyle115.normal.background = yesTex;
+				GUIStyle yesStyle = new GUIStyle();
+				yesStyle.active.background = yesTexPop;
+				yesStyle.normal.background = yesTex;
 				
-				if (GUI.Button(new Rect(screenImageLeft - (btnW / 2 + 10), screenImageTop, btnW, btnH), String.Empty, btnStyle115)) {
+				if (GUI.Button(new Rect(screenImageLeft - (btnW / 2 + 10), screenImageTop, btnW, btnH), String.Empty, yesStyle)) {
 					playButtonSound();
 					
 					// Clearing this flag lets the intro video play again for the new game.
@@ -662,11 +662,11 @@ public class Menu : MonoBehaviour {
 					TimerList.getInstance().disableAll();
 				}
 				
-				GUIStyle btnStyle11 = new GUIStyle();
-				btnStyle11.active.background = noTexPop;
-				btnStyle11.normal.background = noTex;
+				GUIStyle noStyle = new GUIStyle();
+				noStyle.active.background = noTexPop;
+				noStyle.normal.background = noTex;
 				
-				if (GUI.Button(new Rect(screenImageLeft + (btnW / 2 + 10), screenImageTop, btnW, btnH), String.Empty, btnStyle11)) {
+				if (GUI.Button(new Rect(screenImageLeft + (btnW / 2 + 10), screenImageTop, btnW, btnH), String.Empty, noStyle)) {
 					playButtonSound();
 					setShowConfirmation(false);
 					setShowMainMenu(true);
