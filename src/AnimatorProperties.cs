@@ -22,12 +22,12 @@ public class AnimatorProperties {
 	public virtual void fillMissingValues(System.Collections.Generic.Dictionary<string, float> prop) {
 		System.Collections.Generic.KeyValuePair<string, float> kv;
 		{
-			System.Collections.IEnumerator enumerator0_ = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(defaultMap);
-			while (enumerator0_.MoveNext()) {
-				kv = (System.Collections.Generic.KeyValuePair<string, float>)enumerator0_.Current;
+			System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(defaultMap);
+			while (enumerator.MoveNext()) {
+				kv = (System.Collections.Generic.KeyValuePair<string, float>)enumerator.Current;
 				if (!prop.ContainsKey(kv.Key)) {
 					prop.Add(kv.Key,kv.Value);
-					UnityScript.Lang.UnityRuntimeServices.Update(enumerator0_, kv);
+					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, kv);
 				}
 			}
 		}
@@ -52,105 +52,105 @@ public class AnimatorProperties {
 		// One dictionary is shared by every child of the three PapaSchaum parents. Those children
 		// all point to the same settings, so changing one changes them all.
 		System.Collections.Generic.Dictionary<string, float> tmp = new System.Collections.Generic.Dictionary<string, float>();
-		GameObject SSJFlame = GameObject.Find("PapaSchaum");
-		if (SSJFlame) {
+		GameObject papaSchaum = GameObject.Find("PapaSchaum");
+		if (papaSchaum) {
 			{
-				System.Collections.IEnumerator enumerator1_ = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(SSJFlame.transform);
-				while (enumerator1_.MoveNext()) {
-					Transform child = (Transform)enumerator1_.Current;
+				System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(papaSchaum.transform);
+				while (enumerator.MoveNext()) {
+					Transform child = (Transform)enumerator.Current;
 					tmp["colCount"] = 7;
 					tmp["fps"] = 7;
 					this.fillMissingValues(tmp);
 					this.map[child.gameObject] = tmp;
-					UnityScript.Lang.UnityRuntimeServices.Update(enumerator1_, child);
+					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 				}
 			}
 		}
-		GameObject SSJFlame1 = GameObject.Find("PapaSchaum2");
-		if (SSJFlame1) {
+		GameObject papaSchaum2 = GameObject.Find("PapaSchaum2");
+		if (papaSchaum2) {
 			{
-				System.Collections.IEnumerator enumerator2_ = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(SSJFlame1.transform);
-				while (enumerator2_.MoveNext()) {
-					Transform child1 = (Transform)enumerator2_.Current;
+				System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(papaSchaum2.transform);
+				while (enumerator.MoveNext()) {
+					Transform child = (Transform)enumerator.Current;
 					tmp["colCount"] = 7;
 					tmp["fps"] = 7;
 					this.fillMissingValues(tmp);
-					this.map[child1.gameObject] = tmp;
-					UnityScript.Lang.UnityRuntimeServices.Update(enumerator2_, child1);
+					this.map[child.gameObject] = tmp;
+					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 				}
 			}
 		}
-		GameObject SSJFlame2 = GameObject.Find("PapaSchaum3");
-		if (SSJFlame2) {
+		GameObject papaSchaum3 = GameObject.Find("PapaSchaum3");
+		if (papaSchaum3) {
 			{
-				System.Collections.IEnumerator enumerator3_ = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(SSJFlame2.transform);
-				while (enumerator3_.MoveNext()) {
-					Transform child2 = (Transform)enumerator3_.Current;
+				System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(papaSchaum3.transform);
+				while (enumerator.MoveNext()) {
+					Transform child = (Transform)enumerator.Current;
 					tmp["colCount"] = 7;
 					tmp["fps"] = 7;
 					this.fillMissingValues(tmp);
-					this.map[child2.gameObject] = tmp;
-					UnityScript.Lang.UnityRuntimeServices.Update(enumerator3_, child2);
+					this.map[child.gameObject] = tmp;
+					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 				}
 			}
 		}
 		// Unlike the loops above, each child under these tagged parents gets its own fresh
 		// dictionary.
-		GameObject[] i = GameObject.FindGameObjectsWithTag("PapaWabenei");
-		if (i != null) {
-			Transform child3;
+		GameObject[] wabeneiParents = GameObject.FindGameObjectsWithTag("PapaWabenei");
+		if (wabeneiParents != null) {
+			Transform child;
 			{
-				foreach (GameObject parent3 in i) {
+				foreach (GameObject parent in wabeneiParents) {
 					{
-						System.Collections.IEnumerator enumerator4_ = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(parent3.transform);
-						while (enumerator4_.MoveNext()) {
-							child3 = (Transform)enumerator4_.Current;
+						System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(parent.transform);
+						while (enumerator.MoveNext()) {
+							child = (Transform)enumerator.Current;
 							tmp = new System.Collections.Generic.Dictionary<string, float>();
 							tmp["colCount"] = 4;
 							tmp["fps"] = 7;
 							this.fillMissingValues(tmp);
-							this.map[child3.gameObject] = tmp;
-							UnityScript.Lang.UnityRuntimeServices.Update(enumerator4_, child3);
+							this.map[child.gameObject] = tmp;
+							UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 						}
 					}
 				}
 			}
 		}
-		GameObject[] i1 = GameObject.FindGameObjectsWithTag("PapaSchmetterling");
-		if (i1 != null) {
-			Transform child4;
+		GameObject[] schmetterlingParents = GameObject.FindGameObjectsWithTag("PapaSchmetterling");
+		if (schmetterlingParents != null) {
+			Transform child;
 			{
-				foreach (GameObject parent4 in i1) {
+				foreach (GameObject parent in schmetterlingParents) {
 					{
-						System.Collections.IEnumerator enumerator6_ = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(parent4.transform);
-						while (enumerator6_.MoveNext()) {
-							child4 = (Transform)enumerator6_.Current;
+						System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(parent.transform);
+						while (enumerator.MoveNext()) {
+							child = (Transform)enumerator.Current;
 							tmp = new System.Collections.Generic.Dictionary<string, float>();
 							tmp["colCount"] = 8;
 							tmp["fps"] = 30;
 							this.fillMissingValues(tmp);
-							this.map[child4.gameObject] = tmp;
-							UnityScript.Lang.UnityRuntimeServices.Update(enumerator6_, child4);
+							this.map[child.gameObject] = tmp;
+							UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 						}
 					}
 				}
 			}
 		}
-		GameObject[] i2 = GameObject.FindGameObjectsWithTag("PapaSchmetterling_02");
-		if (i2 != null) {
-			Transform child5;
+		GameObject[] schmetterling02Parents = GameObject.FindGameObjectsWithTag("PapaSchmetterling_02");
+		if (schmetterling02Parents != null) {
+			Transform child;
 			{
-				foreach (GameObject parent5 in i2) {
+				foreach (GameObject parent in schmetterling02Parents) {
 					{
-						System.Collections.IEnumerator enumerator8_ = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(parent5.transform);
-						while (enumerator8_.MoveNext()) {
-							child5 = (Transform)enumerator8_.Current;
+						System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(parent.transform);
+						while (enumerator.MoveNext()) {
+							child = (Transform)enumerator.Current;
 							tmp = new System.Collections.Generic.Dictionary<string, float>();
 							tmp["colCount"] = 8;
 							tmp["fps"] = 30;
 							this.fillMissingValues(tmp);
-							this.map[child5.gameObject] = tmp;
-							UnityScript.Lang.UnityRuntimeServices.Update(enumerator8_, child5);
+							this.map[child.gameObject] = tmp;
+							UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 						}
 					}
 				}
