@@ -53,7 +53,7 @@ public class Achievements
 		int i = 1;
 		while (i <= 38)
 		{
-			this.textures.Add((Texture2D)(Resources.Load(RuntimeServices.op_Addition("Textures/achievement_", i.ToString().PadLeft(2, "0"[0]))) as Texture));
+			this.textures.Add((Texture2D)(Resources.Load("Textures/achievement_" + i.ToString().PadLeft(2, '0')) as Texture));
 			i++;
 		}
 		this.texts.Add("Tutorial complete");
@@ -383,9 +383,7 @@ public class Achievements
 			this.listenerSetup(a, "gameUnPause", Achievements.valueListener(Achievements.markTime));
 			this.listenerSetup(a, "tongueDropped", Achievements.listener(d =>
 			{
-				int gots = d.gots;
-				int num = (int)Mathf.Floor(Time.time);
-				if (num - gots >= 10)
+				if ((int)Mathf.Floor(Time.time) - d.gots >= 10)
 				{
 					d.setState(true);
 				}
@@ -398,9 +396,7 @@ public class Achievements
 			this.listenerSetup(a, "gameUnPause", Achievements.valueListener(Achievements.markTime));
 			this.listenerSetup(a, "tongueDropped", Achievements.listener(d =>
 			{
-				int gots = d.gots;
-				int num = (int)Mathf.Floor(Time.time);
-				if (num - gots >= 30)
+				if ((int)Mathf.Floor(Time.time) - d.gots >= 30)
 				{
 					d.setState(true);
 				}
@@ -417,13 +413,12 @@ public class Achievements
 			{
 				if (!Globals.paused)
 				{
-					int gots = d.gots;
-					int num = (int)Mathf.Floor(Time.time);
-					if (num - gots >= 60)
+					int second = (int)Mathf.Floor(Time.time);
+					if (second - d.gots >= 60)
 					{
 						d.setState(true);
 					}
-					d.gots = num;
+					d.gots = second;
 				}
 			}));
 		})));
@@ -520,17 +515,17 @@ public class Achievements
 			// 37 is reached when all the others are unlocked.
 			this.listenerSetup(a, "achievement", Achievements.listener(d =>
 			{
-				int num = 0;
+				int unlocked = 0;
 				IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.map);
 				while (enumerator.MoveNext())
 				{
 					Achievement achievement = (Achievement)RuntimeServices.Coerce(enumerator.Current, typeof(Achievement));
 					if (achievement.state)
 					{
-						num++;
+						unlocked++;
 					}
 				}
-				if (num >= 37)
+				if (unlocked >= 37)
 				{
 					d.setState(true);
 				}
@@ -540,17 +535,15 @@ public class Achievements
 		// saved key are touched; the others keep gots 0 and their default state. The unlock flag
 		// lives under the same key with "state" appended, and is true only when the stored value
 		// is 1.
-		Achievement a;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.map);
 		while (enumerator.MoveNext())
 		{
-			Achievement achievement = (Achievement)RuntimeServices.Coerce(enumerator.Current, typeof(Achievement));
-			a = achievement;
+			Achievement a = (Achievement)RuntimeServices.Coerce(enumerator.Current, typeof(Achievement));
 			if (PlayerPrefs.HasKey(a.getPlayerPrefKey()))
 			{
 				a.gots = PlayerPrefs.GetInt(a.getPlayerPrefKey());
 				UnityRuntimeServices.Update(enumerator, a);
-				a.state = PlayerPrefs.GetInt(RuntimeServices.op_Addition(a.getPlayerPrefKey(), "state")) == 1;
+				a.state = PlayerPrefs.GetInt(a.getPlayerPrefKey() + "state") == 1;
 				UnityRuntimeServices.Update(enumerator, a);
 			}
 		}
@@ -565,14 +558,12 @@ public class Achievements
 		while (enumerator.MoveNext())
 		{
 			Achievement achievement = (Achievement)RuntimeServices.Coerce(enumerator.Current, typeof(Achievement));
-			Achievement achievement2 = achievement;
-			if (achievement2.code == code)
+			if (achievement.code == code)
 			{
-				return achievement2;
+				return achievement;
 			}
 		}
-		Achievement result = null;
-		return result;
+		return null;
 	}
 	
 	/// <summary>
@@ -584,9 +575,8 @@ public class Achievements
 		while (enumerator.MoveNext())
 		{
 			Achievement achievement = (Achievement)RuntimeServices.Coerce(enumerator.Current, typeof(Achievement));
-			Achievement achievement2 = achievement;
-			achievement2.save();
-			UnityRuntimeServices.Update(enumerator, achievement2);
+			achievement.save();
+			UnityRuntimeServices.Update(enumerator, achievement);
 		}
 	}
 	
@@ -599,11 +589,10 @@ public class Achievements
 		while (enumerator.MoveNext())
 		{
 			Achievement achievement = (Achievement)RuntimeServices.Coerce(enumerator.Current, typeof(Achievement));
-			Achievement achievement2 = achievement;
-			if (achievement2.resetable)
+			if (achievement.resetable)
 			{
-				achievement2.reset();
-				UnityRuntimeServices.Update(enumerator, achievement2);
+				achievement.reset();
+				UnityRuntimeServices.Update(enumerator, achievement);
 			}
 		}
 	}
@@ -613,16 +602,13 @@ public class Achievements
 	/// the Observer stores under the event name with the achievement as owner. The same factory can
 	/// be reused for several achievements because each call binds its own one.
 	/// </summary>
-	public virtual void listenerSetup(Achievement a, string listener, ICallable cb)
+	public virtual void listenerSetup(Achievement a, string eventName, ICallable cb)
 	{
-		Observer observer = Observer.getInstance();
-		string eventName = listener;
-		Achievement argument = a;
-		object obj = cb.Call(new object[]
+		object listener = cb.Call(new object[]
 		{
 			a
 		});
-		observer.registerListener(eventName, argument, (ICallable)RuntimeServices.Coerce(obj, typeof(ICallable)));
+		Observer.getInstance().registerListener(eventName, a, (ICallable)RuntimeServices.Coerce(listener, typeof(ICallable)));
 	}
 	
 	public virtual void Main()
