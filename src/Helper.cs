@@ -596,10 +596,9 @@ public class LevelMarker:Collidable
   {
     if (other is MovingContainer)
     {
-      // Despite the name, this measures distance along x only, against the sum of both collision
-      // radii.
-      var yDistance = Mathf.Abs(other.coordinates.x - this.coordinates.x);
-      if (yDistance <= collisionRadius + other.collisionRadius)
+      // Measures distance along x only, against the sum of both collision radii.
+      var xDistance = Mathf.Abs(other.coordinates.x - this.coordinates.x);
+      if (xDistance <= collisionRadius + other.collisionRadius)
       {
         // Swap in a no-op before returning, so a marker fires only once per pass; reset() restores
         // the callback. oldFun is captured first so the returned action still runs the callback
