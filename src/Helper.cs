@@ -457,39 +457,27 @@ public class HighscoreList:MonoBehaviour
     }
     else if (loading && !success && !error && !deferredSuccessPopup())
     {
-      var textureWidth3 = 280;
-      var textureHeight3 = 47;
-      var w = 681;
-      var h = 83;
-      textureWidth3 = (int)(textureWidth3 * Globals.screenScale.x);
-      textureHeight3 = (int)(textureHeight3 * Globals.screenScale.y);
-      w = (int)(w * Globals.screenScale.x);
-      h = (int)(h * Globals.screenScale.y);
-      GUI.DrawTexture(new Rect((Screen.width - w) / 2, (Screen.height - h) / 2 - h / 2, w, h), loadingTex);
+      var textureWidth = 681;
+      var textureHeight = 83;
+      textureWidth = (int)(textureWidth * Globals.screenScale.x);
+      textureHeight = (int)(textureHeight * Globals.screenScale.y);
+      GUI.DrawTexture(new Rect((Screen.width - textureWidth) / 2, (Screen.height - textureHeight) / 2 - textureHeight / 2, textureWidth, textureHeight), loadingTex);
     }
     else if (!loading && !success && error && !deferredSuccessPopup())
     {
-      var textureWidth4 = 280;
-      var textureHeight4 = 47;
-      var textureWidth5 = 681;
-      var textureHeight5 = 83;
-      textureWidth4 = (int)(textureWidth4 * Globals.screenScale.x);
-      textureHeight4 = (int)(textureHeight4 * Globals.screenScale.y);
-      textureWidth5 = (int)(textureWidth5 * Globals.screenScale.x);
-      textureHeight5 = (int)(textureHeight5 * Globals.screenScale.y);
-      GUI.DrawTexture(new Rect((Screen.width - textureWidth5) / 2, (Screen.height - textureHeight5) / 2 - textureHeight5 / 2, textureWidth5, textureHeight5), errorTex);
+      var textureWidth = 681;
+      var textureHeight = 83;
+      textureWidth = (int)(textureWidth * Globals.screenScale.x);
+      textureHeight = (int)(textureHeight * Globals.screenScale.y);
+      GUI.DrawTexture(new Rect((Screen.width - textureWidth) / 2, (Screen.height - textureHeight) / 2 - textureHeight / 2, textureWidth, textureHeight), errorTex);
     }
     else if (!loading && success && !error || deferredSuccessPopup())
     {
-      var textureWidth6 = 280;
-      var textureHeight6 = 47;
-      var btnWidth = 681;
-      var btnHeight = 83;
-      textureWidth6 = (int)(textureWidth6 * Globals.screenScale.x);
-      textureHeight6 = (int)(textureHeight6 * Globals.screenScale.y);
-      btnWidth = (int)(btnWidth * Globals.screenScale.x);
-      btnHeight = (int)(btnHeight * Globals.screenScale.y);
-      GUI.DrawTexture(new Rect((Screen.width - btnWidth) / 2, (Screen.height - btnHeight) / 2 - btnHeight / 2, btnWidth, btnHeight), successTex);
+      var textureWidth = 681;
+      var textureHeight = 83;
+      textureWidth = (int)(textureWidth * Globals.screenScale.x);
+      textureHeight = (int)(textureHeight * Globals.screenScale.y);
+      GUI.DrawTexture(new Rect((Screen.width - textureWidth) / 2, (Screen.height - textureHeight) / 2 - textureHeight / 2, textureWidth, textureHeight), successTex);
     }
   }
   
