@@ -62,8 +62,8 @@ public class HighscoreBehaviour:MonoBehaviour
     for (var i = 1; i <= 8; i++)
       digits.Add(GameObject.Find("hs0" + i));
     var multiDigits = new List<GameObject>();
-    for (var i2 = 1; i2 <= 2; i2++)
-      multiDigits.Add(GameObject.Find("multi0" + i2));
+    for (var i = 1; i <= 2; i++)
+      multiDigits.Add(GameObject.Find("multi0" + i));
     highscore = new Highscore(digits, textures, multiDigits, multis);
     Observer.getInstance().registerListener("MultiplyerPlusPlus", this, new ActionCallable(() => {
         this.plopMulti = true;
@@ -318,9 +318,8 @@ public class HighscoreList:MonoBehaviour
   
   public virtual  Texture2D createPointsTex ( string points )
   {
-    Texture2D tex = null;
     // One cell per character: "10" gives a texture 2*w wide.
-    tex = new Texture2D((int)(w * points.Length), (int)h);
+    var tex = new Texture2D((int)(w * points.Length), (int)h);
     for (var i = 1; i <= points.Length; i++)
       tex.SetPixels((int)((i - 1) * w), 0, (int)w, (int)h, texsPixels[int.Parse(points[i - 1].ToString())].elements);
     tex.Apply();
@@ -486,11 +485,7 @@ public class HighscoreList:MonoBehaviour
     // successTime is 0 until a post succeeds, so this alone would be true for the first 1.5 s
     // after launch. The Time.time > 2 check suppresses that. Example: successTime 10 gives true
     // while Time.time is at most 11.5.
-    bool result = Time.time <= successTime + 1.5f;
-    if (result) {
-    result = Time.time > 2;
-    }
-    return result;
+    return Time.time <= successTime + 1.5f && Time.time > 2;
   }
   
   public virtual  void  showFriend ( HighscoreListEntry f ,  int i )
@@ -551,14 +546,14 @@ public class MaxParticleSizeNew:MonoBehaviour
   public virtual  void  Update ()
   {
     // Reads a copy of the particle array, which is why it is assigned back at the end.
-    var aParticle = particleEmitter.particles;
+    var particles = particleEmitter.particles;
     for (var i = 0; i < particleEmitter.particleCount; i++)
     {
       // Written as a negated <= so that NaN sizes are clamped too.
-      if (!(aParticle[i].size <= maxSize))
-        aParticle[i].size = maxSize;
+      if (!(particles[i].size <= maxSize))
+        particles[i].size = maxSize;
     }
-    particleEmitter.particles = aParticle;
+    particleEmitter.particles = particles;
   }
   public virtual  void  Main (  )
   {
