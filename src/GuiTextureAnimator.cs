@@ -79,9 +79,9 @@ public class GuiTextureAnimator{
 			// Frames rendered per animation frame, e.g. 60 / 20 fps = 3, so the texture changes on
 			// every third call. When the game runs slower than fps this falls below 1, and the
 			// modulo then leaves calls at 0, so the texture advances every frame.
-			float doCall = deltaTime / (fps);
+			float framesPerTexture = deltaTime / (fps);
 			calls++;
-			calls = (int) (calls % doCall);
+			calls = (int) (calls % framesPerTexture);
 			if(calls == 0){
 				// index is never bounds-checked here, so texs must be non-empty and index must be
 				// in range when unpaused.

@@ -80,12 +80,10 @@ public class SpriteAnimator {
 	}
 
 	public virtual void registerCallback(object cb) {
-		SpriteAnimator local0 = this;
-		object temp0_ = cb;
 		if (!(cb is ICallable)) {
-			temp0_ = cb is System.Action ? new ActionCallable((System.Action)cb) : RuntimeServices.Coerce(temp0_, typeof(ICallable));
+			cb = cb is System.Action ? new ActionCallable((System.Action)cb) : RuntimeServices.Coerce(cb, typeof(ICallable));
 		}
-		local0.callback = ((ICallable)temp0_);
+		this.callback = ((ICallable)cb);
 	}
 
 	public virtual void deregisterCallback() {
@@ -97,22 +95,22 @@ public class SpriteAnimator {
 	}
 
 	public virtual void animate(GameObject go) {
-		float calcFPS;
+		float framesPerCell;
 		if (this.paused) {
 			return;
 		}
 		if (ReferenceEquals(this.props,null)) {
 			this.setProps();
 		}
-		// deltaTime here holds the frame rate, not seconds. calcFPS is the number of frames to
+		// deltaTime here holds the frame rate, not seconds. framesPerCell is the number of frames to
 		// wait before moving to the next cell. At 60 fps with an fps setting of 12, that gives 5,
 		// so the cell advances on every fifth call.
 		this.deltaTime = 1 / Globals.getSmoothDeltaTime();
-		calcFPS = this.deltaTime / this.propsFPS;
+		framesPerCell = this.deltaTime / this.propsFPS;
 		this.calls++;
-		// The result is truncated to an int. When calcFPS is 1 or less, calls is always 0 and the
+		// The result is truncated to an int. When framesPerCell is 1 or less, calls is always 0 and the
 		// cell advances on every frame.
-		this.calls = (int)(this.calls % calcFPS);
+		this.calls = (int)(this.calls % framesPerCell);
 		if (this.calls == 0) {
 			if (this.propsMode == 0) {
 				// In loop mode the index wraps to 0 once it passes the smaller of colCount and
@@ -158,10 +156,10 @@ public class SpriteAnimator {
 		this.index = 0;
 		this.calls = 0;
 		Globals.setTextureStuff(this.obj, "_MainTex", new Vector2(0, 1 - 1 / this.propsRowCount), new Vector2(this.size.x * this.propsScaleX, this.size.y * this.propsScaleY));
-		ICallable temp1_ = this.callback;
+		ICallable oldCallback = this.callback;
 		this.deregisterCallback();
-		if (!(null == temp1_)) {
-			temp1_.Call(new object[0]);
+		if (!(null == oldCallback)) {
+			oldCallback.Call(new object[0]);
 		}
 	}
 
