@@ -21,7 +21,7 @@ public class AchievmentGUI : MonoBehaviour
 	[System.NonSerialized]
 	public static float startTime;
 	[System.NonSerialized]
-	public static float startTime2;
+	public static float nextPopupTime;
 	public float scrollFactor;
 	public bool playingSound;
 	public float scaleTime;
@@ -114,8 +114,8 @@ public class AchievmentGUI : MonoBehaviour
 	}
 	public virtual void display(Achievement a)
 	{
-		// startTime2 holds off the next popup for half a second after the previous one is removed.
-		if (Time.time >= startTime2)
+		// nextPopupTime holds off the next popup for half a second after the previous one is removed.
+		if (Time.time >= nextPopupTime)
 		{
 			// A popup stays up for about four seconds after startTime, after which the else branch
 			// removes it.
@@ -179,8 +179,8 @@ public class AchievmentGUI : MonoBehaviour
 			{
 				// Both timers are set to the same moment half a second ahead, which gives the next
 				// queued entry a fresh four second window.
-				startTime2 = Time.time + 0.5f;
-				startTime = startTime2;
+				nextPopupTime = Time.time + 0.5f;
+				startTime = nextPopupTime;
 				displayQueue.RemoveAt(0);
 				playingSound = false;
 			}
