@@ -24,7 +24,7 @@ public class ComboLine
         transform = trans;
         ml = new UnityEngine.Mesh();
         lmat = new UnityEngine.Material(UnityEngine.Shader.Find("Particles/Alpha Blended"));
-        lmat.color = new UnityEngine.Color((float) 0, (float) 0, (float) 0, 0.75f);
+        lmat.color = new UnityEngine.Color(0, 0, 0, 0.75f);
     }
 
     /// <summary>
@@ -44,7 +44,7 @@ public class ComboLine
     {
         if (RuntimeServices.EqualityOperator(instance, null) && Globals.debug())
         {
-            UnityEngine.Debug.LogError((object) "ComboLine instance not initialized!");
+            UnityEngine.Debug.LogError("ComboLine instance not initialized!");
         }
 
         return instance;
@@ -52,7 +52,7 @@ public class ComboLine
 
     public virtual void Draw()
     {
-        UnityEngine.Graphics.DrawMesh(ml, transform.localToWorldMatrix, lmat, (int) 0);
+        UnityEngine.Graphics.DrawMesh(ml, transform.localToWorldMatrix, lmat, 0);
     }
 
     /// <summary>
@@ -67,10 +67,10 @@ public class ComboLine
         UnityEngine.Vector3 d = UnityEngine.Vector3.Cross(s, e);
         UnityEngine.Vector3 n = UnityEngine.Vector3.Cross(d, e - s);
         n.Normalize();
-        q[(int) 0] = transform.InverseTransformPoint(s + n * w);
-        q[(int) 1] = transform.InverseTransformPoint(s + n * -w);
-        q[(int) 2] = transform.InverseTransformPoint(e + n * w);
-        q[(int) 3] = transform.InverseTransformPoint(e + n * -w);
+        q[0] = transform.InverseTransformPoint(s + n * w);
+        q[1] = transform.InverseTransformPoint(s + n * -w);
+        q[2] = transform.InverseTransformPoint(e + n * w);
+        q[3] = transform.InverseTransformPoint(e + n * -w);
         return q;
     }
 
@@ -90,26 +90,26 @@ public class ComboLine
 
         if (!tmp || vl == 0)
         {
-            vs = resizeVertices(vs, (int) 4);
+            vs = resizeVertices(vs, 4);
         }
         else
         {
             vl -= 4;
         }
 
-        vs[(vl)] = quad[(int) 0];
+        vs[(vl)] = quad[0];
 
-        vs[(vl + 1)] = quad[(int) 1];
+        vs[(vl + 1)] = quad[1];
 
-        vs[(vl + 2)] = quad[(int) 2];
+        vs[(vl + 2)] = quad[2];
 
-        vs[(vl + 3)] = quad[(int) 3];
+        vs[(vl + 3)] = quad[3];
         int tl = ml.triangles.Length;
         int[] ts = ml.triangles;
 
         if (!tmp || tl == 0)
         {
-            ts = resizeTraingles(ts, (int) 6);
+            ts = resizeTraingles(ts, 6);
         }
         else
         {

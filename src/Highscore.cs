@@ -186,7 +186,7 @@ public class Highscore {
 		string s = count.ToString().PadLeft(numDigits, '0');
 		getTexList();
 		for(int i = 0; i < numDigits; i++){
-			digitGUITextures[i].texture = texs[(int) int.Parse(string.Empty + s[i])];
+			digitGUITextures[i].texture = texs[int.Parse(string.Empty + s[i])];
 		}
 	}
 	
@@ -196,7 +196,7 @@ public class Highscore {
 		string s = Multiplyers.getInstance().getValue().ToString().PadLeft(2, '0');
 		getMultiTexList();
 		for(int i = 0; i < 2; i++){
-			multiDigitGUITextures[i].texture = mtexs[(int) int.Parse(string.Empty + s[i])];
+			multiDigitGUITextures[i].texture = mtexs[int.Parse(string.Empty + s[i])];
 		}
 	}
 

@@ -65,7 +65,7 @@ public class SocialStuff
                     {
                         Debug.Log("posting score");
                     }
-                    Facebook.instance.postScore(((string)(((Hashtable)data)["id"])), (int)Globals.getMaxHighscore(), delegate(bool success)
+                    Facebook.instance.postScore((string)data["id"], (int)Globals.getMaxHighscore(), delegate(bool success)
                     {
                         if (success)
                         {

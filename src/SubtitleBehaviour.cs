@@ -24,7 +24,7 @@ public class SubtitleBehaviour : MonoBehaviour
 	{
 		// Reference size of the subtitle panel in unscaled units; widths and heights below are
 		// scaled from it.
-		oldSize = new Vector2((float)820, (float)132);
+		oldSize = new Vector2(820, 132);
 		subBGWidth = subBG.width * Globals.screenScale.x;
 		subBGHeight = subBG.height * Globals.screenScale.y;
 		subs = new Dictionary<string, string>();
@@ -128,7 +128,7 @@ public class SubtitleBehaviour : MonoBehaviour
 		// SubtitleBehaviour would not replace it.
 		instance = Subtitles.getInstance(this);
 		textStyle = new GUIStyle();
-		textStyle.normal.textColor = new Color((float)0, 0.89411765f, 1.0f);
+		textStyle.normal.textColor = new Color(0, 0.89411765f, 1.0f);
 		textStyle.alignment = TextAnchor.MiddleCenter;
 		outlineTextStyle = new GUIStyle();
 		outlineTextStyle.normal.textColor = Color.black;
