@@ -25,28 +25,28 @@ public class RageButtonAnimation : MonoBehaviour
 		if (gameObject.name.Contains("Left")) side = 0;
 		else side = 1;
 		
-		GUITexture go = (GUITexture)transform.GetComponent(typeof(GUITexture));
-		Rect pi = go.pixelInset;
+		GUITexture gt = (GUITexture)transform.GetComponent(typeof(GUITexture));
+		Rect pi = gt.pixelInset;
 		// Side 0 puts the button flush with the left edge and side 1 flush with the right, e.g.
 		// width 1024 and size 128 give x = 896.
 		pi.x = side*(Screen.width-size.x);
-		go.pixelInset = pi;
+		gt.pixelInset = pi;
 		
 		// Integer division, so the vertical offset is a quarter of the screen height rounded down.
 		int quarter = Screen.height / 4;
-		pi = go.pixelInset;
+		pi = gt.pixelInset;
 		pi.y = quarter;
-		go.pixelInset = pi;
+		gt.pixelInset = pi;
 		
 		float x = size.x;
-		pi = go.pixelInset;
+		pi = gt.pixelInset;
 		pi.width = x;
-		go.pixelInset = pi;
+		gt.pixelInset = pi;
 		
 		float y = size.y;
-		pi = go.pixelInset;
+		pi = gt.pixelInset;
 		pi.height = y;
-		go.pixelInset = pi;
+		gt.pixelInset = pi;
 
 		texCount = 5;
 		
