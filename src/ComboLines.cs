@@ -124,8 +124,8 @@ public class ComboLines : MonoBehaviour
         // The line is drawn from a point 7 units back from endPoint, on the startPoint side of the
         // line through both points.
         float screenFactor = 7f;
-        Vector3 tmp = calcStartpoint(instance.startPoint, instance.endPoint, screenFactor);
-        instance.AddLine(tmp, instance.endPoint, false);
+        Vector3 lineStart = calcStartpoint(instance.startPoint, instance.endPoint, screenFactor);
+        instance.AddLine(lineStart, instance.endPoint, false);
 
         // Counters left from an earlier combo are removed before the new line is drawn.
         disableAllComboPoints();

@@ -38,15 +38,15 @@ public class HealthbarBehaviour : MonoBehaviour {
 			// Fill depth is proportional to remaining health, e.g. 50 of 200 hitpoints leaves a
 			// quarter of origScale. If maxHitpoints is zero the division gives a non-finite scale.
 			float newScale = origScale * instance.hitpoints / instance.maxHitpoints;
-			Vector3 temp=hbFill.transform.localScale;
-			temp.z=newScale;
-			hbFill.transform.localScale=temp;
+			Vector3 fillScale=hbFill.transform.localScale;
+			fillScale.z=newScale;
+			hbFill.transform.localScale=fillScale;
 			// Shifts the fill along z by the amount it shrank, times 10 and the bar's own z scale,
 			// so it stays pinned at one end instead of shrinking toward its centre.
 			float offset = (newScale - origScale) * 10 * gameObject.transform.localScale.z;
-			Vector3 temp1=hbFill.transform.localPosition;
-			temp1.z=offset;
-			hbFill.transform.localPosition=temp1;
+			Vector3 fillPosition=hbFill.transform.localPosition;
+			fillPosition.z=offset;
+			hbFill.transform.localPosition=fillPosition;
 		}
 	}
 }
