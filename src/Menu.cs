@@ -341,7 +341,7 @@ public class Menu : MonoBehaviour {
 		GUI.depth = 0;
 		// The matrix is saved here and restored at the end, because the frame drawing below
 		// changes GUI.matrix.
-		Matrix4x4 tmpMat = GUI.matrix;
+		Matrix4x4 savedMatrix = GUI.matrix;
 		
 		// Centre position of a standard button. The main menu stacks its buttons above and below
 		// this point at steps of buttonHeight + 10.
@@ -353,31 +353,31 @@ public class Menu : MonoBehaviour {
 			// The decorative corner frame appears whenever any menu screen is visible.
 			if(showGameOver || showMainMenu || showOptionsMenu || showConfirmation || showAchievements || showCredits || showMap || showWorldStats || showWorldCompleted || showFBConfirmation || showHighscore || showTwitterConfirmation) {
 			
-				Rect tmpRect = new Rect(0, 0, 300 * Globals.screenScale.x, 227 * Globals.screenScale.y);
+				Rect cornerRect = new Rect(0, 0, 300 * Globals.screenScale.x, 227 * Globals.screenScale.y);
 
-				GUI.DrawTexture(tmpRect, frameTex);
-				tmpRect.x = Screen.width - tmpRect.width;
-				tmpRect.y = Screen.height - tmpRect.height;
-				Vector2 aroundPivot = new Vector2(tmpRect.xMin + tmpRect.width * 0.5f, tmpRect.yMin + tmpRect.height * 0.5f);
+				GUI.DrawTexture(cornerRect, frameTex);
+				cornerRect.x = Screen.width - cornerRect.width;
+				cornerRect.y = Screen.height - cornerRect.height;
+				Vector2 aroundPivot = new Vector2(cornerRect.xMin + cornerRect.width * 0.5f, cornerRect.yMin + cornerRect.height * 0.5f);
 				Matrix4x4 mat = GUI.matrix;	
 				// Scaling by -1,-1 around the rect centre turns the same top-left corner texture
 				// 180 degrees to fill the bottom-right corner. The matrix is restored right after
 				// so later drawing is not flipped.
 				GUIUtility.ScaleAroundPivot(new Vector2(-1.0f, -1.0f), aroundPivot);
-				GUI.DrawTexture(tmpRect, frameTex);
+				GUI.DrawTexture(cornerRect, frameTex);
 				GUI.matrix = mat;
 				
 				// Width and height are swapped for the other two corners. For example, 300x227
 				// becomes 227x300, to fit textures drawn in portrait orientation.
-				float hh = tmpRect.width;
-				tmpRect.width = tmpRect.height;
-				tmpRect.height = hh;
-				tmpRect.x = 0;	
-				tmpRect.y = Screen.height - tmpRect.height;
-				GUI.DrawTexture(tmpRect, frameTexBL);
-				tmpRect.x = Screen.width - tmpRect.width;
-				tmpRect.y = 0;
-				GUI.DrawTexture(tmpRect, frameTexTR);
+				float hh = cornerRect.width;
+				cornerRect.width = cornerRect.height;
+				cornerRect.height = hh;
+				cornerRect.x = 0;	
+				cornerRect.y = Screen.height - cornerRect.height;
+				GUI.DrawTexture(cornerRect, frameTexBL);
+				cornerRect.x = Screen.width - cornerRect.width;
+				cornerRect.y = 0;
+				GUI.DrawTexture(cornerRect, frameTexTR);
 			}
 
 			// The flags are checked in this order, so if several are set only the first one found
@@ -740,7 +740,7 @@ public class Menu : MonoBehaviour {
 		}
 
 		// Restores the matrix saved at the start of OnGUI.
-		GUI.matrix = tmpMat;
+		GUI.matrix = savedMatrix;
 	}
 
 	/// <summary>
@@ -767,11 +767,11 @@ public class Menu : MonoBehaviour {
 	/// </summary>
 	public virtual void showLevelSelectors() {
 		if(Globals.debug()) {
-			int cnt = 0;
-			int cntMid = 0;
+			int row = 0;
+			int column = 0;
 			
 			foreach(LevelMarker marker in Globals.getAllLevelMarkers()) {
-				if(GUI.Button(new Rect(50 + cntMid * 3 * 37, 10 + cnt * 37, 60, 30), marker.world + ": " + marker.level)) {
+				if(GUI.Button(new Rect(50 + column * 3 * 37, 10 + row * 37, 60, 30), marker.world + ": " + marker.level)) {
 					// Saving world and level here means a later try again reloads this same level.
 					PlayerPrefs.SetString("world", marker.world);
 					PlayerPrefs.SetString("level", marker.level);
@@ -782,12 +782,12 @@ public class Menu : MonoBehaviour {
 					MovingContainer.getInstance().setLastLevelMarker(marker);
 				}
 
-				cnt++;
-				if(cnt > 11) {
-					cntMid++;
-					if(cntMid == 2)
-						cntMid += 4;
-					cnt = 0;		
+				row++;
+				if(row > 11) {
+					column++;
+					if(column == 2)
+						column += 4;
+					row = 0;		
 				
 				}
 			}
