@@ -123,8 +123,7 @@ public class SocialStuff
                 IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((result as Hashtable)["data"]);
                 while (enumerator.MoveNext())
                 {
-                    object item = enumerator.Current;
-                    Hashtable entry = ((Hashtable)item);
+                    Hashtable entry = (Hashtable)enumerator.Current;
                     if (count >= 10)
                     {
                         break;
