@@ -62,8 +62,8 @@ public class HighscoreBehaviour:MonoBehaviour
     for (var i = 1; i <= 8; i++)
       digits.Add(GameObject.Find("hs0" + i));
     var multiDigits = new List<GameObject>();
-    for (var i2 = 1; i2 <= 2; i2++)
-      multiDigits.Add(GameObject.Find("multi0" + i2));
+    for (var i = 1; i <= 2; i++)
+      multiDigits.Add(GameObject.Find("multi0" + i));
     highscore = new Highscore(digits, textures, multiDigits, multis);
     Observer.getInstance().registerListener("MultiplyerPlusPlus", this, new ActionCallable(() => {
         this.plopMulti = true;
@@ -318,9 +318,8 @@ public class HighscoreList:MonoBehaviour
   
   public virtual  Texture2D createPointsTex ( string points )
   {
-    Texture2D tex = null;
     // One cell per character: "10" gives a texture 2*w wide.
-    tex = new Texture2D((int)(w * points.Length), (int)h);
+    var tex = new Texture2D((int)(w * points.Length), (int)h);
     for (var i = 1; i <= points.Length; i++)
       tex.SetPixels((int)((i - 1) * w), 0, (int)w, (int)h, texsPixels[int.Parse(points[i - 1].ToString())].elements);
     tex.Apply();
@@ -457,39 +456,27 @@ public class HighscoreList:MonoBehaviour
     }
     else if (loading && !success && !error && !deferredSuccessPopup())
     {
-      var textureWidth3 = 280;
-      var textureHeight3 = 47;
-      var w = 681;
-      var h = 83;
-      textureWidth3 = (int)(textureWidth3 * Globals.screenScale.x);
-      textureHeight3 = (int)(textureHeight3 * Globals.screenScale.y);
-      w = (int)(w * Globals.screenScale.x);
-      h = (int)(h * Globals.screenScale.y);
-      GUI.DrawTexture(new Rect((Screen.width - w) / 2, (Screen.height - h) / 2 - h / 2, w, h), loadingTex);
+      var textureWidth = 681;
+      var textureHeight = 83;
+      textureWidth = (int)(textureWidth * Globals.screenScale.x);
+      textureHeight = (int)(textureHeight * Globals.screenScale.y);
+      GUI.DrawTexture(new Rect((Screen.width - textureWidth) / 2, (Screen.height - textureHeight) / 2 - textureHeight / 2, textureWidth, textureHeight), loadingTex);
     }
     else if (!loading && !success && error && !deferredSuccessPopup())
     {
-      var textureWidth4 = 280;
-      var textureHeight4 = 47;
-      var textureWidth5 = 681;
-      var textureHeight5 = 83;
-      textureWidth4 = (int)(textureWidth4 * Globals.screenScale.x);
-      textureHeight4 = (int)(textureHeight4 * Globals.screenScale.y);
-      textureWidth5 = (int)(textureWidth5 * Globals.screenScale.x);
-      textureHeight5 = (int)(textureHeight5 * Globals.screenScale.y);
-      GUI.DrawTexture(new Rect((Screen.width - textureWidth5) / 2, (Screen.height - textureHeight5) / 2 - textureHeight5 / 2, textureWidth5, textureHeight5), errorTex);
+      var textureWidth = 681;
+      var textureHeight = 83;
+      textureWidth = (int)(textureWidth * Globals.screenScale.x);
+      textureHeight = (int)(textureHeight * Globals.screenScale.y);
+      GUI.DrawTexture(new Rect((Screen.width - textureWidth) / 2, (Screen.height - textureHeight) / 2 - textureHeight / 2, textureWidth, textureHeight), errorTex);
     }
     else if (!loading && success && !error || deferredSuccessPopup())
     {
-      var textureWidth6 = 280;
-      var textureHeight6 = 47;
-      var btnWidth = 681;
-      var btnHeight = 83;
-      textureWidth6 = (int)(textureWidth6 * Globals.screenScale.x);
-      textureHeight6 = (int)(textureHeight6 * Globals.screenScale.y);
-      btnWidth = (int)(btnWidth * Globals.screenScale.x);
-      btnHeight = (int)(btnHeight * Globals.screenScale.y);
-      GUI.DrawTexture(new Rect((Screen.width - btnWidth) / 2, (Screen.height - btnHeight) / 2 - btnHeight / 2, btnWidth, btnHeight), successTex);
+      var textureWidth = 681;
+      var textureHeight = 83;
+      textureWidth = (int)(textureWidth * Globals.screenScale.x);
+      textureHeight = (int)(textureHeight * Globals.screenScale.y);
+      GUI.DrawTexture(new Rect((Screen.width - textureWidth) / 2, (Screen.height - textureHeight) / 2 - textureHeight / 2, textureWidth, textureHeight), successTex);
     }
   }
   
@@ -498,11 +485,7 @@ public class HighscoreList:MonoBehaviour
     // successTime is 0 until a post succeeds, so this alone would be true for the first 1.5 s
     // after launch. The Time.time > 2 check suppresses that. Example: successTime 10 gives true
     // while Time.time is at most 11.5.
-    bool result = Time.time <= successTime + 1.5f;
-    if (result) {
-    result = Time.time > 2;
-    }
-    return result;
+    return Time.time <= successTime + 1.5f && Time.time > 2;
   }
   
   public virtual  void  showFriend ( HighscoreListEntry f ,  int i )
@@ -563,14 +546,14 @@ public class MaxParticleSizeNew:MonoBehaviour
   public virtual  void  Update ()
   {
     // Reads a copy of the particle array, which is why it is assigned back at the end.
-    var aParticle = particleEmitter.particles;
+    var particles = particleEmitter.particles;
     for (var i = 0; i < particleEmitter.particleCount; i++)
     {
       // Written as a negated <= so that NaN sizes are clamped too.
-      if (!(aParticle[i].size <= maxSize))
-        aParticle[i].size = maxSize;
+      if (!(particles[i].size <= maxSize))
+        particles[i].size = maxSize;
     }
-    particleEmitter.particles = aParticle;
+    particleEmitter.particles = particles;
   }
   public virtual  void  Main (  )
   {
@@ -596,10 +579,9 @@ public class LevelMarker:Collidable
   {
     if (other is MovingContainer)
     {
-      // Despite the name, this measures distance along x only, against the sum of both collision
-      // radii.
-      var yDistance = Mathf.Abs(other.coordinates.x - this.coordinates.x);
-      if (yDistance <= collisionRadius + other.collisionRadius)
+      // Measures distance along x only, against the sum of both collision radii.
+      var xDistance = Mathf.Abs(other.coordinates.x - this.coordinates.x);
+      if (xDistance <= collisionRadius + other.collisionRadius)
       {
         // Swap in a no-op before returning, so a marker fires only once per pass; reset() restores
         // the callback. oldFun is captured first so the returned action still runs the callback

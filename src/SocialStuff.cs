@@ -65,7 +65,7 @@ public class SocialStuff
                     {
                         Debug.Log("posting score");
                     }
-                    Facebook.instance.postScore(((string)(((Hashtable)data)["id"])), (int)Globals.getMaxHighscore(), delegate(bool success)
+                    Facebook.instance.postScore((string)data["id"], (int)Globals.getMaxHighscore(), delegate(bool success)
                     {
                         if (success)
                         {
@@ -123,8 +123,7 @@ public class SocialStuff
                 IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((result as Hashtable)["data"]);
                 while (enumerator.MoveNext())
                 {
-                    object item = enumerator.Current;
-                    Hashtable entry = ((Hashtable)item);
+                    Hashtable entry = (Hashtable)enumerator.Current;
                     if (count >= 10)
                     {
                         break;
