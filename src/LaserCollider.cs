@@ -30,23 +30,15 @@ public class LaserCollidable : CollidableObj
 	{
 		gameObject = g;
 		actions = new System.Collections.Generic.List<ActionNode>{new ActionNode("idle", idleAction, queueAction)};
-		float a = 0;
 		// Color is a struct, so alpha is set on a copy that is then assigned back. Both
 		// "laser_links" and "laser_rechts" must exist in the scene, or Find yields null and this
 		// throws.
-		UnityEngine.Color b = UnityEngine.GameObject.Find("laser_links").renderer.material.color;
-		float c;
-		UnityEngine.Color d;
-		float e;
-		b.a = e = a;
-		UnityEngine.Color f;
-		UnityEngine.GameObject.Find("laser_links").renderer.material.color = f = b;
-		c = 0;
-		d = UnityEngine.GameObject.Find("laser_rechts").renderer.material.color;
-		float h;
-		d.a = h = c;
-		UnityEngine.Color i;
-		UnityEngine.GameObject.Find("laser_rechts").renderer.material.color = i = d;
+		UnityEngine.Color leftColor = UnityEngine.GameObject.Find("laser_links").renderer.material.color;
+		leftColor.a = 0;
+		UnityEngine.GameObject.Find("laser_links").renderer.material.color = leftColor;
+		UnityEngine.Color rightColor = UnityEngine.GameObject.Find("laser_rechts").renderer.material.color;
+		rightColor.a = 0;
+		UnityEngine.GameObject.Find("laser_rechts").renderer.material.color = rightColor;
 	}
 	public virtual void effects(System.Boolean b)
 	{
@@ -57,17 +49,17 @@ public class LaserCollidable : CollidableObj
 		// radii.
 		if (other is Frogo && active)
 		{
-			System.Single a = (other.coordinates - coordinates).magnitude;
-			if (a <= (collisionRadius + other.collisionRadius))
+			System.Single dist = (other.coordinates - coordinates).magnitude;
+			if (dist <= (collisionRadius + other.collisionRadius))
 			{
 				// fun is captured when contact is found, so a later setFun does not change this
 				// pending callback. It is skipped if the object was destroyed in between.
-				var sx = new { fun = fun };
+				var callback = fun;
 				return delegate()
 				{
 					if (gameObject)
 					{
-						sx.fun.Call(new object[0]);
+						callback.Call(new object[0]);
 					}
 				};
 			}
@@ -104,20 +96,12 @@ public class LaserCollidable : CollidableObj
 	{
 		// Restores the saved callback and hides both lasers again, as init does.
 		fun = backupFun;
-		float a = 0;
-		UnityEngine.Color b = UnityEngine.GameObject.Find("laser_links").renderer.material.color;
-		float c;
-		UnityEngine.Color d;
-		float e;
-		b.a = e = a;
-		UnityEngine.Color f;
-		UnityEngine.GameObject.Find("laser_links").renderer.material.color = f = b;
-		c = 0;
-		d = UnityEngine.GameObject.Find("laser_rechts").renderer.material.color;
-		float g;
-		d.a = g = c;
-		UnityEngine.Color h;
-		UnityEngine.GameObject.Find("laser_rechts").renderer.material.color = h = d;
+		UnityEngine.Color leftColor = UnityEngine.GameObject.Find("laser_links").renderer.material.color;
+		leftColor.a = 0;
+		UnityEngine.GameObject.Find("laser_links").renderer.material.color = leftColor;
+		UnityEngine.Color rightColor = UnityEngine.GameObject.Find("laser_rechts").renderer.material.color;
+		rightColor.a = 0;
+		UnityEngine.GameObject.Find("laser_rechts").renderer.material.color = rightColor;
 	}
 	public override System.String getState()
 	{
