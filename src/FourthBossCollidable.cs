@@ -104,21 +104,21 @@ public class FourthBossCollidable : Drone
     
     public virtual System.Collections.Generic.Dictionary< string, float > setShieldAnimatorProperties()
     {
-        System.Collections.Generic.Dictionary< string, float > a = new System.Collections.Generic.Dictionary< string, float >();
+        System.Collections.Generic.Dictionary< string, float > props = new System.Collections.Generic.Dictionary< string, float >();
         // The shield sheet is 7 columns by 3 rows at 20 fps. Row 0 shows while invincible and row
         // 2 while hittable.
-        a.Add( "colCount", 7 );
-        a.Add( "rowCount", 3 );
-        a.Add( "rowNum", 0 );
-        a.Add( "fps", 20 );
-        return a;
+        props.Add( "colCount", 7 );
+        props.Add( "rowCount", 3 );
+        props.Add( "rowNum", 0 );
+        props.Add( "fps", 20 );
+        return props;
     }
     
     public virtual void setShieldProperties()
     {
-        System.Collections.Generic.Dictionary< string, float > a = setShieldAnimatorProperties();
-        AnimatorProperties.getInstance().fillMissingValues( a );
-        AnimatorProperties.getInstance().map[shield] = a;
+        System.Collections.Generic.Dictionary< string, float > props = setShieldAnimatorProperties();
+        AnimatorProperties.getInstance().fillMissingValues( props );
+        AnimatorProperties.getInstance().map[shield] = props;
     }
     
     /// <summary>
@@ -144,20 +144,8 @@ public class FourthBossCollidable : Drone
     /// </summary>
     public virtual void setInvincibility( bool state )
     {
-        FourthBossCollidable a = this;
-        bool b = state;
-        if ( state )
-        {
-            b = active;
-        }
-        a.invincible = b;
-        FourthBossCollidable c = this;
-        bool d = state;
-        if ( state )
-        {
-            d = active;
-        }
-        c.realInvincible = d;
+        invincible = state ? active : false;
+        realInvincible = state ? active : false;
         if ( (bool)shield )
         {
             if ( shieldAnimator == null || shieldAnimator.props == null)

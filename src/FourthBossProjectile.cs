@@ -36,11 +36,11 @@ public class FourthBossProjectile : SuicideBomber
         yield return null;
         if ( LevelFourBoss.instance.shootId == "oben" )
         {
-            ( ( Transformer ) this ).addToAbstractCoordinates( - coordinates + new UnityEngine.Vector2( LevelFourBoss.instance.coordinates.x - 10, LevelFourBoss.instance.coordinates.y + 27 ), false );
+            addToAbstractCoordinates( - coordinates + new UnityEngine.Vector2( LevelFourBoss.instance.coordinates.x - 10, LevelFourBoss.instance.coordinates.y + 27 ), false );
         }
         else
         {
-            ( ( Transformer ) this ).addToAbstractCoordinates( - coordinates + new UnityEngine.Vector2( LevelFourBoss.instance.coordinates.x - 10, LevelFourBoss.instance.coordinates.y + 22 ), false );
+            addToAbstractCoordinates( - coordinates + new UnityEngine.Vector2( LevelFourBoss.instance.coordinates.x - 10, LevelFourBoss.instance.coordinates.y + 22 ), false );
         }
         yield return null;
     }
@@ -101,9 +101,9 @@ public class FourthBossProjectile : SuicideBomber
             }
             if ( ! ( y >= - 40 ) )
             {
-                ( ( Drone ) this ).dieHard();
+                dieHard();
             }
-            ( ( Transformer ) this ).addToAbstractCoordinates( - coordinates + new UnityEngine.Vector2( coordinates.x - ( start.x - target.x ) * Drone.deltatime, y ) );
+            addToAbstractCoordinates( - coordinates + new UnityEngine.Vector2( coordinates.x - ( start.x - target.x ) * Drone.deltatime, y ) );
             yield return null;
         }
     }
@@ -116,7 +116,7 @@ public class FourthBossProjectile : SuicideBomber
     {
         while ( coordinates.y > - 100 )
         {
-            ( ( Transformer ) this ).addToAbstractCoordinates( new UnityEngine.Vector2( 0, - 1 ) * 80 * attackSpeed * Drone.deltatime, false );
+            addToAbstractCoordinates( new UnityEngine.Vector2( 0, - 1 ) * 80 * attackSpeed * Drone.deltatime, false );
             UnityEngine.Vector3 position = gameObject.transform.position;
             position.z = gameObject.transform.position.z + 40 * Drone.deltatime;
             gameObject.transform.position = position;
@@ -128,7 +128,7 @@ public class FourthBossProjectile : SuicideBomber
             }
             yield return null;
         }
-        ( ( Drone ) this ).dieHard();
+        dieHard();
         yield return null;
     }
     
@@ -164,12 +164,12 @@ public class FourthBossProjectile : SuicideBomber
     
     public override System.Collections.Generic.Dictionary< string, float > setAnimatorProperties()
     {
-        System.Collections.Generic.Dictionary< string, float > a = new System.Collections.Generic.Dictionary< string, float >();
+        System.Collections.Generic.Dictionary< string, float > props = new System.Collections.Generic.Dictionary< string, float >();
         // The animation has 8 frames in one row at 10 fps.
-        a.Add( "colCount", 8 );
-        a.Add( "rowCount", 1 );
-        a.Add( "fps", 10 );
-        a.Add( "mode", 2 );
-        return a;
+        props.Add( "colCount", 8 );
+        props.Add( "rowCount", 1 );
+        props.Add( "fps", 10 );
+        props.Add( "mode", 2 );
+        return props;
     }
 }
