@@ -51,26 +51,26 @@ public class SecondBossCollidable : Drone
 			healthBar = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.GameObject.Find("HealthbarFrame"));
 			// Offset example: "links" gives (6,6) and others (-6,-6). "oben" adds 3 or -3 to y, so
 			// "links oben" gives (6,9). "mitte" negates it all, so "links mitte" gives (-6,-6).
-			System.Single c = !gameObject.name.Contains("links") ? (System.Single)(- 6) : 6;
-			System.Int32 d;
+			System.Single x = !gameObject.name.Contains("links") ? - 6 : 6;
+			System.Int32 y;
 			if (gameObject.name.Contains("links"))
 			{
-				d = 6;
+				y = 6;
 			}
 			else
 			{
-				d = -6;
+				y = -6;
 			}
-			UnityEngine.Vector3 a = new UnityEngine.Vector3(c, (System.Single)d, 0f);
+			UnityEngine.Vector3 offset = new UnityEngine.Vector3(x, y, 0f);
 			if (gameObject.name.Contains("oben"))
 			{
-				a.y = a.y + (!gameObject.name.Contains("links") ? -3 : 3);
+				offset.y = offset.y + (!gameObject.name.Contains("links") ? -3 : 3);
 			}
 			if (gameObject.name.Contains("mitte"))
 			{
-				a *= (System.Single)(- 1);
+				offset *= - 1;
 			}
-			(healthBar.GetComponent(typeof(HealthbarBehaviour)) as HealthbarBehaviour).show(this, gameObject, a);
+			(healthBar.GetComponent(typeof(HealthbarBehaviour)) as HealthbarBehaviour).show(this, gameObject, offset);
 		}
 		initShieldStuff(g);
 	}
@@ -99,20 +99,20 @@ public class SecondBossCollidable : Drone
 	}
 	public virtual System.Collections.Generic.Dictionary<System.String, System.Single> setShieldAnimatorProperties()
 	{
-		System.Collections.Generic.Dictionary<System.String, System.Single> a = new System.Collections.Generic.Dictionary<System.String, System.Single>
+		System.Collections.Generic.Dictionary<System.String, System.Single> props = new System.Collections.Generic.Dictionary<System.String, System.Single>
 		{
 			{"colCount", 7f},
 			{"rowCount", 3f},
 			{"rowNum", 0},
 			{"fps", 20f}
 		};
-		return a;
+		return props;
 	}
 	public virtual void setShieldProperties()
 	{
-		System.Collections.Generic.Dictionary<System.String, System.Single> a = setShieldAnimatorProperties();
-		AnimatorProperties.getInstance().fillMissingValues(a);
-		AnimatorProperties.getInstance().map[shield] = a;
+		System.Collections.Generic.Dictionary<System.String, System.Single> props = setShieldAnimatorProperties();
+		AnimatorProperties.getInstance().fillMissingValues(props);
+		AnimatorProperties.getInstance().map[shield] = props;
 	}
 	public virtual void setParent(SecondBossCoordinator boss)
 	{
@@ -192,7 +192,7 @@ public class SecondBossCollidable : Drone
 				Globals.playClipByName(UnityEngine.GameObject.Find("Enemies"), "buzz");
 				shieldAnimator.registerCallback((System.Action)delegate()
 				{
-					shieldAnimator.props["rowNum"] = !invincible ? (System.Single)2f : 0;
+					shieldAnimator.props["rowNum"] = !invincible ? 2f : 0;
 					shieldAnimator.props["mode"] = 0;
 					shieldAnimator.setStaticProps();
 					shieldAnimator.resume();
