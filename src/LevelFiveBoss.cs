@@ -36,24 +36,24 @@ public class LevelFiveBoss : Boss
         toggleShield(false);
         base.init(g);
         bossObject = gameObject.transform.parent.parent.gameObject;
-        maxHitpoints = (float) 44;
+        maxHitpoints = 44;
         hitpoints = (int) maxHitpoints;
-        collisionRadius = (float) 12;
+        collisionRadius = 12;
         points = 50;
         // The boss's points are taken off the global enemy counter up front.
         Globals.enemyCounter -= points;
         stoplaughing = false;
-        Observer.getInstance().registerListener("stop", this, setto_false);
+        Observer.getInstance().registerListener("stop", this, onStop);
         Observer.getInstance().registerListener("levelmarker0505", this, geflatter);
         myEnemies = 0;
         first = true;
         isSchlaging = false;
         setMeInvincible(true);
         actions = new List<ActionNode>();
-        actions.Insert(0, new ActionNode("idle", doit, justexec));
+        actions.Insert(0, new ActionNode("idle", attackCycle, justexec));
         actions[0].send(new ActionNode("sleep", sleep, ignoreAction));
-        Observer.getInstance().registerListener("bombPicked", this, badBomberbeSmart);
-        Observer.getInstance().registerListener("detonateBomb", this, goodBomberbeSmart);
+        Observer.getInstance().registerListener("bombPicked", this, onBombPicked);
+        Observer.getInstance().registerListener("detonateBomb", this, onDetonateBomb);
         arms = new Dictionary<int, FifthBossTenti>();
         arms[1] = (FifthBossTenti) GameObject.Find("t_links_unten_spitze").transform.GetComponent(typeof (FifthBossTenti
             ));
@@ -164,21 +164,20 @@ public class LevelFiveBoss : Boss
         // a retraction of -15 is already running, which keeps further hits from queueing it twice.
         if (bossObject.animation["tenti" + tenti.suffix].speed >= 0 ||
             bossObject.animation["tenti" + tenti.suffix].speed <= -3 || tenti.actions[0] == null) return;
-        var suffix1 = int.Parse(tenti.suffix);
-        // The suffix is parsed again and captured so the retract coroutine gets a fixed int rather
+        // The parsed suffix is captured so the retract coroutine gets a fixed int rather
         // than reading tenti.suffix later.
-        tenti.actions[0].send(new ActionNode("tentiback", ation => retractHitTentacle(tenti, suffix1)));
+        tenti.actions[0].send(new ActionNode("tentiback", action => retractHitTentacle(tenti, suffix)));
     }
 
-    private IEnumerator retractHitTentacle(FifthBossTentiCollidable tenti, int suffix1)
+    private IEnumerator retractHitTentacle(FifthBossTentiCollidable tenti, int suffix)
     {
         tenti.toggleShield(false);
-        bossObject.animation["tenti" + suffix1].speed = -15;
-        bossObject.animation.Play("tenti" + suffix1);
-        bossObject.animation.Play("tenti_aussen" + suffix1);
+        bossObject.animation["tenti" + suffix].speed = -15;
+        bossObject.animation.Play("tenti" + suffix);
+        bossObject.animation.Play("tenti_aussen" + suffix);
         // freeze is replayed every frame while the tentacle moves, keeping the body still beneath
         // it.
-        while (bossObject.animation.IsPlaying("tenti" + suffix1))
+        while (bossObject.animation.IsPlaying("tenti" + suffix))
         {
             bossObject.animation.Play("freeze");
             yield return null;
@@ -212,15 +211,15 @@ public class LevelFiveBoss : Boss
         {
             bossObject.animation.Stop("tenti_aussen" + ii);
         }
-        var s = 0;
+        var halfway = 0;
         toggleShield(false);
         while (bossObject.animation.IsPlaying("back"))
         {
             // Invincibility is raised again halfway through the back clip, not at its end.
-            if ((s == 0 && (bossObject.animation["back"].time > (0.5f*(bossObject.animation["back"].length)))))
+            if ((halfway == 0 && (bossObject.animation["back"].time > (0.5f*(bossObject.animation["back"].length)))))
             {
                 setMeInvincible(true);
-                s = 1;
+                halfway = 1;
             }
             yield return null;
         }
@@ -341,16 +340,16 @@ public class LevelFiveBoss : Boss
         }
         Globals.playClipByName(bossObject, "endgegner5_angry");
         bossObject.animation.Play("aggro");
-        var s = 0;
+        var opened = 0;
         while (bossObject.animation.IsPlaying("aggro"))
         {
             // Vulnerability and the shield both switch on halfway through the aggro clip, not at
             // its start.
-            if ((s == 0 && (bossObject.animation["aggro"].time > (0.5f*(bossObject.animation["aggro"].length)))))
+            if ((opened == 0 && (bossObject.animation["aggro"].time > (0.5f*(bossObject.animation["aggro"].length)))))
             {
                 setMeInvincible(false);
                 toggleShield(true);
-                s = 1;
+                opened = 1;
             }
             yield return null;
         }
@@ -388,14 +387,14 @@ public class LevelFiveBoss : Boss
         {
             bossObject.animation.Stop("tenti_aussen" + ii);
         }
-        var ss = 0;
+        var closed = 0;
         while (bossObject.animation.IsPlaying("back"))
         {
-            if ((ss == 0 && (bossObject.animation["back"].time > (0.5f*(bossObject.animation["back"].length)))))
+            if ((closed == 0 && (bossObject.animation["back"].time > (0.5f*(bossObject.animation["back"].length)))))
             {
                 setMeInvincible(true);
                 toggleShield(false);
-                ss = 1;
+                closed = 1;
             }
             yield return null;
         }
@@ -512,7 +511,7 @@ public class LevelFiveBoss : Boss
         doHitMe();
     }
 
-    internal void setto_false()
+    internal void onStop()
     {
         // Acts only on the level 05/05 marker; first = false ends the sleep loop and lets the
         // attack cycle begin.
@@ -535,7 +534,7 @@ public class LevelFiveBoss : Boss
         Globals.playClipByName(bossObject, "endgegner5_geflatter", true);
     }
 
-    internal IEnumerator doit(ActionNode action)
+    internal IEnumerator attackCycle(ActionNode action)
     {
         // The attack cycle has no end: throw, then rage, over and over, until die() replaces this
         // action.
@@ -639,7 +638,7 @@ public class LevelFiveBoss : Boss
     {
     }
 
-    internal void badBomberbeSmart()
+    internal void onBombPicked()
     {
         try
         {
@@ -653,7 +652,7 @@ public class LevelFiveBoss : Boss
         }
     }
 
-    internal void goodBomberbeSmart()
+    internal void onDetonateBomb()
     {
         try
         {
