@@ -234,9 +234,9 @@ public class LevelFourBoss : Boss
 			{
 				for ( int j = 1; j <= 3; j++)
 				{
-					FourthBossCollider currentTentialone = arms[j];
-					currentTentialone.instance.actions[0].next();
-					currentTentialone.gen.MoveNext();
+					FourthBossCollider arm = arms[j];
+					arm.instance.actions[0].next();
+					arm.gen.MoveNext();
 				}
 				yield return null;
 				bossObject.animation.Play("sleep");
@@ -327,7 +327,7 @@ public class LevelFourBoss : Boss
 		if(!(bossObject.animation["tenti" + tenti.suffix].speed >= 0.5f) && !(bossObject.animation["tenti" + tenti.suffix].speed <= -3) && tenti.actions[0] != null)//if my end time isnt over - continue after resuming
 		{
 			int tentinumber = int.Parse( tenti.suffix );
-			tenti.actions[0].send(new ActionNode("tentiback", (ation)=>tentiKnockback(tentinumber)));
+			tenti.actions[0].send(new ActionNode("tentiback", (action)=>tentiKnockback(tentinumber)));
 		}
 	}
 

@@ -33,7 +33,7 @@ public class LevelTwoBoss : Boss {
 		sayFun = Sidekick.getInstance().appearSayDisappear;
 	}
 	
-	public virtual void SecondBossCoordinator() {
+	public virtual void clearMixinList() {
 		mixinList = new List<Transform>();
 	}
 	
