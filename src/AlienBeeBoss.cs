@@ -89,10 +89,10 @@ public class AlienBeeBoss : IntermediateEnemy
 
 	public virtual void enrage()
 	{
-		CompilerGenerated.ActionCoroutine all = new CompilerGenerated.ActionCoroutine(startRaging);
+		CompilerGenerated.ActionCoroutine raging = new CompilerGenerated.ActionCoroutine(startRaging);
 		// Only an incoming "attackSuper" node may replace the rage; anything else sent to it is
 		// dropped.
-		actions[0].send(new ActionNode("startRaging", all, new CompilerGenerated.ActionHandler(takeOverAttackSuper)));
+		actions[0].send(new ActionNode("startRaging", raging, new CompilerGenerated.ActionHandler(takeOverAttackSuper)));
 	}
 
 	public virtual IEnumerator shootPlasma()
@@ -143,8 +143,8 @@ public class AlienBeeBoss : IntermediateEnemy
 		// moveCircle. The x offset is always zero, so the quotient is ±infinity and Atan gives
 		// ±90; 0/0 would give NaN if radius were 0.
 		angle = Mathf.Atan((actualTarget.y - target.y) / (actualTarget.x - target.x)) * 180 / Mathf.PI;
-		// Height is a cosine of period 80 and amplitude 5 around Sign(target.x) * target.y; line
-		// 139 multiplies by the sign again, so the flight centres on target.y on both sides.
+		// Height is a cosine of period 80 and amplitude 5 around Sign(target.x) * target.y; the
+		// loop multiplies by the sign again, so the flight centres on target.y on both sides.
 		Func<float, float> wave = (float x) => Mathf.Cos((coordinates.x + x) / 40f * Mathf.PI) * 5f + Mathf.Sign(target.x) * target.y;
 		// Stops once within one frame's step of target.x, so the boss never overshoots by more
 		// than one step.
@@ -158,7 +158,6 @@ public class AlienBeeBoss : IntermediateEnemy
 			IEnumerator shooting = UnityRuntimeServices.GetEnumerator(shootPlasma());
 			while (shooting.MoveNext())
 			{
-				object current = shooting.Current;
 				yield return null;
 			}
 			yield return null;
@@ -190,7 +189,6 @@ public class AlienBeeBoss : IntermediateEnemy
 			IEnumerator shooting = UnityRuntimeServices.GetEnumerator(shootPlasma());
 			while (shooting.MoveNext())
 			{
-				object current = shooting.Current;
 				yield return null;
 			}
 			yield return null;
@@ -285,10 +283,9 @@ public class AlienBeeBoss : IntermediateEnemy
 
 	public override IEnumerator returnFromAttack()
 	{
-		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(returnFromAttackInvoker());
-		while (enumerator2.MoveNext())
+		IEnumerator returning = UnityRuntimeServices.GetEnumerator(returnFromAttackInvoker());
+		while (returning.MoveNext())
 		{
-			object i = enumerator2.Current;
 			yield return null;
 		}
 		calmDown();
@@ -336,7 +333,7 @@ public class AlienBeeBoss : IntermediateEnemy
 			{
 				Globals.playClipByName(Smash.getInstance().gameObject, RuntimeServices.op_Addition("swoop", UnityEngine.Random.Range(1, 3)));
 				die();
-				Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", (Boo.Lang.ICallable)Tongue.getInstance().hitEnemy(eatTex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, this)));
+				Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", Tongue.getInstance().hitEnemy(eatTex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, this)));
 			}
 			else
 			{
@@ -451,9 +448,9 @@ public class AlienBeeBoss : IntermediateEnemy
 		// x/z plane.
 		setAnimationSpeed(0.0);
 		hitTime = Time.time;
-		Vector2 b = new Vector2(Tongue.getInstance().tip.x, Tongue.getInstance().tip.z);
-		Vector2 a = new Vector2(Tongue.getInstance().root.x, Tongue.getInstance().root.z);
-		bounceVector = (b - a).normalized;
+		Vector2 tip = new Vector2(Tongue.getInstance().tip.x, Tongue.getInstance().tip.z);
+		Vector2 root = new Vector2(Tongue.getInstance().root.x, Tongue.getInstance().root.z);
+		bounceVector = (tip - root).normalized;
 		action.addChild(new ActionNode("bounceAnimation", new CompilerGenerated.ActionCoroutine(bounceAnimation), new CompilerGenerated.ActionHandler(keepRagingBehind)));
 		yield return true;
 	}

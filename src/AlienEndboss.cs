@@ -77,8 +77,8 @@ public class AlienEndboss: WaspBoss {
 	public override void startAttack(){
 		behaviours[0].startAttack();
 	}
-	public override IEnumerator attackAnimation(Vector2 a, Vector2 b){
-		return behaviours[0].attackAnimation(a,b);
+	public override IEnumerator attackAnimation(Vector2 attackVector, Vector2 target){
+		return behaviours[0].attackAnimation(attackVector,target);
 	}
 	public override IEnumerator returnFromAttack(){
 		return behaviours[0].returnFromAttack();
@@ -90,14 +90,14 @@ public class AlienEndboss: WaspBoss {
 		Smash.getInstance().playSound("hit_zwischengegner");
 		// Moves the current behaviour to the end, so the next move, attack and return use the
 		// following style.
-		var b=behaviours[0];
+		var current=behaviours[0];
 		behaviours.RemoveAt(0);
-		behaviours.Add(b);
-		var f=DelegateCallable.FromCoroutine(stunning);
+		behaviours.Add(current);
+		var stun=DelegateCallable.FromCoroutine(stunning);
 		// A hit during the move to the front does not replace the running action or speed the boss
 		// up.
 		if(!getState().Contains("moveToFront")){
-			actions[0]=new ActionNode("stunning",f);
+			actions[0]=new ActionNode("stunning",stun);
 			// Each stun speeds movement and attack by 1%, so after 10 stuns both are about 1.105
 			// times the start values.
 			movingSpeed*=1.01f;
@@ -171,7 +171,7 @@ public class AlienEndboss: WaspBoss {
 			if(hitpoints<=0){
 				Globals.playClipByName(Smash.getInstance().gameObject,"swoop"+Random.Range(1,3));
 				die();
-				Tongue.getInstance().actions[0].send(new ActionNode("tongueHit",(Boo.Lang.ICallable)Tongue.getInstance().hitEnemy(eatTex,gameObject.transform.GetChild(0).renderer.transform.localScale*0.3f,this)));
+				Tongue.getInstance().actions[0].send(new ActionNode("tongueHit",Tongue.getInstance().hitEnemy(eatTex,gameObject.transform.GetChild(0).renderer.transform.localScale*0.3f,this)));
 			}
 			else
 				survivedAHit();

@@ -85,7 +85,7 @@ public class BigMouthBoss : IntermediateEnemy {
 		targets.RemoveAt(0);
 		targets.Add(nextPoint);
 		
-		System.Func<float,float> c = delegate(float dx) {
+		System.Func<float,float> wave = delegate(float dx) {
 			// Wave of amplitude 5 with a period of 20 units along x, offset by the target's y; the
 			// sign flips the offset for targets with negative x.
 			return Mathf.Sin((coordinates.x+dx)/10.0f*Mathf.PI)*5+Mathf.Sign(nextPoint.x)*nextPoint.y;
@@ -96,10 +96,10 @@ public class BigMouthBoss : IntermediateEnemy {
 		// units.
 		while(Mathf.Abs(coordinates.x-nextPoint.x) >= Globals.getSmoothDeltaTime()*movingSpeed) {
 			float x = Mathf.Sign(nextPoint.x-coordinates.x) * Globals.getSmoothDeltaTime() * movingSpeed;
-			float val = c(x);
+			float height = wave(x);
 			// Subtracting coordinates.y first makes y absolute: each frame y is set to the wave
 			// value, not added to it.
-			addToAbstractCoords(new Vector2(0,-coordinates.y)+new Vector2(x,Mathf.Sign(nextPoint.x)*val));
+			addToAbstractCoords(new Vector2(0,-coordinates.y)+new Vector2(x,Mathf.Sign(nextPoint.x)*height));
 			yield return null;
 		}
 
@@ -197,8 +197,8 @@ public class BigMouthBoss : IntermediateEnemy {
 			// The volley fires only once per return, the first time the boss climbs to y 15 or
 			// higher; call is cleared afterwards.
 			if (call != null && coordinates.y>=15) {
-				IEnumerator ge = call();
-				while(ge.MoveNext())
+				IEnumerator volley = call();
+				while(volley.MoveNext())
 					yield return null;
 				call = null;
 			}
@@ -242,12 +242,12 @@ public class BigMouthBoss : IntermediateEnemy {
 	}
 	
 	public override void badHitMe() {
-		ActionNode ac = new ActionNode("bounceSetup",bounceSetup,insertIfRaging);
+		ActionNode bounce = new ActionNode("bounceSetup",bounceSetup,insertIfRaging);
 			
 		// Bounce is skipped while already bouncing, shielded, or moving to the front, so repeated
 		// hits cannot stack bounces.
 		if (!getState().Contains("bounce") && !invincible && !getState().Contains("moveToFront"))
-			actions.Insert(0,ac);
+			actions.Insert(0,bounce);
 	}
 
 	public	override void survivedAHit() {
@@ -275,7 +275,7 @@ public class BigMouthBoss : IntermediateEnemy {
 		} else {
 			// Row 1 means the shield hit animation is already playing; this check keeps the buzz
 			// sound and callback from being restarted.
-			if ((float)shieldAnimator.props["rowNum"] != 1) {
+			if (shieldAnimator.props["rowNum"] != 1) {
 				shieldAnimator.reset();
 				shieldAnimator.props["rowNum"] = 1;
 				shieldAnimator.props["mode"] = 2;//toPingPong only

@@ -76,18 +76,18 @@ public class BrainBeeBoss:IntermediateEnemy {
 	public override IEnumerator  move ( ActionNode action ){
 		
 			Vector2 target = targets[0]; targets.RemoveAt(0); targets.Add(target);
-			System.Func<float,float> philter = intersectY;
+			System.Func<float,float> wave = intersectY;
 			
 			// Stops once within one frame's step of the target x, which avoids overshooting it.
 			// For example, 0.02 s × 45 gives a 0.9 step.
 			while(Mathf.Abs(coordinates.x-target.x) >= Globals.getSmoothDeltaTime()*movingSpeed){
 				float absolut = Globals.getSmoothDeltaTime()*movingSpeed;
 				float newX = coordinates.x + Mathf.Sign(target.x-coordinates.x)*absolut;
-				float bcuObj = philter(newX);
+				float wobble = wave(newX);
 				// Steps toward the target, then adds a sine wobble on y whose sign follows the
 				// side of the target.
 				this.addToAbstractCoords((target-coordinates).normalized*absolut);
-				this.addToAbstractCoords(new Vector2(0,Mathf.Sign(target.x)*bcuObj));
+				this.addToAbstractCoords(new Vector2(0,Mathf.Sign(target.x)*wobble));
 					
 					
 				yield return null;
@@ -241,17 +241,17 @@ public class BrainBeeBoss:IntermediateEnemy {
 	
 		bounceVector = (myTip - myRoot).normalized; 
 		action.addChild(new ActionNode("bounceAnimation",bounceAnimation,
-		delegate(ActionNode action3)
+		delegate(ActionNode next)
 		{
-			if(action3.label == "startRaging") actions.Insert(1,action3);
+			if(next.label == "startRaging") actions.Insert(1,next);
 		}));
 		yield return true;
 	}
 	
-	IEnumerator bounceAnimation(ActionNode action2){
-		action2.addChild(new ActionNode("BackAnimation",backAnimation,
-			delegate(ActionNode action3){
-				if(action3.label == "startRaging") actions.Insert(1,action3);
+	IEnumerator bounceAnimation(ActionNode action){
+		action.addChild(new ActionNode("BackAnimation",backAnimation,
+			delegate(ActionNode next){
+				if(next.label == "startRaging") actions.Insert(1,next);
 			}));
 		while(doBounce(-bounceVector,bounceSpeed).MoveNext()){
 			yield return null;
@@ -259,8 +259,8 @@ public class BrainBeeBoss:IntermediateEnemy {
 		hitTime = Time.time;
 	}
 	
-	IEnumerator backAnimation(ActionNode action3){
-		action3.addChild(animationStarter);
+	IEnumerator backAnimation(ActionNode action){
+		action.addChild(animationStarter);
 		while(doBounce(bounceVector,bounceBackSpeed).MoveNext())
 			yield return null;
 	}

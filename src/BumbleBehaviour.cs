@@ -142,7 +142,6 @@ public class BumbleBehaviour : BossBehaviour {
 	public override IEnumerator returnFromAttack() {
 		IEnumerator gen = base.returnFromAttack ();
 		while (gen.MoveNext ()) {
-			object i = gen.Current;
 			yield return null;
 		}
 		calmDown ();

@@ -23,7 +23,7 @@ public class TwoFace : TwoFaceBoss {
 	public override void gotSpawned() {
 		this.actions[0].send(new ActionNode("move", new CallableAdapter(new Func<ActionNode, IEnumerator>(delegate (ActionNode action) {	return this.move(action); })), new CallableAdapter(new Action<ActionNode>(delegate (ActionNode action) {
 			// An "attackSuper" node passing through replaces the root action.
-			if((String) action.label == "attackSuper") this.actions[0] = action;
+			if(action.label == "attackSuper") this.actions[0] = action;
 		}	))));
 		Observer.getInstance().registerListener("TongueReachedTarget",this,new CallableAdapter(new Action(this.tongueDropped)));
 		// Stops further spawns while alive; die restores lastSpawnProb.

@@ -155,28 +155,28 @@ public class TwoFaceBoss : global::IntermediateEnemy
     
     public override global::System.Collections.Generic.Dictionary<string, float> setAnimatorProperties()
     {
-        global::System.Collections.Generic.Dictionary<string, float> all = new global::System.Collections.Generic.Dictionary<string, float>();
-        all.Add("colCount", 8);
-        all.Add("rowCount", 3);
-        all.Add("fps", 40);
-        return all;
+        global::System.Collections.Generic.Dictionary<string, float> properties = new global::System.Collections.Generic.Dictionary<string, float>();
+        properties.Add("colCount", 8);
+        properties.Add("rowCount", 3);
+        properties.Add("fps", 40);
+        return properties;
     }
     
     public virtual global::System.Collections.Generic.Dictionary<string, float> setShieldAnimatorProperties()
     {
-        global::System.Collections.Generic.Dictionary<string, float> all = new global::System.Collections.Generic.Dictionary<string, float>();
-        all.Add("colCount", 7);
-        all.Add("rowCount", 3);
-        all.Add("rowNum", 2);
-        all.Add("fps", 20);
-        return all;
+        global::System.Collections.Generic.Dictionary<string, float> properties = new global::System.Collections.Generic.Dictionary<string, float>();
+        properties.Add("colCount", 7);
+        properties.Add("rowCount", 3);
+        properties.Add("rowNum", 2);
+        properties.Add("fps", 20);
+        return properties;
     }
     
     public virtual void setShieldProperties()
     {
-        global::System.Collections.Generic.Dictionary<string, float> all = this.setShieldAnimatorProperties();
-        global::AnimatorProperties.getInstance().fillMissingValues(all);
-        global::AnimatorProperties.getInstance().map[this.shield] = all;
+        global::System.Collections.Generic.Dictionary<string, float> properties = this.setShieldAnimatorProperties();
+        global::AnimatorProperties.getInstance().fillMissingValues(properties);
+        global::AnimatorProperties.getInstance().map[this.shield] = properties;
     }
     
     public override void startAttack()

@@ -22,7 +22,7 @@ public class WaspBehaviour : BossBehaviour {
 		targets.Add(target);
 		boss.setMeInvincible (true);
 		// Sine bob with amplitude 5 and period 20 units of x around the target height; the sign
-		// term flips the height for negative-x targets, and line 33 flips it back.
+		// term flips the height for negative-x targets, and the loop flips it back.
 		Func<float, float> hoverFunction = delegate(float x) {
 			float hoverHeight = 5.0f;
 			return Mathf.Sin(((boss.coordinates.x + x) / 10) * Mathf.PI) * hoverHeight + Mathf.Sign(target.x) * target.y;

@@ -51,11 +51,11 @@ public class WaspBoss : IntermediateEnemy
 		Vector2 startVec = new Vector2(-Mathf.Sign(target.x - coordinates.x) * UnityEngine.Random.Range(0f, 1f), Mathf.Sign(target.y - coordinates.y));
 		float weight = 1f;
 		((Transformer)this).addToAbstractCoordinates(weight * startVec + (1 - weight) * aVec, false);
-		Vector2 x = target - coordinates;
-		while (x.magnitude > attackSpeed * Globals.getSmoothDeltaTime())
+		Vector2 diff = target - coordinates;
+		while (diff.magnitude > attackSpeed * Globals.getSmoothDeltaTime())
 		{
 			yield return null;
-			aVec = x.normalized * attackSpeed * Drone.deltatime;
+			aVec = diff.normalized * attackSpeed * Drone.deltatime;
 			if (target == startCoords)
 			{
 				weight = 0f;
@@ -68,7 +68,7 @@ public class WaspBoss : IntermediateEnemy
 				weight = 1f - (coordinates - startCoords).magnitude / (target - startCoords).magnitude;
 			}
 			((Transformer)this).addToAbstractCoordinates(weight * startVec + (1 - weight) * aVec, false);
-			x = target - coordinates;
+			diff = target - coordinates;
 		}
 	}
 
