@@ -159,7 +159,7 @@ public class BumbleBeeBoss : IntermediateEnemy
         this.actualTarget = (Vector2)this.calculateCircleTarget((Vector2)target, (float)this.radius);
         // Y is offset by radius and x is not, so this divides by zero: y/0 is +inf and Atan gives
         // 90, leaving the start angle at 90 degrees whichever side the waypoint is on.
-        this.angle = (float)(Mathf.Atan((float)(this.actualTarget.y - target.y) / (this.actualTarget.x - target.x)) * 180 / 3.1415927f);
+        this.angle = Mathf.Atan((this.actualTarget.y - target.y) / (this.actualTarget.x - target.x)) * 180 / Mathf.PI;
         // Stops once the remaining distance is under one frame's step, so the bee never
         // overshoots; it is left up to one step short of actualTarget.
         while ((this.coordinates - this.actualTarget).magnitude >= Globals.getSmoothDeltaTime() * this.movingSpeed)
@@ -186,8 +186,8 @@ public class BumbleBeeBoss : IntermediateEnemy
         // x = 40 clockwise, and the sweep measured along that direction always grows.
         while (-Mathf.Sign(this.actualTarget.x) * (this.angle - oldAngle) < 540)
         {
-            circlePos.x = Mathf.Cos(this.angle * 3.1415927f / 180) * this.radius;
-            circlePos.y = Mathf.Sin(this.angle * 3.1415927f / 180) * this.radius;
+            circlePos.x = Mathf.Cos(this.angle * Mathf.PI / 180) * this.radius;
+            circlePos.y = Mathf.Sin(this.angle * Mathf.PI / 180) * this.radius;
             // The angle advances by movingSpeed degrees per second, so the speed-ups in
             // survivedAHit also shorten each loop.
             this.angle = this.angle + -Mathf.Sign(this.actualTarget.x) * Globals.getSmoothDeltaTime() * this.movingSpeed;
@@ -207,11 +207,11 @@ public class BumbleBeeBoss : IntermediateEnemy
 
     public override Dictionary<string, float> setAnimatorProperties()
     {
-        Dictionary<string, float> result_ = new Dictionary<string, float>();
-        result_.Add("colCount", (float)8);
-        result_.Add("rowCount", (float)3);
-        result_.Add("fps", (float)40);
-        return (Dictionary<string, float>)result_;
+        Dictionary<string, float> animatorProperties = new Dictionary<string, float>();
+        animatorProperties.Add("colCount", 8);
+        animatorProperties.Add("rowCount", 3);
+        animatorProperties.Add("fps", 40);
+        return animatorProperties;
     }
 
     public override void startAttack()
@@ -232,8 +232,7 @@ public class BumbleBeeBoss : IntermediateEnemy
         IEnumerator baseRoutine = UnityRuntimeServices.GetEnumerator((object)this.baseReturnFromAttack());
         while (baseRoutine.MoveNext())
         {
-            object i = (object)baseRoutine.Current;
-            yield return (object)null;
+            yield return null;
         }
         this.calmDown();
         yield return (object)null;
@@ -255,12 +254,12 @@ public class BumbleBeeBoss : IntermediateEnemy
     {
         // The bounce chain's handlers only accept startRaging, putting it in slot 1, so a rage
         // started mid-bounce runs after the bounce.
-        ActionNode hitme = new ActionNode("bounceSetup", (ICallable)new CompilerGenerated.ActionCoroutine(this.bounceSetup), (ICallable)new CompilerGenerated.ActionHandler(this.insertSecondIfStartRaging));
+        ActionNode bounce = new ActionNode("bounceSetup", new CompilerGenerated.ActionCoroutine(this.bounceSetup), new CompilerGenerated.ActionHandler(this.insertSecondIfStartRaging));
         // A bad hit is ignored while already bouncing, invincible or moving to the front, so
         // bounces never stack.
         if (!this.getState().Contains("bounce") && !this.invincible && !this.getState().Contains("moveToFront"))
         {
-            this.actions.Insert((int)0, (ActionNode)hitme);
+            this.actions.Insert(0, bounce);
         }
     }
 
@@ -337,7 +336,7 @@ public class BumbleBeeBoss : IntermediateEnemy
         this.targets.RemoveAt((int)0);
         this.targets.Add((Vector2)target);
         this.actualTarget = (Vector2)this.calculateCircleTarget((Vector2)target, (float)this.radius);
-        this.angle = (float)(Mathf.Atan((float)(this.actualTarget.y - target.y) / (this.actualTarget.x - target.x)) * 180 / 3.1415927f);
+        this.angle = Mathf.Atan((this.actualTarget.y - target.y) / (this.actualTarget.x - target.x)) * 180 / Mathf.PI;
         while ((this.coordinates - this.actualTarget).magnitude >= Globals.getSmoothDeltaTime() * this.movingSpeed)
         {
             this.addToAbstractCoords((this.actualTarget - this.coordinates).normalized * Globals.getSmoothDeltaTime() * this.movingSpeed);
@@ -365,9 +364,9 @@ public class BumbleBeeBoss : IntermediateEnemy
         this.hitTime = (float)Time.time;
         // The bounce direction runs along the tongue from root to tip in the x/z plane. The first
         // bounce goes the opposite way, and backAnimation returns along it.
-        Vector2 pos = (Vector2)new Vector2((float)Tongue.getInstance().tip.x, (float)Tongue.getInstance().tip.z);
-        Vector2 pos1 = (Vector2)new Vector2((float)Tongue.getInstance().root.x, (float)Tongue.getInstance().root.z);
-        this.bounceVector = (pos - pos1).normalized;
+        Vector2 tip = new Vector2(Tongue.getInstance().tip.x, Tongue.getInstance().tip.z);
+        Vector2 root = new Vector2(Tongue.getInstance().root.x, Tongue.getInstance().root.z);
+        this.bounceVector = (tip - root).normalized;
         action.addChild((ActionNode)new ActionNode("bounceAnimation", (ICallable)new CompilerGenerated.ActionCoroutine(this.bounceAnimation), (ICallable)new CompilerGenerated.ActionHandler(this.insertSecondIfStartRaging)));
         yield return true;
     }
@@ -428,7 +427,7 @@ public class BumbleBeeBoss : IntermediateEnemy
         this.targets.RemoveAt((int)0);
         this.targets.Add((Vector2)target);
         this.actualTarget = (Vector2)this.calculateCircleTarget((Vector2)target, (float)this.radius);
-        this.angle = (float)(Mathf.Atan((float)(this.actualTarget.y - target.y) / (this.actualTarget.x - target.x)) * 180 / 3.1415927f);
+        this.angle = Mathf.Atan((this.actualTarget.y - target.y) / (this.actualTarget.x - target.x)) * 180 / Mathf.PI;
         while ((this.coordinates - this.actualTarget).magnitude >= Globals.getSmoothDeltaTime() * this.movingSpeed)
         {
             this.addToAbstractCoords((this.actualTarget - this.coordinates).normalized * Globals.getSmoothDeltaTime() * this.movingSpeed);
