@@ -163,7 +163,7 @@ public class LevelOneBoss : Boss
 		stoplaughing = false;
 		// The replacement handler only accepts "zusammenzucken"; any other queued action is
 		// ignored while the boss is attacking.
-		actions[0] = new ActionNode("animate", callable(new Func<ActionNode, IEnumerator>((this as LevelOneBoss).animate)), callable(new Action<ActionNode>((ActionNode action2) => {
+		actions[0] = new ActionNode("animate", callable(new Func<ActionNode, IEnumerator>(animate)), callable(new Action<ActionNode>((ActionNode action2) => {
 			if(action2.label == "zusammenzucken") {
 				Globals.stopClipByName(gameObject, "lalala_endgegner_01");
 				isSchlaging = false;
@@ -178,8 +178,7 @@ public class LevelOneBoss : Boss
 	public virtual IEnumerator schlagen() 
 	{
 		if(Globals.paused) { yield return null; yield break; }
-		string id = null;
-		id = string.Empty;
+		string id = string.Empty;
 		float mindist = 30.0f;
 		// A player within 30 units of the standard x gets the middle strike, whose animation names
 		// have no suffix and whose sound uses "mitte".
@@ -338,7 +337,7 @@ public class LevelOneBoss : Boss
 				Globals.playClipByName(gameObject, "wuergen_endgegner_01");
 				Type cls = enemies[i];
 				Drone spawned = 
-						((Drone)Activator.CreateInstance(cls) as Drone).clone(
+						((Drone)Activator.CreateInstance(cls)).clone(
 					new Vector3(-1f, -1f, -1f));
 				
 				while ( !spawned.initialized ) yield return null;
@@ -384,16 +383,14 @@ public class LevelOneBoss : Boss
 					-9 + UnityEngine.Random.Range(0.0f, 3.5f),
 					0.0f);
 		
-		float posx;
 		Vector3 position;
 		position = spawned.gameObject.transform.position;
-		position.x = posx = pos.x;
+		position.x = pos.x;
 		spawned.gameObject.transform.position = position;
 
-		float posy;
 		Vector3 position2;
 		position2 = spawned.gameObject.transform.position;
-		position2.y = posy = pos.y;
+		position2.y = pos.y;
 		spawned.gameObject.transform.position = position2;
 		spawned.coordinates = spawned.getAbstractCoords(spawned.gameObject.transform.position);
 
@@ -402,10 +399,9 @@ public class LevelOneBoss : Boss
 		// max is both the starting z offset and the divisor of the progress fraction, so changing
 		// it rescales the timing and the drift curve together.
 		float max = 100;
-		float endz;
 		Vector3 position3;
 		position3 = spawned.gameObject.transform.position;
-		position3.z = endz = spawned.gameObject.transform.position.z + max;
+		position3.z = spawned.gameObject.transform.position.z + max;
 		spawned.gameObject.transform.position = position3;
 
 		float xrand = UnityEngine.Random.Range(-2.0f, 2.0f);
@@ -413,10 +409,9 @@ public class LevelOneBoss : Boss
 		// The spawn starts 100 units behind its original z and closes 40 units per smoothed
 		// second, about 2.5 seconds, staying invincible until it arrives.
 		while(spawned.gameObject.transform.position.z > orig) {
-			float newz;
 			Vector3 position4;
 			position4 = spawned.gameObject.transform.position;
-			position4.z = newz = spawned.gameObject.transform.position.z - 40*Globals.getSmoothDeltaTime();
+			position4.z = spawned.gameObject.transform.position.z - 40*Globals.getSmoothDeltaTime();
 			spawned.gameObject.transform.position = position4;
 			if(spawned is SuicideBomber) {
 				// quadr raises progress to the 10th power, so the drift is near zero early and
@@ -428,10 +423,9 @@ public class LevelOneBoss : Boss
 		}
 		spawned.invincible = false;
 
-		float posz;
 		Vector3 position5;
 		position5 = spawned.gameObject.transform.position;
-		position5.z = posz = orig;
+		position5.z = orig;
 		spawned.gameObject.transform.position = position5;
 	}
 	
