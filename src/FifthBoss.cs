@@ -3,7 +3,7 @@ using System;
 [Serializable]
 public class FifthBoss : UnityEngine.MonoBehaviour{
 	public virtual void Start(){
-		((DroneBehaviour)((UnityEngine.Component)((UnityEngine.Component)this).gameObject.transform).GetComponent(typeof(DroneBehaviour))).init(new LevelFiveBoss());
+		((DroneBehaviour)gameObject.transform.GetComponent(typeof(DroneBehaviour))).init(new LevelFiveBoss());
 	}
 
 	public virtual void Update(){

@@ -7,15 +7,15 @@ public class FifthBossCollider : UnityEngine.MonoBehaviour{
 	public virtual void Start(){
 		// Starts with a handler that does nothing; setFun can replace it. The map entry lets hits
 		// reach this drone.
-		instance = new FifthBossCollidable(((UnityEngine.Component)this).gameObject, new ActionCallable(doNothing));
-		StringInstanceMap.addObject(((UnityEngine.Component)this).gameObject, (Drone)instance);
+		instance = new FifthBossCollidable(gameObject, new ActionCallable(doNothing));
+		StringInstanceMap.addObject(gameObject, instance);
 		// The action loop runs as this component's coroutine, so it stops when the component is
 		// destroyed.
 		StartCoroutine(instance.processActions());
 	}
 
 	public virtual void OnDestroy(){
-		StringInstanceMap.registerObjectForRemoval(((UnityEngine.Component)this).gameObject);
+		StringInstanceMap.registerObjectForRemoval(gameObject);
 	}
 
 	public virtual void setParent(ThirdBoss boss){

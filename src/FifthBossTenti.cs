@@ -8,12 +8,12 @@ public class FifthBossTenti : UnityEngine.MonoBehaviour{
 	public bool hasBeenInvincibleBefore;
 
 	public virtual void Start(){
-		instance = new FifthBossTentiCollidable(((UnityEngine.Component)this).gameObject, fun, suffix);
-		StringInstanceMap.addObject(((UnityEngine.Component)this).gameObject, instance);
+		instance = new FifthBossTentiCollidable(gameObject, fun, suffix);
+		StringInstanceMap.addObject(gameObject, instance);
 		StartCoroutine(instance.processActions());
 		// Both listeners are removed again in OnDestroy.
-		Observer.getInstance().registerListener("bombPicked", this, (Boo.Lang.ICallable)new ActionCallable(onBombPicked));
-		Observer.getInstance().registerListener("detonateBomb", this, (Boo.Lang.ICallable)new ActionCallable(onDetonateBomb));
+		Observer.getInstance().registerListener("bombPicked", this, new ActionCallable(onBombPicked));
+		Observer.getInstance().registerListener("detonateBomb", this, new ActionCallable(onDetonateBomb));
 	}
 
 	public virtual void Update(){
@@ -27,7 +27,7 @@ public class FifthBossTenti : UnityEngine.MonoBehaviour{
 	}
 
 	public virtual void OnDestroy(){
-		StringInstanceMap.registerObjectForRemoval(((UnityEngine.Component)this).gameObject);
+		StringInstanceMap.registerObjectForRemoval(gameObject);
 		Observer.getInstance().deregisterListener("bombPicked", this);
 		Observer.getInstance().deregisterListener("detonateBomb", this);
 	}

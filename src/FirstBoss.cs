@@ -19,7 +19,7 @@ public class FirstBoss : MonoBehaviour
     {
         this.instance = new LevelOneBoss();
         this.instance.me = this.gameObject;
-        ((DroneBehaviour) ((GameObject) this.gameObject).transform.GetComponentInChildren(typeof(DroneBehaviour))).init((Drone) this.instance);
+        ((DroneBehaviour) this.gameObject.transform.GetComponentInChildren(typeof(DroneBehaviour))).init(this.instance);
     }
 
     public virtual void Main()

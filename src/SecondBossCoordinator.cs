@@ -10,7 +10,7 @@ public class SecondBossCoordinator : MonoBehaviour
 {
     public virtual void Start()
     {
-        ((DroneBehaviour) this.gameObject.transform.GetComponent(typeof(DroneBehaviour))).init((Drone) new LevelTwoBoss());
+        ((DroneBehaviour) this.gameObject.transform.GetComponent(typeof(DroneBehaviour))).init(new LevelTwoBoss());
         ((DroneBehaviour) this.gameObject.transform.GetComponent(typeof(DroneBehaviour))).Start();
     }
 }

@@ -6,7 +6,7 @@ public class ThirdBoss : MonoBehaviour
 {
     public virtual void Start()
     {
-        ((DroneBehaviour) this.gameObject.transform.GetComponent(typeof(DroneBehaviour))).init((Drone) new LevelThreeBoss());
+        ((DroneBehaviour) this.gameObject.transform.GetComponent(typeof(DroneBehaviour))).init(new LevelThreeBoss());
         ((DroneBehaviour) this.gameObject.transform.GetComponent(typeof(DroneBehaviour))).Start();
     }
 }
