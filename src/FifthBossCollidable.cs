@@ -21,7 +21,7 @@ public class FifthBossCollidable : Drone{
 		damage = 1.0f;
 		// Finds the boss through the scene object "kopf_fifthboss". If that object is absent,
 		// reading its transform throws and the constructor fails.
-		boss = ((DroneBehaviour)((UnityEngine.Component)UnityEngine.GameObject.Find("kopf_fifthboss").transform).GetComponent(typeof(DroneBehaviour))).instance as LevelFiveBoss;
+		boss = ((DroneBehaviour)UnityEngine.GameObject.Find("kopf_fifthboss").transform.GetComponent(typeof(DroneBehaviour))).instance as LevelFiveBoss;
 		init(obj);
 	}
 
@@ -32,7 +32,7 @@ public class FifthBossCollidable : Drone{
 		actions = new System.Collections.Generic.List<ActionNode>();
 		// The only action is an idle loop that never ends. pushAction puts new actions in front of
 		// it.
-		actions.Add(new ActionNode("idle", (Boo.Lang.ICallable)new CompilerGenerated.ActionCoroutine(idleLoop), (Boo.Lang.ICallable)new CompilerGenerated.ActionHandler(pushAction)));
+		actions.Add(new ActionNode("idle", new CompilerGenerated.ActionCoroutine(idleLoop), new CompilerGenerated.ActionHandler(pushAction)));
 	}
 
 	public override void die(){

@@ -33,9 +33,9 @@ public class FifthBossTentiCollidable : Drone{
 		gameObject = g;
 		invincible = true;
 		// getParentTransform reads gameObject, so gameObject must be assigned before this line.
-		parent = ((UnityEngine.Component)getParentTransform()).gameObject;
+		parent = getParentTransform().gameObject;
 		actions = new System.Collections.Generic.List<ActionNode>();
-		actions.Add(new ActionNode("idle", (Boo.Lang.ICallable)new CompilerGenerated.ActionCoroutine(idleLoop), (Boo.Lang.ICallable)new CompilerGenerated.ActionHandler(pushAction)));
+		actions.Add(new ActionNode("idle", new CompilerGenerated.ActionCoroutine(idleLoop), new CompilerGenerated.ActionHandler(pushAction)));
 		initShieldStuff(g);
 		// The shield stays hidden until toggleShield(true) is called.
 		toggleShield(false);
@@ -46,7 +46,7 @@ public class FifthBossTentiCollidable : Drone{
 		// gets looked up again.
 		if(!shield || shieldAnimator == null)
 		{
-			shield = ((UnityEngine.Component)g.transform.Find("schild")).gameObject;
+			shield = g.transform.Find("schild").gameObject;
 			setShieldProperties();
 			shieldAnimator = ((AnimateMe)shield.GetComponent(typeof(AnimateMe))).animator;
 		}
@@ -69,8 +69,8 @@ public class FifthBossTentiCollidable : Drone{
 	/// the vulnerable one (see setInvincibility).
 	/// </summary>
 	public virtual System.Collections.Generic.Dictionary<string, float> setShieldAnimatorProperties(){
-		System.Collections.Generic.Dictionary<string, float> dictionary;
-		(dictionary = new System.Collections.Generic.Dictionary<string, float>()).Add("colCount", 7.0f);
+		System.Collections.Generic.Dictionary<string, float> dictionary = new System.Collections.Generic.Dictionary<string, float>();
+		dictionary.Add("colCount", 7.0f);
 		dictionary.Add("rowCount", 3.0f);
 		dictionary.Add("rowNum", 0.0f);
 		dictionary.Add("fps", 20.0f);
@@ -85,7 +85,7 @@ public class FifthBossTentiCollidable : Drone{
 	}
 
 	public virtual void setParent(){
-		boss = ((DroneBehaviour)((UnityEngine.Component)UnityEngine.GameObject.Find("kopf_fifthboss").transform).GetComponent(typeof(DroneBehaviour))).instance as LevelFiveBoss;
+		boss = ((DroneBehaviour)UnityEngine.GameObject.Find("kopf_fifthboss").transform.GetComponent(typeof(DroneBehaviour))).instance as LevelFiveBoss;
 	}
 
 	public virtual UnityEngine.Transform getParentTransform(){
@@ -94,13 +94,13 @@ public class FifthBossTentiCollidable : Drone{
 			// Checks this object and at most 9 ancestors. Names match after dropping "_01" from
 			// the ancestor's name and "_spitze" and "_thing" from this one's, so "arm_spitze"
 			// matches "arm_01". With no match, parent stays unset.
-			int num = 10;
+			int levels = 10;
 			UnityEngine.Transform transform = gameObject.transform;
-			for(; num > 0; num--)
+			for(; levels > 0; levels--)
 			{
-				if(((UnityEngine.Object)((UnityEngine.Component)transform).gameObject).name.Replace("_01", string.Empty) == ((UnityEngine.Object)gameObject).name.Replace("_spitze", string.Empty).Replace("_thing", string.Empty))
+				if(transform.gameObject.name.Replace("_01", string.Empty) == gameObject.name.Replace("_spitze", string.Empty).Replace("_thing", string.Empty))
 				{
-					parent = ((UnityEngine.Component)transform).gameObject;
+					parent = transform.gameObject;
 					break;
 				}
 				transform = transform.parent;
@@ -123,7 +123,7 @@ public class FifthBossTentiCollidable : Drone{
 	public virtual void setInvincibility(bool state){
 		// Invincibility turns on only while active, and false always clears it. realInvincible
 		// gets the same value.
-		invincible = realInvincible = !(state != false) ? false : active;
+		invincible = realInvincible = state ? active : false;
 		if(shield)
 		{
 			if(shieldAnimator == null || shieldAnimator.props == null)
@@ -147,7 +147,7 @@ public class FifthBossTentiCollidable : Drone{
 	}
 
 	public override void doHitMe(){
-		if(Boo.Lang.Runtime.RuntimeServices.EqualityOperator(fun, null) && Globals.debug())
+		if(fun == null && Globals.debug())
 			UnityEngine.Debug.Log(gameObject);
 		// A hit counts only with a handler set, while active and not invincible. The hit starts a
 		// cooldown that FifthBossTenti.Update ends 0.2 s after invTime. fun receives this
@@ -156,7 +156,7 @@ public class FifthBossTentiCollidable : Drone{
 		{
 			invincible = true;
 			invTime = UnityEngine.Time.time;
-			fun.Call(new object [1] {(object)this});
+			fun.Call(new object [1] {this});
 		}
 	}
 
