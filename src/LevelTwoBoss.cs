@@ -292,17 +292,17 @@ public class LevelTwoBoss : Boss {
 		
 		// Spawn tier grows as the boss loses hit points, e.g. 6/6 gives 1, 3/6 gives 2 and 0/6
 		// gives 4.
-		int tohit = Mathf.FloorToInt(4 - (float) hitpoints/maxHitPoints * 3);
+		int tier = Mathf.FloorToInt(4 - (float) hitpoints/maxHitPoints * 3);
 		
 		EnemyProbMap epm = SpawnerProperties.getInstance().levelEnemyMap["0209"];
 		
 		if(Globals.debug()) {
-			Debug.Log(4 / Mathf.Pow(1.25f, tohit));
+			Debug.Log(4 / Mathf.Pow(1.25f, tier));
 		}
 		
 		// Average spawn time shrinks by 1.25 per tier, e.g. tier 1 gives 3.2 seconds and tier 2
 		// gives 2.56.
-		epm.avgEnemySpawnTime = 4 / Mathf.Pow(1.25f, tohit);
+		epm.avgEnemySpawnTime = 4 / Mathf.Pow(1.25f, tier);
 		
 		
 		// Above 2 hit points arms are destroyed through trefferRoutine; at exactly 2 the first arm

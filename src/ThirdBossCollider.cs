@@ -167,7 +167,7 @@ public class ThirdBossCollidable : Drone
 		{
 			shield = g.transform.Find("shield").gameObject;
 			setShieldProperties();
-			shieldAnimator = (SpriteAnimator)((AnimateMe)shield.GetComponent(typeof(AnimateMe))).animator;
+			shieldAnimator = ((AnimateMe)shield.GetComponent(typeof(AnimateMe))).animator;
 		}
 		
 		if(shieldAnimator.props == null)
@@ -205,7 +205,7 @@ public class ThirdBossCollidable : Drone
 		if(shield) shield.renderer.enabled = b;
 	}
 	
-	internal IEnumerator idle(ActionNode s)
+	internal IEnumerator idle(ActionNode action)
 	{
 		while(true) yield return null;
 	}
@@ -230,7 +230,7 @@ public class ThirdBossCollidable : Drone
 		actions[0].send(next);
 	}
 	
-	internal IEnumerator raiseAtStart(ActionNode s)
+	internal IEnumerator raiseAtStart(ActionNode action)
 	{
 		// The first raise runs at speed 7. Later raises use 0.5, which is restored at the end of
 		// this routine.
