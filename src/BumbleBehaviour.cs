@@ -35,7 +35,7 @@ public class BumbleBehaviour : BossBehaviour {
 		angle = Mathf.Atan((actualTarget.y-target.y)/(actualTarget.x-target.x)) * 180 / Mathf.PI;
 		boss.setMeInvincible (true);
 		// Travels at double speed to the circle entry point, invincible while moving.
-		while (((Vector2)boss.coordinates - actualTarget).magnitude>=Globals.getSmoothDeltaTime() * movingSpeed*2) {
+		while ((boss.coordinates - actualTarget).magnitude>=Globals.getSmoothDeltaTime() * movingSpeed*2) {
 			boss.addToAbstractCoords((actualTarget-boss.coordinates).normalized*Globals.getSmoothDeltaTime()*movingSpeed*2);
 			yield return null;
 		}
@@ -94,7 +94,7 @@ public class BumbleBehaviour : BossBehaviour {
 		actualTarget = calculateCircleTarget(target,radius);
 		angle = Mathf.Atan((actualTarget.y-target.y)/(actualTarget.x-target.x)) * 180 / Mathf.PI;
 		// Moves at normal speed, half the approach speed used by move.
-		while (((Vector2)boss.coordinates - actualTarget).magnitude>=Globals.getSmoothDeltaTime() * movingSpeed) {
+		while ((boss.coordinates - actualTarget).magnitude>=Globals.getSmoothDeltaTime() * movingSpeed) {
 			boss.addToAbstractCoords((actualTarget-boss.coordinates).normalized*Globals.getSmoothDeltaTime()*movingSpeed);
 			yield return null;
 		}

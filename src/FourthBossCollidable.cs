@@ -58,7 +58,7 @@ public class FourthBossCollidable : Drone
         realInvincible = true;
         // The object must sit at least five levels deep, or this line throws
         // NullReferenceException.
-        parent = ( ( UnityEngine.Component ) gameObject.transform.parent.parent.parent.parent.parent ).gameObject;
+        parent = gameObject.transform.parent.parent.parent.parent.parent.gameObject;
         actions = new System.Collections.Generic.List< ActionNode >();
         // The queue is replaced by a single endless idle node, and requeue puts that node back at
         // the front.
@@ -83,16 +83,16 @@ public class FourthBossCollidable : Drone
         // under the shield before its animator is read.
         if ( ! (bool)shield || shieldAnimator == null )
         {
-            shield = ( ( UnityEngine.Component ) g.transform.Find( "schild" ) ).gameObject;
+            shield = g.transform.Find( "schild" ).gameObject;
             setShieldProperties();
-            shieldAnimator = ( ( AnimateMe ) ( object ) shield.GetComponent( typeof( AnimateMe ) ) ).animator;
+            shieldAnimator = ( ( AnimateMe ) shield.GetComponent( typeof( AnimateMe ) ) ).animator;
         }
         // An animator without props gets Awake called by hand, and then the animator is read
         // again.
         if ( shieldAnimator.props == null )
         {
-            ( ( AnimateMe ) ( object ) shield.GetComponent( typeof( AnimateMe ) ) ).Awake();
-            shieldAnimator = ( ( AnimateMe ) ( object ) shield.GetComponent( typeof( AnimateMe ) ) ).animator;
+            ( ( AnimateMe ) shield.GetComponent( typeof( AnimateMe ) ) ).Awake();
+            shieldAnimator = ( ( AnimateMe ) shield.GetComponent( typeof( AnimateMe ) ) ).animator;
         }
     }
     
@@ -210,7 +210,7 @@ public class FourthBossCollidable : Drone
     {
         // Coordinates are refreshed from the world position on every call. The position itself is
         // returned unchanged.
-        coordinates = ( ( Transformer ) this ).getAbstractCoords( gameObject.transform.position );
+        coordinates = getAbstractCoords( gameObject.transform.position );
         return gameObject.transform.position;
     }
     

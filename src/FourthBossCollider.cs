@@ -72,7 +72,7 @@ public class FourthBossCollider : MonoBehaviour
         // The action generator is created lazily and advanced one step per frame.
         if ( gen == null )
         {
-            gen = ( ( ActionProcessor ) instance ).processActions();
+            gen = instance.processActions();
             if ( Globals.debug() )
             {
                 UnityEngine.Debug.Log( "tenti had no gen" );

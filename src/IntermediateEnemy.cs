@@ -148,7 +148,7 @@ public class IntermediateEnemy : Drone {
 		        die();
 		        Tongue.getInstance().actions[0].send(new ActionNode(
 				    "tongueHit",
-				    Tongue.getInstance().hitEnemy(eatTex,((Component)gameObject.transform.GetChild(0)).renderer.transform.localScale * 0.3f,this)
+				    Tongue.getInstance().hitEnemy(eatTex,gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f,this)
 			    ));
 		    } else {
 		        //If AI still alive, decrease Hitpoints
@@ -225,7 +225,7 @@ public class IntermediateEnemy : Drone {
         float? diff = null;
         // Loops until the camera has passed camEndPos.z; with the default positions z falls from
         // 327.07 toward 242.21.
-        while ((float)secCam.transform.localPosition.z > camEndPos.z) {
+        while (secCam.transform.localPosition.z > camEndPos.z) {
 
             float step;
             // The enemy moves toward z = 0 at camera speed; once it is there, the camera eases in
@@ -236,7 +236,7 @@ public class IntermediateEnemy : Drone {
             } else {
                 // The remaining distance is recorded once, at the first eased frame, as the base
                 // for easeFactor.
-                if (diff == null) diff = (float)secCam.transform.localPosition.z - camEndPos.z;
+                if (diff == null) diff = secCam.transform.localPosition.z - camEndPos.z;
                 step = camSpeed * fun(secCam.transform.localPosition.z - camEndPos.z,diff.Value) * Globals.getSmoothDeltaTime();
             }
             secCam.transform.localPosition = new Vector3(secCam.transform.localPosition.x, secCam.transform.localPosition.y, secCam.transform.localPosition.z - 1 * step);

@@ -19,7 +19,7 @@ public class LevelThreeBoss : Boss
 
     public LevelThreeBoss()
     {
-        this.sayFun = new Callback(new Action<string>(((Sidekick) Sidekick.getInstance()).appearSayDisappear));
+        this.sayFun = new Callback(new Action<string>(Sidekick.getInstance().appearSayDisappear));
     }
 
     public override void init(GameObject g)
@@ -53,7 +53,7 @@ public class LevelThreeBoss : Boss
         Observer.getInstance().registerListener("thirdbossfirehit1", this, new Callback(new Action(() => this.hitByFire("rechts"))));
         this.bossObject.animation["shoota"].layer = 2;
         this.bossObject.animation["shoota"].AddMixingTransform(GameObject.Find("druese_01").transform);
-        ((ActionNode) this.actions[0]).send(new ActionNode("sleep",
+        this.actions[0].send(new ActionNode("sleep",
             new Callback(new Func<ActionNode, IEnumerator>(this.sleep)),
             new Callback(new Action<ActionNode>((ActionNode action) => { if (action.label == "startRoutine") this.actions[0] = action; }))));
         LevelThreeBoss.instance = this;
@@ -110,7 +110,7 @@ public class LevelThreeBoss : Boss
     public virtual void startRoutine()
     {
         this.isSchlaging = false;
-        ((ActionNode) this.actions[0]).send(new ActionNode("startRoutine", new Callback(new Func<ActionNode, IEnumerator>(this.idle))));
+        this.actions[0].send(new ActionNode("startRoutine", new Callback(new Func<ActionNode, IEnumerator>(this.idle))));
     }
 
     public virtual void spawnProjectile()
@@ -177,7 +177,7 @@ public class LevelThreeBoss : Boss
         // Runs schlagen back to back forever; only a "hit" node swapped in by idle stops it.
         for (;;)
         {
-            IEnumerator routine = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object) this.schlagen());
+            IEnumerator routine = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.schlagen());
             while (routine.MoveNext())
             {
                 yield return null;
@@ -198,7 +198,7 @@ public class LevelThreeBoss : Boss
     public override Vector3 transformToNaturalCoords()
     {
         this.zValue = this.getZValue();
-        this.coordinates = ((Transformer) this).getAbstractCoords(this.gameObject.transform.position);
+        this.coordinates = this.getAbstractCoords(this.gameObject.transform.position);
         return this.gameObject.transform.position;
     }
 
@@ -302,8 +302,8 @@ public class LevelThreeBoss : Boss
         EnemyProbMap map = SpawnerProperties.getInstance().levelEnemyMap["0310"];
         // Each level divides the base spawn time of 3 by 1.25 again; level 4 gives 3 / 2.44 ≈
         // 1.23.
-        map.avgEnemySpawnTime = 3 / Mathf.Pow(1.25f, (float) level);
-        ((ActionNode) this.actions[0]).send(new ActionNode("hit",
+        map.avgEnemySpawnTime = 3 / Mathf.Pow(1.25f, level);
+        this.actions[0].send(new ActionNode("hit",
             new Callback(new Func<ActionNode, IEnumerator>(this.hitRoutine)),
             new Callback(new Action<ActionNode>((ActionNode action) => { if (action.label == "startRoutine") this.actions[0] = action; }))));
     }
@@ -315,7 +315,7 @@ public class LevelThreeBoss : Boss
 
     public override float getZValue()
     {
-        return this.bossObject.transform.position.z - ((Component) Globals.getCam()).transform.position.z;
+        return this.bossObject.transform.position.z - Globals.getCam().transform.position.z;
     }
 
     public virtual void initShieldStuff(GameObject g)
@@ -380,7 +380,7 @@ public class LevelThreeBoss : Boss
         if (this.healthBar == null)
         {
             this.healthBar = (GameObject) UnityEngine.Object.Instantiate(GameObject.Find("HealthbarFrame"));
-            ((HealthbarBehaviour) this.healthBar.GetComponent(typeof(HealthbarBehaviour))).show((Drone) this, this.gameObject, new Vector3(-6.75f, -0.9f, -9.9f));
+            ((HealthbarBehaviour) this.healthBar.GetComponent(typeof(HealthbarBehaviour))).show(this, this.gameObject, new Vector3(-6.75f, -0.9f, -9.9f));
         }
         this.startRoutine();
         yield return null;
@@ -444,7 +444,7 @@ public class LevelThreeBoss : Boss
 
     private IEnumerator hitRoutine(ActionNode action)
     {
-        IEnumerator routine = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object) this.treffer());
+        IEnumerator routine = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.treffer());
         while (routine.MoveNext())
         {
             yield return null;

@@ -139,7 +139,7 @@ public class PewPewBehaviourOne : BossBehaviour {
 		boss.behaviours.RemoveAt(0);
 		boss.behaviours.Add(temp);
 		// Replaces the "pewpew" node that startAttack inserted at the head of the action list.
-		boss.actions[0] = new ActionNode ("move", ((AlienEndboss)boss).move, delegate(ActionNode a) {
+		boss.actions[0] = new ActionNode ("move", boss.move, delegate(ActionNode a) {
 			boss.actions[0] = a;
 		});
 		yield return null;

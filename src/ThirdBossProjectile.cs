@@ -55,7 +55,7 @@ public class ThirdBossProjectile : SuicideBomber
 		this.addToAbstractCoordinates(attackVector.normalized*attackSpeed*deltatime);
 		// Angle from vertical in radians, turned into degrees below; x equal to y gives 45.
 		float angle = Mathf.Atan(attackVector.x/attackVector.y);
-		this.gameObject.transform.Rotate(new Vector3(0,0,(angle/(float)(System.Math.PI))*(float)(180)));
+		this.gameObject.transform.Rotate(new Vector3(0,0,(angle/(float)(System.Math.PI))*180));
 		var rest = this.coordinates-target;
 		// Falls straight down until the target's height is reached; which side counts as reached
 		// depends on the sign of attackVector.y.

@@ -50,7 +50,7 @@ public class WaspBoss : IntermediateEnemy
 		// and vertically toward it. This gives the dive a swing-out start.
 		Vector2 startVec = new Vector2(-Mathf.Sign(target.x - coordinates.x) * UnityEngine.Random.Range(0f, 1f), Mathf.Sign(target.y - coordinates.y));
 		float weight = 1f;
-		((Transformer)this).addToAbstractCoordinates(weight * startVec + (1 - weight) * aVec, false);
+		addToAbstractCoordinates(weight * startVec + (1 - weight) * aVec, false);
 		Vector2 diff = target - coordinates;
 		while (diff.magnitude > attackSpeed * Globals.getSmoothDeltaTime())
 		{
@@ -67,7 +67,7 @@ public class WaspBoss : IntermediateEnemy
 				// start.
 				weight = 1f - (coordinates - startCoords).magnitude / (target - startCoords).magnitude;
 			}
-			((Transformer)this).addToAbstractCoordinates(weight * startVec + (1 - weight) * aVec, false);
+			addToAbstractCoordinates(weight * startVec + (1 - weight) * aVec, false);
 			diff = target - coordinates;
 		}
 	}
@@ -101,7 +101,7 @@ public class WaspBoss : IntermediateEnemy
 		});
 		// Not stunned while moving to the front. Otherwise the stun replaces the current action
 		// and each hit speeds the wasp by 5%, compounding: 40 becomes about 42 after one hit.
-		if (!((ActionProcessor)this).getState().Contains("moveToFront"))
+		if (!getState().Contains("moveToFront"))
 		{
 			actions[0] = new ActionNode("stunning", anonymousCoroutine);
 			movingSpeed *= 1.05f;
@@ -141,10 +141,10 @@ public class WaspBoss : IntermediateEnemy
 		{
 			float dx = Mathf.Sign(target.x - coordinates.x) * Globals.getSmoothDeltaTime() * movingSpeed;
 			float dy = curve(dx);
-			((Transformer)this).addToAbstractCoords(new Vector2((float)0, -coordinates.y) + new Vector2(dx, Mathf.Sign(target.x) * dy));
+			addToAbstractCoords(new Vector2(0, -coordinates.y) + new Vector2(dx, Mathf.Sign(target.x) * dy));
 			yield return null;
 		}
-		((Transformer)this).addToAbstractCoords(new Vector2(-coordinates.x, -coordinates.y) + new Vector2(target.x, target.y));
+		addToAbstractCoords(new Vector2(-coordinates.x, -coordinates.y) + new Vector2(target.x, target.y));
 		yield return null;
 		setMeInvincible(false);
 		IEnumerator gen = enrage();
@@ -264,10 +264,10 @@ public class WaspBoss : IntermediateEnemy
 		{
 			float dx = Mathf.Sign(target.x - coordinates.x) * Globals.getSmoothDeltaTime() * 1.5f * movingSpeed;
 			float dy = curve(dx);
-			((Transformer)this).addToAbstractCoords(new Vector2((float)0, -coordinates.y) + new Vector2(dx, Mathf.Sign(target.x) * dy));
+			addToAbstractCoords(new Vector2(0, -coordinates.y) + new Vector2(dx, Mathf.Sign(target.x) * dy));
 			yield return null;
 		}
-		((Transformer)this).addToAbstractCoords(new Vector2(-coordinates.x, -coordinates.y) + new Vector2(target.x, target.y));
+		addToAbstractCoords(new Vector2(-coordinates.x, -coordinates.y) + new Vector2(target.x, target.y));
 		yield return null;
 		setMeInvincible(false);
 		// Chains a shorter 0.1 s rage, then attack, as a child of the stun action.
