@@ -562,7 +562,7 @@ public class LevelOneBoss : Boss
 		actions[0] = new ActionNode("zusammenzucken", action);
 	}
 
-	internal IEnumerator zusammenzucken(ActionNode action2)
+	internal IEnumerator zusammenzucken(ActionNode action)
 	{
 		gameObject.animation.Play("hit", PlayMode.StopAll);
 		Globals.stopClipByName(gameObject, "lalala_endgegner_01");
