@@ -18,11 +18,11 @@ public class BumbleBee4 : BumbleBee
 
     public override void init(GameObject g)
     {
-        base.init((GameObject)g);
+        base.init(g);
         // Same setup as BumbleBee5 except the tongue-tip texture and eat animation row 0.
-        this.eatSheet = (float)1;
-        this.eatAnimationRow = (float)0;
-        this.eatTex = (Resources.Load("Textures/zungenspitze_hummel_04") as UnityEngine.Texture);
+        this.eatSheet = 1;
+        this.eatAnimationRow = 0;
+        this.eatTex = Resources.Load("Textures/zungenspitze_hummel_04") as UnityEngine.Texture;
     }
 
     public override Drone getNew()
@@ -40,10 +40,10 @@ public class BumbleBee5 : BumbleBee
 
     public override void init(GameObject g)
     {
-        base.init((GameObject)g);
-        this.eatSheet = (float)1;
-        this.eatAnimationRow = (float)1;
-        this.eatTex = (Resources.Load("Textures/zungenspitze_hummel_05") as UnityEngine.Texture);
+        base.init(g);
+        this.eatSheet = 1;
+        this.eatAnimationRow = 1;
+        this.eatTex = Resources.Load("Textures/zungenspitze_hummel_05") as UnityEngine.Texture;
     }
 
     public override Drone getNew()
@@ -65,15 +65,15 @@ public class BumbleBeeBoss : IntermediateEnemy
 
     public BumbleBeeBoss()
     {
-        this.radius = (float)8;
+        this.radius = 8;
     }
 
     public override void init(GameObject g)
     {
-        base.init((GameObject)g);
+        base.init(g);
         // The later firstAttackDelay and attackDelay assignments override these; the effective
         // values are 0.01 and 1.
-        this.attackSpeed = (float)60;
+        this.attackSpeed = 60;
         this.firstAttackDelay = 0.1f;
         this.attackDelay = 0.5f;
         this.points = 25;
@@ -83,12 +83,12 @@ public class BumbleBeeBoss : IntermediateEnemy
         // The four waypoints alternate sides, so each move crosses the screen and flips the circle
         // direction.
         this.targets = new List<Vector2>();
-        this.targets.Add((Vector2)new Vector2((float)-40, (float)12));
-        this.targets.Add((Vector2)new Vector2((float)40, (float)10));
-        this.targets.Add((Vector2)new Vector2((float)-40, (float)32));
-        this.targets.Add((Vector2)new Vector2((float)40, (float)30));
-        this.eatAnimationRow = (float)5;
-        this.eatTex = (Resources.Load("Textures/zungenspitze_hummel") as UnityEngine.Texture);
+        this.targets.Add(new Vector2(-40, 12));
+        this.targets.Add(new Vector2(40, 10));
+        this.targets.Add(new Vector2(-40, 32));
+        this.targets.Add(new Vector2(40, 30));
+        this.eatAnimationRow = 5;
+        this.eatTex = Resources.Load("Textures/zungenspitze_hummel") as UnityEngine.Texture;
         Globals.playClipByName(g.transform.GetChild(0).gameObject, "hummel01", true);
     }
 
@@ -110,7 +110,7 @@ public class BumbleBeeBoss : IntermediateEnemy
         this.animator.reset();
         try
         {
-            this.props["rowNum"] = (float)0;
+            this.props["rowNum"] = 0;
             this.animator.setStaticProps();
         }
         catch (Exception )
@@ -122,8 +122,8 @@ public class BumbleBeeBoss : IntermediateEnemy
         this.actions = new List<ActionNode>();
         // Order matters: idle goes in first and move is inserted ahead of it, so move runs first
         // and idle sits second as a fallback.
-        this.actions.Add((ActionNode)new ActionNode("idle", (ICallable)new CompilerGenerated.ActionCoroutine(this.idle), (ICallable)new CompilerGenerated.ActionHandler(this.insertFirst)));
-        this.actions.Insert((int)0, (ActionNode)new ActionNode("move", (ICallable)new CompilerGenerated.ActionCoroutine(this.move), (ICallable)new CompilerGenerated.ActionHandler(this.replaceFirst)));
+        this.actions.Add(new ActionNode("idle", new CompilerGenerated.ActionCoroutine(this.idle), new CompilerGenerated.ActionHandler(this.insertFirst)));
+        this.actions.Insert(0, new ActionNode("move", new CompilerGenerated.ActionCoroutine(this.move), new CompilerGenerated.ActionHandler(this.replaceFirst)));
     }
 
     public override void tongueDropped()
@@ -136,7 +136,7 @@ public class BumbleBeeBoss : IntermediateEnemy
         CompilerGenerated.ActionCoroutine ragingRoutine = new CompilerGenerated.ActionCoroutine(this.startRaging);
         // The rage node is sent to the current head action. Its handler only takes slot 0 for a
         // node labelled attackSuper, so a startRaging node passed to it is dropped.
-        this.actions[(int)0].send((ActionNode)new ActionNode("startRaging", (ICallable)ragingRoutine, (ICallable)new CompilerGenerated.ActionHandler(this.replaceFirstIfAttackSuper)));
+        this.actions[0].send(new ActionNode("startRaging", ragingRoutine, new CompilerGenerated.ActionHandler(this.replaceFirstIfAttackSuper)));
     }
 
     /// <summary>
@@ -145,7 +145,7 @@ public class BumbleBeeBoss : IntermediateEnemy
     /// </summary>
     public virtual Vector2 calculateCircleTarget(Vector2 t, float r)
     {
-        return (Vector2)(t + (Vector2)new Vector2((float)0, this.radius));
+        return t + new Vector2(0, this.radius);
     }
 
     public override IEnumerator move(ActionNode action)
@@ -153,10 +153,10 @@ public class BumbleBeeBoss : IntermediateEnemy
         // Rotating the first waypoint to the back cycles the four waypoints in order, so move,
         // startRaging and moveEnrage all share one rotation and continue from where the last one
         // stopped.
-        Vector2 target = (Vector2)this.targets[(int)0];
-        this.targets.RemoveAt((int)0);
-        this.targets.Add((Vector2)target);
-        this.actualTarget = (Vector2)this.calculateCircleTarget((Vector2)target, (float)this.radius);
+        Vector2 target = this.targets[0];
+        this.targets.RemoveAt(0);
+        this.targets.Add(target);
+        this.actualTarget = this.calculateCircleTarget(target, this.radius);
         // Y is offset by radius and x is not, so this divides by zero: y/0 is +inf and Atan gives
         // 90, leaving the start angle at 90 degrees whichever side the waypoint is on.
         this.angle = Mathf.Atan((this.actualTarget.y - target.y) / (this.actualTarget.x - target.x)) * 180 / Mathf.PI;
@@ -165,12 +165,12 @@ public class BumbleBeeBoss : IntermediateEnemy
         while ((this.coordinates - this.actualTarget).magnitude >= Globals.getSmoothDeltaTime() * this.movingSpeed)
         {
             this.addToAbstractCoords((this.actualTarget - this.coordinates).normalized * Globals.getSmoothDeltaTime() * this.movingSpeed);
-            yield return (object)null;
+            yield return null;
         }
         // Swapping slot 0 chains move and moveCircle into an endless loop. It replaces rather than
         // inserts, so the idle node queued behind stays untouched.
-        this.actions[(int)0] = (ActionNode)new ActionNode("moveCircle", (ICallable)new CompilerGenerated.ActionCoroutine(this.moveCircle), (ICallable)new CompilerGenerated.ActionHandler(this.replaceFirst));
-        yield return (object)null;
+        this.actions[0] = new ActionNode("moveCircle", new CompilerGenerated.ActionCoroutine(this.moveCircle), new CompilerGenerated.ActionHandler(this.replaceFirst));
+        yield return null;
     }
 
     public virtual IEnumerator moveCircle(ActionNode action)
@@ -194,10 +194,10 @@ public class BumbleBeeBoss : IntermediateEnemy
             // Moves by the difference to the absolute circle position rather than by a step, so
             // the bee stays on the circle even if frame times vary.
             this.addToAbstractCoordinates(-this.coordinates + start + circlePos);
-            yield return (object)null;
+            yield return null;
         }
-        this.actions[(int)0] = (ActionNode)new ActionNode("move", (ICallable)new CompilerGenerated.ActionCoroutine(this.move), (ICallable)new CompilerGenerated.ActionHandler(this.replaceFirst));
-        yield return (object)null;
+        this.actions[0] = new ActionNode("move", new CompilerGenerated.ActionCoroutine(this.move), new CompilerGenerated.ActionHandler(this.replaceFirst));
+        yield return null;
     }
 
     public override bool wantsToAttack()
@@ -218,24 +218,24 @@ public class BumbleBeeBoss : IntermediateEnemy
     {
         this.props = this.animator.props;
         this.animator.reset();
-        this.props["rowNum"] = (float)0;
+        this.props["rowNum"] = 0;
         this.animator.setStaticProps();
         this.animator.resume();
         // Sets the child's colour to opaque white before attacking.
-        this.gameObject.transform.GetChild(0).gameObject.renderer.material.SetColor((string)"_Color", (UnityEngine.Color)((UnityEngine.Color)new Color((float)1, (float)1, (float)1, 1f)));
+        this.gameObject.transform.GetChild(0).gameObject.renderer.material.SetColor("_Color", new Color(1, 1, 1, 1f));
         base.startAttack();
     }
 
     public override IEnumerator returnFromAttack()
     {
         // The base routine is stepped by hand so calmDown runs only after it has fully finished.
-        IEnumerator baseRoutine = UnityRuntimeServices.GetEnumerator((object)this.baseReturnFromAttack());
+        IEnumerator baseRoutine = UnityRuntimeServices.GetEnumerator(this.baseReturnFromAttack());
         while (baseRoutine.MoveNext())
         {
             yield return null;
         }
         this.calmDown();
-        yield return (object)null;
+        yield return null;
     }
 
     public override Drone getNew()
@@ -270,7 +270,7 @@ public class BumbleBeeBoss : IntermediateEnemy
         if (!this.getState().Contains("moveToFront"))
         {
             // Replaces the current action outright, cancelling any move or circle in progress.
-            this.actions[(int)0] = (ActionNode)new ActionNode("gettingAngry", (ICallable)angryRoutine);
+            this.actions[0] = new ActionNode("gettingAngry", angryRoutine);
             // Each surviving hit multiplies speeds by 1.05. After three hits of the four
             // hitpoints, speed is about 1.158 times the start.
             this.movingSpeed *= 1.05f;
@@ -283,7 +283,7 @@ public class BumbleBeeBoss : IntermediateEnemy
         // Stops the boss track and restores normal music according to the setting before the base
         // die runs.
         Globals.stopClipByName(GameObject.Find("Levelmarker"), "walt_wiese_zw_gegner_02");
-        Frogo.getMe().finishedEatingClip = (string)"bumble_bee";
+        Frogo.getMe().finishedEatingClip = "bumble_bee";
         Globals.musicOn(Globals.musicEnabled);
         base.die();
     }
@@ -292,25 +292,25 @@ public class BumbleBeeBoss : IntermediateEnemy
     {
         while (true)
         {
-            yield return (object)null;
+            yield return null;
         }
     }
 
     internal void insertFirst(ActionNode action)
     {
-        this.actions.Insert((int)0, (ActionNode)action);
+        this.actions.Insert(0, action);
     }
 
     internal void replaceFirst(ActionNode action)
     {
-        this.actions[(int)0] = (ActionNode)action;
+        this.actions[0] = action;
     }
 
     internal void replaceFirstIfAttackSuper(ActionNode action)
     {
         if (action.label == "attackSuper")
         {
-            this.actions[(int)0] = (ActionNode)action;
+            this.actions[0] = action;
         }
     }
 
@@ -318,7 +318,7 @@ public class BumbleBeeBoss : IntermediateEnemy
     {
         if (action.label == "startRaging")
         {
-            this.actions.Insert((int)1, (ActionNode)action);
+            this.actions.Insert(1, action);
         }
     }
 
@@ -327,58 +327,58 @@ public class BumbleBeeBoss : IntermediateEnemy
         this.setMeInvincible(true);
         this.props = this.animator.props;
         this.animator.reset();
-        this.props["rowNum"] = (float)0;
-        this.props["mode"] = (float)0;
-        this.props["maxCol"] = (float)8;
+        this.props["rowNum"] = 0;
+        this.props["mode"] = 0;
+        this.props["maxCol"] = 8;
         this.animator.setStaticProps();
         this.animator.resume();
-        Vector2 target = (Vector2)this.targets[(int)0];
-        this.targets.RemoveAt((int)0);
-        this.targets.Add((Vector2)target);
-        this.actualTarget = (Vector2)this.calculateCircleTarget((Vector2)target, (float)this.radius);
+        Vector2 target = this.targets[0];
+        this.targets.RemoveAt(0);
+        this.targets.Add(target);
+        this.actualTarget = this.calculateCircleTarget(target, this.radius);
         this.angle = Mathf.Atan((this.actualTarget.y - target.y) / (this.actualTarget.x - target.x)) * 180 / Mathf.PI;
         while ((this.coordinates - this.actualTarget).magnitude >= Globals.getSmoothDeltaTime() * this.movingSpeed)
         {
             this.addToAbstractCoords((this.actualTarget - this.coordinates).normalized * Globals.getSmoothDeltaTime() * this.movingSpeed);
-            yield return (object)null;
+            yield return null;
         }
         this.animator.reset();
-        this.props["mode"] = (float)0;
-        this.props["fps"] = (float)40;
-        this.props["rowNum"] = (float)1;
+        this.props["mode"] = 0;
+        this.props["fps"] = 40;
+        this.props["rowNum"] = 1;
         this.enraged = true;
         this.animator.setStaticProps();
         this.animator.resume();
         // Waits half a second in the raging frame row before the attack begins.
-        float starttime = (float)Time.time;
+        float starttime = Time.time;
         while (Time.time < starttime + 0.5f)
-            yield return (object)null;
+            yield return null;
         this.startAttack();
-        yield return (object)null;
+        yield return null;
     }
 
     internal IEnumerator bounceSetup(ActionNode action)
     {
         this.setMeInvincible(true);
-        this.setAnimationSpeed((double)0.0);
-        this.hitTime = (float)Time.time;
+        this.setAnimationSpeed(0.0);
+        this.hitTime = Time.time;
         // The bounce direction runs along the tongue from root to tip in the x/z plane. The first
         // bounce goes the opposite way, and backAnimation returns along it.
         Vector2 tip = new Vector2(Tongue.getInstance().tip.x, Tongue.getInstance().tip.z);
         Vector2 root = new Vector2(Tongue.getInstance().root.x, Tongue.getInstance().root.z);
         this.bounceVector = (tip - root).normalized;
-        action.addChild((ActionNode)new ActionNode("bounceAnimation", (ICallable)new CompilerGenerated.ActionCoroutine(this.bounceAnimation), (ICallable)new CompilerGenerated.ActionHandler(this.insertSecondIfStartRaging)));
+        action.addChild(new ActionNode("bounceAnimation", new CompilerGenerated.ActionCoroutine(this.bounceAnimation), new CompilerGenerated.ActionHandler(this.insertSecondIfStartRaging)));
         yield return true;
     }
 
     internal IEnumerator bounceAnimation(ActionNode action)
     {
-        action.addChild((ActionNode)new ActionNode("BackAnimation", (ICallable)new CompilerGenerated.ActionCoroutine(this.backAnimation), (ICallable)new CompilerGenerated.ActionHandler(this.insertSecondIfStartRaging)));
+        action.addChild(new ActionNode("BackAnimation", new CompilerGenerated.ActionCoroutine(this.backAnimation), new CompilerGenerated.ActionHandler(this.insertSecondIfStartRaging)));
         while (this.doBounce(-this.bounceVector, this.bounceSpeed).MoveNext())
         {
-            yield return (object)null;
+            yield return null;
         }
-        this.hitTime = (float)Time.time;
+        this.hitTime = Time.time;
     }
 
     internal IEnumerator backAnimation(ActionNode action)
@@ -386,52 +386,52 @@ public class BumbleBeeBoss : IntermediateEnemy
         action.addChild(this.animationStarter);
         while (this.doBounce(this.bounceVector, this.bounceBackSpeed).MoveNext())
         {
-            yield return (object)null;
+            yield return null;
         }
     }
 
     internal IEnumerator gettingAngry(ActionNode action)
     {
-        Smash.getInstance().show((float)1);
+        Smash.getInstance().show(1);
         Smash.getInstance().playSound("hit_zwischengegner");
         this.setMeInvincible(true);
         // Hitpoints drop only here, so a hit taken during moveToFront does not count.
         this.hitpoints = this.hitpoints - 1;
-        float oldTime = (float)Time.time;
+        float oldTime = Time.time;
         this.props = this.animator.props;
         this.animator.reset();
-        this.props["rowNum"] = (float)2;
-        this.props["mode"] = (float)0;
-        this.props["maxCol"] = (float)2;
+        this.props["rowNum"] = 2;
+        this.props["mode"] = 0;
+        this.props["maxCol"] = 2;
         this.animator.setStaticProps();
         this.animator.resume();
-        action.addChild((ActionNode)new ActionNode("moveEnrage", (ICallable)new CompilerGenerated.ActionCoroutine(this.moveEnrage)));
+        action.addChild(new ActionNode("moveEnrage", new CompilerGenerated.ActionCoroutine(this.moveEnrage)));
         // The angry frame row plays for half a second; the child moveEnrage is attached before the
         // wait.
         while (Time.time < oldTime + 0.5f)
         {
-            yield return (object)null;
+            yield return null;
         }
     }
 
     internal IEnumerator moveEnrage(ActionNode action)
     {
-        action.addChild((ActionNode)new ActionNode("enrageAnimation", (ICallable)new CompilerGenerated.ActionCoroutine(this.enrageAnimation), (ICallable)new CompilerGenerated.ActionHandler(this.replaceFirstIfAttackSuper)));
+        action.addChild(new ActionNode("enrageAnimation", new CompilerGenerated.ActionCoroutine(this.enrageAnimation), new CompilerGenerated.ActionHandler(this.replaceFirstIfAttackSuper)));
         this.animator.reset();
-        this.props["rowNum"] = (float)0;
-        this.props["mode"] = (float)0;
-        this.props["maxCol"] = (float)8;
+        this.props["rowNum"] = 0;
+        this.props["mode"] = 0;
+        this.props["maxCol"] = 8;
         this.animator.setStaticProps();
         this.animator.resume();
-        Vector2 target = (Vector2)this.targets[(int)0];
-        this.targets.RemoveAt((int)0);
-        this.targets.Add((Vector2)target);
-        this.actualTarget = (Vector2)this.calculateCircleTarget((Vector2)target, (float)this.radius);
+        Vector2 target = this.targets[0];
+        this.targets.RemoveAt(0);
+        this.targets.Add(target);
+        this.actualTarget = this.calculateCircleTarget(target, this.radius);
         this.angle = Mathf.Atan((this.actualTarget.y - target.y) / (this.actualTarget.x - target.x)) * 180 / Mathf.PI;
         while ((this.coordinates - this.actualTarget).magnitude >= Globals.getSmoothDeltaTime() * this.movingSpeed)
         {
             this.addToAbstractCoords((this.actualTarget - this.coordinates).normalized * Globals.getSmoothDeltaTime() * this.movingSpeed);
-            yield return (object)null;
+            yield return null;
         }
     }
 
@@ -439,16 +439,16 @@ public class BumbleBeeBoss : IntermediateEnemy
     {
         this.props = this.animator.props;
         this.animator.reset();
-        this.props["rowNum"] = (float)1;
-        this.props["mode"] = (float)0;
-        this.props["maxCol"] = (float)8;
+        this.props["rowNum"] = 1;
+        this.props["mode"] = 0;
+        this.props["maxCol"] = 8;
         this.animator.setStaticProps();
         this.animator.resume();
-        float starttime = (float)Time.time;
+        float starttime = Time.time;
         while (Time.time < starttime + 1f)
-            yield return (object)null;
+            yield return null;
         this.startAttack();
-        yield return (object)null;
+        yield return null;
     }
 
     internal IEnumerator baseReturnFromAttack()
@@ -469,23 +469,23 @@ public class CollidableObj : Collidable
     public CollidableObj(GameObject obj, ICallable fun)
     {
         this.gameObject = obj;
-        this.collisionRadius = (float)24;
-        this.fun = (ICallable)fun;
-        this.backupFun = (ICallable)fun;
+        this.collisionRadius = 24;
+        this.fun = fun;
+        this.backupFun = fun;
     }
 
     public override Action collides(Collidable other)
     {
         float distance;
-        if ((object)other is Frogo)
+        if (other is Frogo)
         {
-            distance = (float)(other.coordinates - coordinates).magnitude;
+            distance = (other.coordinates - coordinates).magnitude;
             // Touching counts at exactly the sum of both radii.
             if (!(distance > collisionRadius + other.collisionRadius))
             {
                 // The callback is captured now, so a later reset or change of fun does not affect
                 // this pending collision.
-                ICallable callback = (ICallable)fun;
+                ICallable callback = fun;
                 return new Action(() =>
                 {
                     // The object may be destroyed before the callback runs. The argument is the
@@ -507,13 +507,13 @@ public class CollidableObj : Collidable
     {
         // Refreshes the abstract coordinates from the transform, which the collision test in
         // collides relies on.
-        this.coordinates = (Vector3)((Vector3)this.getAbstractCoords((Vector3)this.gameObject.transform.position));
-        return (Vector3)this.gameObject.transform.position;
+        this.coordinates = this.getAbstractCoords(this.gameObject.transform.position);
+        return this.gameObject.transform.position;
     }
 
     public virtual void reset()
     {
         // Restores the callback given to the constructor after fun was changed.
-        this.fun = (ICallable)backupFun;
+        this.fun = backupFun;
     }
 }
