@@ -227,7 +227,7 @@ public class TwoFaceBoss : global::IntermediateEnemy
     public virtual void toggleShield(bool b)
     {
         // Unity's null check, so a destroyed shield is skipped.
-        if (this.shield != (UnityEngine.Object)null) this.shield.renderer.enabled = b;
+        if (this.shield != null) this.shield.renderer.enabled = b;
     }
     
     public override System.Collections.IEnumerator returnFromAttack()
@@ -281,7 +281,7 @@ public class TwoFaceBoss : global::IntermediateEnemy
             {
                 global::Globals.playClipByName(global::Smash.getInstance().gameObject, "swoop" + global::UnityEngine.Random.Range(1, 3));
                 this.die();
-                global::Tongue.getInstance().actions[0].send(new global::ActionNode("tongueHit", (global::Boo.Lang.ICallable)global::Tongue.getInstance().hitEnemy(this.eatTex, this.gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, (global::Drone)this)));
+                global::Tongue.getInstance().actions[0].send(new global::ActionNode("tongueHit", global::Tongue.getInstance().hitEnemy(this.eatTex, this.gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, this)));
             }
             else
             {
@@ -303,7 +303,7 @@ public class TwoFaceBoss : global::IntermediateEnemy
                 global::Globals.playClipByName(global::UnityEngine.GameObject.Find("Enemies"), "buzz");
                 // When the hit animation ends, go back to the idle shield row and stop the buzz
                 // that started above.
-                this.shieldAnimator.registerCallback((object)new ActionCallable(() =>
+                this.shieldAnimator.registerCallback(new ActionCallable(() =>
                 {
                     this.shieldAnimator.props["rowNum"] = (float)0;
                     this.shieldAnimator.props["mode"] = (float)0;
