@@ -155,28 +155,28 @@ public class TwoFaceBoss : global::IntermediateEnemy
     
     public override global::System.Collections.Generic.Dictionary<string, float> setAnimatorProperties()
     {
-        global::System.Collections.Generic.Dictionary<string, float> all = new global::System.Collections.Generic.Dictionary<string, float>();
-        all.Add("colCount", 8);
-        all.Add("rowCount", 3);
-        all.Add("fps", 40);
-        return all;
+        global::System.Collections.Generic.Dictionary<string, float> properties = new global::System.Collections.Generic.Dictionary<string, float>();
+        properties.Add("colCount", 8);
+        properties.Add("rowCount", 3);
+        properties.Add("fps", 40);
+        return properties;
     }
     
     public virtual global::System.Collections.Generic.Dictionary<string, float> setShieldAnimatorProperties()
     {
-        global::System.Collections.Generic.Dictionary<string, float> all = new global::System.Collections.Generic.Dictionary<string, float>();
-        all.Add("colCount", 7);
-        all.Add("rowCount", 3);
-        all.Add("rowNum", 2);
-        all.Add("fps", 20);
-        return all;
+        global::System.Collections.Generic.Dictionary<string, float> properties = new global::System.Collections.Generic.Dictionary<string, float>();
+        properties.Add("colCount", 7);
+        properties.Add("rowCount", 3);
+        properties.Add("rowNum", 2);
+        properties.Add("fps", 20);
+        return properties;
     }
     
     public virtual void setShieldProperties()
     {
-        global::System.Collections.Generic.Dictionary<string, float> all = this.setShieldAnimatorProperties();
-        global::AnimatorProperties.getInstance().fillMissingValues(all);
-        global::AnimatorProperties.getInstance().map[this.shield] = all;
+        global::System.Collections.Generic.Dictionary<string, float> properties = this.setShieldAnimatorProperties();
+        global::AnimatorProperties.getInstance().fillMissingValues(properties);
+        global::AnimatorProperties.getInstance().map[this.shield] = properties;
     }
     
     public override void startAttack()
@@ -227,7 +227,7 @@ public class TwoFaceBoss : global::IntermediateEnemy
     public virtual void toggleShield(bool b)
     {
         // Unity's null check, so a destroyed shield is skipped.
-        if (this.shield != (UnityEngine.Object)null) this.shield.renderer.enabled = b;
+        if (this.shield != null) this.shield.renderer.enabled = b;
     }
     
     public override System.Collections.IEnumerator returnFromAttack()
@@ -281,7 +281,7 @@ public class TwoFaceBoss : global::IntermediateEnemy
             {
                 global::Globals.playClipByName(global::Smash.getInstance().gameObject, "swoop" + global::UnityEngine.Random.Range(1, 3));
                 this.die();
-                global::Tongue.getInstance().actions[0].send(new global::ActionNode("tongueHit", (global::Boo.Lang.ICallable)global::Tongue.getInstance().hitEnemy(this.eatTex, this.gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, (global::Drone)this)));
+                global::Tongue.getInstance().actions[0].send(new global::ActionNode("tongueHit", global::Tongue.getInstance().hitEnemy(this.eatTex, this.gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, this)));
             }
             else
             {
@@ -303,7 +303,7 @@ public class TwoFaceBoss : global::IntermediateEnemy
                 global::Globals.playClipByName(global::UnityEngine.GameObject.Find("Enemies"), "buzz");
                 // When the hit animation ends, go back to the idle shield row and stop the buzz
                 // that started above.
-                this.shieldAnimator.registerCallback((object)new ActionCallable(() =>
+                this.shieldAnimator.registerCallback(new ActionCallable(() =>
                 {
                     this.shieldAnimator.props["rowNum"] = (float)0;
                     this.shieldAnimator.props["mode"] = (float)0;
