@@ -16,9 +16,9 @@ public class DroneProjectile : SuicideBomber
 		// The attack step always goes first in the queue, whether or not other actions are already
 		// queued.
 		if (actions.Count <= 0) {
-			actions.Add (new ActionNode ("attack", new ActionCallable (attack)));
+			actions.Add (new ActionNode ("attack", attack));
 		} else {
-			actions.Insert (0, new ActionNode ("attack", new ActionCallable (attack)));
+			actions.Insert (0, new ActionNode ("attack", attack));
 		}
 	}
 
@@ -27,9 +27,9 @@ public class DroneProjectile : SuicideBomber
 		// The target is sampled once, so the projectile does not follow the player after launch.
 		Vector2 target = Frogo.getMe ().coordinates;
 		Vector2 attackVector = (target - coordinates);
-		action.addChild (new ActionNode ("attackAnimation", new ActionCallable (delegate(ActionNode action2) {
+		action.addChild (new ActionNode ("attackAnimation", delegate(ActionNode action2) {
 			return runAttackAnimation (attackVector, target);
-		})));
+		}));
 		yield return null;
 	}
 
@@ -105,23 +105,5 @@ public class DroneProjectile : SuicideBomber
 	public override bool wantsToAttack ()
 	{
 		return false;	
-	}
-
-	private sealed class ActionCallable : Boo.Lang.ICallable
-	{
-		private readonly Func<ActionNode, IEnumerator> function;
-
-		public ActionCallable (Func<ActionNode, IEnumerator> function)
-		{
-			this.function = function;
-		}
-
-		/// <summary>
-		/// Expects the first argument to be an ActionNode.
-		/// </summary>
-		public object Call (object[] args)
-		{
-			return function ((ActionNode)args [0]);
-		}
 	}
 }

@@ -24,7 +24,7 @@ public class FlyingFood : Drone
         this.eatSprite = "zungenspitze_fly";
         this.eatTex = (Texture) (Resources.Load(RuntimeServices.op_Addition("Textures/", this.eatSprite)) as Texture);
         // This runs after the fields above are set, so move always starts on a configured drone.
-        this.actions[0].send(new ActionNode("move", new ActionCallable(this.move)));
+        this.actions[0].send(new ActionNode("move", this.move));
     }
 
     public virtual IEnumerator move(ActionNode action)
@@ -57,23 +57,5 @@ public class FlyingFood : Drone
         Globals.playClipByName(((Smash) Smash.getInstance()).gameObject, RuntimeServices.op_Addition("swoop", rand));
         ((Drone) this).die();
         Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", (ICallable) Tongue.getInstance().hitEnemy(this.eatTex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.7f, (Drone) this)));
-    }
-
-    [System.Serializable]
-    internal sealed class ActionCallable : ICallable
-    {
-        private readonly Func<ActionNode, IEnumerator> target;
-
-        public ActionCallable(Func<ActionNode, IEnumerator> target)
-        {
-            this.target = target;
-        }
-
-        public object Call(object[] args)
-        {
-            // A missing or empty argument array passes null to the target instead of throwing.
-            ActionNode action = (args != null && args.Length > 0) ? args[0] as ActionNode : null;
-            return this.target(action);
-        }
     }
 }
