@@ -33,33 +33,33 @@ public class MissBee : Drone
 	}
 	public override System.Collections.Generic.Dictionary<System.String, System.Single> setAnimatorProperties()
 	{
-		System.Collections.Generic.Dictionary<System.String, System.Single> a = new System.Collections.Generic.Dictionary<System.String, System.Single>
+		System.Collections.Generic.Dictionary<System.String, System.Single> dictionary = new System.Collections.Generic.Dictionary<System.String, System.Single>
 		{
 			{"colCount", 8f},
 			{"rowCount", 2f},
 			{"fps", 20f},
 			{"mode", 0}
 		};
-		return a;
+		return dictionary;
 	}
 	public override void setAnimationSpeed(System.Double speed)
 	{
 		if ((gameObject.GetComponentInChildren(typeof(UnityEngine.Animation)) as UnityEngine.Animation))
 		{
-			UnityEngine.AnimationState a;
-			System.Collections.IEnumerator b = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(gameObject.GetComponentInChildren(typeof(UnityEngine.Animation)) as UnityEngine.Animation);
-			while (b.MoveNext())
+			UnityEngine.AnimationState state;
+			System.Collections.IEnumerator states = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(gameObject.GetComponentInChildren(typeof(UnityEngine.Animation)) as UnityEngine.Animation);
+			while (states.MoveNext())
 			{
-				System.Object c = b.Current;
-				if (!(c is UnityEngine.AnimationState))
+				System.Object current = states.Current;
+				if (!(current is UnityEngine.AnimationState))
 				{
 					// Non-AnimationState entries are coerced, so a failing coercion throws here.
-					c = (UnityEngine.AnimationState)Boo.Lang.Runtime.RuntimeServices.Coerce(c, typeof(UnityEngine.AnimationState));
+					current = (UnityEngine.AnimationState)Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(UnityEngine.AnimationState));
 				}
-				a = (UnityEngine.AnimationState)c;
-				a.speed = 0f;
+				state = (UnityEngine.AnimationState)current;
+				state.speed = 0f;
 				// Writes the changed state back through the UnityScript enumerator.
-				UnityScript.Lang.UnityRuntimeServices.Update(b, a);
+				UnityScript.Lang.UnityRuntimeServices.Update(states, state);
 			}
 		}
 	}

@@ -26,12 +26,12 @@ public class Muecke : FlyingFood
 	}
 	public override System.Collections.Generic.Dictionary<System.String, System.Single> setAnimatorProperties()
 	{
-		System.Collections.Generic.Dictionary<System.String, System.Single> a = new System.Collections.Generic.Dictionary<System.String, System.Single>
+		System.Collections.Generic.Dictionary<System.String, System.Single> dictionary = new System.Collections.Generic.Dictionary<System.String, System.Single>
 		{
 			{"colCount", 4f},
 			{"fps", 40f}
 		};
-		return a;
+		return dictionary;
 	}
 	public override Drone getNew()
 	{

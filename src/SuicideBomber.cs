@@ -84,11 +84,11 @@ public class SuicideBomber : Drone
 	{
 		setAnimationSpeed ((double)0);
 		yield return new WaitForSeconds (0.5f);
-		Vector2 defendVector = Frogo.getMe ().coordinates;
-		Vector2 attackVector = defendVector - coordinates;
+		Vector2 target = Frogo.getMe ().coordinates;
+		Vector2 attackVector = target - coordinates;
 		// The return point comes from the first child's world position, captured before the dive.
 		returnPosition = getAbstractCoords (gameObject.transform.GetChild (0).position);
-		node.addChild (new ActionNode ("attackAnimation", (ActionNode n) => runAttackAnimation (n, attackVector, defendVector), (ActionNode n) => {
+		node.addChild (new ActionNode ("attackAnimation", (ActionNode n) => runAttackAnimation (n, attackVector, target), (ActionNode n) => {
 			if (n.label == "stopAttack") {
 				// On "stopAttack" the root action is replaced by its child, dropping the rest of
 				// the attack chain.
@@ -98,10 +98,10 @@ public class SuicideBomber : Drone
 		yield return true;
 	}
 
-	internal IEnumerator runAttackAnimation (ActionNode node, Vector2 attackVector, Vector2 defendVector)
+	internal IEnumerator runAttackAnimation (ActionNode node, Vector2 attackVector, Vector2 target)
 	{
 		node.addChild (new ActionNode ("attackReturn", (ActionNode a) => runAttackReturn (a, attackVector)));
-		IEnumerator generator = attackAnimation (attackVector, defendVector);
+		IEnumerator generator = attackAnimation (attackVector, target);
 		while (generator.MoveNext()) {
 			yield return null;
 		}

@@ -45,11 +45,11 @@ public class TutorialFly1 : Fly {
 
 	
 	public override void doHitMe() {
-		Texture acti = Resources.Load("Textures/zungenspitze_fly") as Texture;
+		Texture tex = Resources.Load("Textures/zungenspitze_fly") as Texture;
 		// The integer Range excludes its maximum, so this picks "swoop1" or "swoop2".
 		Globals.playClipByName(Smash.getInstance().gameObject, "swoop" + UnityEngine.Random.Range(1,3));
 		this.die();
-		Tongue.getInstance().actions[0].send(new ActionNode("tongueHit",(ICallable) Tongue.getInstance().hitEnemy(acti,this.gameObject.transform.GetChild(0).renderer.transform.localScale*0.5f,this)));
+		Tongue.getInstance().actions[0].send(new ActionNode("tongueHit",(ICallable) Tongue.getInstance().hitEnemy(tex,this.gameObject.transform.GetChild(0).renderer.transform.localScale*0.5f,this)));
 	}
 
 	public override Vector3 getRandomSpawnPos() {
