@@ -20,12 +20,12 @@ public class Bomb : MonoBehaviour
 	/// </summary>
 	public virtual void explode()
 	{
-		if ((bool)((Object)this))
+		if (this)
 		{
 			instance.initActions();
 			// The idle action is replaced by the explosion, which the running processActions loop
 			// picks up.
-			instance.actions[0] = new ActionNode("explode", (CompilerGenerated.ActionCoroutine) new CompilerGenerated.ActionCoroutine(new Bomb.Explosion(new Color(), this, 0).Invoke));
+			instance.actions[0] = new ActionNode("explode", new CompilerGenerated.ActionCoroutine(new Bomb.Explosion(new Color(), this, 0).Invoke));
 		}
 	}
 	public virtual void pick()
@@ -34,11 +34,11 @@ public class Bomb : MonoBehaviour
 		// The bomb starts at zero coordinates and is registered before its action loop starts, and
 		// only then are listeners told.
 		instance = new BombC(this.gameObject);
-		((Transformer) instance).coordinates = Vector2.zero;
+		instance.coordinates = Vector2.zero;
 		StringInstanceMap.registerObjectForAdd(this.gameObject, instance);
-		StartCoroutine(((ActionProcessor) instance).processActions());
+		StartCoroutine(instance.processActions());
 		Observer.getInstance().fireEvent("bombPicked");
-		Observer.getInstance().registerListener("detonateBomb", this, (Boo.Lang.ICallable) new ActionCallable(() => explode()));
+		Observer.getInstance().registerListener("detonateBomb", this, new ActionCallable(() => explode()));
 	}
 	public virtual void Update()
 	{
@@ -55,7 +55,7 @@ public class Bomb : MonoBehaviour
 	{
 		StringInstanceMap.registerObjectForRemoval(this.gameObject);
 		// Only pooled clones return their parent to the pool.
-		if (((Object)this.gameObject.transform.parent.gameObject).name.Contains("Clone"))
+		if (this.gameObject.transform.parent.gameObject.name.Contains("Clone"))
 			ObjectPoolManager.DestroyPooled(this.gameObject.transform.parent.gameObject);
 	}
 	public virtual void Main()
@@ -79,7 +79,7 @@ public class Bomb : MonoBehaviour
 		}
 		public System.Collections.IEnumerator Invoke(ActionNode action)
 		{
-			((Drone) holder.bomber).dieHard();
+			holder.bomber.dieHard();
 			yield return null;
 		}
 	}
@@ -94,10 +94,10 @@ public class Bomb : MonoBehaviour
 		public System.Collections.IEnumerator Invoke(ActionNode action)
 		{
 			// EnforceDie is queued as the child, so dieHard runs after the death movement ends.
-			action.addChild(new ActionNode("enforceDie", (CompilerGenerated.ActionCoroutine) new CompilerGenerated.ActionCoroutine(new Bomb.EnforceDie(holder).Invoke)));
+			action.addChild(new ActionNode("enforceDie", new CompilerGenerated.ActionCoroutine(new Bomb.EnforceDie(holder).Invoke)));
 			holder.bomber.getDamage();
 			// The death movement goes to the left or to the right at random.
-			System.Collections.IEnumerator die = holder.bomber.dieMovement(new Vector2((float)(Random.Range(0, 2) == 0 ? -1 : 1), (float)0));
+			System.Collections.IEnumerator die = holder.bomber.dieMovement(new Vector2(Random.Range(0, 2) == 0 ? -1 : 1, 0));
 			while (die.MoveNext())
 				yield return null;
 		}
@@ -122,7 +122,7 @@ public class Bomb : MonoBehaviour
 			Bomb.BomberHolder holder = new Bomb.BomberHolder();
 			bomb.picked = false;
 			bomb.instance.coordinates = TongueTarget.getInstance().coordinates;
-			bomb.gameObject.transform.position = ((Transformer) bomb.instance).transformToNaturalCoords();
+			bomb.gameObject.transform.position = bomb.instance.transformToNaturalCoords();
 			Globals.playClipByName(bomb.gameObject, "NearExplosionA");
 			((Detonator) bomb.gameObject.GetComponent(typeof(Detonator))).Explode();
 			alpha = 0;
@@ -130,8 +130,7 @@ public class Bomb : MonoBehaviour
 			color.a = alpha;
 			bomb.gameObject.renderer.materials[0].color = color;
 			Observer.getInstance().deregisterListener("detonateBomb", bomb);
-			float startTime;
-			startTime = default(float);
+			float startTime = default(float);
 			// The list is copied first, so killing drones cannot change the collection while it is
 			// being walked.
 			List<Drone> bees = new List<Drone>(DroneList.elements);
@@ -139,14 +138,11 @@ public class Bomb : MonoBehaviour
 			
 			while (beeEnumerator.MoveNext())
 			{
-				object item = beeEnumerator.Current;
-				if (!(item is Drone))
-					item = (Drone) Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Drone));
-				Drone drone = (Drone) item;
+				Drone drone = (Drone) beeEnumerator.Current;
 				// Only the listed flying enemy types that overlap the bomb are hit.
 				if (drone is SuicideBomber || drone is BumbleBee || drone is Wasp || drone is TwoFace ||
 				    drone is BigMouth1 || drone is AlienBee1 || drone is BrainBee1 || drone is FlyingFood)
-					if (drone.exactMatch(((Collidable) bomb.instance)))
+					if (drone.exactMatch(bomb.instance))
 					{
 						startTime = Time.time;
 						// Waits about 0.02 seconds between kills, which spreads them across
@@ -164,7 +160,7 @@ public class Bomb : MonoBehaviour
 						{
 							if (!(drone is SuicideBomber))
 							{
-								if ((bool)((Object)drone.gameObject))
+								if (drone.gameObject)
 								{
 									drone.die();
 									UnityRuntimeServices.Update(beeEnumerator, drone);
@@ -178,7 +174,7 @@ public class Bomb : MonoBehaviour
 								holder.bomber = drone as SuicideBomber;
 								UnityRuntimeServices.Update(beeEnumerator, drone);
 								holder.bomber.actions = new List<ActionNode>();
-								holder.bomber.actions.Add(new ActionNode("dieMovement", (CompilerGenerated.ActionCoroutine) new CompilerGenerated.ActionCoroutine(new Bomb.DieMovement(holder).Invoke)));
+								holder.bomber.actions.Add(new ActionNode("dieMovement", new CompilerGenerated.ActionCoroutine(new Bomb.DieMovement(holder).Invoke)));
 							}
 						}
 						yield return null;
