@@ -37,7 +37,7 @@ public class Dragonfly : FlyingFood
     {
         while (true)
         {
-            yield return (object) null;
+            yield return null;
 
             // Leaving the screen, past 200 units either side of the origin, removes the dragonfly
             // through dieHard instead of an eaten death.
@@ -72,7 +72,7 @@ public class Dragonfly : FlyingFood
         // die runs before the tongue message; the eaten sprite is scaled to 0.35 of the first
         // child's renderer scale.
         die();
-        Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", (Boo.Lang.ICallable) Tongue.getInstance().hitEnemy(eatTex,
+        Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", Tongue.getInstance().hitEnemy(eatTex,
             gameObject.transform.GetChild(0).renderer.transform.localScale*0.35f, this)));
     }
 
@@ -83,7 +83,7 @@ public class Dragonfly : FlyingFood
             if (Mathf.Abs(coordinates.x) > 200)
                 dieHard();
 
-            yield return (object) null;
+            yield return null;
         }
     }
 

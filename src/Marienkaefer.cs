@@ -56,7 +56,7 @@ public class Marienkaefer : FlyingFood
 		Globals.playClipByName(Smash.getInstance().gameObject, Boo.Lang.Runtime.RuntimeServices.op_Addition("swoop", UnityEngine.Random.Range(1, 3)));
 		die();
 		// The tongue tip uses 0.3 of the first child's scale.
-		Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", (Boo.Lang.ICallable)Tongue.getInstance().hitEnemy(eatTex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, this)));
+		Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", Tongue.getInstance().hitEnemy(eatTex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, this)));
 	}
 	internal System.Collections.IEnumerator idleAction(ActionNode action)
 	{

@@ -56,7 +56,7 @@ public class Motte : FlyingFood
 		die();
 		// die() runs before the tongue hit is sent; the tongue tip scale is 0.3 of the first
 		// child's.
-		Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", (Boo.Lang.ICallable)Tongue.getInstance().hitEnemy(eatTex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, this)));
+		Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", Tongue.getInstance().hitEnemy(eatTex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, this)));
 	}
 	internal System.Collections.IEnumerator idleAction(ActionNode action)
 	{

@@ -56,7 +56,7 @@ public class Muecke : FlyingFood
 		die();
 		// die() comes before the tongue hit; the tongue tip uses 0.3 times the first child's
 		// scale.
-		Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", (Boo.Lang.ICallable)Tongue.getInstance().hitEnemy(eatTex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, this)));
+		Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", Tongue.getInstance().hitEnemy(eatTex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, this)));
 	}
 	internal System.Collections.IEnumerator idleAction(ActionNode action)
 	{

@@ -14,7 +14,7 @@ public class SuicideBomber : Drone
 		base.init (g);
 		// Freezes every animation state: the setAnimationSpeed override below ignores its argument
 		// and always sets speed 0.
-		setAnimationSpeed ((double)0);
+		setAnimationSpeed (0);
 		attackSpeed = 12f;
 		firstAttackDelay = 0.1f;
 		attackDelay = 0.5f;
@@ -82,7 +82,7 @@ public class SuicideBomber : Drone
 
 	internal IEnumerator attackSetup (ActionNode node)
 	{
-		setAnimationSpeed ((double)0);
+		setAnimationSpeed (0);
 		yield return new WaitForSeconds (0.5f);
 		Vector2 target = Frogo.getMe ().coordinates;
 		Vector2 attackVector = target - coordinates;
@@ -192,7 +192,7 @@ public class SuicideBomber : Drone
 
 	internal IEnumerator startBounce (ActionNode node)
 	{
-		setAnimationSpeed ((double)0);
+		setAnimationSpeed (0);
 		hitTime = Time.time;
 		// The bounce direction is the tongue's root-to-tip direction, projected to the x/z plane.
 		Vector2 tip2 = new Vector2 (Tongue.getInstance ().tip.x, Tongue.getInstance ().tip.z);
@@ -233,7 +233,7 @@ public class SuicideBomber : Drone
 
 	public virtual void spawnProjectile ()
 	{
-		((Drone)new DroneProjectile ()).clone (gameObject.transform.position + new Vector3 (0, -1, -0.01f));
+		new DroneProjectile ().clone (gameObject.transform.position + new Vector3 (0, -1, -0.01f));
 	}
 
 	public override void die ()

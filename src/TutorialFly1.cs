@@ -49,7 +49,7 @@ public class TutorialFly1 : Fly {
 		// The integer Range excludes its maximum, so this picks "swoop1" or "swoop2".
 		Globals.playClipByName(Smash.getInstance().gameObject, "swoop" + UnityEngine.Random.Range(1,3));
 		this.die();
-		Tongue.getInstance().actions[0].send(new ActionNode("tongueHit",(ICallable) Tongue.getInstance().hitEnemy(tex,this.gameObject.transform.GetChild(0).renderer.transform.localScale*0.5f,this)));
+		Tongue.getInstance().actions[0].send(new ActionNode("tongueHit",Tongue.getInstance().hitEnemy(tex,this.gameObject.transform.GetChild(0).renderer.transform.localScale*0.5f,this)));
 	}
 
 	public override Vector3 getRandomSpawnPos() {

@@ -32,8 +32,7 @@ using Boo.Lang;
 	public override Drone getNew () {	return new TutorialFly3(); }
 
 	public override Vector3 getRandomSpawnPosOutsideScreen() {
-		Vector3 spawnPos;
-		spawnPos = new Vector3();
+		Vector3 spawnPos = new Vector3();
 		Vector3 enemyContPos = GameObject.Find("Enemies").transform.position;
 		// The integer Range excludes 35, so y is 25 to 34 above the container.
 		spawnPos.y = UnityEngine.Random.Range(25,35) + enemyContPos.y;

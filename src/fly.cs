@@ -40,14 +40,14 @@ public class Fly : FlyingFood
 
     public override void doHitMe()
     {
-        Texture tex = (Texture) (Resources.Load("Textures/zungenspitze_fly") as Texture);
+        Texture tex = Resources.Load("Textures/zungenspitze_fly") as Texture;
         // The integer overload excludes the upper bound, so rand is 1 or 2 and the clip is
         // "swoop1" or "swoop2".
         int rand = UnityEngine.Random.Range(1, 3);
-        Globals.playClipByName(((Smash) Smash.getInstance()).gameObject, RuntimeServices.op_Addition("swoop", rand));
-        ((Drone) this).die();
+        Globals.playClipByName(Smash.getInstance().gameObject, RuntimeServices.op_Addition("swoop", rand));
+        this.die();
         // The tongue tip uses half the scale of the first child's renderer, where FlyingFood uses
         // 0.7, and loads the texture on each hit.
-        Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", (ICallable) Tongue.getInstance().hitEnemy(tex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.5f, (Drone) this)));
+        Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", Tongue.getInstance().hitEnemy(tex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.5f, this)));
     }
 }

@@ -22,7 +22,7 @@ public class FlyingFood : Drone
         this.points = 0;
         this.damage = -1;
         this.eatSprite = "zungenspitze_fly";
-        this.eatTex = (Texture) (Resources.Load(RuntimeServices.op_Addition("Textures/", this.eatSprite)) as Texture);
+        this.eatTex = Resources.Load(RuntimeServices.op_Addition("Textures/", this.eatSprite)) as Texture;
         // This runs after the fields above are set, so move always starts on a configured drone.
         this.actions[0].send(new ActionNode("move", this.move));
     }
@@ -33,10 +33,10 @@ public class FlyingFood : Drone
         // if the frog moves.
         for (Vector2 frogvec = Frogo.getMe().coordinates - this.coordinates;;)
         {
-            ((Transformer) this).addToAbstractCoords(new Vector2(Mathf.Sign(frogvec.x) * Globals.getSmoothDeltaTime() * 10, (float) 0));
+            this.addToAbstractCoords(new Vector2(Mathf.Sign(frogvec.x) * Globals.getSmoothDeltaTime() * 10, 0));
             yield return null;
             // The bound is checked after the frame's move, on the absolute x, so both edges count.
-            if (!(Mathf.Abs(this.coordinates.x) <= 200)) ((Drone) this).dieHard();
+            if (!(Mathf.Abs(this.coordinates.x) <= 200)) this.dieHard();
         }
     }
 
@@ -54,8 +54,8 @@ public class FlyingFood : Drone
     {
         // Gives 1 or 2, because the upper bound is exclusive.
         int rand = UnityEngine.Random.Range(1, 3);
-        Globals.playClipByName(((Smash) Smash.getInstance()).gameObject, RuntimeServices.op_Addition("swoop", rand));
-        ((Drone) this).die();
-        Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", (ICallable) Tongue.getInstance().hitEnemy(this.eatTex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.7f, (Drone) this)));
+        Globals.playClipByName(Smash.getInstance().gameObject, RuntimeServices.op_Addition("swoop", rand));
+        this.die();
+        Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", Tongue.getInstance().hitEnemy(this.eatTex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.7f, this)));
     }
 }
