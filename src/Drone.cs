@@ -67,9 +67,8 @@ public class Drone : Collidable {
         this.eatSheet = 0;
         points = 5;
         damage = 1;
-        AnimateMe a = null;
         // The animator is optional. Without an AnimateMe child, animator is left unchanged.
-        a = ((AnimateMe)(gameObject.transform.GetComponentInChildren(typeof(AnimateMe))));
+        AnimateMe a = (AnimateMe)gameObject.transform.GetComponentInChildren(typeof(AnimateMe));
         if (a != null) {
             a.Awake();
             this.animator = a.animator;
@@ -88,7 +87,7 @@ public class Drone : Collidable {
         // diff.y < 0. Only y is tested, so the drone stops on reaching the target's row, whatever
         // its x.
         while (attackVector.y >= 0 ? diff.y < 0 : diff.y > 0) {
-            yield return ((System.Collections.IEnumerator)null);
+            yield return null;
             addToAbstractCoordinates(attackVector.normalized * attackSpeed * deltatime, false);
             diff = coordinates - target;
         }
@@ -99,8 +98,8 @@ public class Drone : Collidable {
         return !((UnityEngine.Random.Range(1, 6) == 3));
     }
     public virtual void setAnimationSpeed(double speed) {
-        if (((Animation)(object)gameObject.GetComponentInChildren(typeof(Animation))))
-            foreach (AnimationState a in ((Animation)(object)gameObject.GetComponentInChildren(typeof(Animation)))) {
+        if (((Animation)gameObject.GetComponentInChildren(typeof(Animation))))
+            foreach (AnimationState a in ((Animation)gameObject.GetComponentInChildren(typeof(Animation)))) {
                 a.speed = ((float)(speed));
             }
     }
@@ -111,14 +110,14 @@ public class Drone : Collidable {
     }
     public virtual System.Collections.IEnumerator returnFromAttack() {
         System.Collections.IEnumerator gen = attackAnimation((returnPosition - coordinates), returnPosition);
-        while (gen.MoveNext()) yield return ((System.Collections.IEnumerator)null);
+        while (gen.MoveNext()) yield return null;
     }
     public override Vector3 transformToNaturalCoords() {
         Transform child = this.gameObject.transform.GetChild(0);
         // While idle or spawning, the child's world position drives the abstract coordinates. In
         // other states the position is computed from the coordinates, less the child's offset from
         // the root.
-        if (((bool)((getState() == "idle") || (getState() == "spawnAnimation")))) {
+        if ((getState() == "idle") || (getState() == "spawnAnimation")) {
             coordinates = getAbstractCoords(child.position);
             return this.gameObject.transform.position;
         } else {
@@ -130,7 +129,7 @@ public class Drone : Collidable {
     public virtual System.Collections.IEnumerator doBounce(Vector2 bounceVector, float speed) {
         while (Time.time < hitTime + bounceTime) {
             addToAbstractCoords(bounceVector * speed * deltatime);
-            yield return ((System.Collections.IEnumerator)null);
+            yield return null;
         }
     }
     public virtual void hitMe() {
@@ -143,7 +142,7 @@ public class Drone : Collidable {
         Texture t = Resources.Load("Textures/zungenspitze_drohne") as Texture;
         Globals.playClipByName(Smash.getInstance().gameObject, ("swoop" + UnityEngine.Random.Range(1, 3)));
         die();
-        Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", (Boo.Lang.ICallable)Tongue.getInstance().hitEnemy(t, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.7F, this)));
+        Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", Tongue.getInstance().hitEnemy(t, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.7F, this)));
     }
     public virtual void badHitMe() {
         ActionNode a = new ActionNode("bounceSetup", asCoroutine(setupBounce));
@@ -155,11 +154,11 @@ public class Drone : Collidable {
     }
     public virtual void showPoints() {
         try {
-            GameObject points = ((GameObject)(ObjectPoolManager.CreatePooled(GameObject.Find("EarnedPoints"), new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.Euler(90, 180, 0))));
+            GameObject points = ObjectPoolManager.CreatePooled(GameObject.Find("EarnedPoints"), new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.Euler(90, 180, 0));
             points.transform.parent = GameObject.Find("MovingContainer").transform;
-            ((EarnedPointsBehaviour)(points.transform.GetComponent(typeof(EarnedPointsBehaviour)))).show((string.Empty + (Multiplyers.getInstance().getValue() * this.points)), ((Vector3)gameObject.transform.GetChild(0).position));
+            ((EarnedPointsBehaviour)(points.transform.GetComponent(typeof(EarnedPointsBehaviour)))).show((string.Empty + (Multiplyers.getInstance().getValue() * this.points)), gameObject.transform.GetChild(0).position);
         } catch (System.Exception e) {
-            if (((bool)(Globals.debug()))) {
+            if (Globals.debug()) {
                 UnityEngine.Debug.Log(e);
             }
         }
@@ -170,7 +169,7 @@ public class Drone : Collidable {
             ++ComboLine.getInstance().behaviour.enemyCounter;
             // A zero prevPoint means the combo chain is empty, so this enemy starts it with a
             // single point rather than a segment.
-            if (((bool)(ComboLine.getInstance().prevPoint == Vector3.zero))) {
+            if (ComboLine.getInstance().prevPoint == Vector3.zero) {
                 ComboLine.getInstance().prevPoint = pos;
                 ComboLine.getInstance().behaviour.showComboPoint(pos);
             } else {
@@ -178,21 +177,21 @@ public class Drone : Collidable {
                 ComboLine.getInstance().prevPoint = pos;
             }
         } catch (System.Exception e) {
-            if (((bool)(Globals.debug()))) {
+            if (Globals.debug()) {
                 UnityEngine.Debug.Log(e);
             }
         }
     }
     public virtual void die() {
-        if (((bool)(!(invincible)))) {
-            if (((bool)hasBomb)) {
+        if (!(invincible)) {
+            if (hasBomb) {
                 BombPanelSet.getInstance().addBombPanel();
             }
             Globals.addToHighscore(points);
             showPoints();
             // Negative damage marks food. It heals the player by -damage instead of extending the
             // combo trail.
-            if (((bool)(damage >= 0))) {
+            if (damage >= 0) {
                 showComboTail();
             } else {
                 Frogo.getMe().heal(-(((float)(damage))));
@@ -254,12 +253,12 @@ public class Drone : Collidable {
     }
     public virtual void setSpawnProb(float p) {
         LevelMarker lm = MovingContainer.getInstance().lastLevelMarker;
-        if (((bool)SpawnerProperties.getInstance().levelEnemyMap.ContainsKey((lm.world + lm.level)))) {
+        if (SpawnerProperties.getInstance().levelEnemyMap.ContainsKey((lm.world + lm.level))) {
             EnemyProbMap epm = SpawnerProperties.getInstance().levelEnemyMap[(lm.world + lm.level)];
             // The spawn probability changes only if this type is listed for the current world and
             // level. The previous value is kept in lastSpawnProb.
-            if (((bool)epm.map.ContainsKey(UnityScript.Lang.UnityRuntimeServices.GetTypeOf(this)))) {
-                this.lastSpawnProb = ((float)(epm.map[UnityScript.Lang.UnityRuntimeServices.GetTypeOf(this)]));
+            if (epm.map.ContainsKey(UnityScript.Lang.UnityRuntimeServices.GetTypeOf(this))) {
+                this.lastSpawnProb = epm.map[UnityScript.Lang.UnityRuntimeServices.GetTypeOf(this)];
                 epm.setSpawnProb(UnityScript.Lang.UnityRuntimeServices.GetTypeOf(this), p);
             }
         }
@@ -269,7 +268,7 @@ public class Drone : Collidable {
     }
     public virtual Drone clone(string spawnerName, Vector3 spawnloc) {
         // Flying food, whose init sets a negative damage, is reported as food at spawn time.
-        if (((bool)(!(this is FlyingFood)))) {
+        if (!(this is FlyingFood)) {
             Observer.getInstance().fireEvent("enemyspawned");
         } else {
             Observer.getInstance().fireEvent("foodspawned");
@@ -279,8 +278,8 @@ public class Drone : Collidable {
         Drone ret = getNew();
         ret.spawnerName = spawnerName;
         // Only SuicideBombers that are not boss projectiles come from the pool.
-        if (((bool)(this is SuicideBomber)) && !(this is ThirdBossProjectile) && !(this is FourthBossProjectile)) {
-            g = ((GameObject)(ObjectPoolManager.CreatePooled(prototype, new UnityEngine.Vector3(0, 0, 0), prototype.transform.localRotation)));
+        if ((this is SuicideBomber) && !(this is ThirdBossProjectile) && !(this is FourthBossProjectile)) {
+            g = ObjectPoolManager.CreatePooled(prototype, new UnityEngine.Vector3(0, 0, 0), prototype.transform.localRotation);
         } else {
             g = ((GameObject)(GameObject.Instantiate(prototype)));
         }
@@ -302,7 +301,7 @@ public class Drone : Collidable {
                 spawnPos.z = prototype.transform.position.z;
                 g.transform.position = spawnPos;
             } else {
-                if (((bool)!(((DroneBehaviour)(g.transform.GetComponentInChildren(typeof(DroneBehaviour)))).instance.spawnOutside))) {
+                if (!(((DroneBehaviour)(g.transform.GetComponentInChildren(typeof(DroneBehaviour)))).instance.spawnOutside)) {
                     g.transform.position = getRandomSpawnPos();
                     Vector3 spawnPos = g.transform.position;
                     spawnPos.z = prototype.transform.position.z;
@@ -378,10 +377,10 @@ public class Drone : Collidable {
     private void onAttackMessage(ActionNode action) {
         // stopAttack skips to the next child node, which makes the drone return early. stunning
         // replaces the attack chain outright.
-        if (((bool)(action.label == "stopAttack"))) {
+        if (action.label == "stopAttack") {
             actions[0] = actions[0].getChild();
         } else {
-            if (((bool)(action.getLabel() == "stunning"))) {
+            if (action.getLabel() == "stunning") {
                 actions[0] = action;
             }
         }
