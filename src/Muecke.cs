@@ -26,12 +26,12 @@ public class Muecke : FlyingFood
 	}
 	public override System.Collections.Generic.Dictionary<System.String, System.Single> setAnimatorProperties()
 	{
-		System.Collections.Generic.Dictionary<System.String, System.Single> a = new System.Collections.Generic.Dictionary<System.String, System.Single>
+		System.Collections.Generic.Dictionary<System.String, System.Single> dictionary = new System.Collections.Generic.Dictionary<System.String, System.Single>
 		{
 			{"colCount", 4f},
 			{"fps", 40f}
 		};
-		return a;
+		return dictionary;
 	}
 	public override Drone getNew()
 	{
@@ -56,7 +56,7 @@ public class Muecke : FlyingFood
 		die();
 		// die() comes before the tongue hit; the tongue tip uses 0.3 times the first child's
 		// scale.
-		Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", (Boo.Lang.ICallable)Tongue.getInstance().hitEnemy(eatTex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, this)));
+		Tongue.getInstance().actions[0].send(new ActionNode("tongueHit", Tongue.getInstance().hitEnemy(eatTex, gameObject.transform.GetChild(0).renderer.transform.localScale * 0.3f, this)));
 	}
 	internal System.Collections.IEnumerator idleAction(ActionNode action)
 	{

@@ -14,7 +14,7 @@ public class SuicideBomber : Drone
 		base.init (g);
 		// Freezes every animation state: the setAnimationSpeed override below ignores its argument
 		// and always sets speed 0.
-		setAnimationSpeed ((double)0);
+		setAnimationSpeed (0);
 		attackSpeed = 12f;
 		firstAttackDelay = 0.1f;
 		attackDelay = 0.5f;
@@ -82,13 +82,13 @@ public class SuicideBomber : Drone
 
 	internal IEnumerator attackSetup (ActionNode node)
 	{
-		setAnimationSpeed ((double)0);
+		setAnimationSpeed (0);
 		yield return new WaitForSeconds (0.5f);
-		Vector2 defendVector = Frogo.getMe ().coordinates;
-		Vector2 attackVector = defendVector - coordinates;
+		Vector2 target = Frogo.getMe ().coordinates;
+		Vector2 attackVector = target - coordinates;
 		// The return point comes from the first child's world position, captured before the dive.
 		returnPosition = getAbstractCoords (gameObject.transform.GetChild (0).position);
-		node.addChild (new ActionNode ("attackAnimation", (ActionNode n) => runAttackAnimation (n, attackVector, defendVector), (ActionNode n) => {
+		node.addChild (new ActionNode ("attackAnimation", (ActionNode n) => runAttackAnimation (n, attackVector, target), (ActionNode n) => {
 			if (n.label == "stopAttack") {
 				// On "stopAttack" the root action is replaced by its child, dropping the rest of
 				// the attack chain.
@@ -98,10 +98,10 @@ public class SuicideBomber : Drone
 		yield return true;
 	}
 
-	internal IEnumerator runAttackAnimation (ActionNode node, Vector2 attackVector, Vector2 defendVector)
+	internal IEnumerator runAttackAnimation (ActionNode node, Vector2 attackVector, Vector2 target)
 	{
 		node.addChild (new ActionNode ("attackReturn", (ActionNode a) => runAttackReturn (a, attackVector)));
-		IEnumerator generator = attackAnimation (attackVector, defendVector);
+		IEnumerator generator = attackAnimation (attackVector, target);
 		while (generator.MoveNext()) {
 			yield return null;
 		}
@@ -192,7 +192,7 @@ public class SuicideBomber : Drone
 
 	internal IEnumerator startBounce (ActionNode node)
 	{
-		setAnimationSpeed ((double)0);
+		setAnimationSpeed (0);
 		hitTime = Time.time;
 		// The bounce direction is the tongue's root-to-tip direction, projected to the x/z plane.
 		Vector2 tip2 = new Vector2 (Tongue.getInstance ().tip.x, Tongue.getInstance ().tip.z);
@@ -233,7 +233,7 @@ public class SuicideBomber : Drone
 
 	public virtual void spawnProjectile ()
 	{
-		((Drone)new DroneProjectile ()).clone (gameObject.transform.position + new Vector3 (0, -1, -0.01f));
+		new DroneProjectile ().clone (gameObject.transform.position + new Vector3 (0, -1, -0.01f));
 	}
 
 	public override void die ()
